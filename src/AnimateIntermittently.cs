@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class AnimateIntermittently : MonoBehaviour {
+	
+	public float startDelay = 5.0f;
+	public float intermittentTime = 5.0f;
+	
+	// Use this for initialization
+	void Start () {
+		// The first play waits intermittentTime, not startDelay.
+		InvokeRepeating("playAnimation",intermittentTime,intermittentTime);
+	}
+	
+	void playAnimation() {
+		animation.Play();
+	}
+}

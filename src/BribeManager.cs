@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Component has no members.
+/// </summary>
+public class BribeManager : MonoBehaviour {
+}

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+using UnityEngine;
+
+/// <summary>
+/// Stars out blacklisted words; entries may use * for any run of characters and ? for one
+/// character.
+/// </summary>
+public class Censor : MonoSingletonSelfGenerating<Censor>
+{
+    private IList<string> CensoredWords { get; set; }
+
+    public static void InitCensor()
+    {
+        IEnumerable<string> censoredWords;
+        // Read from the data folder on disk at run time; a missing file throws rather than
+        // returning null.
+        censoredWords = File.ReadAllLines(Application.dataPath + "/Resources/data/blacklist_words.txt");
+        if (censoredWords == null)
+        {
+            Debug.LogError("censoredWords dic not found");
+        }
+        Instance.CensoredWords = new List<string>(censoredWords);
+
+    }
+
+    public static string CensorText(string text)
+    {
+        if (Instance.CensoredWords == null)
+        {
+            InitCensor();
+        }
+
+        if (string.IsNullOrEmpty(text))
+        {
+            return string.Empty;
+        }
+
+        string result = text;
+        // One regex is built and run per word on each call, so the cost grows with the list size.
+        foreach (var censoredWord in Instance.CensoredWords)
+        {
+            string regularExpression = ToRegexPattern(censoredWord);
+            result = Regex.Replace(result, regularExpression, StarCensoredMatch, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+        }
+
+        return result;
+
+    }
+
+    private static string StarCensoredMatch(Match m)
+    {
+        string x = m.Captures[0].Value;
+        // The match is replaced with one star per character, so the text length does not change.
+        return new string('*', x.Length);
+    }
+
+    private static string ToRegexPattern(string wildcardSearch)
+    {
+        string regexPattern = Regex.Escape(wildcardSearch);
+
+        // Escaping turns * and ? into \* and \?, which are then swapped for the lazy and
+        // single-character wildcards; e.g. "bad*" gives \bbad.*?\b.
+        regexPattern = regexPattern.Replace(@"\*", ".*?");
+        regexPattern = regexPattern.Replace(@"\?", ".");
+        if (regexPattern.StartsWith(".*?"))
+        {
+            regexPattern = regexPattern.Substring(3);
+            regexPattern = @"(^\b)*?" + regexPattern;
+        }
+        // The word boundaries keep a blacklisted word inside a longer word from being starred.
+        regexPattern = @"\b" + regexPattern + @"\b";
+
+        return regexPattern;
+    }
+
+    public IEnumerator CensorText_Async(string text)
+    {
+        string censoredText = text;
+        // The inner loop runs the whole list and advances i each time, so the outer loop yields
+        // once, after every word has been applied.
+        for (int i = 0; i < CensoredWords.Count; )
+        {
+            foreach (var censoredWord in CensoredWords)
+            {
+                string regularExpression = ToRegexPattern(censoredWord);
+                censoredText = Regex.Replace(censoredText, regularExpression, StarCensoredMatch, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+                i++;
+            }
+            yield return null;
+        }
+        // Listeners get the result under the "text" key of the OnCensorTextComplete notification.
+        NotificationCenter.DefaultCenter.PostNotification(null, "OnCensorTextComplete", new Hashtable { { "text", censoredText } });
+    }
+
+    void Start()
+    {
+        InitCensor();
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class DarkenReelsOnActivate : MonoBehaviour {
+	
+	public bool unDarkenOnDeactivate = true;
+	
+	/// <summary>
+	/// The reels darken whenever this object becomes active and undarken when it is disabled.
+	/// </summary>
+	void OnEnable()
+	{
+		WinBoxes winBoxes = MonoSingleton<WinBoxes>.Instance;
+		
+		winBoxes.DarkenReels();
+	}
+	
+	void OnDisable()
+	{
+		WinBoxes winBoxes = MonoSingleton<WinBoxes>.Instance;
+		
+		winBoxes.Undarken();
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class GeneralStoreMessagePopup : MonoBehaviour
+{
+    [SerializeField]
+    private UILabel messageLabel;
+
+    [SerializeField]
+    private GameObject buttonOk;
+
+    [SerializeField]
+    private GameObject buttonClose;
+
+    public void Setup(string message, PromptType prompt = PromptType.NONE, bool messageIsLocalizationKey = false)
+    {
+        string content = string.Empty;
+
+        if (messageIsLocalizationKey)
+        {
+            // When message is a localization key with no default, a missing key yields an empty
+            // default.
+            content = Localization.Localize(message, string.Empty, false);
+        }
+        else
+        {
+            content = message;
+        }
+
+        messageLabel.text = content;
+
+        // NONE shows the OK button, just as OK_CLOSE does; only CLOSE hides it.
+        var showOk = prompt == PromptType.NONE || prompt == PromptType.OK_CLOSE;
+        NGUITools.SetActive(buttonOk, showOk);
+
+        var showClose = prompt == PromptType.CLOSE || prompt == PromptType.OK_CLOSE;
+        NGUITools.SetActive(buttonClose, showClose);
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HideInKindleIOS : MonoBehaviour {
+    
+    void Awake()
+    {
+        
+    }
+
+	void OnEnable()
+    {
+        
+    }
+}

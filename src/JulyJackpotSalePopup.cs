@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to EasterSalePopup.
+/// </summary>
+public class JulyJackpotSalePopup : EasterSalePopup
+{
+}

@@ -1,0 +1,22 @@
+/*
+ * On Awake, builds a texture name from the configured game path plus textureName. It loads that
+ * texture as a .png and assigns it to the target UITexture.
+ */
+using UnityEngine;
+
+public class LoadTextureFromSlotsResources : MonoBehaviour
+{
+	public string textureName;
+	public UITexture attachTextureToTarget;
+	
+	public bool useGamePrefix = true;
+	
+	
+	void Awake()
+	{
+		string prefix = App.Configuration.appConfig.gamePathName;
+		
+		string textureToLoad = prefix + textureName;		
+		attachTextureToTarget.mainTexture = SlotsResources.Load<Texture>(textureToLoad, ".png", true);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public abstract class MachineDisplay : MonoBehaviour
+{
+	public string machineName;
+
+	public virtual void onUpdate(MachineStateManager_03.MachineButtonState state)
+	{
+	}
+
+	public virtual void softUpdate(MachineStateManager_03.MachineButtonState state)
+	{
+	}
+}

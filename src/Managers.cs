@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no members of its own.
+/// </summary>
+public class Managers : MonoBehaviour {
+	
+}

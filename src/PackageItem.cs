@@ -1,0 +1,9 @@
+/// <summary>
+/// An empty class with no members.
+/// </summary>
+public class PackageItem
+{
+
+
+
+}

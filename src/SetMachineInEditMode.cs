@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour; only its presence on an object can matter.
+/// </summary>
+public class SetMachineInEditMode : MonoBehaviour
+{
+	
+}

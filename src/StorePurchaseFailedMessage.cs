@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; the component only marks an object.
+/// </summary>
+public class StorePurchaseFailedMessage : MonoBehaviour {
+
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIPlateGridBase:MonoBehaviour
+{
+	public int count;
+
+	public UIGrid grid;
+
+	public UIPlateBase platePrefab;
+
+	public List<UIPlateBase> plateList = new List<UIPlateBase>();
+	
+	public bool test;
+
+	protected virtual void Update()
+	{
+		if(test)
+		{
+			test = false;
+			EditList(count);
+		}
+	}
+
+	/// <summary>
+	/// Grows or shrinks plateList to itemCount; zero or negative destroys every plate and clears
+	/// the list.
+	/// </summary>
+	public void EditList(int itemCount)
+	{
+		if(itemCount>0)
+		{
+
+			if(plateList.Count == itemCount)
+			{
+				SortAndUpdateInfo();
+				return;
+			}
+
+			if(plateList.Count == 0)
+			{
+				CreatePlates(itemCount);
+			}
+			else
+			{
+
+				// DifferenceCount measures against the count field, not itemCount, so the two must
+				// match or the wrong number of plates is added or removed.
+				int difference = DifferenceCount;
+
+				if(plateList.Count>itemCount)
+				{
+					DestroyPlates(difference);
+				}
+				else
+				{
+					CreatePlates(difference);
+				}
+			}
+
+			SortAndUpdateInfo();
+
+			// Repositions after a short delay, so plates destroyed this frame are gone before the
+			// grid lays out.
+			Invoke("YieldRepositionGrid",0.1f);
+		}
+		else
+		{
+			if(plateList.Count > 0)
+			{
+				DestroyPlates(plateList.Count);
+			}
+			
+			plateList.Clear();
+		}
+
+
+	}
+
+	protected virtual void NextPage()
+	{
+
+	}
+
+	protected virtual void PreviousPage()
+	{
+
+	}
+
+
+	private int DifferenceCount
+	{
+		get
+		{
+			int num = Mathf.Abs(plateList.Count-count);
+			Debug.Log("[ClubEventSelection] difference count is "+num.ToString());
+
+			return num;
+
+		}
+	}
+
+	private void YieldRepositionGrid()
+	{
+		grid.Reposition();
+	}
+
+	private void CreatePlates(int itemCount)
+	{
+		for (int i = 0; i < itemCount; i++) {
+			CreatePlate();
+		}
+	}
+	
+	private void CreatePlate()
+	{
+		GameObject newPlateObj = NGUITools.AddChild(grid.gameObject,platePrefab.gameObject);
+		UIPlateBase newPlate = newPlateObj.GetComponent<UIPlateBase>();
+		plateList.Add(newPlate);
+	}
+	
+	private void DestroyPlates(int itemCount)
+	{
+		for (int i = 0; i < itemCount; i++) {
+			DestroyPlate();
+		}
+	}
+
+	/// <summary>
+	/// Removes from the front, so the oldest plates go first when the list shrinks.
+	/// </summary>
+	private void DestroyPlate()
+	{
+		UnityEngine.Object.Destroy(plateList[0].gameObject);
+		plateList.RemoveAt(0);
+	}
+
+	public virtual void SortAndUpdateInfo()
+	{
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns particles that match a UISprite
+/// </summary>
+public class UISpriteParticles : MonoBehaviour {
+
+    public UISprite sprite;
+    public ParticleSystem particles;
+
+	// Use this for initialization
+	void Start()
+    {
+        // atlasSprite is fetched but not used; the whole atlas texture is sampled.
+        UIAtlas.Sprite atlasSprite = sprite.GetAtlasSprite();
+        // The cast yields null for a texture that is not a Texture2D, and GetPixel needs a
+        // readable texture.
+        Texture2D tex = sprite.atlas.texture as Texture2D;
+
+        SpawnParticles(sprite, tex);
+	}
+
+    private void SpawnParticles(UISprite sprite, Texture2D tex)
+    {
+        int count = 0;
+        // One particle is emitted per non-transparent texel, offset by one world unit per texel
+        // from the emitter; a 512x512 atlas can emit up to 262144 particles.
+        for (int x = 0; x < tex.width; x++)
+        {
+            for (int y = 0; y < tex.height; y++)
+            {
+                Color pixColor = tex.GetPixel(x,y);
+                if (pixColor.a > 0f)
+                {
+                    Vector3 spawnPos = new Vector3(particles.transform.position.x + x, particles.transform.position.y + y, particles.transform.position.z);
+                    particles.Emit(spawnPos, Vector3.zero, particles.startSize, particles.startLifetime, pixColor);
+                    count++;
+                }
+            }
+        }
+        Debug.LogError("spawned " + count + " particles");
+    }
+}

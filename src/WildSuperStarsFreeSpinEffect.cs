@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BlazingFactoryFreeSpinEffect.
+/// </summary>
+public class WildSuperStarsFreeSpinEffect : BlazingFactoryFreeSpinEffect
+{	
+
+}
