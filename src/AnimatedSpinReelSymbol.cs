@@ -51,7 +51,7 @@ public class AnimatedSpinReelSymbol : MonoBehaviour
 		StopSounds();
 	}
 	
-	public void SetupReelPos(int posX, int posY, bool topSymbol) {
+	public void SetupReelPos(int posX, int posY, bool topSymbol = false) {
 		reelPosX = posX;
 		reelPosY = posY;
 		isTopSymbol = topSymbol;

@@ -46,7 +46,7 @@ public class AnimatedSwapReelSymbol : MonoBehaviour
 		
 	} 
 	
-	public void SetupReelPos(int posX, int posY, bool topSymbol) {
+	public void SetupReelPos(int posX, int posY, bool topSymbol = false) {
 		reelPosX = posX;
 		reelPosY = posY;
 		isTopSymbol = topSymbol;

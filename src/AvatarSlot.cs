@@ -13,6 +13,7 @@ public class AvatarSlot : MonoBehaviour {
 
     public bool             setOnVisible = false;
     public UIPanel          panel;
+    public GameObject       editProfilePanel;
     
     bool                    isFacebook   = false;
     string                  fbId         = null;
@@ -66,12 +67,12 @@ public class AvatarSlot : MonoBehaviour {
 		SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(member.Avatar), member.fbid, false);
 	}
 
-    public void SetAvatarSprite(int AvatarIndex, string fbId, bool makePixelPerfect = false) {
+    public void SetAvatarSprite(int AvatarIndex, string fbId = null, bool makePixelPerfect = false) {
         this.AvatarIndex = AvatarIndex;
         SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(this.AvatarIndex), fbId);
     }
 
-	public void SetAvatarSprite(string mName, string fbId, bool makePixelPerfect = false)
+	public void SetAvatarSprite(string mName, string fbId = null, bool makePixelPerfect = false)
     {
         // A slot that was showing a Facebook picture releases resources before its image changes.
         if(isFacebook)

@@ -59,7 +59,7 @@ public class CreditsGainedFrictionless : ConnectionlessPopupSingleton<CreditsGai
 		NGUITools.SetActive(gameObject, true);
 	}
 	
-	public void Show(string text, decimal credits, int priority) {
+	public void Show(string text, decimal credits, int priority = 128) {
 		SetUp(text, credits);
 		ConnectionlessPopupManager.EnableWindow<CreditsGainedFrictionless>(priority, true);
 	}

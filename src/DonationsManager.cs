@@ -351,7 +351,7 @@ public class DonationsManager : MonoBehaviour {
 	/// <summary>
 	/// Entry point called on each payout. It does nothing when there is no payout or no manager.
 	/// </summary>
-	public static void ContributeDonation(decimal creditsPayout, bool isFreesSpin) {		
+	public static void ContributeDonation(decimal creditsPayout, bool isFreesSpin = false) {		
 		if(creditsPayout <=0) return;
 		if(SocialManager.Donations == null) return;
 		SocialManager.Donations.ContributeCurrentDonation(creditsPayout, isFreesSpin);

@@ -33,7 +33,7 @@ public class ExpandingColumnHandler : MonoBehaviour
 	/// Reel must be below the machine's reel count; the sound plays on every call, even for a reel
 	/// already showing.
 	/// </summary>
-	public void Show(int reel, bool doFlip)
+	public void Show(int reel, bool doFlip = false)
 	{
 		FullColumnGrowEffect obj = columnGrowEffect[reel];
 		obj.SetUp(reel, doFlip);

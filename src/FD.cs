@@ -82,6 +82,11 @@ public class FD : MonoSingletonSelfGenerating<FD>
 		return defaultValue;
 	}
 
+	public static U Execute<T, U>(string actionName) where T : IFeature
+	{
+		return Execute<T, U>(actionName, default(U));
+	}
+
 	public static void AddListener<T, U>(string actionName, Action<U> listener) where T : IFeature
 	{
 		if (MonoSingletonSelfGenerating<FD>.Instance)

@@ -179,7 +179,7 @@ public class FullScreenManager : MonoBehaviour
 	/// Each step has its own try/catch, so a missing singleton in one step does not stop the others
 	/// from running.
 	/// </summary>
-	public void GoFullScreen(bool state, bool showHelp, bool hideReels = false)
+	public void GoFullScreen(bool state, bool showHelp = false, bool hideReels = false)
 	{
 		isFullScreenView = state;
 

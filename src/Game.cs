@@ -9,8 +9,14 @@ public class Game : MonoBehaviour
 		mainMenu,
 		game,
 		clubs,
-		other
+		other,
+		MainMenu = mainMenu,
+		slots = game
 	}
+
+	public static class Scene { public const GameScenes LobbyBgMap = GameScenes.mainMenu; }
+	public static class Scenes { public const GameScenes pickgame = GameScenes.mainMenu; }
+	public static class SceneTypes { public const GameScenes MainMenuScene = GameScenes.mainMenu; }
 	
 	private const string highestJackpotLevelKey = "highest_jackpot_level";
 	

@@ -24,8 +24,11 @@ public class GameControlUI : MonoSingleton<GameControlUI>
     public enum InGameCoinStacksOption
     {
         AllWins,
-        BigWinsOnly
+        BigWinsOnly,
+        NO_COIN_FLY
     }
+
+    public static class CoinShowType { public const InGameCoinStacksOption NO_COIN_FLY = InGameCoinStacksOption.NO_COIN_FLY; }
 
     [HideInInspector]
     public MenuGrid menuGrid;
@@ -349,7 +352,7 @@ public class GameControlUI : MonoSingleton<GameControlUI>
         if (playerExpBar == null)
         {
             //Old Level Up: will be removed once the Player Experience Bar view is removed.
-            ConnectionlessPopupManager.EnableWindow<LevelupPopup>(pri: 2, add: true);
+            ConnectionlessPopupManager.EnableWindow<LevelupPopup>(priority: 2, doQueue: true);
         }
         else
         {

@@ -10,6 +10,11 @@ public class GeneralPurchaseFailedHandler : SpecialPurchaseHandler {
     [SerializeField]
     GameObject _purchaseFailedWindow;
 
+    public override string PackageId { get { return null; } }
+
+    public override void HandlePurchase(ref PurchaseModel purchased) {
+    }
+
     public override void HandlePurchaseFailed() {
     }
 

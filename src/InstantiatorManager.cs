@@ -205,9 +205,9 @@ public class InstantiatorManager : PersistentGameObject {
 		
 	}
 	
-	public static Component GetInstanceOfType(string typeId,bool createIfDoesntExist,System.Action<Component> callback)
+	public static Component GetInstanceOfType(string typeId,bool extraLookup = false,System.Action<Component> onInstanceLoad = null)
 	{
-		return GetInstanceOfType(typeId, createIfDoesntExist,callback,true);
+		return GetInstanceOfType(typeId, extraLookup,onInstanceLoad,true);
 	}
 	
 	/// <summary>

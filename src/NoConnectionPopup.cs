@@ -37,6 +37,7 @@ public class NoConnectionPopup : MonoBehaviour
 	/// </summary>
 	public const int OnCloseEvent = 0;
 	public const int OnTryAgainEvent = 1;
+	public enum ClickAction { Ok = OnCloseEvent, Yes = OnTryAgainEvent }
 	public const string OnNoConnectionPopupEvent = "OnNoConnectionPopupEvent";
 
 

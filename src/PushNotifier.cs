@@ -10,6 +10,8 @@ public class PushNotifier : MonoBehaviour
     [SerializeField]
     public NotificationType PushType;
 
+    public static class Push { public const NotificationType MASTER = NotificationType.NOTIFICATION_TYPE_ALL; }
+
     /// <summary>
     /// Hook these methods to toggle events; the plugin holds the resulting state.
     /// </summary>

@@ -170,8 +170,11 @@ public class ReelsManager : MonoSingleton<ReelsManager>
         Windup,
         Spin,
         EndOfSpin,
-        Nudging
+        Nudging,
+        NotSpinning = Idle
     }
+
+    public static class State { public const SpinState IDLE = SpinState.Idle; }
 
     public enum SpinStyle
     {

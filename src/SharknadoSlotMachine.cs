@@ -196,7 +196,7 @@ public class SharknadoSlotMachine : SlotMachine
 	protected override void TallyFreespinFeature()
 	{
 		// reset freespin results
-		freespinsGained = freespinHitCreditValue = 0;
+		freespinHitCreditValue = freespinsGained = 0;
 		
 		// set flag for triggering based on symbol appearance
 		if ( (freespinFeatureTriggered = (numFreespinSymbols >= freespinSymbolsToTrigger)) == false)

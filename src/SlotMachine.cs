@@ -63,7 +63,11 @@ public abstract class SlotMachine
         FREESPIN = 3,
         RESPIN = 4,
         TOURNAMENT = 5,
+        REGULAR = NORMAL,
+        BASE = NORMAL,
     }
+
+    public static class WinBoxLocationType { public const SymbolPositionManager.E_CAMERA_SPACE NONE = SymbolPositionManager.E_CAMERA_SPACE.NONE; }
 
     public MachineType type { get; protected set; }
     public int numberOfReels { get; protected set; }

@@ -25,7 +25,8 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
         MINIGAME    = 0x8,
         REDEEMING   = 0x10,
         RESPIN      = 0x20,
-        AUTOSPIN    = 0x40
+        AUTOSPIN    = 0x40,
+        THIRDSCREEN = MINIGAME
     }
 
     private State state;

@@ -1,5 +1,5 @@
 using System;
-using GlobalGameNames;
+using static GlobalGameNames;
 using System.Collections.Generic;
 
 /// <summary>

@@ -252,7 +252,7 @@ public class StoreController : MonoSingleton<StoreController> {
 				return packages[index];
 		}
 
-		public static List<PurchaseModel> GetNearestPackagesToPrice(Consumable consumable, float priceTarget, int numToReturn)
+		public static List<PurchaseModel> GetNearestPackagesToPrice(Consumable consumable, float priceTarget, int numToReturn = 1)
 		{
 			var packages = TranslatePackages(consumable);
 			return PullNearestPackagesFromList(packages, priceTarget, numToReturn, false);

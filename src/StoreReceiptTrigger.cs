@@ -60,7 +60,7 @@ public class StoreReceiptTrigger : DefaultHandler<StoreReceiptTrigger>
 		// Lower priority values come first; OrderBy is stable, so equal priorities keep their
 		// arrival order.
 		OrderedRewards = OrderedRewards.OrderBy((RewardWrapper reward) => reward.RewardPriority).ToList();
-		ConnectionlessPopupManager.EnableWindow<StoreReceiptTrigger>(windowPriority, enable: true);
+		ConnectionlessPopupManager.EnableWindow<StoreReceiptTrigger>(windowPriority, doQueue: true);
 	}
 
 	private void Awake()

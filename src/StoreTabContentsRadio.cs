@@ -109,7 +109,7 @@ public class StoreTabContentsRadio : MonoBehaviour
 		{
 			defaultSelectedButton = radioButtons.FirstOrDefault((StoreTabContentsRadioButton r) => r.IsMostPopular);
 		}
-		defaultSelectedButton.SelectedAsDefault(defaultSet: true);
+		defaultSelectedButton.SelectedAsDefault(isSelected: true);
 	}
 
 	public void Refresh()

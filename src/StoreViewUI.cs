@@ -15,6 +15,7 @@ public class StoreViewUI : MonoSingleton<StoreViewUI>
 	private ChainBonusWindow _ChainBonusWindow;
 	private PyramidBonusWindow _PyramidBonusWindow;
 	private SimpleScratchCard _simpleScratchCard;
+	public ScratchCard scratchCard;
 	
 	[SerializeField]
 	private Camera StoreCamera;

@@ -21,6 +21,7 @@ public class SubscriptionHandler : DefaultHandler<SubscriptionHandler>
 	const int frameSkipper = 60;
 	const int collectInterval = 7;
 	const string subscription_key = "player_subscribed_gift";
+	const string SUBSCRIPTION = "subscription";
 	NativePurchase currentNativePurchase;
 	PurchaseModel currentPurchase;
 	SubscriptionModel currentSubscription;

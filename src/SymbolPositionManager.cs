@@ -6,7 +6,8 @@ public class SymbolPositionManager : MonoSingleton<SymbolPositionManager>
 	public enum E_CAMERA_SPACE
 	{
 		REELS,
-		GAME
+		GAME,
+		NONE
 	};
 
 	public bool IsReady{

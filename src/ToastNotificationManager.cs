@@ -22,6 +22,8 @@ public class ToastNotificationManager : MonoSingleton<ToastNotificationManager> 
 	public const int PRIORITY_LAST = 100;
 	public const int PRIORITY_SHIFTUP = -10;
 	public const int PRIORITY_SHIFTBACK = 10;
+	public enum Priority { MODERATELY_IMPORTANT = PRIORITY_MIDDLE }
+	public enum ToastColor { GRAY }
 
 	private float _timer = 0;
 

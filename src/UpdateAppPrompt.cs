@@ -52,7 +52,7 @@ public class UpdateAppPrompt : MonoBehaviour
 	
 	private string Url = string.Empty;
 
-	public static void Show(string message, string button, string url, bool hideCloseButton = false)
+	public static void Show(string message, string button, string url = null, bool hideCloseButton = false)
 	{
 		if (null == Instance) 
 		{

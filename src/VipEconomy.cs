@@ -3,6 +3,8 @@ using System.Collections.Generic;
 public class VipEconomy {
 	/* Current version number for the VIP Economy. */
 	public const int currentVersion = 2;
+	public const int CURRENT_ECON_VERSION = currentVersion;
+	public const int OLD_ECON_VERSION = 1;
 	
 	/* The VIP Level configuration: threshold values, in VIP Points, required for a player to reach each VIP Level, and the bonuses granted at that level. */
 	private static List<Dictionary<string, int>> VIPConfig_v02 = new List<Dictionary<string, int>> {

@@ -15,6 +15,9 @@ public class VipHandler : DefaultHandler<VipHandler>
 
 	const string VipGiftsHistoryKey = "vip_gifts_queue";
 	const string VipPointsRewardedKey = "vip_gifts_rewarded";
+	const string COUPON_BONUS = "coupon_bonus";
+
+	public enum RelatedFeature { SalesReminders }
 
 
 	List<VipFriendGift> vipGiftsHistory = null;
@@ -804,6 +807,11 @@ public class VipHandler : DefaultHandler<VipHandler>
 		}
 		
 		return mLevel;
+	}
+
+	public int GetVIPLevel(int fromPoints, RelatedFeature feature)
+	{
+		return GetVIPLevel(fromPoints);
 	}
 
 	public int GetVIPLevel(int fromPoints = -1, int econVersion = 2)

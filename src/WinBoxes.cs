@@ -117,7 +117,7 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 	/// Pre-highlights are placed at once; all others go through a coroutine so boxes can cascade
 	/// from left to right.
 	/// </summary>
-	public void AddWinBox (int reel, int pos, int lineNumber, Color highlightColor, bool playFullEffect, int reelWinPropIndex = -1, bool cycleWithOthers = true, bool preHighlight = false)
+	public void AddWinBox (int reel, int pos, int lineNumber, Color highlightColor = default(Color), bool playFullEffect = true, int reelWinPropIndex = -1, bool cycleWithOthers = true, bool preHighlight = false)
 	{
 		if (!preHighlight)
 			StartCoroutine(AddWinBoxDelayed(reel, pos, lineNumber, highlightColor, playFullEffect, reelWinPropIndex, cycleWithOthers, preHighlight));

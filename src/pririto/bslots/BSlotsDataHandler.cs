@@ -387,7 +387,7 @@ namespace pririto.bslots
                         nData = App.Configuration.appConfig.GetSupportEmail((int)App.Player.TotalPurchase);
                         break;
                     case "player_powerups":
-                        System.Collections.Generic.List<string> playerPowerups = App.Player.Properties.powerups;
+                        System.Collections.Generic.Dictionary<string, int> playerPowerups = App.Player.Properties.powerups;
                         nData = "" + playerPowerups.Count.ToString("n0");
                         break;
                     default:

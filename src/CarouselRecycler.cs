@@ -1,0 +1,6 @@
+// Marks the daily treasure carousel, which the treasure manager keeps a reference to.
+using UnityEngine;
+
+public class CarouselRecycler : MonoBehaviour
+{
+}

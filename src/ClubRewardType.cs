@@ -1,0 +1,5 @@
+// Which club bonus the player collects.
+public enum ClubRewardType
+{
+	WELCOME
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the game's handlers: one instance of T kept across scene loads, found in the scene or
+/// created on first use. Subclasses put their set-up in AwakeLogic.
+/// </summary>
+public class DefaultHandler<T> : MonoBehaviour where T : DefaultHandler<T>
+{
+	protected const string CREDITS = PackagesManager.CREDITS;
+
+	/// <summary>
+	/// The instance if there is one yet; reading it creates nothing.
+	/// </summary>
+	protected static T _Instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (_Instance == null)
+			{
+				_Instance = FindObjectOfType<T>();
+				if (_Instance == null)
+				{
+					GameObject go = new GameObject(typeof(T).Name);
+					_Instance = go.AddComponent<T>();
+				}
+			}
+			return _Instance;
+		}
+	}
+
+	/// <summary>
+	/// The running player, for handlers that read or change it.
+	/// </summary>
+	protected Player Player
+	{
+		get { return App.Player; }
+	}
+
+	private void Awake()
+	{
+		// A second copy (e.g. from a reloaded scene) removes itself so the first stays the instance.
+		if (_Instance != null && _Instance != this)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		_Instance = (T)this;
+		transform.parent = null;
+		DontDestroyOnLoad(gameObject);
+		AwakeLogic();
+	}
+
+	protected virtual void AwakeLogic()
+	{
+	}
+
+	/// <summary>
+	/// Gives the player an amount of a consumable; credits may be negative to take back a bonus.
+	/// </summary>
+	protected void RewardPlayer(Consumable consumable, decimal amount)
+	{
+		switch (consumable)
+		{
+			case Consumable.credits:
+				App.Player.AddCredits(amount);
+				break;
+			default:
+				D.LogClientError(GetType().Name + " cannot reward " + consumable + " (" + amount + ")");
+				return;
+		}
+		App.Player.SaveState();
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The Facebook app-events destination.
+/// </summary>
+public class FacebookTracker : Tracker
+{
+}

@@ -1,0 +1,7 @@
+// Where in the game an interstitial ad is shown.
+public enum InterstitialContext
+{
+	INGAME,
+	OOCFLOW,
+	EXTERNAL_FEATURE
+}

@@ -1,0 +1,4 @@
+// The grid of the legacy in-game menu; lays its items out as NGUI's UIGrid does.
+public class MenuGrid : UIGrid
+{
+}

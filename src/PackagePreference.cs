@@ -1,0 +1,6 @@
+// Which package the store puts first.
+public enum PackagePreference
+{
+	Undefined = 0,
+	LAST_PURCHASE,
+}

@@ -1,0 +1,6 @@
+// Kinds of cell in the profile's lists.
+public enum ProfileCellType
+{
+	PLAYER = 0,
+	INFO,
+}

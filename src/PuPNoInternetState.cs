@@ -1,0 +1,6 @@
+// What a popup does when there is no internet.
+public enum PuPNoInternetState
+{
+	None = 0,
+	Show,
+}

@@ -1,0 +1,7 @@
+// States of the light effects.
+public enum STATE
+{
+	IDLE = 0,
+	ACTION,
+	REWARD,
+}

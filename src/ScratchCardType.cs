@@ -1,0 +1,18 @@
+// Prizes a scratch card can hold after a purchase.
+public enum ScratchCardType
+{
+	NONE = 0,
+	INSTANT_BONUS_UPSELL,
+	JACKPOT,
+	FREE_CREDITS_1,
+	FREE_CREDITS_2,
+	FREE_CREDITS_3,
+	FREE_CREDITS_4,
+	FREE_CREDITS_5,
+	FREE_CREDITS_6,
+	FREE_CREDITS_7,
+	FREE_CREDITS_8,
+	FREE_CREDITS_10,
+	FREE_CREDITS_25,
+	FREE_CREDITS_50,
+}

@@ -1,0 +1,9 @@
+// Currency art a game's store shows.
+public enum StoreCurrencySprites
+{
+	Credits = 0,
+	Coins,
+	Chips,
+	GoldChips,
+	Cash,
+}

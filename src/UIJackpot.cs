@@ -1,0 +1,76 @@
+// Shows a progressive jackpot's running total on a label, refreshed every frame. Machines showing the
+// high-roller jackpot all follow the one set by initHighRollerJackpot.
+using UnityEngine;
+
+public class UIJackpot : MonoBehaviour
+{
+	private static ProgressiveJackpot highRollerJackpot;
+
+	public ProgressiveJackpot jackPot;
+	public bool isHighRollerJackpot = false;
+	public UILabel totalLabel;
+	// What Show turns on and off; the object itself when unset.
+	public GameObject displayRoot;
+
+	public static void initHighRollerJackpot(ProgressiveJackpot jackpot)
+	{
+		highRollerJackpot = jackpot;
+	}
+
+	private ProgressiveJackpot Shown
+	{
+		get { return isHighRollerJackpot && highRollerJackpot != null ? highRollerJackpot : jackPot; }
+	}
+
+	public void Init()
+	{
+		if (totalLabel == null)
+		{
+			totalLabel = GetComponentInChildren<UILabel>();
+		}
+		Refresh();
+	}
+
+	// Shows the total again from the jackpot's current value.
+	public void ResetTotal()
+	{
+		if (Shown != null)
+		{
+			Shown.Update();
+		}
+		Refresh();
+	}
+
+	public void Show(bool show, float delay)
+	{
+		if (delay > 0f && gameObject.activeInHierarchy)
+		{
+			StartCoroutine(ShowLater(show, delay));
+			return;
+		}
+		NGUITools.SetActive(displayRoot != null ? displayRoot : gameObject, show);
+	}
+
+	private System.Collections.IEnumerator ShowLater(bool show, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		Show(show, 0f);
+	}
+
+	void Update()
+	{
+		if (Shown != null)
+		{
+			Shown.Update();
+		}
+		Refresh();
+	}
+
+	private void Refresh()
+	{
+		if (totalLabel != null && Shown != null)
+		{
+			totalLabel.text = Shown.TotalText;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Why machine displays are being refreshed.
+public enum UpdateCondition
+{
+	OnDisplayRootInitialized,
+	OnClickedLocked,
+	OnOtherClicked,
+}

@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+namespace pririto.plugins
+{
+	/// <summary>
+	/// The maker's other games the MoreGames bonus checks for on the device, and opening one of
+	/// them (or its store page when it is not installed).
+	/// </summary>
+	public static class InstalledAppsPlugin
+	{
+		/// <summary>
+		/// One of the maker's other games.
+		/// </summary>
+		public class GameApp
+		{
+			private readonly string gameName;
+			private readonly string packageName;
+			private readonly string assetName;
+			public bool isInstalled;
+
+			public GameApp(string gameName, string packageName, string assetName)
+			{
+				this.gameName = gameName;
+				this.packageName = packageName;
+				this.assetName = assetName;
+			}
+
+			public string GetGameName()
+			{
+				return gameName;
+			}
+
+			public string GetPackageName()
+			{
+				return packageName;
+			}
+
+			public string GetAssetName()
+			{
+				return assetName;
+			}
+		}
+
+		/// <summary>
+		/// The games to look for; none are listed for this app.
+		/// </summary>
+		public static GameApp[] PackagesToCheck = new GameApp[0];
+
+		/// <summary>
+		/// Checks again which of the games are installed; no other app is installed here.
+		/// </summary>
+		public static void UpdateInstalledApps()
+		{
+			foreach (GameApp app in PackagesToCheck)
+			{
+				app.isInstalled = false;
+			}
+		}
+
+		/// <summary>
+		/// Opens the game, or its store page with the referrer when it is not installed.
+		/// </summary>
+		public static void OpenApp(string packageName, string referrer)
+		{
+			Application.OpenURL("market://details?id=" + packageName + "&referrer=" + Uri.EscapeDataString(referrer));
+		}
+	}
+}

@@ -1,0 +1,105 @@
+// Stand-in for NGUI 2.x UICamera and UIEventListener: events reach objects as NGUI's messages (OnPress, OnClick, ...); a tap is simulated with UICamera.SimulateClick.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public class MouseOrTouch
+	{
+		public Vector2 pos;
+		public Vector2 delta;
+		public Vector2 totalDelta;
+		public GameObject current;
+		public GameObject pressed;
+		public float clickTime;
+	}
+
+	public static UICamera current;
+	public static MouseOrTouch currentTouch;
+	public static int currentTouchID = -1;
+	public static Vector2 lastTouchPosition = Vector2.zero;
+	public static RaycastHit lastHit;
+	public static GameObject hoveredObject;
+
+	static GameObject mSel;
+
+	/// The first camera that sends NGUI events, or the main camera.
+	public static Camera mainCamera
+	{
+		get
+		{
+			UICamera c = FindObjectOfType<UICamera>();
+			return c != null && c.GetComponent<Camera>() != null ? c.GetComponent<Camera>() : Camera.main;
+		}
+	}
+
+	/// The selected object: changing it sends OnSelect(false) to the old one and OnSelect(true) to the new one.
+	public static GameObject selectedObject
+	{
+		get { return mSel; }
+		set
+		{
+			if (mSel == value) return;
+			GameObject old = mSel;
+			mSel = value;
+			if (old != null) Notify(old, "OnSelect", false);
+			if (mSel != null) Notify(mSel, "OnSelect", true);
+		}
+	}
+
+	public static void Notify(GameObject go, string funcName, object obj)
+	{
+		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// A touch on go as NGUI delivers it: press, select, release, then click (a touch sends no hover). Returns false when go cannot be touched
+	/// (inactive, its collider disabled, or a disabled UIButton on it).
+	public static bool SimulateClick(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled) return false;
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null && !button.isEnabled) return false;
+
+		current = FindObjectOfType<UICamera>();
+		Camera cam = mainCamera;
+		Vector3 screen = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+		currentTouch = new MouseOrTouch { pos = screen, current = go, pressed = go, clickTime = Time.realtimeSinceStartup };
+		currentTouchID = 0;
+		lastTouchPosition = currentTouch.pos;
+
+		hoveredObject = go;
+		Notify(go, "OnPress", true);
+		selectedObject = go;
+		Notify(go, "OnPress", false);
+		Notify(go, "OnClick", null);
+
+		hoveredObject = null;
+		currentTouch = null;
+		current = null;
+		return true;
+	}
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onHover;
+	public BoolDelegate onPress;
+	public BoolDelegate onSelect;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}

@@ -1,0 +1,78 @@
+// Stand-in for Unity's WWW (a real HTTP request through System.Net.Http, waited on as a coroutine) and AssetBundle (holds no assets).
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient client = new HttpClient();
+		readonly bool wantsBundle;
+		volatile bool done;
+		byte[] data = new byte[0];
+		string failure;
+		AssetBundle bundle;
+
+		public string url { get; private set; }
+		public bool isDone { get { return done; } }
+		public override bool keepWaiting { get { return !done; } }
+		public string error { get { return done ? failure : null; } }
+		public byte[] bytes { get { return done ? data : new byte[0]; } }
+		public string text { get { return done ? Encoding.UTF8.GetString(data).TrimStart('\uFEFF') : ""; } }
+		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		// A bundle downloaded without error opens as an empty AssetBundle.
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (!done || failure != null || !wantsBundle) return null;
+				return bundle ?? (bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath) });
+			}
+		}
+
+		public WWW(string url) : this(url, false) { }
+		WWW(string url, bool bundle)
+		{
+			this.url = url;
+			wantsBundle = bundle;
+			Task.Run(() => Fetch(url));
+		}
+
+		async Task Fetch(string address)
+		{
+			try
+			{
+				Uri uri = new Uri(address);
+				if (uri.IsFile) data = File.ReadAllBytes(uri.LocalPath);
+				else
+				{
+					using (HttpResponseMessage r = await client.GetAsync(uri).ConfigureAwait(false))
+					{
+						data = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+						if (!r.IsSuccessStatusCode) failure = (int)r.StatusCode + " " + r.ReasonPhrase;
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				failure = e.InnerException != null ? e.InnerException.Message : e.Message;
+			}
+			done = true;
+		}
+
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url, true); }
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+		public void Dispose() { }
+	}
+
+	public class AssetBundle : Object
+	{
+		public static AssetBundle LoadFromFile(string path) { return null; }
+		public Object Load(string name, Type type) { return null; }
+		public void Unload(bool unloadAllLoadedObjects) { }
+	}
+}

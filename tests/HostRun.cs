@@ -1,0 +1,36 @@
+// Runs the host as a player starts it: a separate process, commands on standard input, output read back.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+static class HostRun
+{
+	/// A fresh folder for a player's saved data.
+	public static string NewDataDir()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	/// Starts the host with the given saved-data folder, types the commands, and returns standard output and error.
+	public static (string output, string errors) Run(string dataDir, params string[] commands)
+	{
+		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+			WorkingDirectory = AppContext.BaseDirectory
+		};
+		start.Environment["GAME_DATA_DIR"] = dataDir;
+		start.Environment.Remove("GAME_SERVER_URL");
+		using (Process p = Process.Start(start))
+		{
+			var errors = p.StandardError.ReadToEndAsync();
+			var output = p.StandardOutput.ReadToEndAsync();
+			foreach (string c in commands) p.StandardInput.WriteLine(c);
+			p.StandardInput.Close();
+			if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException("the host did not quit"); }
+			return (output.Result, errors.Result);
+		}
+	}
+}
