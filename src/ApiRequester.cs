@@ -99,7 +99,7 @@ public class ApiRequester
 		{
 			Debug.Log("Server " + method + " " + url + (json == null ? string.Empty : " " + json));
 		}
-		Task.Run(async () =>
+		Task request = Task.Run(async () =>
 		{
 			Dictionary<string, object> result = null;
 			for (int attempt = 0; attempt < attempts && result == null; attempt++)
@@ -111,6 +111,8 @@ public class ApiRequester
 				replies.Enqueue(() => callback(path, result));
 			}
 		});
+		// The frame loop waits for the request, so replies arrive at the same frame on any machine.
+		Engine.Track(request);
 	}
 
 	private async Task<Dictionary<string, object>> Request(HttpMethod method, string url, string json)

@@ -1,21 +1,14 @@
-using System;
 using pririto.plugins;
 
 /// <summary>
-/// Keeps the player's local reminders planned: when the app goes to the background (and once the
-/// first server reply has come) the daily reminders and the new-machine notices are scheduled,
-/// each at most once a day.
+/// Keeps the player's local reminders planned: when the app goes to the background the daily
+/// reminders and the new-machine notices are scheduled, each at most once a day.
 /// </summary>
 public class LocalNotificationsComponent : AppComponent
 {
 	public LocalNotificationsComponent(string gameName, string gameObjectName) : base(gameName, gameObjectName)
 	{
 		componentName = "LocalNotificationsComponent";
-	}
-
-	public override void onInitialServerUpdate()
-	{
-		Schedule();
 	}
 
 	public override void onApplicationPause(bool pauseStatus)
@@ -33,13 +26,6 @@ public class LocalNotificationsComponent : AppComponent
 			return;
 		}
 		ScheduleNotificationManager.scheduleLocalNotifications(NotificationType.DAILY_REMINDER);
-		try
-		{
-			ScheduleNotificationManager.scheduleMachineNotifications();
-		}
-		catch (Exception e)
-		{
-			D.LogClientError("LocalNotificationsComponent: machine notices not scheduled: " + e.Message);
-		}
+		ScheduleNotificationManager.scheduleMachineNotifications();
 	}
 }

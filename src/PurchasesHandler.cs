@@ -170,8 +170,16 @@ public class PurchasesHandler
 				l.Key(native);
 			}
 		}
-		StoreController.HandlePurchased(purchase);
 		DefaultHandler<ServerHandler>.Instance.RequestDataFlush(false);
+		// The store shows the receipts; it is brought up when the purchase came from elsewhere.
+		if (StoreController.GetInstance() != null)
+		{
+			StoreController.HandlePurchased(purchase);
+		}
+		else
+		{
+			D.LogClientError("PurchasesHandler: no store to show the receipt of " + purchase.Id);
+		}
 	}
 
 	private void OnPurchaseCancelled(string error)
@@ -190,7 +198,10 @@ public class PurchasesHandler
 				l.Value(native);
 			}
 		}
-		StoreController.HandlePurchaseFailed(ref purchase);
+		if (MonoSingleton<StoreController>.Instance != null)
+		{
+			StoreController.HandlePurchaseFailed(ref purchase);
+		}
 		NotificationCenter.DefaultCenter.PostNotification(null, "OnPurchaseFailed");
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for MiniJSON: parses into Dictionary<string,object>/List<object>/string/long/double/bool/null and writes the same back, via System.Text.Json.
+// Stand-in for MiniJSON: parses into Dictionary<string,object>/List<object>/string/int or long/double/bool/null and writes the same back, via System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,8 +49,9 @@ namespace MiniJSON
 					return element.GetString();
 				case JsonValueKind.Number:
 					string raw = element.GetRawText();
+					// The game casts whole numbers straight to int, so those that fit come back as int.
 					if (raw.IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && element.TryGetInt64(out long l))
-						return l;
+						return l >= int.MinValue && l <= int.MaxValue ? (object)(int)l : l;
 					return element.GetDouble();
 				case JsonValueKind.True:
 					return true;
