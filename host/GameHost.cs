@@ -42,13 +42,17 @@ public static class GameHost
 		if (server != null) { server.Stop(); server = null; Environment.SetEnvironmentVariable("GAME_SERVER_URL", null); }
 	}
 
-	/// A scene named X_MainMenu or X_Game is built from MainMenu.scene or Game.scene; any other from its own name.
+	/// A scene named X_MainMenu or X_Game is built from MainMenu.scene or Game.scene, any other from its own name,
+	/// each with the parts in files beside it named like MainMenu.Part.scene.
 	static void BuildScene(string name)
 	{
-		string file = Path.Combine(ScenesFolder, name + ".scene");
-		if (!File.Exists(file)) file = Path.Combine(ScenesFolder, name.Substring(name.LastIndexOf('_') + 1) + ".scene");
-		if (!File.Exists(file)) { UnityEngine.Debug.LogError("The host has no scene " + name); return; }
-		Engine.BuildScene(File.ReadAllLines(file));
+		string scene = name;
+		if (!File.Exists(Path.Combine(ScenesFolder, scene + ".scene"))) scene = name.Substring(name.LastIndexOf('_') + 1);
+		if (!File.Exists(Path.Combine(ScenesFolder, scene + ".scene"))) { UnityEngine.Debug.LogError("The host has no scene " + name); return; }
+		var lines = new List<string>(File.ReadAllLines(Path.Combine(ScenesFolder, scene + ".scene")));
+		foreach (string part in Directory.GetFiles(ScenesFolder, scene + ".*.scene").OrderBy(f => f, StringComparer.Ordinal))
+			lines.AddRange(File.ReadAllLines(part));
+		Engine.BuildScene(lines.ToArray());
 	}
 
 	/// Carries out one typed command and writes what it shows; returns false on quit.

@@ -10,7 +10,7 @@ using System.Threading;
 
 namespace GameServer
 {
-	public class Server
+	public partial class Server
 	{
 		readonly object gate = new object();
 		readonly Dictionary<string, Dictionary<string, object>> players = new Dictionary<string, Dictionary<string, object>>();
