@@ -14,7 +14,10 @@ static class HostRun
 	}
 
 	/// Starts the host with the given saved-data folder, types the commands, and returns standard output and error.
-	public static (string output, string errors) Run(string dataDir, params string[] commands)
+	public static (string output, string errors) Run(string dataDir, params string[] commands) { return RunWith(dataDir, null, commands); }
+
+	/// The same against the server at the given address, instead of the stand-in the host starts.
+	public static (string output, string errors) RunWith(string dataDir, string serverUrl, params string[] commands)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
 		{
@@ -23,6 +26,7 @@ static class HostRun
 		};
 		start.Environment["GAME_DATA_DIR"] = dataDir;
 		start.Environment.Remove("GAME_SERVER_URL");
+		if (serverUrl != null) start.Environment["GAME_SERVER_URL"] = serverUrl;
 		using (Process p = Process.Start(start))
 		{
 			var errors = p.StandardError.ReadToEndAsync();
