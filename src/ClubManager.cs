@@ -87,6 +87,7 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 		Dictionary<string, object> body = new Dictionary<string, object>();
 		body.Add("points", points);
 		body.Add("condition", condition.ToString());
+		body.Add("player_id", App.Player.id);
 		App.ApiRequester.DoPost(ClubsRoute + "/" + Uri.EscapeDataString(userClubInfo.publicId) + "/contributions", body, null);
 	}
 
@@ -250,6 +251,7 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 		}
 		Dictionary<string, object> body = new Dictionary<string, object>();
 		body.Add("message", message);
+		body.Add("player_id", App.Player.id);
 		App.ApiRequester.DoPost(ClubsRoute + "/" + Uri.EscapeDataString(clubPublicId) + "/posts", body, (method, response) =>
 		{
 			bool success = response != null;

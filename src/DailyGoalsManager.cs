@@ -477,6 +477,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 		}
 
 		initialized = true;
+		DailyGoalsUIManager.Instance.Init(true);
 	}
 
 	private bool RefreshTasks()

@@ -42,6 +42,10 @@ public static class FacebookPlugin
 					TaskCompleted(TASK_LOGIN);
 					GetBasicInfo();
 				}
+				else
+				{
+					ErrorPopup.ShowErrorPopup(Localization.Localize("facebook_connect_failed", "Facebook Connect Failed"), result.Error ?? string.Empty);
+				}
 			});
 		}
 		else

@@ -130,6 +130,7 @@ public class Game : MonoBehaviour
 		}
 		
 		lastSceneLoaded = Application.loadedLevelName;
+		levelName = LevelManager.currentLevelName;
 		
 		GameColorTheme.LoadGameColorTheme(SlotsApp.game.ToString());
 		

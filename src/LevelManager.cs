@@ -14,7 +14,7 @@ public class LevelManager : MonoBehaviour
 
 	/// <summary>The selected level; null until one is set.</summary>
 	public static LevelDefinition CurrentLevel { get; private set; }
-	/// <summary>The level that was current before the last launch.</summary>
+	/// <summary>The level last played: the one current before a launch, and the machine's own once its scene is in place.</summary>
 	public static LevelDefinition LastLevel { get; private set; }
 	public static string previousLevelPlayed = string.Empty;
 
@@ -40,6 +40,14 @@ public class LevelManager : MonoBehaviour
 		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+	}
+
+	void OnLevelWasLoaded(int level)
+	{
+		if (CurrentLevel != null && Application.loadedLevelName.EndsWith("_Game"))
+		{
+			LastLevel = CurrentLevel;
+		}
 	}
 
 	void OnDestroy()

@@ -118,6 +118,8 @@ public class PurchasesHandler
 		{
 			return false;
 		}
+		// Callers send a model that names only the package; its prices and rewards come from the package list.
+		purchase.CompleteFrom(PackagesManager.GetPackageById(purchase.Id));
 		pending = purchase;
 		StoreKitBinding.purchaseProduct(purchase.Id, 1);
 		return true;
@@ -162,7 +164,9 @@ public class PurchasesHandler
 			D.LogClientError("PurchasesHandler: the store reported " + transaction.productIdentifier + ", which was not being bought");
 			return;
 		}
-		CreditPurchase(ref purchase);
+		// The receipt's tallies start from the values before the purchase.
+		StoreViewUI.GetInstance().UpdateUIPrePurchase();
+		CreditPurchase(ref purchase, native);
 		foreach (KeyValuePair<Action<NativePurchase>, Action<NativePurchase>> l in listeners.ToArray())
 		{
 			if (l.Key != null)
@@ -198,6 +202,12 @@ public class PurchasesHandler
 				l.Value(native);
 			}
 		}
+		DefaultHandler<TimedSalesHandler>.Instance.HandlePurchaseFailed(ref purchase);
+		DefaultHandler<MultiplierWheelPurchaseHandler>.Instance.HandlePurchaseFailed();
+		if (MonoSingleton<SpecialPurchaseManager>.Instance != null)
+		{
+			MonoSingleton<SpecialPurchaseManager>.Instance.ErrorInPurchase(error);
+		}
 		if (MonoSingleton<StoreController>.Instance != null)
 		{
 			StoreController.HandlePurchaseFailed(ref purchase);
@@ -212,13 +222,23 @@ public class PurchasesHandler
 	}
 
 	/// <summary>
-	/// Gives the player what was paid for and records the purchase on the player.
+	/// Gives the player what was paid for, through the game's purchase handlers in turn (special packages, VIP bonus and points,
+	/// rebuy bonus, sale, scratch card, club points, timed sale, multiplier wheel, idol bonus),
+	/// and records the purchase on the player.
 	/// </summary>
-	private static void CreditPurchase(ref PurchaseModel purchase)
+	private static void CreditPurchase(ref PurchaseModel purchase, NativePurchase native)
 	{
 		Player player = App.Player;
 		player.AddCredits(purchase.Credits);
+		// A special package's handler grants it and may set what the VIP bonus and the Vault make of it.
+		if (purchase.PurchaseType == Consumable.special && MonoSingleton<SpecialPurchaseManager>.Instance != null)
+		{
+			MonoSingleton<SpecialPurchaseManager>.Instance.HandlePurchased(ref purchase);
+		}
 		DefaultHandler<VipHandler>.Instance.ProcessPurchase(ref purchase);
+		// The rebuy window runs from the previous purchase, so it is read before this one is recorded.
+		DefaultHandler<RebuyBonusHandler>.Instance.ProcessPurchase(ref purchase);
+		DefaultHandler<SalesHandler>.Instance.ProcessPurchase(ref purchase);
 
 		player.MaxItemPurchased = purchase.Id;
 		player.LastItemPurchased = purchase.Id;
@@ -227,8 +247,13 @@ public class PurchasesHandler
 		player.TotalRevenue += (int)(purchase.SalePrice * 100);
 		player.LastPurchasePrice = purchase.SalePrice;
 		player.NumPurchase++;
-		player.SaveState();
 
-		App.Tracker.track(Events.TRANSACTION, new Dictionary<string, object> { { "sku", purchase.Id }, { "price", purchase.SalePrice } }, true);
+		ScratchCardHandler.Instance.ProcessPurchase(ref purchase);
+		ClubsBonusHandler.Instance.ProcessPurchase(ref purchase);
+		DefaultHandler<TimedSalesHandler>.Instance.ProcessPurchase(ref purchase, ref native);
+		DefaultHandler<MultiplierWheelPurchaseHandler>.Instance.ProcessPurchase(ref purchase);
+		PharaohsIdolBonusReceipt.ProcessPurchase(ref purchase);
+		player.SaveState();
+		DefaultHandler<TrackingHandler>.Instance.ProcessPurchase(purchase, native);
 	}
 }

@@ -9,6 +9,7 @@ public class ServerMessageController : OnDataReadySubscriber
     {
         // Messages are checked before the base class's data-ready handling runs.
         TryRetrieveMessages();
+        NewsFlash.DataReady();
         base.DoOnDataReady();
     }
 

@@ -170,6 +170,7 @@ public class StoreController : MonoSingleton<StoreController> {
 		string message;
 
 		switch (preference) {
+				case PackagePreference.LAST_PURCHASE:
 				case PackagePreference.Undefined:{
 					displayedPackages = PullNearestPackagesFromList(packages, Mathf.Max(App.Player.LastPurchasePrice, minimumPreferredPurchase), numPackagesToGet);
 					break;

@@ -93,6 +93,7 @@ namespace GameServer
 				string body;
 				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
 				Dictionary<string, object> sent = string.IsNullOrWhiteSpace(body) ? new Dictionary<string, object>() : Plain(JsonDocument.Parse(body).RootElement) as Dictionary<string, object>;
+				if (sent != null) foreach (string key in context.Request.QueryString.AllKeys) if (key != null && !sent.ContainsKey(key)) sent[key] = context.Request.QueryString[key];
 				string method = context.Request.HttpMethod;
 				string[] path = context.Request.Url.AbsolutePath.Trim('/').Split('/').Select(Uri.UnescapeDataString).ToArray();
 				lock (gate)
@@ -116,6 +117,7 @@ namespace GameServer
 
 		object Route(string method, string[] path, Dictionary<string, object> sent, ref int status)
 		{
+			if (path.Length >= 3 && path[0] == "social") return Social(method, path, sent, ref status);
 			if (path.Length >= 2 && path[0] == "api")
 			{
 				switch (path[1])
@@ -129,6 +131,10 @@ namespace GameServer
 					case "byoc_tournaments":
 						if (method == "GET") return new Dictionary<string, object> { { "success", TournamentDefinitions.Count > 0 }, { "tournaments", TournamentDefinitions } };
 						break;
+					case "clubs":
+						return Clubs(method, path, sent, ref status);
+					case "content":
+						return Content(method, path, ref status);
 					case "subscriptions":
 						if (method == "POST" && path.Length == 2) return ValidateSubscription(sent);
 						if (method == "PUT" && path.Length == 3) return CollectSubscription(path[2]);
@@ -198,6 +204,7 @@ namespace GameServer
 
 		Dictionary<string, object> Reply(string id, Dictionary<string, object> player)
 		{
+			TellBroadcasts(id);
 			Dictionary<string, object> reply = new Dictionary<string, object>
 			{
 				{ "player", player },

@@ -53,7 +53,14 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindAll(type, false).ToArray(); }
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			Object[] found = Engine.FindAll(type, false).ToArray();
+			if (!typeof(Object).IsAssignableFrom(type)) return found;
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T), false).Cast<T>().ToArray(); }
 	}
 }

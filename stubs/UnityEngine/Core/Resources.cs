@@ -117,7 +117,7 @@ namespace UnityEngine
 		{
 			string k = Key(folder);
 			return Index.Keys.Where(p => k.Length == 0 || p.StartsWith(k + "/")).OrderBy(p => p)
-				.Select(p => Read(Index[p], p, type)).Where(o => o != null && type.IsInstanceOfType(o)).ToArray();
+				.Select(p => Read(Index[p], Path.GetFileNameWithoutExtension(Index[p][0]), type)).Where(o => o != null && type.IsInstanceOfType(o)).ToArray();
 		}
 		public static T[] LoadAll<T>(string folder) where T : Object { return LoadAll(folder, typeof(T)).Cast<T>().ToArray(); }
 

@@ -1,0 +1,166 @@
+// The server stand-in's clubs and social side: clubs, their members, points and wall posts, players' profiles, walls and blocks, kept in memory and built from what players sent.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		public const int ClubSize = 30;
+
+		class Club
+		{
+			public string id, name;
+			public readonly List<string> members = new List<string>();
+			public readonly Dictionary<string, decimal> points = new Dictionary<string, decimal>();
+			public readonly List<Dictionary<string, object>> posts = new List<Dictionary<string, object>>();
+			public decimal Score { get { return points.Values.Sum(); } }
+		}
+
+		readonly List<Club> clubs = new List<Club>();
+
+		static string Text(Dictionary<string, object> sent, string key)
+		{
+			return sent.TryGetValue(key, out object v) && v != null ? Convert.ToString(v, CultureInfo.InvariantCulture) : null;
+		}
+
+		Club ClubOf(string playerId)
+		{
+			return playerId == null ? null : clubs.FirstOrDefault(c => c.members.Contains(playerId));
+		}
+
+		string NameOf(string playerId)
+		{
+			return players.TryGetValue(playerId, out Dictionary<string, object> p) && p.TryGetValue("profile_name", out object n) && !string.IsNullOrEmpty(n as string) ? (string)n : playerId;
+		}
+
+		object Clubs(string method, string[] path, Dictionary<string, object> sent, ref int status)
+		{
+			string me = Text(sent, "player_id");
+			if (me == null || !players.ContainsKey(me)) { status = 403; return new Dictionary<string, object> { { "error", "unknown player" } }; }
+			if (method == "GET" && path.Length == 3 && path[2] == "mine") return MyClub(me);
+			if (method == "GET" && path.Length == 3 && path[2] == "leaderboards")
+				return new Dictionary<string, object> { { "current", Ranked().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.Score } }).ToList() }, { "previous", new List<object>() } };
+			Club club = path.Length >= 3 ? clubs.FirstOrDefault(c => c.id == path[2]) : null;
+			if (club == null) { status = 404; return new Dictionary<string, object> { { "error", "no such club" } }; }
+			if (method == "GET" && path.Length == 3) return new Dictionary<string, object> { { "club", ClubData(club, me) } };
+			if (method == "POST" && path.Length == 4 && path[3] == "join")
+			{
+				if (club.members.Contains(me)) return new Dictionary<string, object> { { "club", ClubData(club, me) } };
+				if (club.members.Count >= ClubSize) { status = 409; return new Dictionary<string, object> { { "error", "the club is full" } }; }
+				Club old = ClubOf(me);
+				if (old != null) { old.members.Remove(me); old.points.Remove(me); }
+				club.members.Add(me);
+				clubs.RemoveAll(c => c.members.Count == 0);
+				return new Dictionary<string, object> { { "club", ClubData(club, me) } };
+			}
+			if (!club.members.Contains(me)) { status = 403; return new Dictionary<string, object> { { "error", "not a member" } }; }
+			if (method == "POST" && path.Length == 4 && path[3] == "contributions")
+			{
+				decimal points = Convert.ToDecimal(sent.TryGetValue("points", out object p) ? p : 0, CultureInfo.InvariantCulture);
+				if (points <= 0) { status = 400; return new Dictionary<string, object> { { "error", "points must be positive" } }; }
+				club.points[me] = (club.points.TryGetValue(me, out decimal had) ? had : 0) + points;
+				return new Dictionary<string, object> { { "club", ClubData(club, me) } };
+			}
+			if (method == "POST" && path.Length == 4 && path[3] == "posts")
+			{
+				string message = (Text(sent, "message") ?? "").Trim();
+				if (message.Length == 0) { status = 400; return new Dictionary<string, object> { { "error", "empty message" } }; }
+				club.posts.Add(new Dictionary<string, object> { { "poster", me }, { "name", NameOf(me) }, { "message", message }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() } });
+				return new Dictionary<string, object> { { "club_posts", club.posts.Select(x => (object)new Dictionary<string, object>(x)).ToList() } };
+			}
+			status = 404;
+			return new Dictionary<string, object> { { "error", "no club route" } };
+		}
+
+		readonly Dictionary<string, List<Dictionary<string, object>>> walls = new Dictionary<string, List<Dictionary<string, object>>>();
+		readonly Dictionary<string, HashSet<string>> blocks = new Dictionary<string, HashSet<string>>();
+
+		// The social routes: /social/<object>/<member id, or "me" for the asker>[/delete].
+		object Social(string method, string[] path, Dictionary<string, object> sent, ref int status)
+		{
+			string me = Text(sent, "player_id");
+			if (me == null || !players.ContainsKey(me)) { status = 403; return new Dictionary<string, object> { { "error", "unknown player" } }; }
+			string who = path[2] == "me" ? me : path[2];
+			if (!players.ContainsKey(who)) { status = 404; return new Dictionary<string, object> { { "error", "no such player" } }; }
+			bool delete = path.Length == 4 && path[3] == "delete";
+			if (!blocks.TryGetValue(me, out HashSet<string> blocked)) blocks[me] = blocked = new HashSet<string>();
+			switch (path[1])
+			{
+				case "profile":
+					if (method == "GET") return new Dictionary<string, object> { { "profile", Profile(who, me) } };
+					break;
+				case "wall_post":
+					if (method != "POST") break;
+					List<Dictionary<string, object>> wall = List(walls, who);
+					if (delete) wall.RemoveAll(p => p["poster"] as string == me && Convert.ToInt64(p["timestamp"]) == Convert.ToInt64(sent.TryGetValue("timestamp", out object t) ? t : -1L));
+					else
+					{
+						string message = (Text(sent, "message") ?? "").Trim();
+						if (message.Length == 0) { status = 400; return new Dictionary<string, object> { { "error", "empty message" } }; }
+						wall.Add(new Dictionary<string, object> { { "poster", me }, { "name", NameOf(me) }, { "message", message }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() } });
+					}
+					return new Dictionary<string, object> { { "profile", Profile(who, me) } };
+				case "online":
+					if (method != "GET") break;
+					DateTime since = DateTime.UtcNow.AddMinutes(-10);
+					List<object> online = players.Where(p => p.Key != me && !blocked.Contains(p.Key) && p.Value.TryGetValue("updated_at", out object at) && DateTime.Parse((string)at, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) > since)
+						.Select(p => (object)new Dictionary<string, object> { { "m_id", p.Key }, { "name", NameOf(p.Key) } }).ToList();
+					return new Dictionary<string, object> { { "members", online }, { "count", online.Count } };
+				case "blocked":
+					if (method != "POST" || who == me) break;
+					if (delete) blocked.Remove(who); else blocked.Add(who);
+					return new Dictionary<string, object> { { "profile", Profile(me, me) } };
+			}
+			status = 404;
+			return new Dictionary<string, object> { { "error", "no social route" } };
+		}
+
+		Dictionary<string, object> Profile(string who, string me)
+		{
+			Dictionary<string, object> p = players[who];
+			return new Dictionary<string, object>
+			{
+				{ "m_id", who }, { "name", NameOf(who) }, { "me", who == me }, { "level", p.TryGetValue("level", out object l) ? l : 1 },
+				{ "experience", p.TryGetValue("experience_bind", out object x) ? x : "0" }, { "location", p.TryGetValue("profile_location", out object loc) ? loc : "" },
+				{ "wall_posts", List(walls, who).Select(w => (object)new Dictionary<string, object>(w)).ToList() },
+				{ "blocked", (blocks.TryGetValue(who, out HashSet<string> b) ? b : new HashSet<string>()).Select(m => (object)new Dictionary<string, object> { { "m_id", m }, { "name", NameOf(m) } }).ToList() },
+				{ "friends", new List<object>() }, { "followers", new List<object>() }, { "following", new List<object>() }
+			};
+		}
+
+		// A player without a club is placed in the first club with room, or a new club is made for them.
+		object MyClub(string me)
+		{
+			Club club = ClubOf(me);
+			if (club == null)
+			{
+				club = clubs.FirstOrDefault(c => c.members.Count < ClubSize);
+				if (club == null) clubs.Add(club = new Club { id = "club-" + (clubs.Count + 1), name = NameOf(me) + "'s Club" });
+				club.members.Add(me);
+			}
+			DateTime now = DateTime.UtcNow;
+			return new Dictionary<string, object> { { "club", ClubData(club, me) }, { "rewards", 0 }, { "seconds_left", (int)(now.Date.AddDays(1) - now).TotalSeconds } };
+		}
+
+		List<Club> Ranked()
+		{
+			return clubs.OrderByDescending(c => c.Score).ThenBy(c => c.id, StringComparer.Ordinal).ToList();
+		}
+
+		Dictionary<string, object> ClubData(Club club, string me)
+		{
+			List<object> members = club.members.OrderByDescending(m => club.points.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
+			{
+				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (club.points.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) }, { "previous_contribution", 0 }
+			}).ToList();
+			return new Dictionary<string, object>
+			{
+				{ "public_id", club.id }, { "name", club.name }, { "score", club.Score }, { "previous_score", 0 }, { "leaderboard_rank", Ranked().IndexOf(club) + 1 },
+				{ "vacancies", ClubSize - club.members.Count }, { "members", members }, { "club_posts", club.posts.Select(x => (object)new Dictionary<string, object>(x)).ToList() }
+			};
+		}
+	}
+}

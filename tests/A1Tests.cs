@@ -1,0 +1,113 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Area A1, lobby and machine choice: each job as a player reaches it from the start command.
+public class A1Tests
+{
+	const string Tile = "Lobby UI/Machine Slider/Grid/MachineDisplayRoot_";
+
+	/// The output of each show, in order.
+	static string[] Shows(string output)
+	{
+		return output.Split("scene: ").Skip(1).ToArray();
+	}
+
+	/// A player who has played before, with the given saved values in place of the new player's.
+	static string PreparedPlayer(int level, int vipPoints)
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		string prefs = File.ReadAllText(file)
+			.Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]")
+			.Replace("\"player_vip_points\":[\"i\",0]", "\"player_vip_points\":[\"i\"," + vipPoints + "]");
+		File.WriteAllText(file, prefs);
+		return data;
+	}
+
+	[Fact]
+	public void NewPlayerLobbyShowsATileForEachMachineWithItsLock()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "quit");
+		string lobby = Shows(run.output)[0];
+		Assert.StartsWith("Classic_MainMenu", lobby);
+		foreach (string machine in new[] { "ReelsOne", "Stacked", "BlazingSevens", "FiveStar", "Knight", "Pyramid" })
+			Assert.Contains("sprite " + Tile + machine + "/Logo = " + machine, lobby);
+		Assert.DoesNotContain(Tile + "ReelsOne/Banner", lobby);
+		Assert.Contains("label " + Tile + "BlazingSevens/Banner/UnlockLevel = \"5\"", lobby);
+		Assert.Contains("sprite " + Tile + "BlazingSevens/LockSquare/Locked", lobby);
+		Assert.Contains("sprite " + Tile + "FiveStar/VipLockSquare", lobby);
+		Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate = \"2099-01-01\"", lobby);
+		Assert.DoesNotContain("   at Machine", run.errors);
+	}
+
+	[Fact]
+	public void TappingAnOpenTileLoadsItsMachineThroughTheTransition()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "tap MachineDisplayRoot_Stacked", "wait 0.5", "show", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
+		Assert.StartsWith("Classic_MainMenu", shows[1]);
+		Assert.Contains("sprite TransitionUI (instanced)/MenuToGame/Logo/machineSprite = Stacked", shows[1]);
+		Assert.StartsWith("Classic_Game", shows[2]);
+		Assert.Contains("sprite UI Root/Logo/machineSprite = Stacked", shows[2]);
+		Assert.Contains(credits, shows[2]);
+	}
+
+	[Fact]
+	public void TappingLockedTilesShowsWhatTheLockAsksAndLoadsNothing()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_BlazingSevens", "wait 2", "tap MachineDisplayRoot_Knight", "wait 2",
+			"show", "tap MachineDisplayRoot_FiveStar", "wait 1", "show", "quit");
+		string[] shows = Shows(run.output);
+		Assert.StartsWith("Classic_MainMenu", shows[0]);
+		Assert.Contains("label " + Tile + "BlazingSevens/Banner/UnlockLevel = \"5\"", shows[0]);
+		Assert.DoesNotContain("VipLockedMachine", shows[0]);
+		Assert.StartsWith("Classic_MainMenu", shows[1]);
+		Assert.Contains("Windows/VipLockedMachine/VipLevel = \"2\"", shows[1]);
+		Assert.DoesNotContain("Classic_MainMenu -> Classic_Game", run.errors);
+	}
+
+	[Fact]
+	public void BackButtonInAMachineReturnsToTheLobbyWithCreditsKept()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 3", "show", "tap Back", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		Assert.StartsWith("Classic_Game", shows[0]);
+		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
+		Assert.StartsWith("Classic_MainMenu", shows[1]);
+		Assert.Contains(credits, shows[1]);
+		Assert.Contains("sprite " + Tile + "ReelsOne/Logo = ReelsOne", shows[1]);
+	}
+
+	[Fact]
+	public void PlayerWithHigherLevelsFindsThoseLocksOpenAndPlaysBehindThem()
+	{
+		string data = PreparedPlayer(10, 100000);
+		var run = HostRun.Run(data, "wait 1", "show", "tap MachineDisplayRoot_BlazingSevens", "wait 3", "show", "tap Back", "wait 3",
+			"tap MachineDisplayRoot_FiveStar", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		Assert.Contains("sprite " + Tile + "BlazingSevens/Logo = BlazingSevens", shows[0]);
+		Assert.DoesNotContain(Tile + "BlazingSevens/Banner", shows[0]);
+		Assert.DoesNotContain(Tile + "FiveStar/VipLockSquare", shows[0]);
+		Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate = \"2099-01-01\"", shows[0]);
+		Assert.StartsWith("Classic_Game", shows[1]);
+		Assert.Contains("sprite UI Root/Logo/machineSprite = BlazingSevens", shows[1]);
+		Assert.StartsWith("Classic_Game", shows[2]);
+		Assert.Contains("sprite UI Root/Logo/machineSprite = FiveStar", shows[2]);
+	}
+
+	[Fact]
+	public void DownloadOnlyMachineIsFetchedFromTheConfiguredServerAndThenPlays()
+	{
+		string data = HostRun.NewDataDir();
+		var run = HostRun.Run(data, "wait 1", "show", "tap MachineDisplayRoot_Pyramid", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		Assert.DoesNotContain(Tile + "Pyramid/ComingSoon", shows[0]);
+		Assert.StartsWith("Classic_Game", shows[1]);
+		Assert.Contains("sprite UI Root/Logo/machineSprite = Pyramid", shows[1]);
+		Assert.DoesNotContain("content-host", run.errors);
+		Assert.DoesNotContain("dlc_error", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+	}
+}

@@ -1,0 +1,150 @@
+// Area A4: daily bonuses and goals, run through the host as a player reaches them.
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+public class A4Tests
+{
+	const string Popup = "Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup";
+
+	// A player saved by one start, with the last daily collect moved to the given hours ago.
+	static string PlayerCollectedHoursAgo(double hours, string happyHour = null)
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss"));
+		if (happyHour != null) prefs["current_happy_hour"] = new JsonArray("s", "{\"id\":\"" + happyHour + "\",\"starting\":\"" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "\"}");
+		File.WriteAllText(file, prefs.ToJsonString());
+		return data;
+	}
+
+	[Fact]
+	public void LoginBonusShowsOnTheFirstStartAndCollectCreditsIt()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "show", "tap Collect", "wait 6", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("windows: " + Popup, shows[1]);
+		Assert.Contains("label " + Popup + "/LoginBonusGroup/LoginGroup/Amount = \"400\"", shows[1]);
+		Assert.Contains("label " + Popup + "/Total = \"400\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[1]);
+		Assert.Contains("windows: none", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[2]);
+		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", shows[2]);
+		Assert.Contains("Choose a machine for your 5 bonus spins", shows[2]);
+		Assert.DoesNotContain("at LoginBonusPopup", run.errors);
+	}
+
+	[Fact]
+	public void DailyBonusCollectedEarlyIsRefusedAndTheCountdownShows()
+	{
+		var run = HostRun.Run(PlayerCollectedHoursAgo(1), "wait 3", "show", "tap DailyBonus", "wait 2", "show", "tap Collect", "tap Continue", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("windows: none", shows[1]);
+		Assert.Contains("label DailyBonus/Timer = \"READY IN: 2:59:", shows[1]);
+		Assert.Contains("windows: " + Popup, shows[2]);
+		Assert.Contains("label " + Popup + "/LoginBonusGroup/Timer = \"READY IN: 2:59:", shows[2]);
+		Assert.Contains("label " + Popup + "/Total = \"0\"", shows[2]);
+		Assert.Contains("no active object Collect", run.output);
+		Assert.Contains("windows: none", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[3]);
+	}
+
+	[Fact]
+	public void DailyBonusDueOnAReturnIsPaidOnceAndAHappyHourOutsideItsGameDoesNotDoubleIt()
+	{
+		string data = PlayerCollectedHoursAgo(5, "2x_bonus_collect");
+		var run = HostRun.Run(data, "wait 3", "show", "tap Collect", "wait 6", "quit");
+		Assert.Contains("label " + Popup + "/Total = \"400\"", run.output);
+		Assert.DoesNotContain("Valentines/Popup", run.output);
+		var again = HostRun.Run(data, "wait 3", "show", "quit");
+		Assert.Contains("windows: none", again.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", again.output);
+		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", again.output);
+	}
+
+	[Fact]
+	public void WelcomeGreetsOncePerVisitAndSaysWelcomeBackOnTheNext()
+	{
+		string data = HostRun.NewDataDir();
+		var first = HostRun.Run(data, "show", "wait 6", "show", "quit");
+		string[] shows = first.output.Split("scene:");
+		Assert.Contains("label Welcome/Message = \"Welcome!\"", shows[1]);
+		Assert.DoesNotContain("label Welcome/Message", shows[2]);
+		var second = HostRun.Run(data, "show", "quit");
+		Assert.Contains("label Welcome/Message = \"Welcome back!\"", second.output);
+	}
+
+	[Fact]
+	public void DailyGoalsArePickedTheBonusCollectCompletesOneAndTheWindowShowsIt()
+	{
+		string data = HostRun.NewDataDir();
+		var first = HostRun.Run(data, "wait 3", "tap Collect", "wait 1", "show", "quit");
+		Assert.Contains("/Toasts/DailyGoalsBannerToast/Goal/Index = \"1.\"", first.output);
+		string goals = "Monolith Singleton (self-instantiated)/Windows/DailyGoalsPopup/Tiers";
+		var run = HostRun.Run(data, "wait 6", "tap DailyGoals", "wait 1", "show", "tap DailyGoalTab(Clone)02", "show", "tap Close", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("label DailyGoals/Left = \"2\"", shows[1]);
+		Assert.Contains("sprite DailyGoals/Medal = bronze_medal", shows[1]);
+		Assert.Contains("sprite " + goals + "/Tabs/DailyGoalTab(Clone)00/Left = frame_Tab-selected", shows[1]);
+		Assert.Contains("sprite " + goals + "/Goals/DailyGoalDescription(Clone)/Background = PurpleButton", shows[1]);
+		Assert.Contains("label " + goals + "/Prize/Reward = ", shows[1]);
+		Assert.Contains("sprite " + goals + "/Tabs/DailyGoalTab(Clone)02/Left = frame_Tab-selected", shows[2]);
+		Assert.DoesNotContain("PurpleButton", shows[2]);
+		Assert.Contains("windows: none", shows[3]);
+	}
+
+	[Fact]
+	public void ABronzeGroupFinishedAfterARestartPaysItsCreditsOnce()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "wait 3", "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+		JsonNode goals = JsonNode.Parse(prefs["dg_dailyGoals_data"][1].GetValue<string>());
+		decimal reward = 0;
+		for (int i = 0; i < 3; i++) reward += decimal.Parse(goals["dg_currentgoals"][i]["goal_reward"].GetValue<string>());
+		goals["dg_currentgoals"][1]["goal_completed"] = true;
+		goals["dg_currentgoals"][2]["goal_completed"] = true;
+		prefs["dg_dailyGoals_data"][1] = goals.ToJsonString();
+		File.WriteAllText(file, prefs.ToJsonString());
+		var run = HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "show", "quit");
+		Assert.Contains("/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\"", run.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 + reward).ToString("#,##0") + "\"", run.output);
+		var again = HostRun.Run(data, "wait 3", "show", "quit");
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 + reward).ToString("#,##0") + "\"", again.output);
+	}
+
+	[Fact]
+	public void MoreGamesBonusOpensTheBonusWindowFromItsLevelAndPaysNothingWithNoGameInstalled()
+	{
+		string data = PlayerCollectedHoursAgo(1);
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+		prefs["player_level"] = new JsonArray("i", 8);
+		File.WriteAllText(file, prefs.ToJsonString());
+		var run = HostRun.Run(data, "wait 6", "show", "tap Collect", "tap Continue", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("label " + Popup + "/MoreGames/Installed = \"INSTALL GAMES: 0 / 0\"", shows[1]);
+		Assert.Contains("label " + Popup + "/MoreGames/MoreGamesGroup/Amount = \"0\"", shows[1]);
+		Assert.Contains("label " + Popup + "/Total = \"0\"", shows[1]);
+		Assert.Contains("no active object Collect", run.output);
+		Assert.Contains("windows: none", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
+	}
+
+	[Fact]
+	public void PlayingAMachineCountsTowardsTheDailyGoalToPlayMachines()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap Spin", "wait 6", "quit");
+		var run = HostRun.Run(data, "wait 6", "tap DailyGoals", "wait 1", "show", "quit");
+		string[] texts = Array.FindAll(run.output.Split('\n'), l => l.Contains("/Goals/DailyGoalDescription(Clone)/"));
+		Assert.Equal(9, texts.Length);
+		Assert.Contains("Play any", texts[4]);
+		Assert.True(texts[4].Contains("(1/") || texts[5].EndsWith("PurpleButton"), texts[4]);
+		Assert.EndsWith("PurpleButton", texts[2]);
+	}
+}
