@@ -19,6 +19,11 @@ public class GlobalTournamentStatsUI : MonoBehaviour
 		get { return MonoSingleton<UIBYOCTournamentHandler>.Instance != null ? MonoSingleton<UIBYOCTournamentHandler>.Instance.currentTornament : null; }
 	}
 
+	void Awake()
+	{
+		InstantiatorManager.RegisterInstance("GlobalTournamentStatsUI", this, false, false);
+	}
+
 	public void RefreshUITournament()
 	{
 		BYOCTournament tournament = Tournament;

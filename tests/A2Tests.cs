@@ -103,12 +103,22 @@ public class A2Tests
 	}
 
 	[Fact]
-	public void SpinWithCreditsBelowTheBetIsRefusedAndAsksForCredits()
+	public void SpinWithCreditsBelowTheBetLowersItOrIsRefusedAndAsksForCredits()
 	{
-		var run = HostRun.Run(PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
+		// Below the chosen bet but above the lowest: the spin is played at the highest bet the credits allow.
+		var run = HostRun.Run(PlayerWith(("player_credits", "s", "30")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
+		var screens = Screens(run.output);
+		var spin = SpinsTracked(run.errors).Single();
+		Assert.True(Number(screens[0], TotalBet) > 30m);
+		Assert.Equal(Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
+		Assert.True(Number(screens[1], TotalBet) <= 30m);
+		Assert.Equal(30m - Number(screens[1], TotalBet) + spin.GetProperty("amount_won").GetDecimal(), Number(screens[1], Credits));
+
+		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
+		run = HostRun.Run(PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
 		var screen = Screens(run.output).Single();
+		Assert.Empty(SpinsTracked(run.errors));
 		Assert.Equal(3m, Number(screen, Credits));
-		Assert.Equal(0m, Number(screen, Win));
 		Assert.Contains("OutOfCreditsMessage", run.output + run.errors);
 	}
 

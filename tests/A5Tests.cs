@@ -26,7 +26,7 @@ public class A5Tests
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
 	{
 		string data = HostRun.NewDataDir();
-		var run = HostRun.Run(data, "tap StoreButton", "wait 1", "show", "tap Buy", "wait 1", "show", "tap OK", "wait 1", "show", "tap Close", "wait 2", "show", "quit");
+		var run = HostRun.Run(data, "tap StoreButton", "wait 1", "show", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "show", "tap Store/Close", "wait 2", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Equal(5, shows.Length);
 
@@ -47,6 +47,19 @@ public class A5Tests
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[4]);
 		NoStoreFault(run.errors);
 		Assert.Contains("\"player_credits\":[\"s\",\"600\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+	}
+
+	[Fact]
+	public void StoreOpensFromAMachineButNotWhileTheReelsSpin()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap StoreButton", "wait 1", "show", "tap Store/Close", "wait 2", "tap Spin", "tap StoreButton", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		Assert.StartsWith("Classic_Game", shows[1]);
+		Assert.Contains("windows: " + Store + "Store", shows[1]);
+		Assert.Contains("priceLabel = \"$1.99\"", shows[1]);
+		Assert.Contains("not tappable StoreButton", run.output);
+		Assert.DoesNotContain("StoreRootOnDemand", shows[2]);
+		NoStoreFault(run.errors);
 	}
 
 	[Fact]
@@ -100,7 +113,7 @@ public class A5Tests
 		{
 			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
 			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output);
+			foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output);
 			Assert.Equal(120000m + 240000m + 600m, App.Player.credits);
 			Assert.Equal(915, App.Player.VipPonts);
 			Assert.Equal("slots_classic_credits3", App.Player.LastItemPurchased);
@@ -110,6 +123,12 @@ public class A5Tests
 			GameHost.Execute("wait 1", output);
 			Assert.Equal(0, PlayerPrefs.GetInt("player_restored", 1));
 			Assert.Equal(360600m, App.Player.credits);
+			// A second purchase within a day of the first adds the rebuy bonus: a quarter of the package and its VIP bonus.
+			foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output);
+			string second = output.ToString().Substring(output.ToString().LastIndexOf("scene: "));
+			Assert.Contains("label " + Store + "StoreReceiptConsolidated/Values/Rebuy/Row/Bonus = \"+", second);
+			// The 120,000 package again, with the VIP level 2 bonus (10%), and a quarter of both on top.
+			Assert.Equal(120000m + 12000m + 33000m, App.Player.credits - 360600m);
 		}
 		finally
 		{
@@ -121,6 +140,7 @@ public class A5Tests
 		string receipt = Store + "StoreReceiptConsolidated/";
 		Assert.Contains("label " + receipt + "Receipt/Item/Amount = \"120,000\"", shows[1]);
 		Assert.Contains("label " + Store.Replace("Windows/", "") + "Stats/Credits = \"360,600\"", shows[1]);
+		Assert.DoesNotContain("Rebuy", shows[1]);
 		Assert.Contains("label " + receipt + "VipTotal = \"915\"", shows[2]);
 		Assert.Contains("label " + receipt + "VipBar/levelLabel = \"2\"", shows[2]);
 		Assert.DoesNotContain(receipt, shows[3]);

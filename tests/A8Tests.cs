@@ -126,4 +126,19 @@ public class A8Tests
 			Assert.Equal(shown, run.errors.Contains("Chartboost: interstitial shown at prestitial"));
 		}
 	}
+	[Fact]
+	public void NotificationsSwitchedOffInSettingsScheduleNothingAfterABonus()
+	{
+		string data = ReturningPlayer();
+		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap NotificationsOn", "show", "quit");
+		Assert.Contains("label " + Windows + "SettingsWindow/Notifications/NotificationsOff = \"notifications_off\"", run.output);
+		JsonNode prefs = Prefs(data);
+		Assert.Equal(1, (int)prefs["notifications_off_NOTIFICATION_TYPE_ALL"][1]);
+		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-5).ToString("MM/dd/yyyy HH:mm:ss"));
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+
+		var again = HostRun.Run(data, "wait 3", "tap Collect", "wait 3", "quit");
+		Assert.Contains("Free Credits", again.errors);
+		Assert.DoesNotContain("Local notification", again.errors);
+	}
 }

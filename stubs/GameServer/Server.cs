@@ -129,8 +129,7 @@ namespace GameServer
 						if (method == "PUT" && path.Length == 5 && path[3] == "awards") return CashOut(path[2], path[4]);
 						break;
 					case "byoc_tournaments":
-						if (method == "GET") return new Dictionary<string, object> { { "success", TournamentDefinitions.Count > 0 }, { "tournaments", TournamentDefinitions } };
-						break;
+						return ByocTournaments(method, ref status);
 					case "clubs":
 						return Clubs(method, path, sent, ref status);
 					case "content":

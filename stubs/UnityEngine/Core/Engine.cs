@@ -142,7 +142,7 @@ namespace UnityEngine
 		/// Work off the main thread (a web request) that the next frame waits for, so a run does not depend on the machine's speed.
 		public static void Track(System.Threading.Tasks.Task task) { lock (work) work.Add(task); }
 
-		/// Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end of frame, destruction and scene loads.
+		/// Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, destruction, end of frame, its destruction and scene loads.
 		public static void Step()
 		{
 			System.Threading.Tasks.Task[] running;
@@ -154,9 +154,10 @@ namespace UnityEngine
 			RunStarts();
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live) Call(b, "Update");
 			foreach (MonoBehaviour b in behaviours.ToArray()) RunInvokes(b);
-			foreach (MonoBehaviour b in behaviours.ToArray())
-				foreach (Coroutine c in b.routines.ToArray()) if (!(c.waitFor is WaitForEndOfFrame)) Advance(c);
+			// As Unity does: in the order they yielded, and not again in the frame they yielded in.
+			foreach (Coroutine c in scheduled.ToArray()) if (!(c.waitFor is WaitForEndOfFrame) && c.yieldFrame < Time.frameCount) Advance(c);
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live) Call(b, "LateUpdate");
+			RunDestroys();
 			Coroutine[] eof = endOfFrame.ToArray();
 			endOfFrame.Clear();
 			foreach (Coroutine c in eof) { c.waitFor = null; Advance(c, true); }
@@ -198,6 +199,9 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly List<Coroutine> scheduled = new List<Coroutine>();
+		internal static void Unschedule(Coroutine c) { scheduled.Remove(c); }
+
 		/// Resumes a coroutine if what it waits for is over; runs it to its next yield.
 		internal static void Advance(Coroutine c, bool endOfFrameNow = false)
 		{
@@ -215,6 +219,9 @@ namespace UnityEngine
 			catch (Exception ex) { Debug.LogException(ex); more = false; }
 			if (!more) { c.Stop(); return; }
 			object y = c.routine.Current;
+			c.yieldFrame = Time.frameCount;
+			scheduled.Remove(c);
+			scheduled.Add(c);
 			if (y is WaitForSeconds ws) { c.waitFor = ws; c.resumeAt = Time.time + ws.seconds; }
 			else if (y is WaitForEndOfFrame) { c.waitFor = y; endOfFrame.Add(c); }
 			else if (y is CustomYieldInstruction cy) c.waitFor = cy;
@@ -314,7 +321,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject r in roots.ToArray()) DestroyNow(r);
-			roots.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); endOfFrame.Clear();
+			roots.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); endOfFrame.Clear(); scheduled.Clear();
 			pendingLevel = null; QuitRequested = false;
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 			Time.Reset();

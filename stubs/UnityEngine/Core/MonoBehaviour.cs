@@ -116,10 +116,11 @@ namespace UnityEngine
 		internal string methodName;
 		internal object waitFor;
 		internal float resumeAt;
+		internal int yieldFrame;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 		internal bool Runs(IEnumerator r) { return ReferenceEquals(routine, r); }
-		internal void Stop() { done = true; owner.routines.Remove(this); }
+		internal void Stop() { done = true; owner.routines.Remove(this); Engine.Unschedule(this); }
 	}
 }
