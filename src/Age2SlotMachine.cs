@@ -21,14 +21,14 @@ public class Age2SlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("07 01 10 03 01 07 09 06 03 09 01 02 04 04 bo 08 01 07 01 05 02 03 02 05 01 06 06 04 03 03 04 01 05 03 05 02 08 02 04 02"),
-			Strip("01 06 09 04 03 01 09 01 08 wi 04 05 02 08 04 02 03 03 06 03 02 04 02 03 01 01 02 10 07 06 01 05 07 05 07 02 05 04 01 03"),
-			Strip("10 04 07 04 08 02 02 01 08 04 03 01 01 bo 02 03 03 wi 09 07 09 05 06 05 03 02 01 01 06 04 03 03 05 01 04 02 06 02 05 01"),
-			Strip("02 02 07 03 04 01 10 02 05 01 04 03 01 06 04 08 07 01 01 02 02 wi 09 03 06 09 08 05 01 03 01 07 04 02 05 03 05 06 03 04"),
-			Strip("06 01 01 08 03 05 05 01 07 04 05 02 03 07 03 01 04 10 05 06 bo 09 08 01 04 03 07 04 04 03 01 02 02 01 02 09 03 02 02 06"),
+			SlotMachineData.Strip("07 01 10 03 01 07 09 06 03 09 01 02 04 04 bo 08 01 07 01 05 02 03 02 05 01 06 06 04 03 03 04 01 05 03 05 02 08 02 04 02"),
+			SlotMachineData.Strip("01 06 09 04 03 01 09 01 08 wi 04 05 02 08 04 02 03 03 06 03 02 04 02 03 01 01 02 10 07 06 01 05 07 05 07 02 05 04 01 03"),
+			SlotMachineData.Strip("10 04 07 04 08 02 02 01 08 04 03 01 01 bo 02 03 03 wi 09 07 09 05 06 05 03 02 01 01 06 04 03 03 05 01 04 02 06 02 05 01"),
+			SlotMachineData.Strip("02 02 07 03 04 01 10 02 05 01 04 03 01 06 04 08 07 01 01 02 02 wi 09 03 06 09 08 05 01 03 01 07 04 02 05 03 05 06 03 04"),
+			SlotMachineData.Strip("06 01 01 08 03 05 05 01 07 04 05 02 03 07 03 01 04 10 05 06 bo 09 08 01 04 03 07 04 04 03 01 02 02 01 02 09 03 02 02 06"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -42,41 +42,9 @@ public class Age2SlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

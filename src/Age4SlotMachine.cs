@@ -21,14 +21,14 @@ public class Age4SlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("05 09 03 01 03 08 04 03 02 08 04 06 03 05 02 04 10 07 03 01 07 09 02 07 05 04 01 06 01 06 01 02 bo 02 01 04 05 03 02 01"),
-			Strip("08 04 09 02 06 05 05 02 02 06 07 01 10 02 03 01 03 09 07 03 06 03 07 04 01 01 05 08 wi 03 04 04 01 04 05 03 02 02 01 01"),
-			Strip("07 02 01 01 06 04 08 04 03 02 01 05 08 02 01 07 09 03 06 04 03 09 05 04 05 10 wi 03 04 01 03 07 05 06 bo 02 03 02 01 01"),
-			Strip("04 06 07 08 02 08 09 02 wi 04 10 03 07 01 07 03 05 03 02 01 04 06 06 04 03 09 02 05 01 01 01 03 02 04 05 02 03 05 01 01"),
-			Strip("04 bo 02 02 03 01 04 07 08 02 04 02 01 06 05 05 06 04 04 09 07 08 10 01 03 01 03 09 01 02 03 02 07 01 03 06 05 03 05 01"),
+			SlotMachineData.Strip("05 09 03 01 03 08 04 03 02 08 04 06 03 05 02 04 10 07 03 01 07 09 02 07 05 04 01 06 01 06 01 02 bo 02 01 04 05 03 02 01"),
+			SlotMachineData.Strip("08 04 09 02 06 05 05 02 02 06 07 01 10 02 03 01 03 09 07 03 06 03 07 04 01 01 05 08 wi 03 04 04 01 04 05 03 02 02 01 01"),
+			SlotMachineData.Strip("07 02 01 01 06 04 08 04 03 02 01 05 08 02 01 07 09 03 06 04 03 09 05 04 05 10 wi 03 04 01 03 07 05 06 bo 02 03 02 01 01"),
+			SlotMachineData.Strip("04 06 07 08 02 08 09 02 wi 04 10 03 07 01 07 03 05 03 02 01 04 06 06 04 03 09 02 05 01 01 01 03 02 04 05 02 03 05 01 01"),
+			SlotMachineData.Strip("04 bo 02 02 03 01 04 07 08 02 04 02 01 06 05 05 06 04 04 09 07 08 10 01 03 01 03 09 01 02 03 02 07 01 03 06 05 03 05 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -42,41 +42,9 @@ public class Age4SlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -32,21 +32,21 @@ public class AtlantisSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
 			// base game
-			Strip("bo 10 01 06 02 07 02 07 01 07 03 03 03 08 01 02 01 01 05 05 01 08 04 04 02 09 06 03 04 02 09 06 05 04 03 03 04 05 02 01"),
-			Strip("03 02 07 05 09 01 06 05 08 06 03 01 01 04 02 wi 07 08 03 01 01 04 02 05 02 03 06 03 01 10 07 09 04 02 05 03 01 04 04 02"),
-			Strip("06 10 07 02 01 06 01 05 08 02 02 03 02 07 01 04 08 wi 04 05 01 04 07 09 01 03 03 03 09 02 03 bo 04 03 01 06 02 01 04 05"),
-			Strip("10 02 03 03 02 04 06 08 01 05 07 02 04 05 06 03 01 06 04 09 wi 01 04 04 05 01 03 02 02 02 03 05 07 01 08 07 01 09 03 01"),
-			Strip("01 01 04 01 02 07 07 03 05 02 08 02 01 04 02 06 04 03 03 09 05 01 06 04 09 07 01 06 03 02 03 05 03 04 08 01 02 10 bo 05"),
+			SlotMachineData.Strip("bo 10 01 06 02 07 02 07 01 07 03 03 03 08 01 02 01 01 05 05 01 08 04 04 02 09 06 03 04 02 09 06 05 04 03 03 04 05 02 01"),
+			SlotMachineData.Strip("03 02 07 05 09 01 06 05 08 06 03 01 01 04 02 wi 07 08 03 01 01 04 02 05 02 03 06 03 01 10 07 09 04 02 05 03 01 04 04 02"),
+			SlotMachineData.Strip("06 10 07 02 01 06 01 05 08 02 02 03 02 07 01 04 08 wi 04 05 01 04 07 09 01 03 03 03 09 02 03 bo 04 03 01 06 02 01 04 05"),
+			SlotMachineData.Strip("10 02 03 03 02 04 06 08 01 05 07 02 04 05 06 03 01 06 04 09 wi 01 04 04 05 01 03 02 02 02 03 05 07 01 08 07 01 09 03 01"),
+			SlotMachineData.Strip("01 01 04 01 02 07 07 03 05 02 08 02 01 04 02 06 04 03 03 09 05 01 06 04 09 07 01 06 03 02 03 05 03 04 08 01 02 10 bo 05"),
 			// free spins, with stars
-			Strip("05 06 02 06 04 04 08 01 06 04 01 03 03 01 09 04 02 03 09 05 10 05 mg 01 04 07 02 02 07 01 03 07 05 02 08 mg 01 01 03 02"),
-			Strip("02 07 09 01 04 05 01 01 05 06 05 08 03 04 07 03 02 07 mg 02 10 06 03 04 05 06 03 01 02 02 09 03 01 mg 08 04 01 wi 04 01"),
-			Strip("04 08 mg 02 01 01 05 04 03 01 04 10 05 wi 02 06 04 08 03 07 01 03 06 05 mg 03 01 07 01 02 02 09 03 01 05 02 04 03 07 02"),
-			Strip("06 03 01 09 mg 01 mg 07 02 01 04 05 05 01 05 07 08 06 08 02 02 02 01 04 03 06 02 02 10 01 04 03 01 04 03 03 05 03 09 07"),
-			Strip("01 03 04 05 04 06 05 01 03 01 03 01 02 06 04 03 mg 01 01 04 03 05 07 07 06 02 08 09 02 03 02 09 02 07 01 02 08 04 05 10"),
+			SlotMachineData.Strip("05 06 02 06 04 04 08 01 06 04 01 03 03 01 09 04 02 03 09 05 10 05 mg 01 04 07 02 02 07 01 03 07 05 02 08 mg 01 01 03 02"),
+			SlotMachineData.Strip("02 07 09 01 04 05 01 01 05 06 05 08 03 04 07 03 02 07 mg 02 10 06 03 04 05 06 03 01 02 02 09 03 01 mg 08 04 01 wi 04 01"),
+			SlotMachineData.Strip("04 08 mg 02 01 01 05 04 03 01 04 10 05 wi 02 06 04 08 03 07 01 03 06 05 mg 03 01 07 01 02 02 09 03 01 05 02 04 03 07 02"),
+			SlotMachineData.Strip("06 03 01 09 mg 01 mg 07 02 01 04 05 05 01 05 07 08 06 08 02 02 02 01 04 03 06 02 02 10 01 04 03 01 04 03 03 05 03 09 07"),
+			SlotMachineData.Strip("01 03 04 05 04 06 05 01 03 01 03 01 02 06 04 03 mg 01 01 04 03 05 07 07 06 02 08 09 02 03 02 09 02 07 01 02 08 04 05 10"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -60,7 +60,7 @@ public class AtlantisSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -86,7 +86,7 @@ public class AtlantisSlotMachine : SlotMachine
 		{
 			return;
 		}
-		decimal[] prizes = RollPrizes(prizeFactors);
+		decimal[] prizes = SlotMachineData.RollPrizes(prizeFactors, spinBetLevel, betBaseMult);
 		freegamePrize = prizes[0];
 		Array.Copy(prizes, 1, freegameOtherPrizes, 0, 4);
 		freespinHitCreditValue += freegamePrize;
@@ -117,50 +117,5 @@ public class AtlantisSlotMachine : SlotMachine
 		finalCreditPayout += finalFreespinExtraBonus;
 		totalFreespinPayout += finalFreespinExtraBonus;
 		lastWin = finalCreditPayout;
-	}
-
-	/// <summary>Five different prize factors of the total bet, shuffled; the first is the one won.</summary>
-	private decimal[] RollPrizes(int[] factors)
-	{
-		RandomSet picks = new RandomSet();
-		picks.addIntRange(0, factors.Length - 1);
-		decimal[] prizes = new decimal[5];
-		for (int i = 0; i < prizes.Length; i++)
-		{
-			prizes[i] = factors[picks.roll()] * spinBetLevel * betBaseMult;
-		}
-		return prizes;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

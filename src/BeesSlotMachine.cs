@@ -28,14 +28,14 @@ public class BeesSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("04 02 01 02 04 08 04 04 03 bo 05 09 01 03 01 03 05 03 01 10 07 04 01 06 05 03 02 03 02 01 06 02 01 06 05 02 09 07 08 07"),
-			Strip("07 03 09 04 06 01 01 02 03 03 04 04 03 09 10 03 02 04 08 05 08 01 01 02 07 02 01 03 02 05 01 02 01 04 06 07 05 wi 05 06"),
-			Strip("10 07 09 05 01 01 06 05 08 02 03 bo 07 01 02 02 01 07 04 06 02 02 05 02 04 03 04 wi 01 03 01 03 03 04 09 04 05 03 01 06"),
-			Strip("07 01 06 02 06 01 02 06 03 03 02 05 03 10 04 02 05 01 03 07 04 03 01 04 03 wi 05 01 08 09 05 09 01 04 07 02 04 01 02 08"),
-			Strip("03 07 05 01 03 01 09 05 08 07 04 03 07 02 03 06 01 05 04 03 03 01 05 02 02 04 01 bo 02 01 06 09 10 01 02 06 02 04 04 08"),
+			SlotMachineData.Strip("04 02 01 02 04 08 04 04 03 bo 05 09 01 03 01 03 05 03 01 10 07 04 01 06 05 03 02 03 02 01 06 02 01 06 05 02 09 07 08 07"),
+			SlotMachineData.Strip("07 03 09 04 06 01 01 02 03 03 04 04 03 09 10 03 02 04 08 05 08 01 01 02 07 02 01 03 02 05 01 02 01 04 06 07 05 wi 05 06"),
+			SlotMachineData.Strip("10 07 09 05 01 01 06 05 08 02 03 bo 07 01 02 02 01 07 04 06 02 02 05 02 04 03 04 wi 01 03 01 03 03 04 09 04 05 03 01 06"),
+			SlotMachineData.Strip("07 01 06 02 06 01 02 06 03 03 02 05 03 10 04 02 05 01 03 07 04 03 01 04 03 wi 05 01 08 09 05 09 01 04 07 02 04 01 02 08"),
+			SlotMachineData.Strip("03 07 05 01 03 01 09 05 08 07 04 03 07 02 03 06 01 05 04 03 03 01 05 02 02 04 01 bo 02 01 06 09 10 01 02 06 02 04 04 08"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -49,7 +49,7 @@ public class BeesSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* wilds lock during free spins";
 		minigameSymbolInfo = "";
@@ -135,37 +135,5 @@ public class BeesSlotMachine : SlotMachine
 				}
 			}
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -27,14 +27,14 @@ public class BirthdaySlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("03 05 01 04 03 03 03 06 03 05 06 bo 01 02 10 04 08 07 07 02 02 02 01 01 05 01 02 05 04 06 07 03 08 04 02 09 04 01 01 09"),
-			Strip("01 02 01 03 07 01 09 01 03 04 08 08 05 09 06 wi 10 05 04 01 04 07 03 05 06 04 02 03 02 04 02 03 01 05 07 02 03 01 02 06"),
-			Strip("01 02 01 03 05 01 03 09 03 04 07 01 05 06 02 07 04 08 06 10 03 02 05 03 05 06 01 07 02 bo 04 02 04 04 08 wi 01 02 01 03"),
-			Strip("03 05 04 04 08 04 03 06 10 03 04 06 05 01 03 02 01 07 09 09 02 07 02 03 04 01 01 08 01 02 03 01 07 01 wi 05 05 06 02 02"),
-			Strip("01 01 07 01 03 03 02 07 07 01 01 02 06 09 05 05 02 08 04 10 08 01 04 09 03 04 03 02 bo 02 04 05 06 06 05 03 04 03 01 02"),
+			SlotMachineData.Strip("03 05 01 04 03 03 03 06 03 05 06 bo 01 02 10 04 08 07 07 02 02 02 01 01 05 01 02 05 04 06 07 03 08 04 02 09 04 01 01 09"),
+			SlotMachineData.Strip("01 02 01 03 07 01 09 01 03 04 08 08 05 09 06 wi 10 05 04 01 04 07 03 05 06 04 02 03 02 04 02 03 01 05 07 02 03 01 02 06"),
+			SlotMachineData.Strip("01 02 01 03 05 01 03 09 03 04 07 01 05 06 02 07 04 08 06 10 03 02 05 03 05 06 01 07 02 bo 04 02 04 04 08 wi 01 02 01 03"),
+			SlotMachineData.Strip("03 05 04 04 08 04 03 06 10 03 04 06 05 01 03 02 01 07 09 09 02 07 02 03 04 01 01 08 01 02 03 01 07 01 wi 05 05 06 02 02"),
+			SlotMachineData.Strip("01 01 07 01 03 03 02 07 07 01 01 02 06 09 05 05 02 08 04 10 08 01 04 09 03 04 03 02 bo 02 04 05 06 06 05 03 04 03 01 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -48,7 +48,7 @@ public class BirthdaySlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -83,37 +83,5 @@ public class BirthdaySlotMachine : SlotMachine
 	protected override void SetMultiplier()
 	{
 		creditWinningsMult = spinType == SpinType.FREESPIN ? freespinMult : 1;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -56,37 +56,37 @@ public class BlazingFactorySlotMachine : BlazingSevensSlotMachine
 		reelsData = new string[][]
 		{
 			// Regular
-			Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 2x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 2x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 2x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 2x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
 			// Ice Diamonds
-			Strip("b1 bl b2 bl r7 bl fe bl b1 bl 8x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl fe bl r7 bl b1 bl b7 bl 8x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl b7 bl fe bl b1 bl b2 bl 8x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl fe bl b1 bl 8x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl fe bl r7 bl b1 bl b7 bl 8x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl b7 bl fe bl b1 bl b2 bl 8x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
 			// Ben Hur
-			Strip("b1 bl fe bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl fe bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl fe bl r7 bl b1 bl b7 bl 2x bl b2 bl fe bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl fe bl r7 bl b1 bl b2 bl 2x bl b3 bl fe bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl fe bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl fe bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl fe bl r7 bl b1 bl b7 bl 2x bl b2 bl fe bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl fe bl r7 bl b1 bl b2 bl 2x bl b3 bl fe bl r7 bl b2 bl b7 bl b1 bl"),
 			// Liberty Wilds
-			Strip("b1 bl b2 bl r7 bl fe bl b1 bl wi bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl fe bl b1 bl b7 bl wi bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl b7 bl fe bl b1 bl b2 bl wi bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl fe bl b1 bl wi bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl fe bl b1 bl b7 bl wi bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl b7 bl fe bl b1 bl b2 bl wi bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
 			// Lightning Rewind
-			Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 4x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 4x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 4x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 4x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 4x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 4x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
 			// Wild Royale Gold: the third reel is all multipliers
-			Strip("b1 bl b2 bl r7 bl b3 bl b1 bl wi bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl wi bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("2x bl 3x bl 2x bl 5x bl 2x bl 3x bl 2x bl 5x bl 3x bl 2x bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl b3 bl b1 bl wi bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl wi bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("2x bl 3x bl 2x bl 5x bl 2x bl 3x bl 2x bl 5x bl 3x bl 2x bl"),
 			// Wild Super Stars: the third reel is all multipliers
-			Strip("b1 bl b2 bl r7 bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl r7 bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("2x bl 3x bl 2x bl 4x bl 2x bl 3x bl 5x bl 2x bl 3x bl 8x bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl r7 bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("2x bl 3x bl 2x bl 4x bl 2x bl 3x bl 5x bl 2x bl 3x bl 8x bl"),
 			// Liberty Wilds free spins
-			Strip("b1 wi b2 bl r7 wi b3 bl b1 wi b2 bl b7 wi b1 bl b3 wi b2 bl r7 wi b1 bl b7 bl"),
-			Strip("b2 wi b1 bl b3 wi r7 bl b1 wi b7 bl b2 wi b1 bl b3 wi b7 bl b2 wi r7 bl b1 bl"),
-			Strip("b3 wi b1 bl b2 wi b7 bl r7 wi b1 bl b2 wi b3 bl b1 wi r7 bl b2 wi b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 wi b2 bl r7 wi b3 bl b1 wi b2 bl b7 wi b1 bl b3 wi b2 bl r7 wi b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 wi b1 bl b3 wi r7 bl b1 wi b7 bl b2 wi b1 bl b3 wi b7 bl b2 wi r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 wi b1 bl b2 wi b7 bl r7 wi b1 bl b2 wi b3 bl b1 wi r7 bl b2 wi b7 bl b1 bl"),
 		};
 		// Wild Super Stars: red sevens anywhere pay as a scatter.
 		payoutData.Add(SYMBOL_SCATTER, new int[] { 0, 5, 20, 50, 100, 200, 500, 1000 });

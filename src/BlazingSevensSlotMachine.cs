@@ -19,9 +19,9 @@ public class BlazingSevensSlotMachine : SlotMachine
 		InitBlazing();
 		reelsData = new string[][]
 		{
-			Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
-			Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 2x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
-			Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 2x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
+			SlotMachineData.Strip("b1 bl b2 bl r7 bl b3 bl b1 bl 2x bl b2 bl b7 bl b1 bl b3 bl b2 bl r7 bl b1 bl b7 bl"),
+			SlotMachineData.Strip("b2 bl b1 bl b3 bl r7 bl b1 bl b7 bl 2x bl b2 bl b1 bl b3 bl b7 bl b2 bl r7 bl b1 bl"),
+			SlotMachineData.Strip("b3 bl b1 bl b2 bl b7 bl r7 bl b1 bl b2 bl 2x bl b3 bl b1 bl r7 bl b2 bl b7 bl b1 bl"),
 		};
 	}
 
@@ -123,10 +123,5 @@ public class BlazingSevensSlotMachine : SlotMachine
 			return payout.payout(onLine) * spinBetLevel;
 		}
 		return 0;
-	}
-
-	protected static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
 	}
 }

@@ -3,10 +3,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CasinoDeluxeSlotMachine : SlotMachine
+public class CasinoDeluxeSlotMachine : CasinoSlotMachine
 {
 	/// <summary>A respin's multiplier per win in the streak.</summary>
-	private const int STREAK_MULT = 1;
+	protected override int streakMult { get { return 1; } }
 
 	protected override void InitMachineData()
 	{
@@ -24,14 +24,14 @@ public class CasinoDeluxeSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("02 03 08 01 02 04 09 03 03 03 04 04 07 03 02 01 02 01 06 01 01 05 07 03 05 09 07 01 bo 06 01 04 04 10 10 10 02 06 02 05 05 08"),
-			Strip("01 04 01 02 07 05 01 02 wi 02 06 02 03 05 08 04 03 01 01 10 10 10 09 02 06 06 05 03 05 03 04 03 08 04 02 07 01 09 07 04 03 01"),
-			Strip("10 10 10 04 01 05 05 02 01 02 02 04 08 02 04 06 04 03 01 04 05 03 02 06 03 02 01 07 03 05 09 01 bo 06 wi 07 07 01 01 03 09 08"),
-			Strip("07 03 05 09 02 04 03 04 06 04 08 09 04 02 01 05 02 03 wi 06 03 01 05 03 01 01 05 08 01 01 02 06 02 03 02 07 10 10 10 07 01 04"),
-			Strip("03 02 01 10 10 10 04 04 04 07 02 03 04 07 07 06 01 01 bo 08 06 09 02 03 03 08 03 01 05 02 03 05 02 09 06 05 05 02 01 01 01 04"),
+			SlotMachineData.Strip("02 03 08 01 02 04 09 03 03 03 04 04 07 03 02 01 02 01 06 01 01 05 07 03 05 09 07 01 bo 06 01 04 04 10 10 10 02 06 02 05 05 08"),
+			SlotMachineData.Strip("01 04 01 02 07 05 01 02 wi 02 06 02 03 05 08 04 03 01 01 10 10 10 09 02 06 06 05 03 05 03 04 03 08 04 02 07 01 09 07 04 03 01"),
+			SlotMachineData.Strip("10 10 10 04 01 05 05 02 01 02 02 04 08 02 04 06 04 03 01 04 05 03 02 06 03 02 01 07 03 05 09 01 bo 06 wi 07 07 01 01 03 09 08"),
+			SlotMachineData.Strip("07 03 05 09 02 04 03 04 06 04 08 09 04 02 01 05 02 03 wi 06 03 01 05 03 01 01 05 08 01 01 02 06 02 03 02 07 10 10 10 07 01 04"),
+			SlotMachineData.Strip("03 02 01 10 10 10 04 04 04 07 02 03 04 07 07 06 01 01 bo 08 06 09 02 03 03 08 03 01 05 02 03 05 02 09 06 05 05 02 01 01 01 04"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -45,96 +45,9 @@ public class CasinoDeluxeSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
-	}
-
-	/// <summary>Winning spins in a row, counting the respins that wilds gave; 0 after a losing spin.</summary>
-	public int winningStreak { get; private set; }
-
-	protected override void PrepMachine()
-	{
-		base.PrepMachine();
-		if (spinType != SpinType.RESPIN)
-		{
-			winningStreak = 0;
-			for (int c = 0; c < numberOfReels; c++)
-			{
-				reelsLocked[c] = false;
-			}
-		}
-	}
-
-	protected override void SetMultiplier()
-	{
-		creditWinningsMult = spinType == SpinType.RESPIN ? STREAK_MULT * winningStreak : 1;
-		if (creditWinningsMult < 1)
-		{
-			creditWinningsMult = 1;
-		}
-	}
-
-	// A win with a wild on the reels respins for free, the wild reels held.
-	protected override void ActuateResults()
-	{
-		base.ActuateResults();
-		if (spinType != SpinType.NORMAL && spinType != SpinType.RESPIN)
-		{
-			return;
-		}
-		bool wildShown = false;
-		for (int c = 0; c < numberOfReels; c++)
-		{
-			bool wildReel = HasSymbolInReel(SYMBOL_WILD, c);
-			reelsLocked[c] = wildReel;
-			wildShown |= wildReel;
-		}
-		if (CalcPayout() > 0 && wildShown)
-		{
-			winningStreak++;
-			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
-		}
-		else
-		{
-			winningStreak = 0;
-			for (int c = 0; c < numberOfReels; c++)
-			{
-				reelsLocked[c] = false;
-			}
-		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

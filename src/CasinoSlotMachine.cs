@@ -6,7 +6,7 @@ using UnityEngine;
 public class CasinoSlotMachine : SlotMachine
 {
 	/// <summary>A respin's multiplier per win in the streak; 0 keeps respins at 1x.</summary>
-	private const int STREAK_MULT = 0;
+	protected virtual int streakMult { get { return 0; } }
 
 	protected override void InitMachineData()
 	{
@@ -24,14 +24,14 @@ public class CasinoSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("09 07 02 04 05 10 05 01 01 03 06 01 02 01 02 02 03 03 02 04 01 05 05 bo 04 03 06 04 09 01 04 07 08 01 06 03 02 08 03 07"),
-			Strip("04 06 03 04 07 05 01 03 04 07 04 02 01 01 06 02 01 01 02 04 02 02 wi 08 03 02 05 09 09 03 07 03 06 10 01 01 05 08 03 05"),
-			Strip("06 03 04 03 07 07 05 05 03 wi 01 04 02 02 01 09 02 01 04 02 05 08 09 01 bo 01 04 02 01 10 06 03 04 05 06 03 03 02 07 01"),
-			Strip("03 01 03 08 07 wi 05 10 01 02 02 03 08 03 06 07 01 02 01 04 01 04 03 02 07 06 09 04 02 05 01 02 03 05 04 06 04 09 05 01"),
-			Strip("07 01 04 03 02 08 01 04 03 05 06 02 03 08 01 05 03 04 01 03 01 01 04 07 02 10 05 02 07 02 04 05 bo 09 03 01 06 02 06 09"),
+			SlotMachineData.Strip("09 07 02 04 05 10 05 01 01 03 06 01 02 01 02 02 03 03 02 04 01 05 05 bo 04 03 06 04 09 01 04 07 08 01 06 03 02 08 03 07"),
+			SlotMachineData.Strip("04 06 03 04 07 05 01 03 04 07 04 02 01 01 06 02 01 01 02 04 02 02 wi 08 03 02 05 09 09 03 07 03 06 10 01 01 05 08 03 05"),
+			SlotMachineData.Strip("06 03 04 03 07 07 05 05 03 wi 01 04 02 02 01 09 02 01 04 02 05 08 09 01 bo 01 04 02 01 10 06 03 04 05 06 03 03 02 07 01"),
+			SlotMachineData.Strip("03 01 03 08 07 wi 05 10 01 02 02 03 08 03 06 07 01 02 01 04 01 04 03 02 07 06 09 04 02 05 01 02 03 05 04 06 04 09 05 01"),
+			SlotMachineData.Strip("07 01 04 03 02 08 01 04 03 05 06 02 03 08 01 05 03 04 01 03 01 01 04 07 02 10 05 02 07 02 04 05 bo 09 03 01 06 02 06 09"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -45,7 +45,7 @@ public class CasinoSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -69,7 +69,7 @@ public class CasinoSlotMachine : SlotMachine
 
 	protected override void SetMultiplier()
 	{
-		creditWinningsMult = spinType == SpinType.RESPIN ? STREAK_MULT * winningStreak : 1;
+		creditWinningsMult = spinType == SpinType.RESPIN ? streakMult * winningStreak : 1;
 		if (creditWinningsMult < 1)
 		{
 			creditWinningsMult = 1;
@@ -104,37 +104,5 @@ public class CasinoSlotMachine : SlotMachine
 				reelsLocked[c] = false;
 			}
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -29,16 +29,16 @@ public class CatapultSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("1111111 0000000 2222222 0121000 2101222 0012222 2210000 1000111 1222111 0111000 2111222 1012111 1210111 0101000 2121222 1101111 1121111 0202000 2020222 0222000");
+		lineStrings = SlotMachineData.Lines("1111111 0000000 2222222 0121000 2101222 0012222 2210000 1000111 1222111 0111000 2111222 1012111 1210111 0101000 2121222 1101111 1121111 0202000 2020222 0222000");
 		reelsData = new string[][]
 		{
-			Strip("02 03 03 02 03 01 05 04 04 08 02 01 05 02 04 01 02 09 06 01 02 07 01 09 08 bo 07 04 07 05 03 06 03 06 10 03 01 05 04 01"),
-			Strip("06 06 04 03 03 02 07 wi 04 01 10 02 06 04 01 03 01 02 07 05 03 02 01 05 01 01 02 03 07 09 03 05 01 02 05 08 04 08 04 09"),
-			Strip("04 02 09 08 bo 02 02 01 02 05 04 01 03 06 04 05 05 06 01 09 04 10 03 03 03 05 03 07 02 01 01 06 07 04 08 01 03 01 02 wi"),
-			Strip("08 07 10 01 05 09 03 01 03 03 02 02 05 wi 04 04 02 06 01 03 03 01 07 01 06 02 04 04 08 04 01 09 03 06 05 02 02 05 01 07"),
-			Strip("02 04 01 03 bo 02 05 03 06 09 09 04 01 05 02 03 wi 10 01 03 01 04 01 07 01 02 03 04 07 06 05 01 05 02 06 04 08 07 02 03"),
-			Strip("01 10 wi 06 01 04 07 07 02 06 03 03 01 05 09 04 06 02 01 04 02 09 08 03 02 03 03 08 04 05 05 01 02 04 03 02 07 01 01 05"),
-			Strip("05 04 03 01 03 06 07 01 01 08 05 07 01 05 01 03 02 02 05 03 08 02 06 02 09 02 04 10 07 04 04 01 01 03 03 wi 02 04 09 06"),
+			SlotMachineData.Strip("02 03 03 02 03 01 05 04 04 08 02 01 05 02 04 01 02 09 06 01 02 07 01 09 08 bo 07 04 07 05 03 06 03 06 10 03 01 05 04 01"),
+			SlotMachineData.Strip("06 06 04 03 03 02 07 wi 04 01 10 02 06 04 01 03 01 02 07 05 03 02 01 05 01 01 02 03 07 09 03 05 01 02 05 08 04 08 04 09"),
+			SlotMachineData.Strip("04 02 09 08 bo 02 02 01 02 05 04 01 03 06 04 05 05 06 01 09 04 10 03 03 03 05 03 07 02 01 01 06 07 04 08 01 03 01 02 wi"),
+			SlotMachineData.Strip("08 07 10 01 05 09 03 01 03 03 02 02 05 wi 04 04 02 06 01 03 03 01 07 01 06 02 04 04 08 04 01 09 03 06 05 02 02 05 01 07"),
+			SlotMachineData.Strip("02 04 01 03 bo 02 05 03 06 09 09 04 01 05 02 03 wi 10 01 03 01 04 01 07 01 02 03 04 07 06 05 01 05 02 06 04 08 07 02 03"),
+			SlotMachineData.Strip("01 10 wi 06 01 04 07 07 02 06 03 03 01 05 09 04 06 02 01 04 02 09 08 03 02 03 03 08 04 05 05 01 02 04 03 02 07 01 01 05"),
+			SlotMachineData.Strip("05 04 03 01 03 06 07 01 01 08 05 07 01 05 01 03 02 02 05 03 08 02 06 02 09 02 04 10 07 04 04 01 01 03 03 wi 02 04 09 06"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40, 80, 160 });
@@ -52,7 +52,7 @@ public class CatapultSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400, 800, 1600 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000, 2000, 4000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500, 5000, 10000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* unlock reels during free spins";
 		minigameSymbolInfo = "";
@@ -94,37 +94,5 @@ public class CatapultSlotMachine : SlotMachine
 			cannonSets = Math.Min(MAX_CANNON_SETS, cannonSets + numFreespinSymbols);
 		}
 		base.ActuateResults();
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

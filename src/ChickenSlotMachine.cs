@@ -27,14 +27,14 @@ public class ChickenSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("01 03 05 08 10 06 07 02 03 01 01 07 02 05 02 05 06 04 03 05 07 02 04 09 01 01 04 09 06 02 04 03 03 02 bo 03 01 04 01 08"),
-			Strip("06 04 02 05 01 04 05 03 08 06 04 01 09 03 wi 03 02 01 10 03 02 05 07 08 01 02 09 07 03 03 02 06 02 04 04 07 01 01 mg 05"),
-			Strip("02 06 09 01 04 03 04 03 03 07 04 mg 02 10 06 01 05 03 bo 03 02 01 05 05 03 02 01 09 04 02 06 01 07 08 01 01 08 02 05 04"),
-			Strip("04 02 01 10 04 01 07 04 03 01 03 06 01 03 08 05 09 08 03 03 wi 05 01 04 02 06 07 02 03 05 04 07 09 02 mg 06 02 01 02 05"),
-			Strip("bo 04 03 01 08 04 03 01 04 02 07 03 01 05 03 05 07 09 06 03 05 01 02 02 02 02 05 06 04 09 01 01 03 07 06 10 04 01 02 08"),
+			SlotMachineData.Strip("01 03 05 08 10 06 07 02 03 01 01 07 02 05 02 05 06 04 03 05 07 02 04 09 01 01 04 09 06 02 04 03 03 02 bo 03 01 04 01 08"),
+			SlotMachineData.Strip("06 04 02 05 01 04 05 03 08 06 04 01 09 03 wi 03 02 01 10 03 02 05 07 08 01 02 09 07 03 03 02 06 02 04 04 07 01 01 mg 05"),
+			SlotMachineData.Strip("02 06 09 01 04 03 04 03 03 07 04 mg 02 10 06 01 05 03 bo 03 02 01 05 05 03 02 01 09 04 02 06 01 07 08 01 01 08 02 05 04"),
+			SlotMachineData.Strip("04 02 01 10 04 01 07 04 03 01 03 06 01 03 08 05 09 08 03 03 wi 05 01 04 02 06 07 02 03 05 04 07 09 02 mg 06 02 01 02 05"),
+			SlotMachineData.Strip("bo 04 03 01 08 04 03 01 04 02 07 03 01 05 03 05 07 09 06 03 05 01 02 02 02 02 05 06 04 09 01 01 03 07 06 10 04 01 02 08"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -48,8 +48,8 @@ public class ChickenSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
-		payoutData.Add("mg", Pays(0, 2, 5, 10));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
+		payoutData.Add("mg", SlotMachineData.Pays(0, 2, 5, 10));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "Trigger the coop bonus\n* 3 eggs to trigger";
@@ -70,55 +70,10 @@ public class ChickenSlotMachine : SlotMachine
 		{
 			return;
 		}
-		decimal[] prizes = RollPrizes(prizeFactors);
+		decimal[] prizes = SlotMachineData.RollPrizes(prizeFactors, spinBetLevel, betBaseMult);
 		bonusPrize = prizes[0];
 		Array.Copy(prizes, 1, bonusOtherPrizes, 0, 4);
 		minigameHitCreditValue += bonusPrize;
 		minigameFeatureTriggered = false;
-	}
-
-	/// <summary>Five different prize factors of the total bet, shuffled; the first is the one won.</summary>
-	private decimal[] RollPrizes(int[] factors)
-	{
-		RandomSet picks = new RandomSet();
-		picks.addIntRange(0, factors.Length - 1);
-		decimal[] prizes = new decimal[5];
-		for (int i = 0; i < prizes.Length; i++)
-		{
-			prizes[i] = factors[picks.roll()] * spinBetLevel * betBaseMult;
-		}
-		return prizes;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -25,12 +25,12 @@ public class DoubleDiamondSlotMachine : SlotMachine
 		minigameRTP = 0.1200m;
 		bigWinFactor = 10;
 
-		lineStrings = Lines("111 000 222 012 210");
+		lineStrings = SlotMachineData.Lines("111 000 222 012 210");
 		reelsData = new string[][]
 		{
-			Strip("bl 01 bl 01 02 bl 04 bl 03 bl 01 02 03 wi 05 03 03 02 01 wi 04 04 02 01 bl 01 02 02 01 03"),
-			Strip("03 02 05 02 01 bl 02 03 wi 02 05 04 01 wi 04 03 bl 01 02 03 01 02 04 bl 01 bl 05 01 bl 01"),
-			Strip("wi 01 02 01 01 05 02 bl 04 04 01 01 03 05 02 02 02 05 03 bl wi 04 03 01 bl 03 bl 03 bl 01"),
+			SlotMachineData.Strip("bl 01 bl 01 02 bl 04 bl 03 bl 01 02 03 wi 05 03 03 02 01 wi 04 04 02 01 bl 01 02 02 01 03"),
+			SlotMachineData.Strip("03 02 05 02 01 bl 02 03 wi 02 05 04 01 wi 04 03 bl 01 02 03 01 02 04 bl 01 bl 05 01 bl 01"),
+			SlotMachineData.Strip("wi 01 02 01 01 05 02 bl 04 04 01 01 03 05 02 02 02 05 03 bl wi 04 03 01 bl 03 bl 03 bl 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5 });
@@ -104,37 +104,5 @@ public class DoubleDiamondSlotMachine : SlotMachine
 		base.SetSlotResults();
 		Array.Copy(wasLocked, reelsLocked, numberOfReels);
 		reelNudgeSteps[reel] = 0;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

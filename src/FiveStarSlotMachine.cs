@@ -24,14 +24,14 @@ public class FiveStarSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("03 01 08 06 02 04 04 02 01 01 03 05 01 10 05 bo 06 09 07 07 03 02 09 01 04 02 08 02 05 01 03 01 07 06 02 04 03 04 03 05"),
-			Strip("01 02 04 05 06 01 01 04 05 03 02 wi 01 01 10 08 04 02 08 09 03 03 01 07 02 04 06 03 03 05 05 04 01 02 03 06 09 07 07 02"),
-			Strip("01 02 05 04 05 07 07 bo 03 01 wi 01 09 03 02 01 02 01 04 03 08 02 03 04 03 06 05 10 01 06 08 03 05 02 02 04 04 09 06 01"),
-			Strip("07 01 03 02 01 02 08 04 03 07 09 04 01 04 02 04 05 02 02 04 01 02 08 05 06 06 06 03 09 01 01 10 01 05 03 03 07 wi 03 05"),
-			Strip("01 04 04 01 05 09 07 03 06 03 01 05 01 07 08 02 04 01 03 01 02 05 06 02 10 bo 04 03 06 03 05 09 07 03 02 01 02 08 04 02"),
+			SlotMachineData.Strip("03 01 08 06 02 04 04 02 01 01 03 05 01 10 05 bo 06 09 07 07 03 02 09 01 04 02 08 02 05 01 03 01 07 06 02 04 03 04 03 05"),
+			SlotMachineData.Strip("01 02 04 05 06 01 01 04 05 03 02 wi 01 01 10 08 04 02 08 09 03 03 01 07 02 04 06 03 03 05 05 04 01 02 03 06 09 07 07 02"),
+			SlotMachineData.Strip("01 02 05 04 05 07 07 bo 03 01 wi 01 09 03 02 01 02 01 04 03 08 02 03 04 03 06 05 10 01 06 08 03 05 02 02 04 04 09 06 01"),
+			SlotMachineData.Strip("07 01 03 02 01 02 08 04 03 07 09 04 01 04 02 04 05 02 02 04 01 02 08 05 06 06 06 03 09 01 01 10 01 05 03 03 07 wi 03 05"),
+			SlotMachineData.Strip("01 04 04 01 05 09 07 03 06 03 01 05 01 07 08 02 04 01 03 01 02 05 06 02 10 bo 04 03 06 03 05 09 07 03 02 01 02 08 04 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -45,7 +45,7 @@ public class FiveStarSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -94,37 +94,5 @@ public class FiveStarSlotMachine : SlotMachine
 			}
 		}
 		base.ActuateResults();
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

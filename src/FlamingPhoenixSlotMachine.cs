@@ -25,14 +25,14 @@ public class FlamingPhoenixSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("02 05 06 02 03 02 09 08 01 07 05 01 03 06 01 02 03 02 04 03 01 01 06 04 04 07 01 10 04 05 bo 03 04 08 07 02 05 09 03 01"),
-			Strip("09 05 05 05 09 02 06 03 02 10 02 03 01 04 05 01 03 04 02 08 07 01 06 01 01 03 wi 03 03 07 04 07 02 01 08 04 06 04 02 01"),
-			Strip("06 06 08 bo 09 03 05 wi 05 01 02 02 02 02 04 01 01 01 04 02 01 08 04 01 03 03 04 03 02 01 07 07 07 10 05 03 03 04 05 06"),
-			Strip("10 01 03 02 05 04 01 03 04 03 01 02 wi 04 06 08 05 02 07 04 01 02 07 01 06 09 01 04 07 02 06 05 05 03 08 01 02 03 03 09"),
-			Strip("03 02 01 04 03 10 05 04 09 04 09 05 01 02 05 04 08 04 03 03 06 02 bo 05 01 07 08 01 07 01 03 06 02 02 07 06 01 03 02 01"),
+			SlotMachineData.Strip("02 05 06 02 03 02 09 08 01 07 05 01 03 06 01 02 03 02 04 03 01 01 06 04 04 07 01 10 04 05 bo 03 04 08 07 02 05 09 03 01"),
+			SlotMachineData.Strip("09 05 05 05 09 02 06 03 02 10 02 03 01 04 05 01 03 04 02 08 07 01 06 01 01 03 wi 03 03 07 04 07 02 01 08 04 06 04 02 01"),
+			SlotMachineData.Strip("06 06 08 bo 09 03 05 wi 05 01 02 02 02 02 04 01 01 01 04 02 01 08 04 01 03 03 04 03 02 01 07 07 07 10 05 03 03 04 05 06"),
+			SlotMachineData.Strip("10 01 03 02 05 04 01 03 04 03 01 02 wi 04 06 08 05 02 07 04 01 02 07 01 06 09 01 04 07 02 06 05 05 03 08 01 02 03 03 09"),
+			SlotMachineData.Strip("03 02 01 04 03 10 05 04 09 04 09 05 01 02 05 04 08 04 03 03 06 02 bo 05 01 07 08 01 07 01 03 06 02 02 07 06 01 03 02 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -46,7 +46,7 @@ public class FlamingPhoenixSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -82,37 +82,5 @@ public class FlamingPhoenixSlotMachine : SlotMachine
 		{
 			phoenixMult = 1;
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

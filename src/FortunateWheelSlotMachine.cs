@@ -29,13 +29,13 @@ public class FortunateWheelSlotMachine : SlotMachine
 		minigameRTP = 0.1200m;
 		bigWinFactor = 10;
 
-		lineStrings = Lines("1111 0000 2222 0122 2100");
+		lineStrings = SlotMachineData.Lines("1111 0000 2222 0122 2100");
 		reelsData = new string[][]
 		{
-			Strip("04 02 01 02 01 04 02 02 03 wi 01 01 01 04 02 03 02 05 03 05 01 03 04 01 05 03 04 02 01 02"),
-			Strip("01 02 wi 02 03 02 03 05 01 01 01 03 01 01 01 05 04 05 04 03 02 03 04 02 04 02 01 02 wi 02"),
-			Strip("01 03 01 04 05 03 05 01 01 02 01 03 02 05 01 02 04 02 03 03 04 04 02 wi 02 01 01 03 01 04"),
-			Strip("bl bl bl bl bl bl bl bl bl bl bl mg bl mg bl mg bl mg"),
+			SlotMachineData.Strip("04 02 01 02 01 04 02 02 03 wi 01 01 01 04 02 03 02 05 03 05 01 03 04 01 05 03 04 02 01 02"),
+			SlotMachineData.Strip("01 02 wi 02 03 02 03 05 01 01 01 03 01 01 01 05 04 05 04 03 02 03 04 02 04 02 01 02 wi 02"),
+			SlotMachineData.Strip("01 03 01 04 05 03 05 01 01 02 01 03 02 05 01 02 04 02 03 03 04 04 02 wi 02 01 01 03 01 04"),
+			SlotMachineData.Strip("bl bl bl bl bl bl bl bl bl bl bl mg bl mg bl mg bl mg"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 5 });
@@ -71,37 +71,5 @@ public class FortunateWheelSlotMachine : SlotMachine
 			anyFeatureHit = true;
 			return;
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

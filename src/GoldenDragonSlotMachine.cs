@@ -31,14 +31,14 @@ public class GoldenDragonSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("01 02 02 07 01 03 03 03 09 07 05 10 01 02 01 03 02 bo 01 03 05 04 02 01 mg 06 08 06 07 06 04 05 05 02 04 08 04 01 03 04"),
-			Strip("04 08 01 05 03 07 04 06 04 10 03 02 01 01 01 05 06 03 02 06 05 02 01 07 09 04 03 04 08 02 wi 03 02 07 09 01 02 03 01 05"),
-			Strip("02 07 02 02 06 01 02 08 06 bo 05 09 03 05 01 04 06 03 02 01 04 04 03 wi 05 01 01 08 01 02 03 10 03 03 07 04 09 05 04 01"),
-			Strip("03 04 04 03 05 07 01 03 05 09 01 02 05 06 06 06 03 01 03 02 01 02 02 02 08 07 02 01 01 09 04 01 wi 10 04 04 05 07 03 08"),
-			Strip("03 05 09 04 07 08 05 06 02 02 01 bo 04 07 09 05 06 01 02 mg 04 03 04 03 10 04 01 05 06 02 03 07 01 02 01 08 03 03 01 02"),
+			SlotMachineData.Strip("01 02 02 07 01 03 03 03 09 07 05 10 01 02 01 03 02 bo 01 03 05 04 02 01 mg 06 08 06 07 06 04 05 05 02 04 08 04 01 03 04"),
+			SlotMachineData.Strip("04 08 01 05 03 07 04 06 04 10 03 02 01 01 01 05 06 03 02 06 05 02 01 07 09 04 03 04 08 02 wi 03 02 07 09 01 02 03 01 05"),
+			SlotMachineData.Strip("02 07 02 02 06 01 02 08 06 bo 05 09 03 05 01 04 06 03 02 01 04 04 03 wi 05 01 01 08 01 02 03 10 03 03 07 04 09 05 04 01"),
+			SlotMachineData.Strip("03 04 04 03 05 07 01 03 05 09 01 02 05 06 06 06 03 01 03 02 01 02 02 02 08 07 02 01 01 09 04 01 wi 10 04 04 05 07 03 08"),
+			SlotMachineData.Strip("03 05 09 04 07 08 05 06 02 02 01 bo 04 07 09 05 06 01 02 mg 04 03 04 03 10 04 01 05 06 02 03 07 01 02 01 08 03 03 01 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -52,7 +52,7 @@ public class GoldenDragonSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "Dragons on the first and last reel pay a dragon prize";
@@ -120,37 +120,5 @@ public class GoldenDragonSlotMachine : SlotMachine
 			}
 		}
 		return -1;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -31,14 +31,14 @@ public class KnightSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00122 22100 10001 12221 01110 21112 10121 12101 01010 21212 11011 11211 02020 20202 02220");
 		reelsData = new string[][]
 		{
-			Strip("09 02 01 08 07 04 05 08 04 01 02 03 03 04 02 06 05 01 02 05 02 bo 03 09 06 07 01 04 02 10 01 01 06 04 03 03 07 01 05 03"),
-			Strip("04 03 07 09 04 04 05 10 04 01 03 03 02 02 01 05 09 02 06 02 wi 06 01 06 08 04 05 07 03 01 08 05 01 07 01 02 03 02 03 01"),
-			Strip("04 02 04 03 07 05 01 03 02 05 06 06 04 01 01 01 08 08 01 03 10 03 05 02 09 03 07 04 01 02 03 06 07 04 02 bo 05 09 wi 02"),
-			Strip("01 04 03 01 07 01 04 04 03 05 02 08 09 03 02 03 07 04 02 03 01 06 06 02 05 04 07 09 wi 01 03 08 05 01 10 02 02 01 06 05"),
-			Strip("01 07 06 03 08 01 03 03 01 05 09 02 06 02 01 03 05 04 bo 07 05 10 02 03 06 02 09 02 08 04 03 05 01 04 02 01 01 04 04 07"),
+			SlotMachineData.Strip("09 02 01 08 07 04 05 08 04 01 02 03 03 04 02 06 05 01 02 05 02 bo 03 09 06 07 01 04 02 10 01 01 06 04 03 03 07 01 05 03"),
+			SlotMachineData.Strip("04 03 07 09 04 04 05 10 04 01 03 03 02 02 01 05 09 02 06 02 wi 06 01 06 08 04 05 07 03 01 08 05 01 07 01 02 03 02 03 01"),
+			SlotMachineData.Strip("04 02 04 03 07 05 01 03 02 05 06 06 04 01 01 01 08 08 01 03 10 03 05 02 09 03 07 04 01 02 03 06 07 04 02 bo 05 09 wi 02"),
+			SlotMachineData.Strip("01 04 03 01 07 01 04 04 03 05 02 08 09 03 02 03 07 04 02 03 01 06 06 02 05 04 07 09 wi 01 03 08 05 01 10 02 02 01 06 05"),
+			SlotMachineData.Strip("01 07 06 03 08 01 03 03 01 05 09 02 06 02 01 03 05 04 bo 07 05 10 02 03 06 02 09 02 08 04 03 05 01 04 02 01 01 04 04 07"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 10, 40 });
@@ -52,7 +52,7 @@ public class KnightSlotMachine : SlotMachine
 		payoutData.Add("09", new int[] { 2, 30, 100, 400 });
 		payoutData.Add("10", new int[] { 5, 50, 200, 1000 });
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -73,7 +73,7 @@ public class KnightSlotMachine : SlotMachine
 		{
 			return;
 		}
-		decimal[] prizes = RollPrizes(prizeFactors);
+		decimal[] prizes = SlotMachineData.RollPrizes(prizeFactors, spinBetLevel, betBaseMult);
 		freegamePrize = prizes[0];
 		Array.Copy(prizes, 1, freegameOtherPrizes, 0, 4);
 		RandomSet mults = new RandomSet();
@@ -89,50 +89,5 @@ public class KnightSlotMachine : SlotMachine
 	protected override void SetMultiplier()
 	{
 		creditWinningsMult = spinType == SpinType.FREESPIN ? colosseumMult : 1;
-	}
-
-	/// <summary>Five different prize factors of the total bet, shuffled; the first is the one won.</summary>
-	private decimal[] RollPrizes(int[] factors)
-	{
-		RandomSet picks = new RandomSet();
-		picks.addIntRange(0, factors.Length - 1);
-		decimal[] prizes = new decimal[5];
-		for (int i = 0; i < prizes.Length; i++)
-		{
-			prizes[i] = factors[picks.roll()] * spinBetLevel * betBaseMult;
-		}
-		return prizes;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -31,7 +31,7 @@ public class LevelUpRewardCluster : MonoBehaviour
     {
         get
         {
-            return showCoinStacks;
+            return showCoinStacks && coinStackManager != null;
         }
     }
     private bool showCoinStacks = true;

@@ -101,6 +101,7 @@ public class MachineLeveling : MonoBehaviour
 		if (levelUpGlow)
 			NGUITools.SetActive(levelUpGlow.gameObject, false);
 			
+		load();
 		InstantiatorManager.RegisterInstance(id, this);
 	}
 	

@@ -26,14 +26,14 @@ public class MysteryStacks2SlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("05 01 04 06 08 06 01 03 fl 07 01 08 06 09 02 01 04 bo 03 04 05 05 02 04 03 01 03 03 fl 04 02 bo fl 02 06 07 07 02 09 03 02 05 01"),
-			Strip("01 02 bo 04 08 09 05 02 03 01 wi 06 03 02 06 fl 03 03 03 05 02 01 04 01 02 08 wi fl bo 05 04 01 06 07 03 01 04 fl 09 05 07 06 04 02 07"),
-			Strip("01 04 01 bo 03 07 03 fl 01 09 02 05 06 06 09 05 wi 02 05 04 wi 05 02 03 02 04 02 03 06 08 03 bo 04 01 fl 04 08 02 fl 03 06 07 07 01 01"),
-			Strip("01 02 05 bo 02 02 01 02 01 05 05 04 08 01 03 04 03 03 06 bo 08 04 07 06 02 06 07 03 05 fl 01 04 09 fl 03 03 09 wi 07 wi 06 01 fl 04 02"),
-			Strip("01 01 05 fl 02 02 03 bo 04 05 04 05 06 03 05 04 wi wi 07 03 08 02 03 07 04 09 07 03 08 03 09 06 fl 01 bo 01 01 02 01 fl 04 02 02 06 06"),
+			SlotMachineData.Strip("05 01 04 06 08 06 01 03 fl 07 01 08 06 09 02 01 04 bo 03 04 05 05 02 04 03 01 03 03 fl 04 02 bo fl 02 06 07 07 02 09 03 02 05 01"),
+			SlotMachineData.Strip("01 02 bo 04 08 09 05 02 03 01 wi 06 03 02 06 fl 03 03 03 05 02 01 04 01 02 08 wi fl bo 05 04 01 06 07 03 01 04 fl 09 05 07 06 04 02 07"),
+			SlotMachineData.Strip("01 04 01 bo 03 07 03 fl 01 09 02 05 06 06 09 05 wi 02 05 04 wi 05 02 03 02 04 02 03 06 08 03 bo 04 01 fl 04 08 02 fl 03 06 07 07 01 01"),
+			SlotMachineData.Strip("01 02 05 bo 02 02 01 02 01 05 05 04 08 01 03 04 03 03 06 bo 08 04 07 06 02 06 07 03 05 fl 01 04 09 fl 03 03 09 wi 07 wi 06 01 fl 04 02"),
+			SlotMachineData.Strip("01 01 05 fl 02 02 03 bo 04 05 04 05 06 03 05 04 wi wi 07 03 08 02 03 07 04 09 07 03 08 03 09 06 fl 01 bo 01 01 02 01 fl 04 02 02 06 06"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -46,7 +46,7 @@ public class MysteryStacks2SlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -66,37 +66,5 @@ public class MysteryStacks2SlotMachine : SlotMachine
 				}
 			}
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

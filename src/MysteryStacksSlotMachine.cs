@@ -26,14 +26,14 @@ public class MysteryStacksSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("06 bo my my my 02 06 09 03 05 05 02 04 01 08 07 bo 01 04 09 03 07 02 01 02 my my my 03 05 06 03 03 07 01 03 08 01 02 06 04 04 04 02 01 05"),
-			Strip("07 my my my 07 07 04 04 02 03 bo 02 04 05 02 02 01 05 09 01 03 09 06 03 03 06 wi 05 my my my bo 01 08 01 08 02 06 06 03 04 01 05 04 01 03 02"),
-			Strip("08 bo my my my wi 03 02 06 05 07 04 02 04 01 04 02 01 01 03 02 06 03 05 02 03 04 05 04 01 bo 07 01 06 02 01 09 03 03 06 07 09 my my my 05 08"),
-			Strip("04 02 02 05 09 04 01 03 02 bo 03 04 08 my my my 03 05 03 05 01 03 wi 06 01 03 my my my 02 04 07 06 01 02 09 06 07 06 01 02 01 bo 05 08 04 07"),
-			Strip("wi 05 04 02 04 06 02 05 02 08 06 01 07 04 01 08 02 09 03 03 03 01 01 01 06 bo my my my 07 02 09 07 05 05 03 01 06 bo 03 03 02 04 04 my my my"),
+			SlotMachineData.Strip("06 bo my my my 02 06 09 03 05 05 02 04 01 08 07 bo 01 04 09 03 07 02 01 02 my my my 03 05 06 03 03 07 01 03 08 01 02 06 04 04 04 02 01 05"),
+			SlotMachineData.Strip("07 my my my 07 07 04 04 02 03 bo 02 04 05 02 02 01 05 09 01 03 09 06 03 03 06 wi 05 my my my bo 01 08 01 08 02 06 06 03 04 01 05 04 01 03 02"),
+			SlotMachineData.Strip("08 bo my my my wi 03 02 06 05 07 04 02 04 01 04 02 01 01 03 02 06 03 05 02 03 04 05 04 01 bo 07 01 06 02 01 09 03 03 06 07 09 my my my 05 08"),
+			SlotMachineData.Strip("04 02 02 05 09 04 01 03 02 bo 03 04 08 my my my 03 05 03 05 01 03 wi 06 01 03 my my my 02 04 07 06 01 02 09 06 07 06 01 02 01 bo 05 08 04 07"),
+			SlotMachineData.Strip("wi 05 04 02 04 06 02 05 02 08 06 01 07 04 01 08 02 09 03 03 03 01 01 01 06 bo my my my 07 02 09 07 05 05 03 01 06 bo 03 03 02 04 04 my my my"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -46,7 +46,7 @@ public class MysteryStacksSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -66,37 +66,5 @@ public class MysteryStacksSlotMachine : SlotMachine
 				}
 			}
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

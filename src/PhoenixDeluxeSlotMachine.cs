@@ -3,12 +3,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PhoenixDeluxeSlotMachine : SlotMachine
+public class PhoenixDeluxeSlotMachine : FlamingPhoenixSlotMachine
 {
-	private const int MAX_MULT = 5;
-
-	private int phoenixMult = 1;
-
 	protected override void InitMachineData()
 	{
 		type = MachineType.PhoenixDeluxe;
@@ -25,14 +21,14 @@ public class PhoenixDeluxeSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("01 04 04 03 05 03 07 09 04 05 03 04 02 03 01 06 02 bo 01 06 08 02 09 05 02 06 06 05 02 02 01 01 03 04 07 08 07 03 01 bo"),
-			Strip("wi bo 02 02 05 07 02 04 08 01 08 01 01 01 09 05 06 05 06 02 bo 06 07 04 07 06 03 03 wi 04 04 03 05 03 03 03 09 01 01 02 04 02"),
-			Strip("04 07 02 01 03 06 01 02 02 03 07 03 04 06 04 01 04 05 03 wi 07 09 04 08 02 01 06 wi 05 05 02 bo 09 03 06 bo 01 08 05 03 01 02"),
-			Strip("09 01 06 06 04 02 03 03 01 09 02 wi 08 02 05 04 04 bo 05 03 03 01 06 02 07 01 bo 03 02 05 wi 04 01 06 01 07 08 03 02 05 07 04"),
-			Strip("03 05 08 02 02 04 03 bo 01 06 07 02 05 04 04 bo 01 01 03 07 06 05 07 04 03 06 09 01 03 06 05 03 01 04 wi wi 01 09 08 02 02 02"),
+			SlotMachineData.Strip("01 04 04 03 05 03 07 09 04 05 03 04 02 03 01 06 02 bo 01 06 08 02 09 05 02 06 06 05 02 02 01 01 03 04 07 08 07 03 01 bo"),
+			SlotMachineData.Strip("wi bo 02 02 05 07 02 04 08 01 08 01 01 01 09 05 06 05 06 02 bo 06 07 04 07 06 03 03 wi 04 04 03 05 03 03 03 09 01 01 02 04 02"),
+			SlotMachineData.Strip("04 07 02 01 03 06 01 02 02 03 07 03 04 06 04 01 04 05 03 wi 07 09 04 08 02 01 06 wi 05 05 02 bo 09 03 06 bo 01 08 05 03 01 02"),
+			SlotMachineData.Strip("09 01 06 06 04 02 03 03 01 09 02 wi 08 02 05 04 04 bo 05 03 03 01 06 02 07 01 bo 03 02 05 wi 04 01 06 01 07 08 03 02 05 07 04"),
+			SlotMachineData.Strip("03 05 08 02 02 04 03 bo 01 06 07 02 05 04 04 bo 01 01 03 07 06 05 07 04 03 06 09 01 03 06 05 03 01 04 wi wi 01 09 08 02 02 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -45,73 +41,9 @@ public class PhoenixDeluxeSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
-	}
-
-	protected override void PrepMachine()
-	{
-		base.PrepMachine();
-		if (spinType != SpinType.RESPIN)
-		{
-			phoenixMult = 1;
-		}
-	}
-
-	protected override void SetMultiplier()
-	{
-		creditWinningsMult = spinType == SpinType.RESPIN ? phoenixMult : 1;
-	}
-
-	protected override void ActuateResults()
-	{
-		base.ActuateResults();
-		if (spinType != SpinType.NORMAL && spinType != SpinType.RESPIN)
-		{
-			return;
-		}
-		if (CalcPayout() > 0 && phoenixMult < MAX_MULT)
-		{
-			phoenixMult++;
-			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
-		}
-		else
-		{
-			phoenixMult = 1;
-		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -26,14 +26,14 @@ public class PitsSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("00000 11111 22222");
+		lineStrings = SlotMachineData.Lines("00000 11111 22222");
 		reelsData = new string[][]
 		{
-			Strip("02 01 04 02 ba 03 02 05 06 03 08 06 bo 05 07 03 08 04 02 02 09 06 04 09 07 03 03 05 04 bo 01 06 04 05 02 03 01 01 ba 07 01 01"),
-			Strip("09 04 05 01 03 03 06 08 06 02 06 05 02 02 01 bo 01 01 07 03 04 03 08 04 04 02 02 01 bo 09 wi 03 05 02 ba 07 04 07 06 05 ba wi 03 01"),
-			Strip("04 05 03 wi 04 05 01 07 01 07 03 01 05 09 03 02 02 06 03 03 wi bo 05 06 02 01 02 02 01 06 ba 04 02 09 08 bo 08 06 04 04 07 03 ba 01"),
-			Strip("05 01 bo 04 04 06 04 02 07 04 05 02 03 05 01 03 06 06 ba 05 wi 03 01 ba 01 01 04 07 08 09 bo 06 03 08 02 wi 02 03 03 09 02 02 07 01"),
-			Strip("04 bo 03 01 03 ba 02 06 02 07 07 05 ba 02 08 02 05 05 03 02 03 09 04 07 05 01 06 04 wi 01 wi bo 03 03 02 06 04 04 01 09 01 08 01 06"),
+			SlotMachineData.Strip("02 01 04 02 ba 03 02 05 06 03 08 06 bo 05 07 03 08 04 02 02 09 06 04 09 07 03 03 05 04 bo 01 06 04 05 02 03 01 01 ba 07 01 01"),
+			SlotMachineData.Strip("09 04 05 01 03 03 06 08 06 02 06 05 02 02 01 bo 01 01 07 03 04 03 08 04 04 02 02 01 bo 09 wi 03 05 02 ba 07 04 07 06 05 ba wi 03 01"),
+			SlotMachineData.Strip("04 05 03 wi 04 05 01 07 01 07 03 01 05 09 03 02 02 06 03 03 wi bo 05 06 02 01 02 02 01 06 ba 04 02 09 08 bo 08 06 04 04 07 03 ba 01"),
+			SlotMachineData.Strip("05 01 bo 04 04 06 04 02 07 04 05 02 03 05 01 03 06 06 ba 05 wi 03 01 ba 01 01 04 07 08 09 bo 06 03 08 02 wi 02 03 03 09 02 02 07 01"),
+			SlotMachineData.Strip("04 bo 03 01 03 ba 02 06 02 07 07 05 ba 02 08 02 05 05 03 02 03 09 04 07 05 01 06 04 wi 01 wi bo 03 03 02 06 04 04 01 09 01 08 01 06"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 5, 15, 60 });
@@ -46,7 +46,7 @@ public class PitsSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -87,37 +87,5 @@ public class PitsSlotMachine : SlotMachine
 		{
 			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -28,14 +28,14 @@ public class PlatoSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("02 06 01 04 03 03 03 03 07 03 bo 06 06 09 07 bo 02 03 04 01 02 09 07 02 01 01 02 05 08 08 06 02 05 05 04 01 04 05 01 04"),
-			Strip("04 07 05 bo 08 02 03 05 01 04 05 04 09 01 07 wi 05 01 08 03 09 wi 06 06 01 02 03 02 02 07 bo 06 02 03 01 03 04 04 01 02 06 03"),
-			Strip("01 08 03 06 08 04 bo 01 02 04 wi 03 03 07 05 05 03 04 09 04 01 02 09 01 05 02 02 03 05 wi 01 02 06 01 04 07 06 bo 03 06 07 02"),
-			Strip("08 03 08 04 09 01 04 06 05 01 07 bo 07 01 03 03 01 02 05 09 05 05 03 07 wi bo wi 01 06 04 01 04 03 02 02 03 04 06 02 02 02 06"),
-			Strip("04 09 01 bo 01 03 03 02 02 07 05 01 02 01 03 07 06 bo 07 03 08 01 04 02 04 05 03 02 05 06 09 wi 03 04 01 06 04 06 wi 02 08 05"),
+			SlotMachineData.Strip("02 06 01 04 03 03 03 03 07 03 bo 06 06 09 07 bo 02 03 04 01 02 09 07 02 01 01 02 05 08 08 06 02 05 05 04 01 04 05 01 04"),
+			SlotMachineData.Strip("04 07 05 bo 08 02 03 05 01 04 05 04 09 01 07 wi 05 01 08 03 09 wi 06 06 01 02 03 02 02 07 bo 06 02 03 01 03 04 04 01 02 06 03"),
+			SlotMachineData.Strip("01 08 03 06 08 04 bo 01 02 04 wi 03 03 07 05 05 03 04 09 04 01 02 09 01 05 02 02 03 05 wi 01 02 06 01 04 07 06 bo 03 06 07 02"),
+			SlotMachineData.Strip("08 03 08 04 09 01 04 06 05 01 07 bo 07 01 03 03 01 02 05 09 05 05 03 07 wi bo wi 01 06 04 01 04 03 02 02 03 04 06 02 02 02 06"),
+			SlotMachineData.Strip("04 09 01 bo 01 03 03 02 02 07 05 01 02 01 03 07 06 bo 07 03 08 01 04 02 04 05 03 02 05 06 09 wi 03 04 01 06 04 06 wi 02 08 05"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -48,7 +48,7 @@ public class PlatoSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -151,37 +151,5 @@ public class PlatoSlotMachine : SlotMachine
 			}
 		}
 		return true;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -33,14 +33,14 @@ public class PyramidSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("01 02 05 02 04 01 02 03 bo 07 03 06 06 02 04 03 05 07 09 06 01 bo 04 03 02 01 07 04 06 02 03 03 01 08 09 08 01 05 04 05"),
-			Strip("05 02 06 02 01 01 09 04 04 07 03 04 01 wi 01 05 07 03 06 08 01 05 03 02 03 02 04 03 08 05 bo 02 06 09 wi 03 01 02 04 07 bo 06"),
-			Strip("wi 02 05 04 04 03 02 01 wi 06 02 04 05 01 09 08 08 01 01 03 01 03 02 07 03 01 05 04 03 bo 05 04 02 03 07 06 06 07 09 02 06 bo"),
-			Strip("01 09 08 bo 05 06 01 07 07 02 03 03 06 bo 06 03 04 01 05 02 01 04 05 01 08 04 wi 06 04 wi 02 02 03 07 03 09 02 02 01 03 04 05"),
-			Strip("07 06 wi 02 01 bo 07 02 03 05 04 01 bo 03 09 03 wi 03 08 02 01 04 02 01 08 06 07 04 02 05 05 02 06 09 04 01 03 04 06 01 03 05"),
+			SlotMachineData.Strip("01 02 05 02 04 01 02 03 bo 07 03 06 06 02 04 03 05 07 09 06 01 bo 04 03 02 01 07 04 06 02 03 03 01 08 09 08 01 05 04 05"),
+			SlotMachineData.Strip("05 02 06 02 01 01 09 04 04 07 03 04 01 wi 01 05 07 03 06 08 01 05 03 02 03 02 04 03 08 05 bo 02 06 09 wi 03 01 02 04 07 bo 06"),
+			SlotMachineData.Strip("wi 02 05 04 04 03 02 01 wi 06 02 04 05 01 09 08 08 01 01 03 01 03 02 07 03 01 05 04 03 bo 05 04 02 03 07 06 06 07 09 02 06 bo"),
+			SlotMachineData.Strip("01 09 08 bo 05 06 01 07 07 02 03 03 06 bo 06 03 04 01 05 02 01 04 05 01 08 04 wi 06 04 wi 02 02 03 07 03 09 02 02 01 03 04 05"),
+			SlotMachineData.Strip("07 06 wi 02 01 bo 07 02 03 05 04 01 bo 03 09 03 wi 03 08 02 01 04 02 01 08 06 07 04 02 05 05 02 06 09 04 01 03 04 06 01 03 05"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -53,7 +53,7 @@ public class PyramidSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger the Pyramid\n* 3 symbols to trigger\n* pick a prize, a multiplier and free spins";
 		minigameSymbolInfo = "";
@@ -106,37 +106,5 @@ public class PyramidSlotMachine : SlotMachine
 			order[i] = set.roll();
 		}
 		return order;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

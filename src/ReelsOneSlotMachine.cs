@@ -24,14 +24,14 @@ public class ReelsOneSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("06 01 01 09 04 02 bo 01 07 02 03 07 05 05 01 06 02 04 05 02 04 03 08 03 04 06 03 09 04 06 02 03 08 bo 05 01 02 07 03 01"),
-			Strip("01 03 06 06 08 03 08 wi wi bo 01 07 01 09 04 mg 09 03 04 01 06 04 02 05 04 02 03 03 bo 01 07 02 01 06 05 07 mg 02 02 02 03 05 05 04"),
-			Strip("mg 01 01 02 04 07 mg 03 02 06 09 05 01 06 06 08 01 03 04 02 07 05 01 06 01 03 02 wi 03 03 04 bo 04 wi 08 04 03 bo 02 09 05 07 02 05"),
-			Strip("08 wi 03 bo 04 01 05 06 07 01 02 02 06 bo 08 01 04 04 03 05 07 05 03 01 04 02 mg 01 02 04 03 03 07 09 wi 09 02 01 03 02 06 06 mg 05"),
-			Strip("06 09 03 03 07 05 07 wi 07 bo 03 08 06 05 05 02 bo 04 02 01 02 01 03 01 02 06 01 09 06 01 03 02 04 08 05 01 04 wi 02 04 04 03"),
+			SlotMachineData.Strip("06 01 01 09 04 02 bo 01 07 02 03 07 05 05 01 06 02 04 05 02 04 03 08 03 04 06 03 09 04 06 02 03 08 bo 05 01 02 07 03 01"),
+			SlotMachineData.Strip("01 03 06 06 08 03 08 wi wi bo 01 07 01 09 04 mg 09 03 04 01 06 04 02 05 04 02 03 03 bo 01 07 02 01 06 05 07 mg 02 02 02 03 05 05 04"),
+			SlotMachineData.Strip("mg 01 01 02 04 07 mg 03 02 06 09 05 01 06 06 08 01 03 04 02 07 05 01 06 01 03 02 wi 03 03 04 bo 04 wi 08 04 03 bo 02 09 05 07 02 05"),
+			SlotMachineData.Strip("08 wi 03 bo 04 01 05 06 07 01 02 02 06 bo 08 01 04 04 03 05 07 05 03 01 04 02 mg 01 02 04 03 03 07 09 wi 09 02 01 03 02 06 06 mg 05"),
+			SlotMachineData.Strip("06 09 03 03 07 05 07 wi 07 bo 03 08 06 05 05 02 bo 04 02 01 02 01 03 01 02 06 01 09 06 01 03 02 04 08 05 01 04 wi 02 04 04 03"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -44,8 +44,8 @@ public class ReelsOneSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
-		payoutData.Add("mg", Pays(0, 1, 2, 5));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
+		payoutData.Add("mg", SlotMachineData.Pays(0, 1, 2, 5));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* each bonus symbol in free spins adds a spin";
 		minigameSymbolInfo = "Trigger the minigame\n* 3 symbols on reels 2, 3 and 4";
@@ -90,37 +90,5 @@ public class ReelsOneSlotMachine : SlotMachine
 			accumulatedFreespinSymbols += numFreespinSymbols;
 		}
 		base.ActuateResults();
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

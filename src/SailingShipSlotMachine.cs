@@ -21,14 +21,14 @@ public class SailingShipSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("00000 11111 22222");
+		lineStrings = SlotMachineData.Lines("00000 11111 22222");
 		reelsData = new string[][]
 		{
-			Strip("03 09 03 05 bo 01 02 03 05 06 06 02 01 09 05 03 03 04 04 06 01 04 07 02 04 03 02 02 08 04 08 06 bo 01 01 02 05 01 07 07"),
-			Strip("03 09 01 04 03 02 07 09 03 04 wi 02 05 03 06 01 05 03 06 02 02 01 bo 01 06 07 04 04 02 08 04 07 08 01 wi 03 bo 05 02 06 05 01"),
-			Strip("wi 06 02 bo 07 01 03 03 05 05 02 02 04 01 07 01 09 03 01 05 04 05 02 02 06 09 03 04 03 08 02 06 04 bo 01 08 03 wi 07 06 04 01"),
-			Strip("07 07 02 09 02 02 08 05 bo wi 01 wi 04 05 01 02 01 06 02 03 04 bo 06 03 03 07 09 04 02 01 05 03 04 06 08 01 03 05 01 06 03 04"),
-			Strip("bo 07 06 08 01 03 02 03 02 07 05 06 02 03 06 wi 01 09 04 wi bo 08 05 03 01 04 05 04 02 03 04 09 06 02 05 01 02 07 04 01 03 01"),
+			SlotMachineData.Strip("03 09 03 05 bo 01 02 03 05 06 06 02 01 09 05 03 03 04 04 06 01 04 07 02 04 03 02 02 08 04 08 06 bo 01 01 02 05 01 07 07"),
+			SlotMachineData.Strip("03 09 01 04 03 02 07 09 03 04 wi 02 05 03 06 01 05 03 06 02 02 01 bo 01 06 07 04 04 02 08 04 07 08 01 wi 03 bo 05 02 06 05 01"),
+			SlotMachineData.Strip("wi 06 02 bo 07 01 03 03 05 05 02 02 04 01 07 01 09 03 01 05 04 05 02 02 06 09 03 04 03 08 02 06 04 bo 01 08 03 wi 07 06 04 01"),
+			SlotMachineData.Strip("07 07 02 09 02 02 08 05 bo wi 01 wi 04 05 01 02 01 06 02 03 04 bo 06 03 03 07 09 04 02 01 05 03 04 06 08 01 03 05 01 06 03 04"),
+			SlotMachineData.Strip("bo 07 06 08 01 03 02 03 02 07 05 06 02 03 06 wi 01 09 04 wi bo 08 05 03 01 04 05 04 02 03 04 09 06 02 05 01 02 07 04 01 03 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 1, 2, 5 });
@@ -41,7 +41,7 @@ public class SailingShipSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 0, 4, 10, 30 });
 		payoutData.Add("09", new int[] { 1, 5, 15, 50 });
 		payoutData.Add("wi", new int[] { 0, 0, 0, 0 });
-		payoutData.Add("bo", Pays(0, 50, 125, 500));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 50, 125, 500));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* free spins pay double";
 		minigameSymbolInfo = "";
@@ -60,37 +60,5 @@ public class SailingShipSlotMachine : SlotMachine
 	protected override void SetMultiplier()
 	{
 		creditWinningsMult = spinType == SpinType.FREESPIN ? 2 : 1;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -21,14 +21,14 @@ public class StarburstSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("05 01 06 07 02 03 02 02 01 04 07 06 06 05 08 01 02 01 07 09 03 01 04 03 02 05 09 03 bo 01 03 04 05 06 bo 03 04 04 08 02"),
-			Strip("07 03 02 01 04 09 03 04 02 08 05 01 06 04 01 01 06 04 05 03 02 07 01 03 04 02 05 bo 02 05 wi bo 03 08 03 09 06 07 02 01 06"),
-			Strip("03 03 02 01 05 05 02 06 06 02 03 04 09 05 06 05 09 02 03 03 08 06 02 01 bo 01 04 08 wi 04 04 02 07 07 bo 03 01 04 01 07 01"),
-			Strip("08 06 01 06 02 02 01 08 04 01 09 bo 02 07 03 01 05 07 01 03 03 03 07 09 wi 01 03 05 bo 03 04 06 02 04 04 05 05 02 02 06 04"),
-			Strip("07 07 bo 02 08 01 09 06 04 bo 05 06 04 02 03 01 04 wi 03 01 05 04 08 04 07 05 01 03 06 05 01 03 01 03 09 02 06 03 02 02 02"),
+			SlotMachineData.Strip("05 01 06 07 02 03 02 02 01 04 07 06 06 05 08 01 02 01 07 09 03 01 04 03 02 05 09 03 bo 01 03 04 05 06 bo 03 04 04 08 02"),
+			SlotMachineData.Strip("07 03 02 01 04 09 03 04 02 08 05 01 06 04 01 01 06 04 05 03 02 07 01 03 04 02 05 bo 02 05 wi bo 03 08 03 09 06 07 02 01 06"),
+			SlotMachineData.Strip("03 03 02 01 05 05 02 06 06 02 03 04 09 05 06 05 09 02 03 03 08 06 02 01 bo 01 04 08 wi 04 04 02 07 07 bo 03 01 04 01 07 01"),
+			SlotMachineData.Strip("08 06 01 06 02 02 01 08 04 01 09 bo 02 07 03 01 05 07 01 03 03 03 07 09 wi 01 03 05 bo 03 04 06 02 04 04 05 05 02 02 06 04"),
+			SlotMachineData.Strip("07 07 bo 02 08 01 09 06 04 bo 05 06 04 02 03 01 04 wi 03 01 05 04 08 04 07 05 01 03 06 05 01 03 01 03 09 02 06 03 02 02 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -41,7 +41,7 @@ public class StarburstSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -113,37 +113,5 @@ public class StarburstSlotMachine : SlotMachine
 		{
 			reelsLocked[reel] = false;
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -21,14 +21,14 @@ public class SuperWomanSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("04 01 05 01 03 02 09 bo 04 07 07 08 05 06 02 06 03 01 04 02 03 04 03 01 06 05 02 01 03 02 01 09 03 06 07 08 05 02 04 bo"),
-			Strip("03 01 01 07 04 09 wi wi wi 01 01 07 01 04 03 03 04 06 05 08 08 07 02 06 bo 05 wi wi wi 06 04 09 03 04 02 05 03 03 bo 02 01 06 02 02 05 02"),
-			Strip("06 01 03 05 05 wi wi wi 01 04 wi wi wi 02 02 04 02 04 04 09 bo 06 03 02 03 08 05 04 01 07 06 01 03 06 03 07 05 03 08 09 02 02 07 01 01 bo"),
-			Strip("01 02 03 01 06 01 05 05 01 02 04 wi wi wi 06 03 08 02 04 03 01 07 04 03 06 02 06 bo 05 02 09 03 04 03 07 bo 02 09 01 wi wi wi 05 04 07 08"),
-			Strip("06 04 06 04 03 05 09 06 08 07 09 wi wi wi 08 03 04 06 04 05 bo 02 05 02 01 01 07 02 02 07 05 bo 01 03 02 03 02 wi wi wi 01 04 03 03 01 01"),
+			SlotMachineData.Strip("04 01 05 01 03 02 09 bo 04 07 07 08 05 06 02 06 03 01 04 02 03 04 03 01 06 05 02 01 03 02 01 09 03 06 07 08 05 02 04 bo"),
+			SlotMachineData.Strip("03 01 01 07 04 09 wi wi wi 01 01 07 01 04 03 03 04 06 05 08 08 07 02 06 bo 05 wi wi wi 06 04 09 03 04 02 05 03 03 bo 02 01 06 02 02 05 02"),
+			SlotMachineData.Strip("06 01 03 05 05 wi wi wi 01 04 wi wi wi 02 02 04 02 04 04 09 bo 06 03 02 03 08 05 04 01 07 06 01 03 06 03 07 05 03 08 09 02 02 07 01 01 bo"),
+			SlotMachineData.Strip("01 02 03 01 06 01 05 05 01 02 04 wi wi wi 06 03 08 02 04 03 01 07 04 03 06 02 06 bo 05 02 09 03 04 03 07 bo 02 09 01 wi wi wi 05 04 07 08"),
+			SlotMachineData.Strip("06 04 06 04 03 05 09 06 08 07 09 wi wi wi 08 03 04 06 04 05 bo 02 05 02 01 01 07 02 02 07 05 bo 01 03 02 03 02 wi wi wi 01 04 03 03 01 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -41,7 +41,7 @@ public class SuperWomanSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -132,37 +132,5 @@ public class SuperWomanSlotMachine : SlotMachine
 			reelNudgeSteps[reel] = 0;
 			reelsLocked[reel] = false;
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -28,14 +28,14 @@ public class ThunderBuffaloSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("00000 11111 22222");
+		lineStrings = SlotMachineData.Lines("00000 11111 22222");
 		reelsData = new string[][]
 		{
-			Strip("09 06 03 05 03 04 04 02 01 02 03 03 08 04 07 02 03 06 01 02 05 02 07 03 01 02 09 01 07 bo 01 04 05 05 08 06 01 06 bo 04"),
-			Strip("06 01 03 04 03 09 01 05 07 07 01 09 wi 08 02 06 05 bo 02 06 wi 04 02 04 03 06 05 01 03 04 04 07 03 01 bo 02 08 02 03 01 02 05"),
-			Strip("04 06 05 04 09 02 05 03 02 09 wi 02 05 08 04 03 01 03 03 02 01 01 03 03 05 01 02 08 04 01 07 01 bo 06 06 07 bo wi 06 02 07 04"),
-			Strip("05 01 04 08 01 wi 02 03 03 04 06 04 02 02 02 06 07 02 03 wi 03 08 bo 05 01 07 02 04 06 03 05 09 01 bo 06 03 09 05 01 04 07 01"),
-			Strip("03 05 03 05 01 bo 09 03 04 06 05 02 04 07 02 06 06 04 02 bo 02 03 01 01 06 01 04 02 03 08 01 01 08 09 04 05 07 03 07 02"),
+			SlotMachineData.Strip("09 06 03 05 03 04 04 02 01 02 03 03 08 04 07 02 03 06 01 02 05 02 07 03 01 02 09 01 07 bo 01 04 05 05 08 06 01 06 bo 04"),
+			SlotMachineData.Strip("06 01 03 04 03 09 01 05 07 07 01 09 wi 08 02 06 05 bo 02 06 wi 04 02 04 03 06 05 01 03 04 04 07 03 01 bo 02 08 02 03 01 02 05"),
+			SlotMachineData.Strip("04 06 05 04 09 02 05 03 02 09 wi 02 05 08 04 03 01 03 03 02 01 01 03 03 05 01 02 08 04 01 07 01 bo 06 06 07 bo wi 06 02 07 04"),
+			SlotMachineData.Strip("05 01 04 08 01 wi 02 03 03 04 06 04 02 02 02 06 07 02 03 wi 03 08 bo 05 01 07 02 04 06 03 05 09 01 bo 06 03 09 05 01 04 07 01"),
+			SlotMachineData.Strip("03 05 03 05 01 bo 09 03 04 06 05 02 04 07 02 06 06 04 02 bo 02 03 01 01 06 01 04 02 03 08 01 01 08 09 04 05 07 03 07 02"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 1, 2, 5 });
@@ -48,7 +48,7 @@ public class ThunderBuffaloSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 0, 4, 10, 30 });
 		payoutData.Add("09", new int[] { 1, 5, 15, 50 });
 		payoutData.Add("wi", new int[] { 0, 0, 0, 0 });
-		payoutData.Add("bo", Pays(0, 50, 125, 500));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 50, 125, 500));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* wilds multiply wins 3x, 9x or 27x";
 		minigameSymbolInfo = "";
@@ -118,37 +118,5 @@ public class ThunderBuffaloSlotMachine : SlotMachine
 			win += line;
 		}
 		return win;
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

@@ -27,14 +27,14 @@ public class WealthGodSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("00000 11111 22222");
+		lineStrings = SlotMachineData.Lines("00000 11111 22222");
 		reelsData = new string[][]
 		{
-			Strip("05 09 01 04 03 01 07 bo 03 01 09 02 06 03 05 02 07 08 01 03 08 07 02 04 04 04 03 01 04 06 05 02 05 02 bo 02 03 06 01 06"),
-			Strip("06 05 04 wi 02 03 07 07 04 02 01 06 07 bo 06 02 04 wi 04 03 02 05 03 05 08 02 06 bo 03 04 08 01 03 03 09 02 01 01 01 05 01 09"),
-			Strip("03 01 05 06 02 05 06 09 07 01 03 06 07 04 06 03 04 03 01 04 03 wi bo 05 02 05 02 01 bo 01 02 08 02 08 wi 04 03 02 09 04 07 01"),
-			Strip("07 03 05 03 wi 04 01 03 06 01 02 07 01 06 06 04 bo 08 01 06 02 09 09 05 03 01 wi 03 07 05 01 bo 02 04 02 02 05 04 04 03 08 02"),
-			Strip("04 05 06 02 04 06 02 wi 01 09 03 06 04 08 05 01 03 08 07 07 04 01 09 02 04 03 05 bo 03 01 03 01 02 06 02 bo wi 02 05 03 01 07"),
+			SlotMachineData.Strip("05 09 01 04 03 01 07 bo 03 01 09 02 06 03 05 02 07 08 01 03 08 07 02 04 04 04 03 01 04 06 05 02 05 02 bo 02 03 06 01 06"),
+			SlotMachineData.Strip("06 05 04 wi 02 03 07 07 04 02 01 06 07 bo 06 02 04 wi 04 03 02 05 03 05 08 02 06 bo 03 04 08 01 03 03 09 02 01 01 01 05 01 09"),
+			SlotMachineData.Strip("03 01 05 06 02 05 06 09 07 01 03 06 07 04 06 03 04 03 01 04 03 wi bo 05 02 05 02 01 bo 01 02 08 02 08 wi 04 03 02 09 04 07 01"),
+			SlotMachineData.Strip("07 03 05 03 wi 04 01 03 06 01 02 07 01 06 06 04 bo 08 01 06 02 09 09 05 03 01 wi 03 07 05 01 bo 02 04 02 02 05 04 04 03 08 02"),
+			SlotMachineData.Strip("04 05 06 02 04 06 02 wi 01 09 03 06 04 08 05 01 03 08 07 07 04 01 09 02 04 03 05 bo 03 01 03 01 02 06 02 bo wi 02 05 03 01 07"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 1, 2, 5 });
@@ -47,7 +47,7 @@ public class WealthGodSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 0, 4, 10, 30 });
 		payoutData.Add("09", new int[] { 1, 5, 15, 50 });
 		payoutData.Add("wi", new int[] { 0, 0, 0, 0 });
-		payoutData.Add("bo", Pays(0, 50, 125, 500));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 50, 125, 500));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3, 4 or 5 symbols to trigger\n* multiplier grows up to 3x, 4x or 5x";
 		minigameSymbolInfo = "";
@@ -95,37 +95,5 @@ public class WealthGodSlotMachine : SlotMachine
 		{
 			freespinMaxMult = triggeredMaxMult;
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

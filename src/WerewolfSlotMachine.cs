@@ -31,14 +31,14 @@ public class WerewolfSlotMachine : SlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("06 bo 03 04 07 05 01 02 09 01 07 04 09 01 03 03 05 04 03 03 07 02 06 06 02 02 08 03 04 01 01 02 05 06 05 bo 02 08 04 01"),
-			Strip("06 05 01 02 04 03 06 06 04 wi 01 01 03 01 05 09 08 08 03 02 05 04 03 01 02 bo 09 02 06 03 07 01 04 wi 03 02 02 bo 07 04 07 05"),
-			Strip("06 07 05 05 01 03 01 06 02 07 03 09 01 04 04 07 wi 01 08 02 09 01 bo 06 03 08 02 03 02 02 wi 02 04 04 bo 05 05 01 03 06 04 03"),
-			Strip("bo 04 07 09 05 03 05 02 06 03 04 06 03 06 02 01 wi 03 bo 09 04 02 02 03 06 07 01 08 08 02 01 01 04 wi 05 02 03 04 01 05 01 07"),
-			Strip("03 05 04 09 01 03 01 02 01 wi 07 03 04 02 05 01 07 04 07 08 03 01 bo 05 wi 08 02 02 09 02 02 06 06 05 06 04 bo 03 04 06 03 01"),
+			SlotMachineData.Strip("06 bo 03 04 07 05 01 02 09 01 07 04 09 01 03 03 05 04 03 03 07 02 06 06 02 02 08 03 04 01 01 02 05 06 05 bo 02 08 04 01"),
+			SlotMachineData.Strip("06 05 01 02 04 03 06 06 04 wi 01 01 03 01 05 09 08 08 03 02 05 04 03 01 02 bo 09 02 06 03 07 01 04 wi 03 02 02 bo 07 04 07 05"),
+			SlotMachineData.Strip("06 07 05 05 01 03 01 06 02 07 03 09 01 04 04 07 wi 01 08 02 09 01 bo 06 03 08 02 03 02 02 wi 02 04 04 bo 05 05 01 03 06 04 03"),
+			SlotMachineData.Strip("bo 04 07 09 05 03 05 02 06 03 04 06 03 06 02 01 wi 03 bo 09 04 02 02 03 06 07 01 08 08 02 01 01 04 wi 05 02 03 04 01 05 01 07"),
+			SlotMachineData.Strip("03 05 04 09 01 03 01 02 01 wi 07 03 04 02 05 01 07 04 07 08 03 01 bo 05 wi 08 02 02 09 02 02 06 06 05 06 04 bo 03 04 06 03 01"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -51,7 +51,7 @@ public class WerewolfSlotMachine : SlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
 		minigameSymbolInfo = "";
@@ -79,37 +79,5 @@ public class WerewolfSlotMachine : SlotMachine
 			winStreak = 0;
 			SlotsEngine.Instance.UnlockBetSelection();
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }

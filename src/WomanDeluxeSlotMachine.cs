@@ -21,14 +21,14 @@ public class WomanDeluxeSlotMachine : SuperWomanSlotMachine
 		minigameHitrate = 85.00m;
 		minigameRTP = 0.1200m;
 
-		lineStrings = Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
+		lineStrings = SlotMachineData.Lines("11111 00000 22222 01210 21012 00100 22122 10001 12221 10101 12121 01010 21212 11011 11211 01110 21112 02020 20202 02120");
 		reelsData = new string[][]
 		{
-			Strip("07 03 08 09 06 08 01 01 05 bo 02 06 05 02 03 04 04 05 03 01 03 02 07 05 02 03 07 04 01 02 01 09 02 03 01 bo 04 04 06 06"),
-			Strip("05 09 wi 04 08 02 06 01 05 01 03 bo 08 04 wi wi wi 06 04 02 07 05 01 04 09 02 01 02 03 01 07 02 03 05 01 02 wi wi wi 06 07 bo 03 03 06 03 04"),
-			Strip("09 08 03 01 05 04 02 01 03 01 04 07 bo wi wi wi 03 05 06 06 bo 02 05 03 wi wi wi 04 06 07 06 02 01 02 03 09 08 wi 02 07 02 03 05 04 04 01 01"),
-			Strip("07 02 05 06 03 02 08 02 wi wi wi 06 wi wi wi 01 05 01 06 07 01 05 06 03 09 02 03 04 04 01 07 wi 09 bo 03 04 04 08 03 02 04 bo 05 01 03 01 02"),
-			Strip("03 03 01 bo 03 06 04 01 05 04 05 03 bo 01 wi 07 05 06 wi wi wi 02 07 01 08 09 03 wi wi wi 09 02 03 02 04 02 02 04 06 05 01 02 01 07 06 04 08"),
+			SlotMachineData.Strip("07 03 08 09 06 08 01 01 05 bo 02 06 05 02 03 04 04 05 03 01 03 02 07 05 02 03 07 04 01 02 01 09 02 03 01 bo 04 04 06 06"),
+			SlotMachineData.Strip("05 09 wi 04 08 02 06 01 05 01 03 bo 08 04 wi wi wi 06 04 02 07 05 01 04 09 02 01 02 03 01 07 02 03 05 01 02 wi wi wi 06 07 bo 03 03 06 03 04"),
+			SlotMachineData.Strip("09 08 03 01 05 04 02 01 03 01 04 07 bo wi wi wi 03 05 06 06 bo 02 05 03 wi wi wi 04 06 07 06 02 01 02 03 09 08 wi 02 07 02 03 05 04 04 01 01"),
+			SlotMachineData.Strip("07 02 05 06 03 02 08 02 wi wi wi 06 wi wi wi 01 05 01 06 07 01 05 06 03 09 02 03 04 04 01 07 wi 09 bo 03 04 04 08 03 02 04 bo 05 01 03 01 02"),
+			SlotMachineData.Strip("03 03 01 bo 03 06 04 01 05 04 05 03 bo 01 wi 07 05 06 wi wi wi 02 07 01 08 09 03 wi wi wi 09 02 03 02 04 02 02 04 06 05 01 02 01 07 06 04 08"),
 		};
 
 		payoutData.Add("01", new int[] { 0, 2, 5, 20 });
@@ -41,7 +41,7 @@ public class WomanDeluxeSlotMachine : SuperWomanSlotMachine
 		payoutData.Add("08", new int[] { 2, 15, 50, 200 });
 		payoutData.Add("09", new int[] { 5, 25, 100, 500 });
 		payoutData.Add("wi", new int[] { 5, 25, 100, 1000 });
-		payoutData.Add("bo", Pays(0, 2, 5, 20));
+		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
 		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* wilds on reels 2 and 4 expand";
 		minigameSymbolInfo = "";
@@ -74,37 +74,5 @@ public class WomanDeluxeSlotMachine : SuperWomanSlotMachine
 				break;
 			}
 		}
-	}
-
-	private static string[] Strip(string symbols)
-	{
-		return symbols.Split(' ');
-	}
-
-	// Each word is one line: the row it crosses on each reel.
-	private static int[][] Lines(string lines)
-	{
-		string[] words = lines.Split(' ');
-		int[][] result = new int[words.Length][];
-		for (int i = 0; i < words.Length; i++)
-		{
-			result[i] = new int[words[i].Length];
-			for (int reel = 0; reel < words[i].Length; reel++)
-			{
-				result[i][reel] = words[i][reel] - '0';
-			}
-		}
-		return result;
-	}
-
-	// Scatter-style pays by symbol count from two up; counts past the table pay its last entry.
-	private static int[] Pays(params int[] pays)
-	{
-		int[] result = new int[16];
-		for (int i = 0; i < result.Length; i++)
-		{
-			result[i] = pays[Math.Min(i, pays.Length - 1)];
-		}
-		return result;
 	}
 }
