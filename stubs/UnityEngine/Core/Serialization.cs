@@ -46,7 +46,7 @@ namespace UnityEngine
 				if (t == typeof(GameObject) || t == typeof(Transform) || (typeof(Component).IsAssignableFrom(t) && IsEngineType(t) && !t.IsAbstract))
 				{
 					if (Has(f, "HideInInspector")) continue;
-					GameObject child = new GameObject(f.Name);
+					GameObject child = new GameObject(f.Name, c.owner.isAsset);
 					child.transform.SetParent(c.transform, false);
 					f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
 				}
@@ -185,6 +185,9 @@ namespace UnityEngine
 				if (c == null) { Debug.LogWarning("Prefab " + name + ": no component " + target[0] + " on " + go.name); continue; }
 				SetMember(c, target[1], assignment.Substring(eq + 1).Trim(), root);
 			}
+			// As a scene or prefab holds it, an object's data is there before it is first woken, active or not.
+			foreach (GameObject g in root.Tree().ToArray())
+				foreach (Component c in g.components.ToArray()) FillDefaults(c);
 			return root;
 		}
 
