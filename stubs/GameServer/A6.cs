@@ -32,16 +32,8 @@ namespace GameServer
 		}
 
 		// The "byoc_tournaments" list of the server content file (see A8's part), if it has one.
-		static List<object> TournamentsFromContent()
+		List<object> TournamentsFromContent()
 		{
-			string file = Environment.GetEnvironmentVariable("GAME_SERVER_CONTENT");
-			if (string.IsNullOrEmpty(file))
-			{
-				string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-				file = Path.Combine(string.IsNullOrEmpty(data) ? ".gamedata" : data, "Server.json");
-			}
-			if (!File.Exists(file)) return null;
-			var content = Plain(JsonDocument.Parse(File.ReadAllText(file)).RootElement) as Dictionary<string, object>;
 			return content != null && content.TryGetValue("byoc_tournaments", out object t) ? t as List<object> : null;
 		}
 	}

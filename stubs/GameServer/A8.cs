@@ -23,9 +23,12 @@ namespace GameServer
 			if (File.Exists(file)) LoadContent(File.ReadAllText(file));
 		}
 
+		// The server content as last loaded, or null.
+		Dictionary<string, object> content;
+
 		public void LoadContent(string json)
 		{
-			var content = Plain(JsonDocument.Parse(json).RootElement) as Dictionary<string, object>;
+			content = Plain(JsonDocument.Parse(json).RootElement) as Dictionary<string, object>;
 			if (content == null) return;
 			lock (gate)
 			{
