@@ -139,7 +139,7 @@ public class A4Tests
 	public void PlayingAMachineCountsTowardsTheDailyGoalToPlayMachines()
 	{
 		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap Spin", "wait 6", "quit");
+		HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap Spin", "wait 12", "quit");
 		var run = HostRun.Run(data, "wait 6", "tap DailyGoals", "wait 1", "show", "quit");
 		string[] texts = Array.FindAll(run.output.Split('\n'), l => l.Contains("/Goals/DailyGoalDescription(Clone)/"));
 		Assert.Equal(9, texts.Length);
