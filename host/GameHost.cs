@@ -79,11 +79,32 @@ public static class GameHost
 				if (target == null) { output.WriteLine("no active object " + arg); return true; }
 				output.WriteLine((Tap(target) ? "tapped " : "not tappable ") + PathOf(target));
 				return true;
+			case "hold":
+				string[] held = arg.Split(' ');
+				float holdFor;
+				GameObject pressed = FindTarget(held[0]);
+				if (pressed == null) { output.WriteLine("no active object " + held[0]); return true; }
+				if (held.Length < 2 || !float.TryParse(held[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out holdFor)) holdFor = 2f;
+				if (!UICamera.SimulatePress(pressed, true)) { output.WriteLine("not tappable " + PathOf(pressed)); return true; }
+				Engine.Run(holdFor);
+				UICamera.SimulatePress(pressed, false);
+				Engine.Step();
+				output.WriteLine("held " + PathOf(pressed) + " " + holdFor + "s");
+				return true;
+			case "type":
+				string[] typed = arg.Split(new[] { ' ' }, 2);
+				GameObject field = FindTarget(typed[0]);
+				if (field == null) { output.WriteLine("no active object " + typed[0]); return true; }
+				Tap(field);
+				UICamera.Notify(UICamera.selectedObject, "OnInput", (typed.Length > 1 ? typed[1] : "") + "\n");
+				Engine.Step();
+				output.WriteLine("typed into " + PathOf(field));
+				return true;
 			case "show":
 				Show(output);
 				return true;
 			default:
-				output.WriteLine("commands: tap <name or path>, wait <seconds>, show, quit");
+				output.WriteLine("commands: tap <name or path>, hold <name or path> <seconds>, type <name or path> <text>, wait <seconds>, show, quit");
 				return true;
 		}
 	}

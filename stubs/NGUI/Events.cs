@@ -55,11 +55,17 @@ public class UICamera : MonoBehaviour
 	/// (inactive, its collider disabled, or a disabled UIButton on it).
 	public static bool SimulateClick(GameObject go)
 	{
+		return SimulatePress(go, true) && SimulatePress(go, false);
+	}
+
+	/// One half of a touch: the finger down (press, select) or up (release, click), so that a hold can last between them.
+	public static bool SimulatePress(GameObject go, bool isDown)
+	{
 		if (go == null || !go.activeInHierarchy) return false;
 		Collider col = go.GetComponent<Collider>();
 		if (col != null && !col.enabled) return false;
 		UIButton button = go.GetComponent<UIButton>();
-		if (button != null && !button.isEnabled) return false;
+		if (button != null && !button.isEnabled && isDown) return false;
 
 		current = FindObjectOfType<UICamera>();
 		Camera cam = mainCamera;
@@ -69,10 +75,9 @@ public class UICamera : MonoBehaviour
 		lastTouchPosition = currentTouch.pos;
 
 		hoveredObject = go;
-		Notify(go, "OnPress", true);
-		selectedObject = go;
-		Notify(go, "OnPress", false);
-		Notify(go, "OnClick", null);
+		Notify(go, "OnPress", isDown);
+		if (isDown) selectedObject = go;
+		else Notify(go, "OnClick", null);
 
 		hoveredObject = null;
 		currentTouch = null;
