@@ -50,11 +50,12 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Stand-in device"; } }
-		// Stable for this machine and user, as a device's identifier is.
+		// The setting GAME_DEVICE_ID when set; else stable for this machine and user, as a device's identifier is.
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
+				if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DEVICE_ID"))) return Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
 				byte[] h = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
 				return Convert.ToHexString(h).ToLowerInvariant();
 			}
