@@ -41,10 +41,9 @@ public class AchievementBasedLevelingUIManager : MonoBehaviour
 			completedTasks.Add(task);
 		}
 
-		// The incoming notification is renamed and queued as is, so the poster's object is the one
-		// that gets shown.
-		notif.name = "achievement";
-		ToastNotificationManager.Instance.AddNotificationToQueue(notif, 100);
+		// The toast gets its own notification under its name, so the one being posted still reaches
+		// the other observers of OnTaskCompleted.
+		ToastNotificationManager.Instance.AddNotificationToQueue(new Notification(notif.sender, "achievement", notif.data), 100);
 
 		ToastNotificationManager.Instance.EmergencyRemoveFromQueue("achievement", "incomplete", task);
 

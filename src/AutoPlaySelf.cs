@@ -71,6 +71,31 @@ public class AutoPlaySelf : MonoBehaviour {
 		}
 	}
 	
+	// Named by Init's Invoke and the spin notifications it observes: a spin through the engine once its reels are built
+	// and it is idle, each spin counted, and after the last one the back button, to the lobby, whose
+	// AutoPressIfAutoPlay picks the next machine.
+	public void SpinAgain() {
+		if (MonoSingletonSelfGenerating<SlotsEngine>.Instance.IsIdle() && MonoSingleton<ReelsManager>.Instance.IsInitialized)
+			MonoSingletonSelfGenerating<SlotsEngine>.Instance.PlayerPressSpinButton();
+		else
+			Invoke("SpinAgain", 0.5f);
+	}
+
+	public void OnSpinStarted(Notification notification) {
+		++spinsPlayed;
+		--spinsLeft;
+		updateInfoLabel();
+	}
+
+	public void OnSpinEnded(Notification notification) {
+		if (!playing)
+			return;
+		if (spinsLeft > 0)
+			Invoke("SpinAgain", 0.5f);
+		else if (backButtonForLevelChange)
+			backButtonForLevelChange.SendMessage("OnClick");
+	}
+
 	public void OnMiniGameComplete(Notification notification) {
 		++stairwaysPlayed;
 		updateInfoLabel();

@@ -339,6 +339,7 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 			{
 				tourneyBoost = PlayerPrefs.GetInt(tourneyboostkey);
 			}
+			if(PlayerPrefs.HasKey(jackpotkey)) BYOCTourneyJackpot.loadFeatureJSON(PlayerPrefs.GetString(jackpotkey));
 		}
 
 		loadTourneyDefs();
@@ -447,6 +448,7 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 		/// save now
 		PlayerPrefs.SetString( prefkey, json );
 		PlayerPrefs.SetInt( tourneyboostkey, tourneyBoost );
+		PlayerPrefs.SetString( jackpotkey, BYOCTourneyJackpot.getFeatureJSON() );
 
 		lastSaved = DateTime.Now;
 	}

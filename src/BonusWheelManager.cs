@@ -32,7 +32,7 @@ public class BonusWheelManager : MonoBehaviour
 	/// <summary>The player opened the wheel himself rather than the game showing it.</summary>
 	public static bool OpenedWheelVoluntarily;
 
-	/// <summary>Grades from the jackpot down, one per wheel value.</summary>
+	/// <summary>Grades from the jackpot down, one per wheel value; only the jackpot has a name (a named wedge shows the jackpot art).</summary>
 	public List<WedgeGrade> wedgeGrades = new List<WedgeGrade>();
 	/// <summary>Open the wheel window on its store page.</summary>
 	public bool openStoreFirst;
@@ -112,7 +112,7 @@ public class BonusWheelManager : MonoBehaviour
 		for (int i = 0; i < values.Count; i++)
 		{
 			WedgeGrade grade = new WedgeGrade();
-			grade.uniqueName = i == 0 ? "Jackpot" : "Grade" + i;
+			grade.uniqueName = i == 0 ? "Jackpot" : string.Empty;
 			grade.value = (float)values[i];
 			grade.wedgeColor = gradeColors[i % gradeColors.Length];
 			grade.frameColor = Color.Lerp(grade.wedgeColor, Color.white, 0.5f);

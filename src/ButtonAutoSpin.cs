@@ -211,10 +211,11 @@ public class ButtonAutoSpin : MonoBehaviour
 
 
     private void CancelButtonPressed() {
-        // Cancelling only applies during a normal spin whose next token is also normal.
+        // Cancelling only applies during a normal spin whose next spin is also normal: a queued
+        // normal token, or none (the next spin is then paid as a normal one).
         if( MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.spinType != SlotMachine.SpinType.NORMAL )
             return;
-        if( MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL) {
+        if( MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL || MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NONE) {
             CancelAutoSpin();
         }
     }

@@ -5,8 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ButtonRestoreTransactions : FrameSkipper {
 	void Start(){
-		// Hidden at Start even if ShouldShow would allow it.
-		Hide();
+		DoCheck();
 	}
 
 	void OnEnable(){

@@ -64,6 +64,12 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 		}
 	}
 
+	// The club's ranks and leaderboards are kept across scene loads, as the clubs scene and its report read them.
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	private static bool ServerReachable()
 	{
 		return App.ApiRequester != null && App.ApiRequester.Reachable();
@@ -195,6 +201,10 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 		clubUserRank = me != null ? me.rank : 0;
 		clubUserPrevRank = me != null ? me.prevRank : 0;
 		LocalClubContribution = me != null ? me.contribution : 0;
+		if (response.ContainsKey("challenge") && response["challenge"] is Dictionary<string, object>)
+		{
+			MonoSingletonSelfGenerating<ChallengeManager>.Instance.UpdateData((Dictionary<string, object>)response["challenge"], hasRolledOver, false);
+		}
 	}
 
 	/// <summary>Fetches today's and yesterday's club leaderboards; posts OnClubLeaderboardResponse.</summary>

@@ -147,11 +147,11 @@ public class ClubInfo
 	}
 
 	/// <summary>
-	/// Ascending order, so the smallest previous contributions come first.
+	/// Descending order, so the day's top contributors come first.
 	/// </summary>
 	public static int SortByPrevContribution(ClubMember a, ClubMember b)
 	{
-		return a.prevContribution.CompareTo(b.prevContribution);
+		return b.prevContribution.CompareTo(a.prevContribution);
 	}
 
 	/// <summary>

@@ -1,4 +1,4 @@
-// Five Star slot: 20 lines and free spins from three bonus symbols. During free spins each wild star that lands locks its reel's star, and the free spin total is multiplied by the number of locked stars.
+// Five Star slot: 20 lines and five free spins (one a reel's star) from three bonus symbols. During free spins each wild star that lands locks its reel's star; the player then picks a bonus that shows the number of locked stars, the multiplier of the free spin total.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -47,7 +47,7 @@ public class FiveStarSlotMachine : SlotMachine
 		payoutData.Add("wi", new int[] { 10, 100, 500, 2500 });
 		payoutData.Add("bo", SlotMachineData.Pays(0, 2, 5, 20));
 
-		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 10 free spins";
+		freespinSymbolInfo = "Trigger Freespins\n* 3 symbols to trigger\n* 5 free spins";
 		minigameSymbolInfo = "";
 	}
 
@@ -65,6 +65,26 @@ public class FiveStarSlotMachine : SlotMachine
 				}
 			}
 			return Math.Max(1, mult);
+		}
+	}
+
+	// One free spin a reel: the fill bar lights the star of the reel whose index is the count of spins left. No retrigger during them.
+	protected override void TallyFreespinFeature()
+	{
+		base.TallyFreespinFeature();
+		if (freespinsGained > 0)
+		{
+			freespinsGained = spinType == SpinType.FREESPIN ? 0 : numberOfReels;
+		}
+	}
+
+	// The last free spin pays what the chosen bonus adds: the total (paid spin by spin) times the multiplier, less the total.
+	protected override void SetFinalPayout()
+	{
+		base.SetFinalPayout();
+		if (spinType == SpinType.FREESPIN && NextToken() != SpinType.FREESPIN)
+		{
+			finalCreditPayout += totalFreespinPayout * (freespinTotalMult - 1);
 		}
 	}
 

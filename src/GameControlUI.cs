@@ -643,7 +643,7 @@ public class GameControlUI : MonoSingleton<GameControlUI>
         if (slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL)
             CheckLowCredits();
 
-        if (Game.DubZilch.last_awarded_amount > 0 && slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL && slotsEngine.currentGameEvent == null)
+        if (Game.DubZilch.last_awarded_amount > 0 && (slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL || slotsEngine.machine.NextToken() == SlotMachine.SpinType.NONE) && slotsEngine.currentGameEvent == null)
         {
             ToggleDoubleUpButton(true);
         }
@@ -729,6 +729,7 @@ public class GameControlUI : MonoSingleton<GameControlUI>
     private void OnBetSelectionChange()
     {
         CheckLowCredits();
+        bettingTipCheck(SlotsEngine.betLevelSelection);
     }
 
     #endregion NotificationCenter Responses

@@ -19,6 +19,12 @@ public class GameEventsManager : MonoSingleton<GameEventsManager>
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnEventsLoaded");
 	}
 
+	/// <summary>Tells the new scene's listeners (the lobby's promo) which events run; this object outlives scene loads.</summary>
+	void OnLevelWasLoaded(int level)
+	{
+		NotificationCenter.DefaultCenter.PostNotification(this, "OnEventsLoaded");
+	}
+
 	/// <summary>Events whose end time has not passed.</summary>
 	public List<GameEvent> getActiveEvents()
 	{

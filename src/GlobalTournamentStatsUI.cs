@@ -1,4 +1,5 @@
-// The in-game tournament HUD: the running tournament's name, the player's place and score, its prize and the time left; it folds away when the player leaves the tournament.
+// The in-game tournament HUD: the running tournament's name, the player's place and score, its prize, the time left and the
+// standings around the player's place; it folds away when the player leaves the tournament.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -13,6 +14,11 @@ public class GlobalTournamentStatsUI : MonoBehaviour
 	/// <summary>The part that folds away; the object itself when unset.</summary>
 	public GameObject menuRoot;
 	public float collapseSeconds = 0.3f;
+	/// <summary>The standings rows, top to bottom: from the place above the player's down.</summary>
+	public GlobalTournamentUIPlayer[] players = new GlobalTournamentUIPlayer[0];
+	private decimal shownScore = -1;
+	private decimal shownPrize;
+	private int shownPlace;
 
 	private BYOCTournament Tournament
 	{
@@ -40,12 +46,24 @@ public class GlobalTournamentStatsUI : MonoBehaviour
 		SetText(scoreLabel, tournament.playerScore.ToString("#,##0"));
 		SetText(prizeLabel, tournament.prize.ToString("#,##0"));
 		UpdateTime(tournament);
+		shownScore = tournament.playerScore;
+		shownPrize = tournament.prize;
+		shownPlace = tournament.getPlayerPlace();
+		int first = Math.Max(1, shownPlace - 1);
+		for (int i = 0; i < players.Length; i++)
+		{
+			players[i].updateStats(first + i, first + i == shownPlace, tournament.getPlayerPayout());
+		}
 	}
 
 	void Update()
 	{
 		BYOCTournament tournament = Tournament;
-		if (tournament != null)
+		if (tournament != null && (tournament.playerScore != shownScore || tournament.prize != shownPrize || tournament.getPlayerPlace() != shownPlace))
+		{
+			RefreshUITournament();
+		}
+		else if (tournament != null)
 		{
 			UpdateTime(tournament);
 		}

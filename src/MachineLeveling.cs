@@ -184,12 +184,12 @@ public class MachineLeveling : MonoBehaviour
 			return; // Do load on demand
 		}	
 			
-		// Every machine's info is rebuilt at level 1 with 0 xp, so progress held in memory is
-		// thrown away on each load.
+		// A machine already held keeps its level and xp; a machine not held yet starts at level 1.
+		Dictionary<string, MachineLevelInfo> held = new Dictionary<string, MachineLevelInfo>(levelInfos);
 		levelInfos.Clear();
 		foreach (LevelDefinition level in LevelManager.Instance.levels)
 		{
-			MachineLevelInfo mli = new MachineLevelInfo(level.levelName);
+			MachineLevelInfo mli = held.ContainsKey(level.levelName) ? held[level.levelName] : new MachineLevelInfo(level.levelName);
 			levelInfos.Add(mli.name, mli); 
 		}
 	}

@@ -37,12 +37,15 @@ public static class NewsFlash
 
             // Shown until MarkAsRead stores this message's hash, so a changed message appears
             // again.
-            if(!p.PLAYER_STATS.ContainsKey(NEWS_FLASH_HASH) || p.PLAYER_STATS[NEWS_FLASH_HASH] != Message.GetHashCode())
+            if(!p.PLAYER_STATS.ContainsKey(NEWS_FLASH_HASH) || p.PLAYER_STATS[NEWS_FLASH_HASH] != Hash(Message))
             {
                 ErrorPopup.ShowErrorPopup("News Flash!", Message, true, false);
             }
         }
     }
+
+    // The same for the same text in every run (.NET, unlike Mono, seeds string.GetHashCode anew in each process).
+    private static int Hash(string text) { int h = 0; foreach (char c in text) h = h * 31 + c; return h; }
 
     public static void MarkAsRead()
     {
@@ -51,7 +54,7 @@ public static class NewsFlash
             Player p = App.Player;
             // Removed first because Dictionary.Add throws on an existing key.
             p.PLAYER_STATS.Remove(NEWS_FLASH_HASH);
-            p.PLAYER_STATS.Add(NEWS_FLASH_HASH, Message.GetHashCode());
+            p.PLAYER_STATS.Add(NEWS_FLASH_HASH, Hash(Message));
             p.SaveState();
         }
     }

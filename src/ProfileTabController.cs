@@ -13,12 +13,25 @@ public class ProfileTabController : MonoBehaviour
 
 	public ProfileTab CurrentTab { get; private set; }
 
+	void Awake()
+	{
+		NotificationCenter.DefaultCenter.AddObserver(this, UIPlayerProfileHandler.OnPlayerProfileUpdate);
+	}
+
+	// The page of the chosen tab shows once the profile has arrived; a page's list is told which tab it lists.
+	void OnPlayerProfileUpdate(Notification notification)
+	{
+		SelectTab(CurrentTab);
+		UpdateProfileStats();
+	}
+
 	public void SelectTab(ProfileTab tab)
 	{
 		CurrentTab = tab;
 		for (int i = 0; i < tabPages.Length; i++)
 		{
 			NGUITools.SetActive(tabPages[i], i == (int)tab);
+			if (i == (int)tab && tabPages[i] != null) tabPages[i].SendMessage("SelectTab", tab, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

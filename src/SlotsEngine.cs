@@ -624,6 +624,7 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 		PlayerScore.Instance.RemoveCredits(machine.currentPlayPrice);
 		machine.InsertToken(SlotMachine.SpinType.NORMAL, betLevelSelection, 1);
 		CurrencyMode.makeCreditBet(betLevelSelection);
+		MonoSingleton<GameControlUI>.Instance.bettingTipSpinTracker(betLevelSelection);
 
 		// Saves the bet and line level so that a token already paid for is restored by
 		// InitTokenStorageSystem when the app restarts mid-spin. It is cleared again after the

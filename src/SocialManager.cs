@@ -123,6 +123,18 @@ public class SocialManager : MonoBehaviour, IFeature
 		donations = GetComponent<DonationsManager>() ?? gameObject.AddComponent<DonationsManager>();
 		newPlayerGifts = GetComponent<NewPlayerGiftsManager>() ?? gameObject.AddComponent<NewPlayerGiftsManager>();
 		FD.RegisterManager(this);
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnDataReady");
+	}
+
+	// With the player's data the player's own profile is loaded; its "OnProfileResponse" lets the
+	// new-player gifts ask for new players.
+	void OnDataReady()
+	{
+		// A profile's members take their avatars from the avatar manager, which the lobby holds.
+		if (MonoSingleton<AvatarManager>.Instance != null)
+		{
+			GetPlayerProfile(PlayerMember.meKey);
+		}
 	}
 
 	void OnDestroy()
@@ -380,9 +392,17 @@ public class SocialManager : MonoBehaviour, IFeature
 	{
 		switch (request.socialObject)
 		{
+			case SocialObject.blocked:
+				// The reply is the asker's own profile with its blocked list; the online list is asked for again without them.
+				JsonDictionary mine = reply.getJsonDictionary("profile");
+				if (mine != null)
+				{
+					StoreProfile(PlayerMember.meKey, mine);
+				}
+				onlinePlayers = null;
+				break;
 			case SocialObject.profile:
 			case SocialObject.follows:
-			case SocialObject.blocked:
 			case SocialObject.wall_post:
 				JsonDictionary profileData = reply.getJsonDictionary("profile");
 				if (profileData != null)
@@ -485,6 +505,7 @@ public class SocialManager : MonoBehaviour, IFeature
 			case SocialObject.wall_post: return "WallPost";
 			case SocialObject.donations: return "Donations";
 			case SocialObject.online: return "Online";
+			case SocialObject.new_player_gifts: return "NewPlayerGifts";
 			default: return "Profile";
 		}
 	}

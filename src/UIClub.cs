@@ -103,10 +103,12 @@ public class UIClub : MonoBehaviour
 				NoConnectionPopup.ShowPopup("UIClub");
 				return;
 			}
-			club.isUserClub = true;
-			ClubManager.userClubInfo = club;
+			Dictionary<string, object> data = reply.ContainsKey("club") ? reply["club"] as Dictionary<string, object> : null;
+			ClubInfo joined = data != null ? new ClubInfo(data) : club;
+			joined.isUserClub = true;
+			ClubManager.userClubInfo = joined;
 			MonoSingletonSelfGenerating<ClubManager>.Instance.sync(true);
-			currentClubInfo = club;
+			currentClubInfo = joined;
 			ShowClubInfo(null);
 		});
 	}

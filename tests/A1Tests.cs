@@ -110,4 +110,39 @@ public class A1Tests
 		Assert.DoesNotContain("content-host", run.errors);
 		Assert.DoesNotContain("dlc_error", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
+
+	// Early access: the level data (a Resources copy, GAME_RESOURCES) gives Knight a release date five days ahead, within
+	// the 14 days of early access. Below VIP level 3 the tile shows the early-access badge and a tap loads nothing;
+	// at VIP level 3 or more the badge says play now and the tap launches it.
+	[Fact]
+	public void AMachineDueWithinTwoWeeksIsEarlyAccessOpenOnlyFromVipLevelThree()
+	{
+		string resources = Path.Combine(HostRun.NewDataDir(), "Resources");
+		foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(resources, Path.GetRelativePath(Path.Combine(System.AppContext.BaseDirectory, "Resources"), file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
+		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", System.DateTime.Now.AddDays(5).ToString("yyyy-MM-dd")));
+		string vip = PreparedPlayer(1, 100000);
+		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
+		try
+		{
+			var low = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "tap MachineDisplayRoot_Knight", "wait 3", "show", "quit");
+			string[] shows = Shows(low.output);
+			Assert.Contains("label " + Tile + "Knight/VipEarlyAccess", shows[0]);
+			Assert.Contains("label " + Tile + "Knight/VipBadge/PlayNow", shows[0]);
+			Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate", shows[0]);
+			Assert.StartsWith("Classic_MainMenu", shows[1]);
+			var high = HostRun.Run(vip, "wait 1", "show", "tap MachineDisplayRoot_Knight", "wait 3", "show", "quit");
+			shows = Shows(high.output);
+			Assert.Contains("label " + Tile + "Knight/VipBadge/PlayNow", shows[0]);
+			Assert.DoesNotContain(Tile + "Knight/Banner", shows[0]);
+			Assert.StartsWith("Classic_Game", shows[1]);
+			Assert.Contains("sprite UI Root/Logo/machineSprite = Knight", shows[1]);
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+	}
 }

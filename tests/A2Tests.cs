@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -61,6 +62,9 @@ public class A2Tests
 		Assert.DoesNotContain("at SlotsEngine.", run.errors);
 	}
 
+	static decimal Won(JsonElement spin) { return spin.GetProperty("amount_won").GetDecimal(); }
+	static bool Jackpot(JsonElement spin) { return spin.GetProperty("Jackpot Win").GetBoolean(); }
+
 	// What the game's own tracking reported for each finished spin, in order.
 	static List<JsonElement> SpinsTracked(string errors)
 	{
@@ -84,7 +88,7 @@ public class A2Tests
 		// A free spins trigger hands the reels to the free spins round: the check ends there.
 		for (int i = 1; i < screens.Count && !screens[i - 1].Any(l => l.Contains("/FreeSpinStartBar/")); i++)
 		{
-			decimal won = spins[i - 1].GetProperty("amount_won").GetDecimal();
+			decimal won = Won(spins[i - 1]);
 			Assert.Equal(Number(screens[i - 1], Credits), spins[i - 1].GetProperty("balance_before_spin").GetDecimal());
 			Assert.Equal(Number(screens[i - 1], Credits) - bet + won, Number(screens[i], Credits));
 			if (won > 0) Assert.Equal(won, Number(screens[i], Win));
@@ -112,7 +116,7 @@ public class A2Tests
 		Assert.True(Number(screens[0], TotalBet) > 30m);
 		Assert.Equal(Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
 		Assert.True(Number(screens[1], TotalBet) <= 30m);
-		Assert.Equal(30m - Number(screens[1], TotalBet) + spin.GetProperty("amount_won").GetDecimal(), Number(screens[1], Credits));
+		Assert.Equal(30m - Number(screens[1], TotalBet) + Won(spin), Number(screens[1], Credits));
 
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
 		run = HostRun.Run(PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
@@ -131,7 +135,7 @@ public class A2Tests
 		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
 		decimal bet = Number(screens[0], TotalBet);
 		Assert.Equal(bet, spin.GetProperty("bet").GetDecimal());
-		Assert.Equal(600m - bet + spin.GetProperty("amount_won").GetDecimal(), Number(screens[1], Credits));
+		Assert.Equal(600m - bet + Won(spin), Number(screens[1], Credits));
 	}
 
 	[Fact]
@@ -141,7 +145,184 @@ public class A2Tests
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 12", "show", "quit");
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal(600m, spin.GetProperty("balance_before_spin").GetDecimal());
-		Assert.Equal(600m + spin.GetProperty("amount_won").GetDecimal(), Number(Screens(run.output).Single(), Credits));
+		Assert.Equal(600m + Won(spin), Number(Screens(run.output).Single(), Credits));
 		Assert.Contains("\"Stacked_betLevel\":[\"s\",\"\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+	}
+
+	// A staff test device (an id on AllowedDevices' list) opens the machine's debug panel, whose reel override forces the
+	// picks saved in PlayerPrefs "fixedResults_<machine>" (a symbol a reel, middle row) once FixedResults is ticked.
+	static (string output, string errors) RunOnStaffDevice(string data, params string[] commands)
+	{
+		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		try { return HostRun.Run(data, commands); }
+		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+	}
+
+	static (string, string, object) Picks(string machine, params string[] symbols) { return ("fixedResults_" + machine, "s", JsonSerializer.Serialize(symbols)); }
+
+	// Opens the machine, then its debug panel, and ticks FixedResults; the commands given follow.
+	static string[] Forced(string machine, params string[] then) { return new[] { "tap MachineDisplayRoot_" + machine, "wait 8", "tap DebugTrigger", "tap FixedResults" }.Concat(then).Append("quit").ToArray(); }
+
+	const string Windows = "label Monolith Singleton (self-instantiated)/Windows/", FreeSpins = "label Machine/FreeSpins/";
+
+	// ReelsOne picks whose every stop shows no wild, bonus or minigame symbol: no line pays, no feature starts.
+	static readonly string[] Losing = { "09", "05", "06", "07", "01" };
+
+	[Fact]
+	public void ForcedResultsPayTheirLineAndABigWinShowsItsWindow()
+	{
+		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09")),
+			Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
+		var screens = Screens(run.output);
+		var spin = SpinsTracked(run.errors).Single();
+		decimal won = Won(spin);
+		// Five 09s on the middle line pay 500 a line bet of 1.
+		Assert.True(won >= 500m);
+		Assert.True(spin.GetProperty("big_win").GetBoolean());
+		Assert.Equal(won, Number(screens[0], Windows + "BigWinEffect/Amount"));
+		Assert.Equal(600m - 20m + won, Number(screens[1], Credits));
+		Assert.Equal(won, Number(screens[1], Win));
+	}
+
+	[Fact]
+	public void AutoSpinRunsUntilSpinIsTappedAndStopsWhenCreditsRunOut()
+	{
+		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", "130")),
+			Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
+		var screens = Screens(run.output);
+		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
+		Assert.Contains(screens[0], l => l.StartsWith(on));
+		// A tap stops it: the spin under way ends, no other starts.
+		Assert.DoesNotContain(screens[1], l => l.StartsWith(on));
+		Assert.Equal(Number(screens[1], Credits), Number(screens[2], Credits));
+		// Held again, it spins until the credits are below every bet, then stops; no credits are asked for.
+		Assert.Equal(10m, Number(screens[3], Credits));
+		Assert.DoesNotContain(screens[3], l => l.StartsWith(on));
+		var spins = SpinsTracked(run.errors);
+		Assert.Equal(6, spins.Count);
+		Assert.All(spins, s => Assert.True(s.GetProperty("auto_spin").GetBoolean()));
+		Assert.DoesNotContain("OutOfCreditsMessage", screens[3].FirstOrDefault(l => l.StartsWith("windows:")));
+	}
+
+	[Fact]
+	public void AForcedFreeSpinTriggerAwardsTenSpinsWhoseTotalIsPaidOnCollect()
+	{
+		// No bonus symbol shows on these picks: the round cannot add spins; each spin pays three 06s at least.
+		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06")),
+			Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
+		var screens = Screens(run.output);
+		var spins = SpinsTracked(run.errors);
+		Assert.Contains(screens[0], l => l.StartsWith(FreeSpins + "FreeSpinStartBar/Spins"));
+		decimal triggered = 600m - 20m + Won(spins[0]);
+		Assert.Equal(triggered, Number(screens[0], Credits));
+		Assert.Equal(11, spins.Count);
+		decimal total = spins.Skip(1).Sum(Won);
+		Assert.True(total >= 50m);
+		Assert.Equal(total, Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(triggered, Number(screens[1], Credits));
+		Assert.Equal(triggered + total, Number(screens[2], Credits));
+	}
+
+	[Fact]
+	public void ABigWinFromLevelTenWaitsOnTheMultiplierWheelAndCollectPaysIt()
+	{
+		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
+			Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
+		var screens = Screens(run.output);
+		decimal won = Won(SpinsTracked(run.errors).Single());
+		string wheel = Windows + "MultiplierWheelWindow/Amount";
+		Assert.Equal(won, Number(screens[0], wheel));
+		Assert.Equal(580m, Number(screens[0], Credits));
+		// A spin of the wheel is sold in the store: the purchase ends unpaid.
+		Assert.Contains("purchase_failed", screens[1].Single(l => l.Contains("StorePurchaseFailedMessage/Message")));
+		Assert.Equal(won, Number(screens[1], wheel));
+		Assert.Equal(580m + won, Number(screens[2], Credits));
+		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));
+	}
+
+	[Fact]
+	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
+	{
+		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
+			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 2", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
+		var screens = Screens(run.output);
+		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
+		decimal won = Won(SpinsTracked(run.errors).Single());
+		Assert.DoesNotContain(screens[0], l => l.StartsWith(button));
+		Assert.Contains(screens[1], l => l.StartsWith(button));
+		Assert.Equal(580m + won, Number(screens[1], Credits));
+		// The win is staked, out of the credits: red pays x2, a suit x4.
+		Assert.Equal(won, Number(screens[2], window + "Win"));
+		Assert.Equal(2 * won, Number(screens[2], window + "Red/Pays"));
+		Assert.Equal(4 * won, Number(screens[2], window + "Heart/Pays"));
+		Assert.Equal(580m, Number(screens[2], Credits));
+		// Red doubles or loses it, as the card says; Take pays what is left.
+		decimal left = Number(screens[3], window + "Win");
+		Assert.Contains(left, new[] { 0m, 2 * won });
+		Assert.Equal(580m + left, Number(screens[4], Credits));
+		Assert.DoesNotContain(screens[4], l => l.StartsWith(window));
+	}
+
+	[Fact]
+	public void AForcedJackpotNeedsTheJackpotBetThenPaysTheProgressiveAndRestarts()
+	{
+		string data = PlayerWith(("player_level", "i", 5));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"progressive_jackpot\":{\"enabled\":true,\"rate\":[1,3],\"reset\":[604800,1209600]}}}");
+		var run = RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "tap DebugTrigger", "tap debugForceJackpot",
+			"tap Spin", "wait 12", "tap MaxBet", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
+		var screens = Screens(run.output);
+		var spins = SpinsTracked(run.errors);
+		Assert.False(Jackpot(spins[0]));
+		decimal before = Number(screens[0], Credits), bet = Number(screens[0], TotalBet);
+		decimal jackpot = Won(spins[1]);
+		Assert.True(Jackpot(spins[1]));
+		Assert.True(jackpot > 100000m);
+		Assert.Equal(Math.Round(before - bet + jackpot), Number(screens[1], Credits));
+		Assert.Equal(Math.Round(jackpot), Number(screens[1], Win));
+		// Claimed, it grows again from its start: the next hit pays far less.
+		Assert.True(Jackpot(spins[2]));
+		Assert.True(Won(spins[2]) < jackpot / 100);
+	}
+
+	[Fact]
+	public void PyramidsChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales()
+	{
+		// These picks show no wild or bonus symbol: the round cannot add spins.
+		var run = RunOnStaffDevice(PlayerWith(Picks("Pyramid", "08", "08", "08", "09", "08")),
+			Forced("Pyramid", "tap debugForceFreespin", "tap Spin", "wait 8", "tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
+		var screens = Screens(run.output);
+		var spins = SpinsTracked(run.errors);
+		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
+		decimal prize = Number(screens[0], chest + "Prize"), count = Number(screens[0], chest + "Spins"), mult = Number(screens[0], chest + "Multiplier");
+		Assert.True(Won(spins[0]) >= prize);
+		Assert.Equal(1 + count, spins.Count);
+		decimal total = spins.Skip(1).Sum(Won);
+		Assert.All(spins.Skip(1), s => Assert.Equal(0m, Won(s) % mult));
+		Assert.Equal(total, Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(580m + Won(spins[0]) + total, Number(screens[2], Credits));
+	}
+
+	[Fact]
+	public void FiveStarsWildsLockStarsWhoseCountTheChosenBonusMultipliesTheTotalBy()
+	{
+		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (one below the 07): three stars lock.
+		var run = RunOnStaffDevice(PlayerWith(Picks("FiveStar", "06", "wi", "wi", "07", "06"), ("player_vip_points", "i", 100000)),
+			Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
+				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
+		var screens = Screens(run.output);
+		var spins = SpinsTracked(run.errors);
+		const string pick = FreeSpins + "ChooseABonus/Pick";
+		Assert.Equal(6, spins.Count);
+		Assert.Equal(3, screens[0].Count(l => l.StartsWith("sprite Machine/FreeSpins/FiveStarFillBar/Star")));
+		decimal total = decimal.Parse(Value(screens[0], FreeSpins + "ChooseABonus/Total").TrimEnd('x', ' '));
+		// The pick shows the multiplier, the others not; a second pick is refused; the total times 3 is paid once.
+		Assert.Equal("3", Value(screens[1], pick + "2/Mult"));
+		Assert.NotEqual("3", Value(screens[1], pick + "1/Mult"));
+		Assert.Contains("not tappable Machine/FreeSpins/ChooseABonus/Pick3/Button", run.output);
+		Assert.Equal(3 * total, Number(screens[2], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(3 * total, spins.Skip(1).Sum(Won));
+		Assert.Equal(580m + Won(spins[0]) + 3 * total, Number(screens[3], Credits));
+		Assert.DoesNotContain("[Exception]", run.errors);
 	}
 }

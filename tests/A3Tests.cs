@@ -1,10 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using UnityEngine;
 using Xunit;
 
-// Progression (A3): player and machine experience from spins, and what a level pays.
+// Progression (A3): player and machine experience from spins, what a level pays, and achievement levels.
 public class A3Tests
 {
 	const string Credits = "label UI Root/HUD/Credits";
@@ -55,14 +57,119 @@ public class A3Tests
 		Assert.Equal(Number(screens[0], Credits) + reward, Number(screens[1], Credits));
 	}
 
-	// A machine starts at level 1, needing 500 experience; each spin adds its bet, up to the throttle.
+	// A machine starts at level 1, needing 500 experience; each spin adds its bet, up to the throttle. A second tap on Spin
+	// while the reels turn (a harmless slip) adds nothing.
 	[Fact]
 	public void SpinAddsItsBetToTheMachinesExperience()
 	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12", "show", "quit");
 		var screen = Screens(run.output).Single();
 		decimal bet = Number(screen, "label Machine/Controls/TotalBet/betLabel");
 		Assert.Contains("label MachineLeveling/Exp = \"" + (bet / 500m * 100m).ToString("F2") + "%\"", screen);
 		Assert.DoesNotContain("[Exception]", run.errors);
+	}
+
+	// The rules of a machine level-up, in this process after the start: a spin adds at most 8.7% of the level's need (500 at
+	// level 1); the level rises at the end of the spin that passes the need, carrying the rest over, and lights the level
+	// bar's glow; and the level holds through the server's reply to the data sent next (each reply loads the levels again).
+	[Fact]
+	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReply()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
+		var output = new StringWriter();
+		Engine.Reset();
+		GameHost.Boot();
+		try
+		{
+			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
+			var leveling = (MachineLeveling)InstantiatorManager.GetInstanceOfType(MachineLeveling.id);
+			for (int i = 0; i < 11; i++) leveling.addMachineXP("ReelsOne", 60);
+			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
+			Assert.Equal(1, leveling.getMachineLevel("ReelsOne"));
+			leveling.addMachineXP("ReelsOne", 60);
+			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
+			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
+			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
+			GameHost.Execute("wait 2", output);
+			GameHost.Execute("show", output);
+			DefaultHandler<ServerHandler>.Instance.RequestDataFlush(false);
+			GameHost.Execute("wait 2", output);
+			GameHost.Execute("show", output);
+			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
+		}
+		finally
+		{
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+		var screens = Screens(output.ToString());
+		Assert.Contains("sprite MachineLeveling/Glow =", screens[0]);
+		Assert.Contains("label MachineLeveling/Level = \"2\"", screens[1]);
+		Assert.Contains("label MachineLeveling/Exp = \"1.60%\"", screens[1]);
+	}
+
+	const string Flyout = "label Achievement Level/AchievementFlyout(Clone)/Content/";
+
+	// Achievement levels: a player who reached level 5 completes the first level's task at the start; its toast shows the task
+	// done, the lobby shows the level reached, and its flyout lists the next level and its tasks. A second tap while the
+	// flyout opens opens no second one.
+	[Fact]
+	public void AchievementTaskCompletesWithItsToastAndTheFlyoutListsTheNextLevel()
+	{
+		string data = PlayerWith(("player_level", "i", 5));
+		var run = HostRun.Run(data, "wait 2", "show", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
+		var screens = Screens(run.output);
+		string toast = "Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/";
+		Assert.Contains("label " + toast + "Description = \"Reach Player Level 5\"", screens[0]);
+		Assert.Contains("label " + toast + "Index = \"1.\"", screens[0]);
+		Assert.Contains("sprite " + toast + "Check =", screens[0]);
+		Assert.Contains("label Achievement Level/Name = \"LEVEL 2\"", screens[0]);
+		Assert.Single(screens[1], l => l.StartsWith(Flyout + "Name = "));
+		Assert.Contains(Flyout + "Name = \"LEVEL 3\"", screens[1]);
+		Assert.Contains(Flyout + "Progress = \"0/2\"", screens[1]);
+		Assert.Contains(Flyout + "Tasks/Task1/Description = \"Reach Player Level 10\"", screens[1]);
+		Assert.Contains(Flyout + "Tasks/Task2/Description = \"Biggest Balance above 20 K #currency\"", screens[1]);
+		Assert.DoesNotContain(screens[2], l => l.Contains("AchievementFlyout"));
+	}
+
+	// Below the task's target the task stays open: no toast, and the flyout shows the first level with nothing done.
+	[Fact]
+	public void AchievementTaskBelowItsTargetStaysOpen()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap Achievement Level", "wait 1", "show", "quit");
+		var screen = Screens(run.output).Single();
+		Assert.DoesNotContain(screen, l => l.Contains("AchievementLevelBanner"));
+		Assert.Contains(Flyout + "Name = \"LEVEL 2\"", screen);
+		Assert.Contains(Flyout + "Progress = \"0/1\"", screen);
+		Assert.Contains(Flyout + "Tasks/Task1/Description = \"Reach Player Level 5\"", screen);
+		Assert.Contains("sprite Achievement Level/AchievementFlyout(Clone)/Content/Tasks/Task1 = BrownButton", screen);
+		Assert.DoesNotContain(screen, l => l.Contains("Task1/Check"));
+	}
+
+	// A big win is saved for its machine: back in the lobby, the machine tile's bar opens the collection showing it, with the
+	// levels not reached labelled by the win they ask. The bar of a machine never won on (the mistake) shows that none is
+	// collected. The reels are forced on a staff device (its debug panel); the spin itself is the player's.
+	[Fact]
+	public void ABigWinIsSavedAndTheTilesBarShowsItInTheCollection()
+	{
+		string data = PlayerWith(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" })));
+		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000001");
+		(string output, string errors) run;
+		try
+		{
+			run = HostRun.Run(data, "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
+				"tap Back", "wait 5", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show", "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show", "quit");
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+		var screens = Screens(run.output);
+		const string window = "label Monolith Singleton (self-instantiated)/Windows/BigWinCollectionInfoWindow/";
+		decimal won = Number(screens[0], Win);
+		Assert.True(won >= 500m);
+		Assert.Contains(window + "MachineName = \"ReelsOne\"", screens[1]);
+		Assert.Equal(won, Number(screens[1], window + "BestBigWin"));
+		Assert.Contains(window + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
+		Assert.Contains(window + "MachineName = \"Stacked\"", screens[2]);
+		Assert.Contains(window + "BestBigWin = \"No Collection Wins! Get Spinning!\"", screens[2]);
 	}
 }

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class A4Tests
@@ -9,10 +10,10 @@ public class A4Tests
 	const string Popup = "Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup";
 
 	// A player saved by one start, with the last daily collect moved to the given hours ago.
-	static string PlayerCollectedHoursAgo(double hours, string happyHour = null)
+	static string PlayerCollectedHoursAgo(double hours, string happyHour = null, string serverUrl = null)
 	{
 		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
+		HostRun.RunWith(data, serverUrl, "quit");
 		string file = Path.Combine(data, "PlayerPrefs.json");
 		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
 		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss"));
@@ -146,5 +147,94 @@ public class A4Tests
 		Assert.Contains("Play any", texts[4]);
 		Assert.True(texts[4].Contains("(1/") || texts[5].EndsWith("PurpleButton"), texts[4]);
 		Assert.EndsWith("PurpleButton", texts[2]);
+	}
+
+	// The game's resources with its application config changed by edit, for a run of a game configured otherwise.
+	static string ResourcesWith(string from, string to)
+	{
+		string dir = HostRun.NewDataDir();
+		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(dir, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), f));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(f, copy);
+		}
+		string config = Path.Combine(dir, "config", "Classic", "ApplicationConfig.asset");
+		File.WriteAllText(config, File.ReadAllText(config).Replace(from, to));
+		return dir;
+	}
+
+	static decimal Label(string output, string path)
+	{
+		return decimal.Parse(Regex.Match(output, "label " + Regex.Escape(path) + " = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+	}
+
+	[Fact]
+	public void TheBonusWheelOfAWheelGameSpinsOnceAndItsWinIsCollectedWithTheDailyBonus()
+	{
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", ResourcesWith("\"bonusCollectType\": \"Login\"", "\"bonusCollectType\": \"BonusWheel\""));
+		try
+		{
+			string wheel = "Monolith Singleton (self-instantiated)/Windows/BonusWheelWindow";
+			var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap DailyBonus", "wait 1", "show", "tap SpinWheel", "wait 17", "show",
+				"tap SpinWheel", "wait 1", "show", "tap BonusWheelWindow/Continue", "wait 1", "show", "tap Collect", "wait 6", "show", "quit");
+			string[] shows = run.output.Split("scene:");
+			Assert.Contains("windows: " + wheel, shows[1]);
+			Assert.Contains("label " + wheel + "/WheelGroup/Spins = \"1\"", shows[1]);
+			Assert.Contains("label " + wheel + "/WheelGroup/Jackpot = \"10,000,000\"", shows[1]);
+			Assert.Equal(19, Regex.Matches(shows[1], "WheelWedge\\(Clone\\)/Amount = \"[0-9,]+\"").Count);
+			decimal won = Label(shows[2], wheel + "/WheelGroup/Total");
+			Assert.Contains(won, new decimal[] { 10000000, 750000, 500000, 250000, 200000, 150000, 100000, 75000, 50000 });
+			Assert.Contains("label " + wheel + "/WheelGroup/Spins = \"0\"", shows[2]);
+			Assert.Contains("label " + wheel + "/WheelGroup/NextFreeSpin = \"2:59:", shows[2]);
+			// A spin with none left is no spin: the buy page opens and the total stays.
+			Assert.Contains("label " + wheel + "/StoreGroup/Offer1 = \"20,000,000\"", shows[3]);
+			Assert.Equal(won, Label(shows[3], wheel + "/WheelGroup/Total"));
+			Assert.Equal(won, Label(shows[4], Popup + "/BonusWheel/AmountGroup/Amount"));
+			decimal total = Label(shows[4], Popup + "/Total");
+			Assert.Equal(400 + won, total);
+			Assert.Contains("windows: none", shows[5]);
+			Assert.Equal(600 + total, Label(shows[5], "UI Root/HUD/Credits"));
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
+		}
+	}
+
+	[Fact]
+	public void NewPlayerGiftsAreOfferedWhenTheirTimeHasComePayTheGiverAndWaitTheirTimeAgain()
+	{
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server.Start(port);
+		try
+		{
+			string data = PlayerCollectedHoursAgo(1, null, server.Url);
+			using (var http = new System.Net.Http.HttpClient())
+				for (int i = 0; i < 3; i++) http.PostAsync(server.Url + "/api/players", new System.Net.Http.StringContent("{}")).Result.EnsureSuccessStatusCode();
+			string file = Path.Combine(data, "PlayerPrefs.json");
+			JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+			prefs["last_gifted_time"] = new JsonArray("s", DateTime.UtcNow.AddDays(-5).ToString("s"));
+			File.WriteAllText(file, prefs.ToJsonString());
+			string gifts = "Monolith Singleton (self-instantiated)/Windows/NewPlayerGiftsPopup";
+			var run = HostRun.RunWith(data, server.Url, "wait 6", "show", "tap GiftButton", "wait 1", "show", "tap Send", "wait 3", "show", "quit");
+			string[] shows = run.output.Split("scene:");
+			Assert.DoesNotContain("Clubs UI/OnlinePlayers", shows[1]);
+			Assert.Contains("tapped NewPlayerGifts/GiftButton", run.output);
+			Assert.Contains("windows: " + gifts, shows[2]);
+			Assert.Contains("label " + gifts + "/Reward = \"3,000\"", shows[2]);
+			Assert.Contains("label " + gifts + "/Member3/Name = ", shows[2]);
+			Assert.Contains("windows: none", shows[3]);
+			Assert.Contains("label UI Root/HUD/Credits = \"3,600\"", shows[3]);
+			// Back before the gift time has come again: no gift button, the online players in its place.
+			var again = HostRun.RunWith(data, server.Url, "wait 3", "show", "tap GiftButton", "quit");
+			Assert.Contains("Clubs UI/OnlinePlayers", again.output);
+			Assert.Contains("no active object GiftButton", again.output);
+		}
+		finally { server.Stop(); }
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using P31RestKit.Purchases;
 using UnityEngine;
 using Xunit;
@@ -80,6 +81,20 @@ public class A5Tests
 		NoStoreFault(run.errors);
 	}
 
+	// Each spin adds to the Vault's prize 5 to 15% of its bet of 20 (at least 1).
+	[Fact]
+	public void TheVaultPrizeGrowsWithEachSpin()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap VaultButton", "wait 1", "show", "tap TheVaultWindow/Close", "tap MachineDisplayRoot_ReelsOne", "wait 4",
+			"tap Spin", "wait 12", "tap Spin", "wait 12", "tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string prize = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/Prize = \"";
+		Assert.Contains(prize + "55,000\"", shows[1]);
+		int grown = int.Parse(shows[2].Split('\n').First(l => l.StartsWith(prize)).Substring(prize.Length).TrimEnd('"').Replace(",", ""));
+		Assert.InRange(grown, 55002, 55006);
+		NoStoreFault(run.errors);
+	}
+
 	[Fact]
 	public void OutOfCreditsInAMachineShowsTheMessageThenTheStore()
 	{
@@ -88,7 +103,8 @@ public class A5Tests
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
 		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"3\"]"));
 		// A spin with too few credits for the bet starts the flow.
-		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show", "quit");
+		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show",
+			"tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/OutOfCreditsMessage/Header = \"out_of_credits\"", shows[1]);
 		Assert.DoesNotContain(Store + "Store/Tabs/", shows[1]);
@@ -97,6 +113,71 @@ public class A5Tests
 		Assert.Contains("priceLabel = \"$9.99\"", shows[2]);
 		Assert.Contains("windows: none", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"3\"", shows[3]);
+		// The refused spin added nothing to the Vault.
+		Assert.Contains("Windows/TheVaultWindow/Prize = \"55,000\"", shows[4]);
+		NoStoreFault(run.errors);
+	}
+
+	// Restoring finds nothing, and the button is not offered again.
+	[Fact]
+	public void RestorePurchasesFindsNothingAndIsNotOfferedAgain()
+	{
+		string data = HostRun.NewDataDir();
+		var run = HostRun.Run(data, "tap StoreButton", "wait 1", "tap Store/Restore", "wait 1", "show", "tap Store/Restore", "quit");
+		Assert.Contains("[Log] StoreKit: restore found no purchases", run.errors);
+		Assert.Contains("no active object Store/Restore", run.output);
+		Assert.Contains("\"player_restored\":[\"i\",0]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+		NoStoreFault(run.errors);
+	}
+
+	// A buyer (level 3, VIP 2) is offered the VIP reminder at the last purchase's price, with its time left; a sale past its expiry is
+	// not kept, even one already seen; buying it ends unpaid.
+	[Fact]
+	public void TheSaleWindowOffersABuyerTheVipReminderWithItsExpiryAndItsPurchaseEndsUnpaid()
+	{
+		string expired = new Sale { saleType = SaleType.vip_reminder, expirationTime = DateTime.UtcNow.AddMinutes(-1), seen = true }.Encode();
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		prefs["player_level"] = new JsonArray("i", 3);
+		prefs["player_vip_points"] = new JsonArray("i", 915);
+		foreach (string key in new[] { "player_total_purchased", "player_last_purchase_price" }) prefs[key] = new JsonArray("f", 9.99);
+		prefs["player_current_sale"] = new JsonArray("s", expired);
+		File.WriteAllText(file, prefs.ToJsonString());
+		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_vip_reminder/Buy", "wait 1", "show",
+			"tap StorePurchaseFailedMessage/OK", "tap ReminderWindow_vip_reminder/Close", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string sale = "label SaleWindowManager/salesCamera/ReminderWindow_vip_reminder/";
+		Assert.Contains("windows: SaleWindowManager/salesCamera/ReminderWindow_vip_reminder", shows[1]);
+		Assert.Contains(sale + "Price = \"$9.99\"", shows[1]);
+		Assert.Contains(sale + "Credits = \"132,000\"", shows[1]);
+		Assert.Contains(sale + "CountDown = \"14:", shows[1]);
+		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.DoesNotContain("132,", shows[2].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits")));
+		Assert.DoesNotContain("ReminderWindow_vip_reminder", shows[3]);
+		NoStoreFault(run.errors);
+	}
+
+	// The VIP-locked machine's popup leads to its offer (price $19.99 or more, 15 minutes); unpaid, the machine stays locked.
+	[Fact]
+	public void TheVipLockedMachineOfferShowsWithItsExpiryAndUnpaidLeavesTheMachineLocked()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_FiveStar", "wait 1", "tap VipLockedMachine/Unlock", "wait 1", "show",
+			"tap SaleWindow_VipUnlockMachine/Buy", "wait 1", "tap StorePurchaseFailedMessage/OK", "tap SaleWindow_VipUnlockMachine/Close", "wait 1",
+			"tap MachineDisplayRoot_FiveStar", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string offer = "SaleWindowManager/salesCamera/SaleWindow_VipUnlockMachine/";
+		Assert.Contains("windows: " + offer.TrimEnd('/'), shows[1]);
+		Assert.Contains("sprite " + offer + "Machine = FiveStar", shows[1]);
+		Assert.Contains("label " + offer + "CountDown = \"00:14:", shows[1]);
+		string price = shows[1].Split('\n').First(l => l.StartsWith("label " + offer + "Price = ")).Split('$')[1].TrimEnd('"');
+		Assert.Contains(price, new[] { "19.99", "49.99", "99.99" });
+		Assert.Contains("Make this $" + price + " purchase", shows[1]);
+		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits", run.errors);
+		Assert.DoesNotContain(offer, shows[2]);
+		Assert.Contains("Windows/VipLockedMachine/VipLevel = \"2\"", shows[2]);
 		NoStoreFault(run.errors);
 	}
 
@@ -145,5 +226,43 @@ public class A5Tests
 		Assert.Contains("label " + receipt + "VipBar/levelLabel = \"2\"", shows[2]);
 		Assert.DoesNotContain(receipt, shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"360,600\"", shows[3]);
+	}
+
+	// A player who spent over $90 is asked for feedback after a paid purchase, not an unpaid one, and not again once answered.
+	[Fact]
+	public void AWhaleIsAskedForFeedbackAfterAPaidPurchaseOnlyOnce()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_total_purchased\":[\"f\",0]", "\"player_total_purchased\":[\"f\",95]"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+		var output = new StringWriter();
+		Engine.Reset();
+		GameHost.Boot();
+		try
+		{
+			foreach (string c in new[] { "wait 1", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1",
+				"tap StorePurchaseFailedMessage/OK", "tap Store/Close", "wait 2", "show" })
+				GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show",
+				"tap VipFeedbackPopup/Prompt/Yes", "wait 1", "show", "tap VipFeedbackPopup/ThankYou/Close", "wait 1",
+				"tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show" })
+				GameHost.Execute(c, output);
+			Assert.Equal(2, App.Player.NumPurchase);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string popup = "Monolith Singleton (self-instantiated)/Windows/VipFeedbackPopup";
+		Assert.Contains("windows: none", shows[1]);
+		Assert.Contains("label " + popup + "/Prompt/Question = \"vip_feedback_question\"", shows[2]);
+		Assert.Contains("label " + popup + "/ThankYou/Thanks = \"vip_feedback_thanks\"", shows[3]);
+		Assert.DoesNotContain(popup, shows[4]);
 	}
 }

@@ -1,5 +1,6 @@
 // Area A7 (social and clubs) through the host's start: the lobby's club button, the clubs scene and the server's clubs.
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class A7Tests
@@ -12,6 +13,95 @@ public class A7Tests
 		string file = Path.Combine(data, "PlayerPrefs.json");
 		File.WriteAllText(file, File.ReadAllText(file).Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]"));
 		return data;
+	}
+
+	/// The same player with other players and clubs on the server, as its content file holds them: the player is placed in
+	/// Night Owls (Ann's club, challenged by Bob's Lucky Stars today), and Full House has no vacancy.
+	static string PlayerAmongOthers(int level)
+	{
+		string data = PlayerAtLevel(level);
+		string full = string.Join(",", Enumerable.Range(0, 30).Select(i => "\"m" + i + "\""));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}],"
+			+ "\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],\"points\":{\"ann\":40},\"previous_points\":{\"ann\":300},\"challenge_opponent\":\"club-stars\"},"
+			+ "{\"id\":\"club-stars\",\"name\":\"Lucky Stars\",\"members\":[\"bob\"],\"points\":{\"bob\":25},\"previous_points\":{\"bob\":500}},"
+			+ "{\"id\":\"club-full\",\"name\":\"Full House\",\"members\":[" + full + "],\"points\":{\"m0\":10}}]}");
+		return data;
+	}
+
+	/// A player who has played before and taken the day's login bonus (no popup waiting), with Ann and Bob online on the server.
+	static string PlayerWithOthersOnline()
+	{
+		string data = PlayerAtLevel(1);
+		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]}");
+		return data;
+	}
+
+	[Fact]
+	public void WritingOnAnotherPlayersWallPostsThereButAnEmptyMessageIsNotSent()
+	{
+		var run = HostRun.Run(PlayerWithOthersOnline(), "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2", "tap WriteOnWallButton", "wait 1",
+			"tap PostButton", "type MessageInput hi ann", "tap PostButton", "wait 2", "show", "quit");
+		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"Ann\"", run.output);
+		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallPostText = \"hi ann\"", run.output);
+		Assert.Contains("Root/ProfileSideButtons/wallPostsCountLabel = \"1\"", run.output);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/wall_post/ann"));
+	}
+
+	[Fact]
+	public void BlockingAPlayerHidesThemFromTheOnlinePlayersAndAnUndoneSwitchSendsNothing()
+	{
+		var run = HostRun.Run(PlayerWithOthersOnline(), "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2",
+			"tap settingsButton", "wait 1", "show", "tap Switch", "tap Switch", "tap CloseButton", "wait 1", "tap settingsButton", "tap Switch", "tap CloseButton", "wait 2", "tap OnlinePlayers", "wait 2", "show", "quit");
+		Assert.Contains("BlockPlayerPopup/PlayerNameLabel = \"Ann\"", run.output);
+		string after = run.output.Substring(run.output.LastIndexOf("tapped Clubs UI/OnlinePlayers"));
+		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/PlayerNameLabel = \"Bob\"", after);
+		Assert.DoesNotContain("\"Ann\"", after);
+		Assert.Contains("Clubs UI/OnlinePlayers/countOnline = \"1\"", after);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/blocked/ann"));
+	}
+
+	[Fact]
+	public void ChatPostsShowOnTheClubWallAndTheSameTextIsNotSentTwice()
+	{
+		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "type MessageInput hello club", "wait 1", "type MessageInput hello club", "wait 1", "show", "quit");
+		Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]player-1:[-] hello club\"", run.output);
+		Assert.DoesNotContain("DG_1/ClubChatPlate", run.output);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts"));
+	}
+
+	[Fact]
+	public void JoiningAnotherClubMovesThePlayerThereButAFullClubCannotBeJoined()
+	{
+		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "tap joinRankButton", "wait 2", "tap 002_ClubRankPlate", "wait 2", "tap joinButton",
+			"tap joinRankButton", "wait 2", "tap 001_ClubRankPlate", "wait 2", "tap joinButton", "wait 1", "show", "tap Confirm", "wait 2", "show", "quit");
+		Assert.Contains("not tappable UI Root/Club/ClubInfo/Join/joinButton", run.output);
+		Assert.Contains("ConfirmJoinClub/Message = \"You will give up your spot in your\ncurrent Club when you join the\n[ffffff]Lucky Stars[-]\"", run.output);
+		string after = run.output.Substring(run.output.IndexOf("tapped Monolith Singleton (self-instantiated)/Windows/ConfirmJoinClub/Confirm"));
+		Assert.Contains("DG_1/002_ClubPlate/clubNameLabel = \"player-1\"", after);
+		Assert.Contains("Members/membersLabel = \"2 MEMBERS\"", after);
+		Assert.Contains("\"public_id\":\"club-stars\",\"name\":\"Lucky Stars\"", run.errors.Substring(run.errors.LastIndexOf("/api/clubs/mine")));
+		Assert.DoesNotContain("club-full/join", run.errors);
+	}
+
+	[Fact]
+	public void TheClubChallengeAndTheDailyReportComeFromWhatMembersDid()
+	{
+		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap Collect", "wait 6", "show", "tap ClubButton", "wait 3", "tap DailyReport", "wait 2", "show", "quit");
+		Assert.Contains("ClubsChallengePopup/challengeTitleLabel = \"Earn the most Club Points\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/YourClub/clubNameLabel = \"Night Owls\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/YourClub/scoreLabel = \"40\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/YourClub/Status/statusLabel = \"WINNING\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/OppoClub/clubNameLabel = \"Lucky Stars\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/OppoClub/Status/statusLabel = \"LOSING\"", run.output);
+		// Yesterday: Ann gave 300 of the club's points, the player nothing; Lucky Stars came first.
+		Assert.Contains("UIClubsDailyReport/clubPoints = \"300\"", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Members/001_ClubPlate/clubNameLabel = \"Ann\"", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Members/002_ClubPlate/clubNameLabel = \"player-1\"", run.output);
+		Assert.Contains("UIClubsDailyReport/clubRank = \"2nd\"", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Winners/First/Name = \"Lucky Stars\"", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Winners/First/Prize = \"100,000\"", run.output);
+		Assert.DoesNotContain("[Exception]", run.errors);
 	}
 
 	[Fact]

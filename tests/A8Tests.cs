@@ -8,15 +8,17 @@ public class A8Tests
 {
 	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
 
-	// A player saved by one start who collected the daily bonus an hour ago, so no bonus window waits at the next start;
-	// with server content, the server stand-in reads it from Server.json beside the player's data.
-	static string ReturningPlayer(string serverContent = null)
+	// A player saved by one start who collected the daily bonus (and the more-games bonus of level 5 on) an hour ago, so no
+	// bonus window waits at the next start; with server content, the server stand-in reads it from Server.json beside the data.
+	static string ReturningPlayer(string serverContent = null, string serverUrl = null, int level = 1)
 	{
 		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
+		HostRun.RunWith(data, serverUrl, "quit");
 		string file = Path.Combine(data, "PlayerPrefs.json");
 		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
 		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
+		prefs["last_more_games"] = new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
+		prefs["player_level"] = new JsonArray("i", level);
 		File.WriteAllText(file, prefs.ToJsonString());
 		if (serverContent != null) File.WriteAllText(Path.Combine(data, "Server.json"), serverContent);
 		return data;
@@ -109,6 +111,7 @@ public class A8Tests
 
 		var again = HostRun.Run(data, "wait 2", "show", "quit");
 		Assert.DoesNotContain("UpdateAppPrompt", again.output);
+		Assert.DoesNotContain("Double XP this weekend", again.output);
 		Assert.Contains("new_flash_hash", (string)Prefs(data)["player_stats"][1]);
 	}
 	[Fact]
@@ -140,5 +143,134 @@ public class A8Tests
 		var again = HostRun.Run(data, "wait 3", "tap Collect", "wait 3", "quit");
 		Assert.Contains("Free Credits", again.errors);
 		Assert.DoesNotContain("Local notification", again.errors);
+	}
+
+	[Fact]
+	public void RestoringWithAnotherPlayersSupportIdAndLinkCodeBringsThatPlayerBackAfterAMissingDashIsRefused()
+	{
+		// Two devices, one server: the saved player's and the other's starts talk to the same stand-in.
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start(); int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; probe.Stop(); server.Start(port);
+		try
+		{
+			string saved = HostRun.NewDataDir(), other = ReturningPlayer(null, server.Url);
+			var first = HostRun.RunWith(saved, server.Url, "wait 2", "tap Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SaveProgress", "wait 1", "show", "quit");
+			var codes = System.Text.RegularExpressions.Regex.Match(first.output, "support_id: (\\S+)\nlink_code: (\\d+)");
+			string support = codes.Groups[1].Value, link = codes.Groups[2].Value;
+			var run = HostRun.RunWith(other, server.Url, "wait 2", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
+				"type SupportId " + support.Substring(0, 4), "type LinkCode " + link, "tap Send", "show",
+				"type SupportId " + support.Substring(4), "tap Send", "wait 2", "show", "tap SuccessProgressPopup/OK", "wait 3", "show", "quit");
+			string[] shows = run.output.Split("scene:");
+			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
+			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
+			Assert.Contains("SaveProgressPopUp/Info = \"support_id: " + support + "\nlink_code: " + link + "\"", shows[3]);
+			Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[3]);
+			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
+		}
+		finally { server.Stop(); }
+	}
+
+	[Fact]
+	public void RateUsFeedbackPaysTheThankYouCreditsAndTheFlowWaitsThreeDaysBeforeAskingAgain()
+	{
+		string data = ReturningPlayer(level: 8);
+		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "tap No", "tap Submit", "show",
+			"tap Collect", "wait 3", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("RatingsFlow/AreYouEnjoyingWindow/Question = \"are_you_enjoying\"", shows[1]);
+		Assert.Contains("RatingsFlow/ImprovementReceipt/Amount = \"4000\"", shows[2]);
+		Assert.DoesNotContain("RatingsFlow", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"4,600\"", shows[3]);
+
+		var again = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "quit");
+		Assert.DoesNotContain("RatingsFlow", again.output.Split("scene:")[1]);
+	}
+
+	[Fact]
+	public void RateUsOpensTheStoreOrIsPutOffForAPlayerOfLevel8AndAsksNothingBelowIt()
+	{
+		string data = ReturningPlayer(level: 8);
+		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "tap Yes", "show", "tap Rate", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("RatingsFlow/RateUsPrompt/Question = \"rate_us\"", shows[1]);
+		Assert.DoesNotContain("AreYouEnjoyingWindow", shows[1]);
+		Assert.Contains("[OpenURL] market://details?id=game", run.output);
+		Assert.DoesNotContain("RatingsFlow", shows[2]);
+		Assert.Equal(1, (int)Prefs(data)["ratings_has_rated"][1]);
+
+		string later = ReturningPlayer(level: 8);
+		var cancel = HostRun.Run(later, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "tap Yes", "tap Later", "show", "quit");
+		Assert.DoesNotContain("RatingsFlow", cancel.output.Split("scene:")[1]);
+		Assert.Equal(1, (int)Prefs(later)["ratings_times_canceled"][1]);
+
+		var low = HostRun.Run(ReturningPlayer(level: 7), "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "quit");
+		Assert.DoesNotContain("RatingsFlow", low.output.Split("scene:")[1]);
+	}
+
+	[Fact]
+	public void ToastsShowOneAtATimeInTheirOrderAndATapEndsTheOneShowing()
+	{
+		string data = ReturningPlayer(level: 10);
+		JsonNode prefs = Prefs(data);
+		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss"));
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+		// Collecting the bonus completes a daily goal (its toast) and, past level 10, earns club points (theirs, queued as the window closes).
+		var run = HostRun.Run(data, "wait 2", "tap Collect", "wait 3", "show", "tap DailyGoalsBannerToast", "wait 0.5", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\"", shows[1]);
+		Assert.DoesNotContain("ClubPointsToast", shows[1]);
+		Assert.Contains("Toasts/ClubPointsToast/Type = \"Login_Bonus\"", shows[2]);
+	}
+
+	[Fact]
+	public void TheMachinesHelpButtonTakesItToFullScreenWithTheHelpAndExitBringsItBack()
+	{
+		var run = HostRun.Run(ReturningPlayer(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap FullScreenHelp/Help", "wait 1", "show",
+			"tap FullScreenHelp/Exit", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.DoesNotContain("FullScreenHelp/Exit", shows[1]);
+		Assert.Contains("label FullScreenHelp/HelpContents(Clone)/Rules = \"help_rules\"", shows[2]);
+		Assert.Contains("label FullScreenHelp/Exit = \"back\"", shows[2]);
+		Assert.DoesNotContain("HelpContents", shows[3]);
+		Assert.DoesNotContain("FullScreenHelp/Exit", shows[3]);
+	}
+
+	// Ten low-bet losing spins (auto-spin, forced by a staff device's reel override; the help button is refused meanwhile) bring
+	// the max-bet tip; the eleventh, the video offer; once it is watched a losing spin arms 2X and the next win pays twice.
+	[Fact]
+	public void AfterTenLowBetLosingSpinsTheMaxBetTipThenTheVideoOfferShowAndTheWatchedVideoDoublesTheNextWin()
+	{
+		string data = ReturningPlayer(level: 10);
+		JsonNode prefs = Prefs(data);
+		prefs["player_no_ads"] = new JsonArray("i", 0);
+		prefs["fixedResults_ReelsOne"] = new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]");
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		(string output, string errors) run;
+		try
+		{
+			run = HostRun.Run(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
+				"wait 40", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
+				// Three 09s from the left: the picks' first five changes only count the pickers.
+				"tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1",
+				"tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap Spin", "wait 6", "show", "tap Spin", "wait 6", "show", "quit");
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+		string[] shows = run.output.Split("scene:");
+		string credits = "UI Root/HUD/Credits = ", win = "Controls/WinValue/Win = ", spin = "Controls/Spin/spinLabel = ";
+		Assert.Contains(credits + "\"400\"", shows[1]);
+		Assert.Contains("label Tutorials/Panel/MaxBetTip/Text = \"try_maxbet\"", shows[1]);
+		Assert.DoesNotContain("HelpContents", shows[1]);
+		Assert.DoesNotContain("MaxBetTip", shows[2]);
+		Assert.Contains("WatchVideosPopupStandalone/Watch = \"watch\"", shows[2]);
+		Assert.Contains(spin + "\"2X\"", shows[3]);
+		Assert.Contains(credits + "\"360\"", shows[3]);
+		Assert.Contains(win + "\"70\"", shows[4]);
+		Assert.Contains(credits + "\"410\"", shows[4]);
+		Assert.Contains(spin + "\"\"", shows[4]);
+		Assert.Contains(win + "\"35\"", shows[5]);
+		Assert.Contains(credits + "\"425\"", shows[5]);
 	}
 }

@@ -4,8 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Area A9, developer tools: the debug openers stay shut on a machine that is not a company device,
-// and the Test* behaviours do what their code says, in this process through the engine stand-in.
+// Area A9, developer tools: the debug openers stay shut on a machine that is not a company device and open on a staff
+// device or in the editor, their cheats and QA autoplay run from the start, and the Test* behaviours do what their code
+// says, in this process through the engine stand-in.
 public class A9Tests
 {
 	/// Runs the frames for the given seconds with the game's log caught, and returns the log.
@@ -237,5 +238,88 @@ public class A9Tests
 			GameHost.Shutdown();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
 		}
+	}
+
+	/// Runs the host as the given device (GAME_DEVICE_ID) or platform (GAME_PLATFORM), then puts the settings back.
+	static (string output, string errors) RunAs(string deviceId, string platform, string data, params string[] commands)
+	{
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", deviceId);
+		Environment.SetEnvironmentVariable("GAME_PLATFORM", platform);
+		try { return HostRun.Run(data, commands); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+			Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
+		}
+	}
+
+	// On a staff device the lobby's panel opens with its VIP cheat, and the machine's with its reel override: the picks
+	// saved for the level are what the next spin shows on the first line (the middle row), and it pays them.
+	[Fact]
+	public void OnACompanyDeviceThePanelsOpenTheVipCheatMovesTheLevelAndFixedResultsAreSpun()
+	{
+		string data = HostRun.NewDataDir();
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_ReelsOne\":[\"s\",\"[\\\"01\\\",\\\"01\\\",\\\"01\\\",\\\"01\\\",\\\"01\\\"]\"]}");
+		var run = RunAs("an-0000000000000001", null, data, "wait 3", "tap DebugTrigger", "tap VipDown", "show", "tap VipUp", "show",
+			"tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Back", "wait 3", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string Vip = "label DebugTweakPanelInstantiator/DebugTweakPanel(Clone)/Window/VipCheat/VipLevel = ";
+		// Below level 1 there is nothing to take away.
+		Assert.Contains(Vip + "\"1\"", shows[1]);
+		Assert.Contains(Vip + "\"2\"", shows[2]);
+		Assert.StartsWith("Classic_Game", shows[3]);
+		for (int r = 0; r < 5; r++)
+		{
+			Assert.Contains("label DebugTweakPanel/Window/ReelOverride/reel" + r + "/Symbol = \"01\"", shows[3]);
+			Assert.Matches(@"Reels \(UIGrid\)/reel" + r + @"/Symbols/SymbolsStrip \d/Symbols/s2_01/Sprite = 01", shows[3]);
+		}
+		// The other rows are the reels' own: the first line's five 01s pay 20 at least, and what is won is credited.
+		int win = int.Parse(System.Text.RegularExpressions.Regex.Match(shows[3], "WinValue/Win = \"([0-9]+)\"").Groups[1].Value);
+		Assert.True(win >= 20);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (580 + win).ToString("#,##0") + "\"", shows[3]);
+		// Back in the lobby, the VIP level 2 that the cheat gave opens FiveStar's VIP lock.
+		Assert.StartsWith("Classic_MainMenu", shows[4]);
+		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_FiveStar/Logo", shows[4]);
+		Assert.DoesNotContain("MachineDisplayRoot_FiveStar/VipLockSquare", shows[4]);
+		Assert.Contains("MachineDisplayRoot_FiveStar/VipLockSquare", shows[1]);
+	}
+
+	// In the editor the daily bonus reset is there (the staff openers stay shut: no company device), and it makes the
+	// collected bonus due again, as the next start shows.
+	[Fact]
+	public void InTheEditorTheBonusResetCheatMakesTheCollectedDailyBonusDueAgain()
+	{
+		string data = HostRun.NewDataDir();
+		var run = RunAs(null, "WindowsEditor", data, "wait 3", "tap Collect", "wait 6", "tap DebugTrigger", "show", "tap BonusCollectCheat", "quit");
+		Assert.Contains("no active object DebugTrigger", run.output);
+		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", run.output);
+		Assert.Contains("tapped BonusCollectCheat", run.output);
+		var next = HostRun.Run(data, "wait 3", "show", "quit");
+		Assert.Contains("label DailyBonus/Timer = \"COLLECT\"", next.output);
+	}
+
+	// QA autoplay, started from the machine's panel: two spins, then back to the lobby, where the machine grid presses a
+	// child of its own choosing; an open machine chosen is loaded and played on, counted as a level load.
+	[Fact]
+	public void AutoplaySpinsTwiceGoesBackToTheLobbyAndPicksTheNextMachine()
+	{
+		var run = RunAs("an-0000000000000001", null, HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 4",
+			"tap DebugTrigger", "tap AutoPlayButton", "wait 30", "quit");
+		string log = run.errors.Replace("\r", "");
+		int back = log.IndexOf("LoadTimer: Classic_Game -> Classic_MainMenu");
+		Assert.True(back > 0);
+		Assert.Contains("Total Spins: 2\nTotal Stairways: 0\nTotal Level Loads: 0 (next in 0 spins)", log.Substring(0, back));
+		Assert.DoesNotContain("Total Spins: 3", log.Substring(0, back));
+		var chosen = System.Text.RegularExpressions.Regex.Match(log.Substring(back), "Randomly chose (\\S+)");
+		Assert.True(chosen.Success);
+		string machine = chosen.Groups[1].Value.Replace("MachineDisplayRoot_", "");
+		string after = log.Substring(back + chosen.Index);
+		if (new[] { "ReelsOne", "Stacked", "Pyramid" }.Contains(machine))
+		{
+			Assert.Contains("LoadTimer: Classic_MainMenu -> Classic_Game", after);
+			Assert.Contains("Spin Spend " + machine + " ", after);
+			Assert.Contains("Total Spins: 3\nTotal Stairways: 0\nTotal Level Loads: 1", after);
+		}
+		else Assert.DoesNotContain("LoadTimer: Classic_MainMenu -> Classic_Game", after);
 	}
 }

@@ -15,11 +15,37 @@ namespace GameServer
 			public string id, name;
 			public readonly List<string> members = new List<string>();
 			public readonly Dictionary<string, decimal> points = new Dictionary<string, decimal>();
+			// Points of the last club day, and the club this one is challenged by today (the challenge counts club points).
+			public readonly Dictionary<string, decimal> previous = new Dictionary<string, decimal>();
+			public string opponent;
 			public readonly List<Dictionary<string, object>> posts = new List<Dictionary<string, object>>();
 			public decimal Score { get { return points.Values.Sum(); } }
+			public decimal PreviousScore { get { return previous.Values.Sum(); } }
 		}
 
 		readonly List<Club> clubs = new List<Club>();
+		bool socialSeeded;
+
+		// Other players and clubs from the server content file: "players" [{id, profile_name, level, ...}] and
+		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent}].
+		void SeedSocial()
+		{
+			if (socialSeeded || content == null) return;
+			socialSeeded = true;
+			if (content.TryGetValue("players", out object ps) && ps is List<object> seededPlayers)
+				foreach (Dictionary<string, object> p in seededPlayers.OfType<Dictionary<string, object>>())
+					players[(string)p["id"]] = new Dictionary<string, object>(p) { ["updated_at"] = DateTime.UtcNow.ToString("o") };
+			if (content.TryGetValue("clubs", out object cs) && cs is List<object> seededClubs)
+				foreach (Dictionary<string, object> c in seededClubs.OfType<Dictionary<string, object>>())
+				{
+					Club club = new Club { id = (string)c["id"], name = (string)c["name"], opponent = Text(c, "challenge_opponent") };
+					if (c.TryGetValue("members", out object m) && m is List<object> members) club.members.AddRange(members.Select(x => (string)x));
+					foreach (var (key, into) in new[] { ("points", club.points), ("previous_points", club.previous) })
+						if (c.TryGetValue(key, out object v) && v is Dictionary<string, object> values)
+							foreach (KeyValuePair<string, object> e in values) into[e.Key] = Convert.ToDecimal(e.Value, CultureInfo.InvariantCulture);
+					clubs.Add(club);
+				}
+		}
 
 		static string Text(Dictionary<string, object> sent, string key)
 		{
@@ -38,11 +64,12 @@ namespace GameServer
 
 		object Clubs(string method, string[] path, Dictionary<string, object> sent, ref int status)
 		{
+			SeedSocial();
 			string me = Text(sent, "player_id");
 			if (me == null || !players.ContainsKey(me)) { status = 403; return new Dictionary<string, object> { { "error", "unknown player" } }; }
 			if (method == "GET" && path.Length == 3 && path[2] == "mine") return MyClub(me);
 			if (method == "GET" && path.Length == 3 && path[2] == "leaderboards")
-				return new Dictionary<string, object> { { "current", Ranked().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.Score } }).ToList() }, { "previous", new List<object>() } };
+				return new Dictionary<string, object> { { "current", Ranked().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.Score } }).ToList() }, { "previous", RankedPrevious().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.PreviousScore } }).ToList() } };
 			Club club = path.Length >= 3 ? clubs.FirstOrDefault(c => c.id == path[2]) : null;
 			if (club == null) { status = 404; return new Dictionary<string, object> { { "error", "no such club" } }; }
 			if (method == "GET" && path.Length == 3) return new Dictionary<string, object> { { "club", ClubData(club, me) } };
@@ -81,6 +108,7 @@ namespace GameServer
 		// The social routes: /social/<object>/<member id, or "me" for the asker>[/delete].
 		object Social(string method, string[] path, Dictionary<string, object> sent, ref int status)
 		{
+			SeedSocial();
 			string me = Text(sent, "player_id");
 			if (me == null || !players.ContainsKey(me)) { status = 403; return new Dictionary<string, object> { { "error", "unknown player" } }; }
 			string who = path[2] == "me" ? me : path[2];
@@ -91,6 +119,10 @@ namespace GameServer
 			{
 				case "profile":
 					if (method == "GET") return new Dictionary<string, object> { { "profile", Profile(who, me) } };
+					if (method != "POST" || who != me || delete) break;
+					foreach (var (key, field) in new[] { ("name", "profile_name"), ("avatar", "profile_avatar_id"), ("location", "profile_location") })
+						if (sent.ContainsKey(key)) players[me][field] = sent[key];
+					return new Dictionary<string, object> { { "profile", Profile(me, me) } };
 					break;
 				case "wall_post":
 					if (method != "POST") break;
@@ -123,7 +155,7 @@ namespace GameServer
 			Dictionary<string, object> p = players[who];
 			return new Dictionary<string, object>
 			{
-				{ "m_id", who }, { "name", NameOf(who) }, { "me", who == me }, { "level", p.TryGetValue("level", out object l) ? l : 1 },
+				{ "m_id", who }, { "name", NameOf(who) }, { "me", who == me }, { "avatar", p.TryGetValue("profile_avatar_id", out object a) ? a : 0 }, { "level", p.TryGetValue("level", out object l) ? l : 1 },
 				{ "experience", p.TryGetValue("experience_bind", out object x) ? x : "0" }, { "location", p.TryGetValue("profile_location", out object loc) ? loc : "" },
 				{ "wall_posts", List(walls, who).Select(w => (object)new Dictionary<string, object>(w)).ToList() },
 				{ "blocked", (blocks.TryGetValue(who, out HashSet<string> b) ? b : new HashSet<string>()).Select(m => (object)new Dictionary<string, object> { { "m_id", m }, { "name", NameOf(m) } }).ToList() },
@@ -142,7 +174,22 @@ namespace GameServer
 				club.members.Add(me);
 			}
 			DateTime now = DateTime.UtcNow;
-			return new Dictionary<string, object> { { "club", ClubData(club, me) }, { "rewards", 0 }, { "seconds_left", (int)(now.Date.AddDays(1) - now).TotalSeconds } };
+			Dictionary<string, object> reply = new Dictionary<string, object> { { "club", ClubData(club, me) }, { "rewards", 0 }, { "seconds_left", (int)(now.Date.AddDays(1) - now).TotalSeconds },
+				{ "previous_rank", RankedPrevious().IndexOf(club) + 1 } };
+			Club opponent = clubs.FirstOrDefault(c => c.id == club.opponent || c.opponent == club.id);
+			if (opponent != null)
+				reply["challenge"] = new Dictionary<string, object> { { "type", "club_points" }, { "my_club", ChallengeSide(club, me) }, { "other_club", ChallengeSide(opponent, me) } };
+			return reply;
+		}
+
+		Dictionary<string, object> ChallengeSide(Club club, string me)
+		{
+			return new Dictionary<string, object> { { "public_id", club.id }, { "name", club.name }, { "score", club.Score }, { "leaderboard", ClubData(club, me)["members"] } };
+		}
+
+		List<Club> RankedPrevious()
+		{
+			return clubs.Where(c => c.PreviousScore > 0).OrderByDescending(c => c.PreviousScore).ThenBy(c => c.id, StringComparer.Ordinal).ToList();
 		}
 
 		List<Club> Ranked()
@@ -154,11 +201,12 @@ namespace GameServer
 		{
 			List<object> members = club.members.OrderByDescending(m => club.points.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
 			{
-				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (club.points.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) }, { "previous_contribution", 0 }
+				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (club.points.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) },
+				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 }
 			}).ToList();
 			return new Dictionary<string, object>
 			{
-				{ "public_id", club.id }, { "name", club.name }, { "score", club.Score }, { "previous_score", 0 }, { "leaderboard_rank", Ranked().IndexOf(club) + 1 },
+				{ "public_id", club.id }, { "name", club.name }, { "score", club.Score }, { "previous_score", club.PreviousScore }, { "leaderboard_rank", Ranked().IndexOf(club) + 1 },
 				{ "vacancies", ClubSize - club.members.Count }, { "members", members }, { "club_posts", club.posts.Select(x => (object)new Dictionary<string, object>(x)).ToList() }
 			};
 		}

@@ -117,6 +117,7 @@ namespace GameServer
 
 		object Route(string method, string[] path, Dictionary<string, object> sent, ref int status)
 		{
+			if (path.Length == 3 && path[0] == "social" && path[1] == "new_player_gifts") return NewPlayerGifts(method, sent, ref status);
 			if (path.Length >= 3 && path[0] == "social") return Social(method, path, sent, ref status);
 			if (path.Length >= 2 && path[0] == "api")
 			{

@@ -48,6 +48,7 @@ namespace P31RestKit.Purchases
 
 		public static void restoreCompletedTransactions()
 		{
+			Debug.Log("StoreKit: restore found no purchases");
 			StoreKitManager.Post(() => { if (StoreKitManager.restoreTransactionsFinishedEvent != null) StoreKitManager.restoreTransactionsFinishedEvent(); });
 		}
 	}

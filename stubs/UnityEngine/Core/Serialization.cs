@@ -145,7 +145,7 @@ namespace UnityEngine
 
 		// ---- prefabs and assets ----
 		/// A prefab file: one line an object, "Name: Component, Component", two more spaces of indent a level deeper,
-		/// a leading '-' for an inactive object; a line "@Component.member = value" sets a member on the object above,
+		/// a leading '-' for an inactive object; a line "@Component.member = value" (or "@Component[2].member" for a second one of a type) sets a member on the object above,
 		/// the value being JSON, or plain text, or for an object reference a path below the prefab's root or in Resources.
 		internal static GameObject Prefab(string[] lines, string name)
 		{
@@ -181,7 +181,9 @@ namespace UnityEngine
 			{
 				int eq = assignment.IndexOf('=');
 				string[] target = assignment.Substring(0, eq).Trim().Split('.');
-				Component c = go.components.FirstOrDefault(x => x.GetType().Name == target[0]);
+				// "Comp[2]" names the second component of that type on the object.
+				string[] nth = target[0].Split('[', ']');
+				Component c = go.components.Where(x => x.GetType().Name == nth[0]).Skip(nth.Length > 1 ? int.Parse(nth[1]) - 1 : 0).FirstOrDefault();
 				if (c == null) { Debug.LogWarning("Prefab " + name + ": no component " + target[0] + " on " + go.name); continue; }
 				SetMember(c, target[1], assignment.Substring(eq + 1).Trim(), root);
 			}
@@ -294,7 +296,8 @@ namespace UnityEngine
 				foreach (JsonProperty p in v.EnumerateObject()) d[Convert.ChangeType(p.Name, args[0])] = FromJson(p.Value, args[1], root);
 				return d;
 			}
-			object o = Activator.CreateInstance(t, true);
+			// As Unity does, a serialized class without a parameterless constructor is made without running one.
+			object o = t.GetConstructor(InstanceFields, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 			FillObject(o, v, root);
 			return o;
 		}
