@@ -146,30 +146,50 @@ public class A3Tests
 		Assert.DoesNotContain(screen, l => l.Contains("Task1/Check"));
 	}
 
-	// A big win is saved for its machine: back in the lobby, the machine tile's bar opens the collection showing it, with the
-	// levels not reached labelled by the win they ask. The bar of a machine never won on (the mistake) shows that none is
-	// collected. The reels are forced on a staff device (its debug panel); the spin itself is the player's.
+	// A player whose reels ReelsOne stops on five 09s on the middle line (a big win), with the saved values given. The reels
+	// are forced on a staff device (its debug panel); the spin itself is the player's. The run collects the login bonus,
+	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow.
+	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
+	{
+		string data = PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
+		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000001");
+		try
+		{
+			return HostRun.Run(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
+				"tap Back", "wait 5", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+	}
+
+	const string Collection = "Monolith Singleton (self-instantiated)/Windows/BigWinCollectionInfoWindow/";
+
+	// A big win is saved for its machine: back in the lobby, the tile's bar opens the collection showing it, the levels not
+	// reached labelled with the win they ask. The bar of a machine never won on (the mistake) shows that none is collected.
 	[Fact]
 	public void ABigWinIsSavedAndTheTilesBarShowsItInTheCollection()
 	{
-		string data = PlayerWith(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" })));
-		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000001");
-		(string output, string errors) run;
-		try
-		{
-			run = HostRun.Run(data, "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
-				"tap Back", "wait 5", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show", "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show", "quit");
-		}
-		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
-		var screens = Screens(run.output);
-		const string window = "label Monolith Singleton (self-instantiated)/Windows/BigWinCollectionInfoWindow/";
+		var screens = Screens(BigWinRun(new (string, string, object)[0], "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show").output);
 		decimal won = Number(screens[0], Win);
 		Assert.True(won >= 500m);
-		Assert.Contains(window + "MachineName = \"ReelsOne\"", screens[1]);
-		Assert.Equal(won, Number(screens[1], window + "BestBigWin"));
-		Assert.Contains(window + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
-		Assert.Contains(window + "MachineName = \"Stacked\"", screens[2]);
-		Assert.Contains(window + "BestBigWin = \"No Collection Wins! Get Spinning!\"", screens[2]);
+		Assert.Contains("label " + Collection + "MachineName = \"ReelsOne\"", screens[1]);
+		Assert.Equal(won, Number(screens[1], "label " + Collection + "BestBigWin"));
+		Assert.Contains("label " + Collection + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
+		Assert.Contains("label " + Collection + "MachineName = \"Stacked\"", screens[2]);
+		Assert.Contains("label " + Collection + "BestBigWin = \"No Collection Wins! Get Spinning!\"", screens[2]);
+	}
+
+	// A win below the machine's saved best leaves the best; a level that the best reaches is checked, on the tile and on the
+	// collection screen, and the next is labelled.
+	[Fact]
+	public void ASmallerWinKeepsTheBestAndTheLevelsItReachedAreChecked()
+	{
+		var screens = Screens(BigWinRun(new (string, string, object)[] { ("big_win_collection_machines", "s", "ReelsOne"), ("big_win_collection_ReelsOne", "s", "1000") }).output);
+		Assert.True(Number(screens[0], Win) < 1000m);
+		Assert.Equal(1000m, Number(screens[1], "label " + Collection + "BestBigWin"));
+		Assert.Contains("sprite " + Collection + "Collection/Stars/1/Check =", screens[1]);
+		Assert.Contains("label " + Collection + "Collection/Stars/2/Amount = \"2K\"", screens[1]);
+		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Stars/1 =", screens[1]);
+		Assert.DoesNotContain("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Stars/2 =", screens[1]);
 	}
 }

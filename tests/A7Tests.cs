@@ -62,6 +62,24 @@ public class A7Tests
 	}
 
 	[Fact]
+	public void CreditsGivenToThePlayerAreCollectedOnceAndTheTopDonorsListShowsThem()
+	{
+		string data = PlayerWithOthersOnline();
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\"}],\"donations\":[{\"from\":\"ann\",\"to\":\"player-1\",\"amount\":500}]}");
+		var run = HostRun.Run(data, "wait 1", "tap ProfileButton", "wait 2", "show", "tap EnabledButton", "wait 1", "tap CollectButton", "wait 1", "tap CollectButton", "wait 2", "show", "quit");
+		string before = run.output.Substring(0, run.output.IndexOf("tapped PlayerProfileOnDemand/Player Profile (instanced)/Root/ProfilePage/EnabledButton"));
+		string after = run.output.Substring(before.Length);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", before);
+		Assert.Contains("Root/ProfilePage/DonationCounterLabel = \"1\"", before);
+		Assert.Contains("Root/ProfilePage/Lifetime/First/AmountLabel = \"500\"", before);
+		Assert.Contains("NewDonationPopup/TotalAmountLabel = \"+ 500\"", after);
+		// The second tap on collect pays nothing more.
+		Assert.Contains("label UI Root/HUD/Credits = \"1,500\"", after);
+		Assert.Contains("ThankDonorsPopup/List/Grid/DG_0/NewDonorPlate(Clone)/amountLabel = \"500\"", after);
+		Assert.Contains("Root/ProfilePage/DonationReceivedLabel = \"500\"", after);
+	}
+
+	[Fact]
 	public void ChatPostsShowOnTheClubWallAndTheSameTextIsNotSentTwice()
 	{
 		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "type MessageInput hello club", "wait 1", "type MessageInput hello club", "wait 1", "show", "quit");

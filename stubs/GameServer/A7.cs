@@ -45,6 +45,9 @@ namespace GameServer
 							foreach (KeyValuePair<string, object> e in values) into[e.Key] = Convert.ToDecimal(e.Value, CultureInfo.InvariantCulture);
 					clubs.Add(club);
 				}
+			if (content.TryGetValue("donations", out object ds) && ds is List<object> seededDonations)
+				foreach (Dictionary<string, object> d in seededDonations.OfType<Dictionary<string, object>>())
+					Donate((string)d["from"], (string)d["to"], Convert.ToDecimal(d["amount"], CultureInfo.InvariantCulture));
 		}
 
 		static string Text(Dictionary<string, object> sent, string key)
@@ -104,6 +107,29 @@ namespace GameServer
 
 		readonly Dictionary<string, List<Dictionary<string, object>>> walls = new Dictionary<string, List<Dictionary<string, object>>>();
 		readonly Dictionary<string, HashSet<string>> blocks = new Dictionary<string, HashSet<string>>();
+		// Credits given to each player: by whom in all, and by whom not yet collected.
+		readonly Dictionary<string, Dictionary<string, decimal>> donated = new Dictionary<string, Dictionary<string, decimal>>();
+		readonly Dictionary<string, Dictionary<string, decimal>> uncollected = new Dictionary<string, Dictionary<string, decimal>>();
+
+		void Donate(string from, string to, decimal amount)
+		{
+			foreach (var given in new[] { donated, uncollected })
+			{
+				if (!given.TryGetValue(to, out Dictionary<string, decimal> by)) given[to] = by = new Dictionary<string, decimal>();
+				by[from] = (by.TryGetValue(from, out decimal had) ? had : 0) + amount;
+			}
+		}
+
+		// The donors of a player, most given first, as a donations reply and a profile list them; received counts what was collected.
+		void AddDonors(Dictionary<string, object> reply, string who)
+		{
+			Dictionary<string, decimal> by = donated.TryGetValue(who, out Dictionary<string, decimal> d) ? d : new Dictionary<string, decimal>();
+			foreach (string period in new[] { "lifetime", "monthly" })
+			{
+				reply[period + "_donors"] = by.OrderByDescending(e => e.Value).Select(e => (object)new Dictionary<string, object> { { "donor", e.Key }, { period, e.Value } }).ToList();
+				reply[period + "_received"] = by.Values.Sum() - (uncollected.TryGetValue(who, out Dictionary<string, decimal> waiting) ? waiting.Values.Sum() : 0);
+			}
+		}
 
 		// The social routes: /social/<object>/<member id, or "me" for the asker>[/delete].
 		object Social(string method, string[] path, Dictionary<string, object> sent, ref int status)
@@ -135,6 +161,13 @@ namespace GameServer
 						wall.Add(new Dictionary<string, object> { { "poster", me }, { "name", NameOf(me) }, { "message", message }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() } });
 					}
 					return new Dictionary<string, object> { { "profile", Profile(who, me) } };
+				case "donations":
+					if (method == "GET") { Dictionary<string, object> donors = new Dictionary<string, object>(); AddDonors(donors, who); return donors; }
+					if (method != "POST" || delete) break;
+					decimal amount = Convert.ToDecimal(Text(sent, "amount") ?? "0", CultureInfo.InvariantCulture);
+					if (amount <= 0 || who == me) { status = 400; return new Dictionary<string, object> { { "error", "a donation goes to another player and is positive" } }; }
+					Donate(me, who, amount);
+					return new Dictionary<string, object> { { "status", "ok" } };
 				case "online":
 					if (method != "GET") break;
 					DateTime since = DateTime.UtcNow.AddMinutes(-10);
@@ -153,7 +186,7 @@ namespace GameServer
 		Dictionary<string, object> Profile(string who, string me)
 		{
 			Dictionary<string, object> p = players[who];
-			return new Dictionary<string, object>
+			Dictionary<string, object> profile = new Dictionary<string, object>
 			{
 				{ "m_id", who }, { "name", NameOf(who) }, { "me", who == me }, { "avatar", p.TryGetValue("profile_avatar_id", out object a) ? a : 0 }, { "level", p.TryGetValue("level", out object l) ? l : 1 },
 				{ "experience", p.TryGetValue("experience_bind", out object x) ? x : "0" }, { "location", p.TryGetValue("profile_location", out object loc) ? loc : "" },
@@ -161,6 +194,14 @@ namespace GameServer
 				{ "blocked", (blocks.TryGetValue(who, out HashSet<string> b) ? b : new HashSet<string>()).Select(m => (object)new Dictionary<string, object> { { "m_id", m }, { "name", NameOf(m) } }).ToList() },
 				{ "friends", new List<object>() }, { "followers", new List<object>() }, { "following", new List<object>() }
 			};
+			AddDonors(profile, who);
+			// The player's own profile hands over what was given since, once.
+			if (who == me && uncollected.TryGetValue(me, out Dictionary<string, decimal> waiting))
+			{
+				profile["uncollected_donations"] = waiting.Select(e => (object)new Dictionary<string, object> { { "donor", e.Key }, { "uncollected", e.Value } }).ToList();
+				waiting.Clear();
+			}
+			return profile;
 		}
 
 		// A player without a club is placed in the first club with room, or a new club is made for them.
