@@ -289,7 +289,7 @@ public class FastFortuneChallenge : MonoSingleton<FastFortuneChallenge>
 		// ranOnce limits the prompt to one offer; accumulatedTrigger is never reduced here, so
 		// only ranOnce stops repeat offers.
 		if (!ranOnce && MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.spinType == SlotMachine.SpinType.NORMAL &&
-				MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL &&
+				(MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL || MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NONE) &&
 				!isRunning && 
 				accumulatedTrigger >= triggerAmount)
 		{

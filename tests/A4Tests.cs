@@ -1,6 +1,7 @@
 // Area A4: daily bonuses and goals, run through the host as a player reaches them.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -236,5 +237,38 @@ public class A4Tests
 			Assert.Contains("no active object GiftButton", again.output);
 		}
 		finally { server.Stop(); }
+	}
+
+	// Fast Fortune, lifted from its level-9999 lock by the server's feature knobs, on a staff device forcing 220-credit
+	// (non-big) wins at max bet: the wins reach its 10,000-credit trigger, the prompt is taken and the clock started, then
+	// wins reach the 20,000 goal in time and the success popup's Collect pays the reward it shows.
+	static (string output, string errors) FastFortuneRun(params string[] then)
+	{
+		string data = HostRun.NewDataDir();
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"01\\\"]\"]}");
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"features\":{\"FAST FORTUNE CHALLENGE\":1}}}");
+		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		try
+		{
+			return HostRun.Run(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
+				"hold Spin 3", "wait 200", "tap LevelupPopup/Collect", "wait 2", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go" }.Concat(then).Append("quit").ToArray());
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+	}
+
+	[Fact]
+	public void FastFortuneTakenAfterItsTriggerPaysItsRewardWhenTheGoalIsWonInTime()
+	{
+		var run = FastFortuneRun("hold Spin 3", "wait 300", "tap LevelupPopup/Collect", "hold Spin 3", "wait 200", "tap LevelupPopup/Collect",
+			"tap Spin", "wait 12", "show",
+			"tap Success/Collect", "wait 5", "show");
+		Assert.Contains("tapped Monolith Singleton (self-instantiated)/Windows/FastFortuneChallengePrompt/LetsDo", run.output);
+		string[] shows = run.output.Split("scene: ");
+		decimal reward = decimal.Parse(Regex.Match(shows[1], "FastFortune/Success/Amount = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+		Func<string, decimal> credits = show => decimal.Parse(Regex.Match(show, "HUD/Credits = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+		Assert.InRange(reward, 5000m, 8000m);
+		Assert.InRange(credits(shows[2]) - credits(shows[1]) - reward, -1m, 1m);
+		Assert.Contains("\"win\":true", run.errors);
 	}
 }

@@ -172,11 +172,17 @@ public class A6Tests
 		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", LastShow(run.output));
 	}
 
-	/// Runs the host on a Resources copy whose Data/GameEvents holds a winnings event (CasinoRoyale's) ending at the given time: 10
-	/// spins, 2 tickets, one tier (Bronze: a score of 500 pays 5,000), as a staff test device, whose debug panel forces reel
-	/// results; the player, who took today's login bonus in an earlier start, has saved picks of five 09s, whose middle line
-	/// alone wins 500 at the event's bet.
-	static (string output, string errors) RunWithEvent(System.DateTime end, params string[] commands)
+	/// CasinoRoyale's winnings event: 10 spins, 2 tickets, one tier (Bronze: a score of 500 pays 5,000).
+	static string Winnings(System.DateTime end)
+	{
+		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s") + "\",\"tickets\":2,\"betFactor\":20,\"startingCurrencies\":"
+			+ "{\"Play Credits\":10,\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}]}";
+	}
+
+	/// Runs the host on a Resources copy whose Data/GameEvents holds the given event of the level's machine, as a staff test
+	/// device, whose debug panel forces reel results; the player, who took today's login bonus in an earlier start, has saved
+	/// picks of five 09s on that machine, whose middle line alone wins 500 at the event's bet.
+	static (string output, string errors) RunWithEvent(string level, string gameEvent, params string[] commands)
 	{
 		string resources = Path.Combine(HostRun.NewDataDir(), "Resources"), from = Path.Combine(System.AppContext.BaseDirectory, "Resources");
 		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -185,11 +191,9 @@ public class A6Tests
 			File.Copy(file, Path.Combine(resources, Path.GetRelativePath(from, file)));
 		}
 		Directory.CreateDirectory(Path.Combine(resources, "Data"));
-		File.WriteAllText(Path.Combine(resources, "Data", "GameEvents.json"), "[{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s")
-			+ "\",\"tickets\":2,\"betFactor\":20,\"startingCurrencies\":{\"Play Credits\":10,\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},"
-			+ "\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}]}]");
+		File.WriteAllText(Path.Combine(resources, "Data", "GameEvents.json"), "[" + gameEvent + "]");
 		string data = HostRun.NewDataDir();
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_CasinoRoyale\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\"]\"]}");
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_" + level + "\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\"]\"]}");
 		HostRun.Run(data, "wait 3", "tap Collect", "wait 2", "quit");
 		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
 		System.Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
@@ -204,7 +208,7 @@ public class A6Tests
 	[Fact]
 	public void ARunningEventIsAnnouncedItsSpinsCountTowardItsTierAndTheTiersPrizeIsPaid()
 	{
-		var run = RunWithEvent(System.DateTime.Now.AddDays(1), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"show", "tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Next", "wait 3", "show", "quit");
 		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
 		string windows = "Monolith Singleton (self-instantiated)/Windows/", home = windows + "EventsLobbyPopup/CasinoRoyale/Bronze/", hud = "label EventsUI/Panel/CasinoRoyale/";
@@ -225,10 +229,28 @@ public class A6Tests
 	[Fact]
 	public void AnEndedEventIsNotAnnouncedAndItsMachineStaysShut()
 	{
-		var run = RunWithEvent(System.DateTime.Now.AddHours(-1), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddHours(-1)), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
 		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
 		Assert.Contains("windows: none", shows[0]);
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
 		Assert.DoesNotContain("-> Classic_Game", run.errors);
+	}
+
+	[Fact]
+	public void ABigWinCountsTowardTheTiersItReachesAndTheTiersPrizeIsPaid()
+	{
+		// Tiers of one big win: the forced win (500 or more) is big for Bronze (500), not for Silver (1,000,000).
+		string bigWins = "{\"type\":\"BigWins\",\"timeEnd\":\"" + System.DateTime.Now.AddDays(1).ToString("s") + "\",\"betFactor\":20,"
+			+ "\"startingCurrencies\":{\"Play Tokens\":10,\"Big Wins Bronze\":0,\"Big Wins Silver\":0},\"rewards\":"
+			+ "[{\"name\":\"Bronze\",\"amount\":5000,\"target\":1,\"extraParam\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":1,\"extraParam\":1000000}]}";
+		var run = RunWithEvent("DollaBillz", bigWins, "wait 5", "tap EventsPromoPopup/DollaBillz/Play", "wait 5", "tap DollaBillz/Bronze/Play",
+			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap DollaBillz/Next", "wait 3", "show", "quit");
+		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
+		string hud = "label EventsUI/Panel/DollaBillz/";
+		Assert.Contains(hud + "tokensLabel = \"9\"", shows[0]);
+		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);
+		Assert.Contains(hud + "Silver = \"0/1\"", shows[0]);
+		Assert.Contains("EventsVictoryPopup/Prize = \"5,000\"", shows[0]);
+		Assert.Contains("label UI Root/HUD/Credits = \"6,000\"", shows[1]);
 	}
 }

@@ -80,12 +80,15 @@ public class A7Tests
 	}
 
 	[Fact]
-	public void ChatPostsShowOnTheClubWallAndTheSameTextIsNotSentTwice()
+	public void ChatPostsShowOnTheClubWallButTheSameTextIsNotSentTwiceNorAFourthPostWithinTheThrottle()
 	{
-		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "type MessageInput hello club", "wait 1", "type MessageInput hello club", "wait 1", "show", "quit");
+		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "type MessageInput hello club", "wait 1", "type MessageInput hello club", "wait 1",
+			"type MessageInput two", "type MessageInput three", "type MessageInput four", "wait 1", "show", "quit");
 		Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]player-1:[-] hello club\"", run.output);
-		Assert.DoesNotContain("DG_1/ClubChatPlate", run.output);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts"));
+		Assert.Contains("Chat/Table/DG_2/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]player-1:[-] three\"", run.output);
+		Assert.Contains("label UI Root/Club/ClubInfo/Chat/Throttle", run.output);
+		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts").Count);
+		Assert.DoesNotContain("four", run.errors);
 	}
 
 	[Fact]

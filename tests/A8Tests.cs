@@ -224,7 +224,7 @@ public class A8Tests
 	}
 
 	[Fact]
-	public void TheMachinesHelpButtonTakesItToFullScreenWithTheHelpAndExitBringsItBack()
+	public void TheMachinesHelpButtonTakesItToFullScreenWithTheHelpAndItsPaylinesAndExitBringsItBack()
 	{
 		var run = HostRun.Run(ReturningPlayer(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap FullScreenHelp/Help", "wait 1", "show",
 			"tap FullScreenHelp/Exit", "wait 1", "show", "quit");
@@ -232,8 +232,12 @@ public class A8Tests
 		Assert.DoesNotContain("FullScreenHelp/Exit", shows[1]);
 		Assert.Contains("label FullScreenHelp/HelpContents(Clone)/Rules = \"help_rules\"", shows[2]);
 		Assert.Contains("label FullScreenHelp/Exit = \"back\"", shows[2]);
+		// ReelsOne's 20 lines, a square a reel each; 7 of them run on reel one's top row.
+		Assert.Equal(100, shows[2].Split("FullScreenHelp/Lines/LineHelpBlock(Clone)/square").Length - 1);
+		Assert.Equal(7, shows[2].Split("LineHelpBlock(Clone)/square00 ").Length - 1);
 		Assert.DoesNotContain("HelpContents", shows[3]);
 		Assert.DoesNotContain("FullScreenHelp/Exit", shows[3]);
+		Assert.DoesNotContain("FullScreenHelp/Lines", shows[1] + shows[3]);
 	}
 
 	// Ten low-bet losing spins (auto-spin, forced by a staff device's reel override; the help button is refused meanwhile) bring
