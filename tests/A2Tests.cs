@@ -306,8 +306,8 @@ public class A2Tests
 	[Fact]
 	public void FiveStarsWildsLockStarsWhoseCountTheChosenBonusMultipliesTheTotalBy()
 	{
-		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (one below the 07): three stars lock.
-		var run = RunOnStaffDevice(PlayerWith(Picks("FiveStar", "06", "wi", "wi", "07", "06"), ("player_vip_points", "i", 100000)),
+		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (each strip has one): three stars lock.
+		var run = RunOnStaffDevice(PlayerWith(Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
 			Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
 				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
 		var screens = Screens(run.output);

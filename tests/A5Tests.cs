@@ -265,4 +265,39 @@ public class A5Tests
 		Assert.Contains("label " + popup + "/ThankYou/Thanks = \"vip_feedback_thanks\"", shows[3]);
 		Assert.DoesNotContain(popup, shows[4]);
 	}
+
+	// With subscriptions on (set by the test; Classic's config has them off), the store's button opens the offer; subscribing ends unpaid and grants nothing.
+	// The collect rule: a week's amount (75,000, and the first-purchase 200% VIP share) for each 7 days since the last collect, one for less.
+	[Fact]
+	public void TheSubscriptionOfferShowsItsStatusAndAnUnpaidSubscriptionGrantsNothing()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
+		var output = new StringWriter();
+		Engine.Reset();
+		GameHost.Boot();
+		App.Configuration.storeConfig.SubscriptionsEnabled = true;
+		try
+		{
+			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "show",
+				"tap Store/Subscription", "wait 1", "show", "tap SubscriptionWindow/Subscribe", "wait 1", "show" }) GameHost.Execute(c, output);
+			Assert.Null(SubscriptionHandler.Instance.CurrentSubscription);
+			DateTime last = DateTime.UtcNow;
+			Assert.Equal(225000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(3), last));
+			Assert.Equal(450000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(20), last));
+		}
+		finally
+		{
+			App.Configuration.storeConfig.SubscriptionsEnabled = false;
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string offer = "label Monolith Singleton (self-instantiated)/Windows/SubscriptionWindow/";
+		Assert.Contains("Store/Subscription/Label = \"SUBSCRIBE\nAND SAVE!\"", shows[1]);
+		Assert.Contains(offer + "Price = \"$19.99\"", shows[2]);
+		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
+		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[3]);
+	}
 }
