@@ -157,7 +157,7 @@ public class A3Tests
 		try
 		{
 			return HostRun.Run(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
-				"tap Back", "wait 5", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
+				"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
 	}

@@ -300,4 +300,31 @@ public class A5Tests
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[3]);
 	}
+
+	// High-roller mode from the lobby: the lowest bet is 2% of the balance (40 M a spin on 100 M), tracked as a high roller's spin;
+	// a new player's 600 gets the floor of 5 base packs (2 M a spin), cannot pay it, so the spin charges nothing and the store opens.
+	[Fact]
+	public void HighRollerModeBetsAPercentageOfTheBalanceAboveItsFloor()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"100000000\"]"));
+		string[] play = { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit" };
+		var run = HostRun.Run(data, play);
+		string[] shows = run.output.Split("scene: ");
+		Assert.Contains("label Machine/Controls/TotalBet/betLabel = \"40 M\"", shows[1]);
+		string spin = Lines(run.errors, "[Log] Analytics AmplitudePlugin: Spin Complete").Single();
+		Assert.Contains("\"bet\":40000000,", spin);
+		Assert.Contains("\"High Roller\":true", spin);
+		decimal won = decimal.Parse(JsonNode.Parse(spin.Substring(spin.IndexOf('{')))["amount_won"].ToString());
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (60000000m + won).ToString("#,0") + "\"", shows[2]);
+
+		run = HostRun.Run(HostRun.NewDataDir(), play);
+		shows = run.output.Split("scene: ");
+		Assert.Contains("label Machine/Controls/TotalBet/betLabel = \"2 M\"", shows[1]);
+		Assert.Contains("windows: " + Store + "Store", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
+		Assert.DoesNotContain("Spin Complete", run.errors);
+	}
 }
