@@ -35,19 +35,6 @@ public class A2Tests
 		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
-	// A player who has played before, with the saved values given (PlayerPrefs key, type, value).
-	static string PlayerWith(params (string key, string type, object value)[] saved)
-	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string path = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path));
-		foreach (var (key, type, value) in saved)
-			prefs[key] = JsonSerializer.SerializeToElement(new object[] { type, value });
-		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
-		return data;
-	}
-
 	[Fact]
 	public void SpinTakesTheBetPaysTheWinAndGivesExperience()
 	{
@@ -110,7 +97,7 @@ public class A2Tests
 	public void SpinWithCreditsBelowTheBetLowersItOrIsRefusedAndAsksForCredits()
 	{
 		// Below the chosen bet but above the lowest: the spin is played at the highest bet the credits allow.
-		var run = HostRun.Run(PlayerWith(("player_credits", "s", "30")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "30")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.True(Number(screens[0], TotalBet) > 30m);
@@ -119,7 +106,7 @@ public class A2Tests
 		Assert.Equal(30m - Number(screens[1], TotalBet) + Won(spin), Number(screens[1], Credits));
 
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
-		run = HostRun.Run(PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
+		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
 		var screen = Screens(run.output).Single();
 		Assert.Empty(SpinsTracked(run.errors));
 		Assert.Equal(3m, Number(screen, Credits));
@@ -129,7 +116,7 @@ public class A2Tests
 	[Fact]
 	public void SpinOnAMachineOpenedAtAHigherLevelPaysByItsOwnBet()
 	{
-		var run = HostRun.Run(PlayerWith(("player_level", "i", 5)), "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 5)), "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
@@ -141,22 +128,12 @@ public class A2Tests
 	[Fact]
 	public void ASpinPaidBeforeTheGameClosedIsPlayedOnReturnWithoutChargingAgain()
 	{
-		string data = PlayerWith(("Stacked_betLevel", "s", "1"), ("Stacked_lineLevel", "s", "20"));
+		string data = HostRun.PlayerWith(("Stacked_betLevel", "s", "1"), ("Stacked_lineLevel", "s", "20"));
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 12", "show", "quit");
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal(600m, spin.GetProperty("balance_before_spin").GetDecimal());
 		Assert.Equal(600m + Won(spin), Number(Screens(run.output).Single(), Credits));
 		Assert.Contains("\"Stacked_betLevel\":[\"s\",\"\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
-	}
-
-	// A staff test device (an id on AllowedDevices' list) opens the machine's debug panel, whose reel override forces the
-	// picks saved in PlayerPrefs "fixedResults_<machine>" (a symbol a reel, middle row) once FixedResults is ticked.
-	static (string output, string errors) RunOnStaffDevice(string data, params string[] commands)
-	{
-		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		try { return HostRun.Run(data, commands); }
-		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
 	}
 
 	static (string, string, object) Picks(string machine, params string[] symbols) { return ("fixedResults_" + machine, "s", JsonSerializer.Serialize(symbols)); }
@@ -172,7 +149,7 @@ public class A2Tests
 	[Fact]
 	public void ForcedResultsPayTheirLineAndABigWinShowsItsWindow()
 	{
-		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09")),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09")),
 			Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
 		var screens = Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
@@ -188,7 +165,7 @@ public class A2Tests
 	[Fact]
 	public void AutoSpinRunsUntilSpinIsTappedAndStopsWhenCreditsRunOut()
 	{
-		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", "130")),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", "130")),
 			Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
 		var screens = Screens(run.output);
 		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
@@ -209,7 +186,7 @@ public class A2Tests
 	public void AForcedFreeSpinTriggerAwardsTenSpinsWhoseTotalIsPaidOnCollect()
 	{
 		// No bonus symbol shows on these picks: the round cannot add spins; each spin pays three 06s at least.
-		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06")),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06")),
 			Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
 		var screens = Screens(run.output);
 		var spins = SpinsTracked(run.errors);
@@ -227,7 +204,7 @@ public class A2Tests
 	[Fact]
 	public void ABigWinFromLevelTenWaitsOnTheMultiplierWheelAndCollectPaysIt()
 	{
-		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
 			Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
 		var screens = Screens(run.output);
 		decimal won = Won(SpinsTracked(run.errors).Single());
@@ -244,7 +221,7 @@ public class A2Tests
 	[Fact]
 	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
 	{
-		var run = RunOnStaffDevice(PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
 			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 2", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
 		var screens = Screens(run.output);
 		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
@@ -267,9 +244,9 @@ public class A2Tests
 	[Fact]
 	public void AForcedJackpotNeedsTheJackpotBetThenPaysTheProgressiveAndRestarts()
 	{
-		string data = PlayerWith(("player_level", "i", 5));
+		string data = HostRun.PlayerWith(("player_level", "i", 5));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"progressive_jackpot\":{\"enabled\":true,\"rate\":[1,3],\"reset\":[604800,1209600]}}}");
-		var run = RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "tap DebugTrigger", "tap debugForceJackpot",
+		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "tap DebugTrigger", "tap debugForceJackpot",
 			"tap Spin", "wait 12", "tap MaxBet", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
 		var screens = Screens(run.output);
 		var spins = SpinsTracked(run.errors);
@@ -289,7 +266,7 @@ public class A2Tests
 	public void PyramidsChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales()
 	{
 		// These picks show no wild or bonus symbol: the round cannot add spins.
-		var run = RunOnStaffDevice(PlayerWith(Picks("Pyramid", "08", "08", "08", "09", "08")),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Pyramid", "08", "08", "08", "09", "08")),
 			Forced("Pyramid", "tap debugForceFreespin", "tap Spin", "wait 8", "tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
 		var screens = Screens(run.output);
 		var spins = SpinsTracked(run.errors);
@@ -307,7 +284,7 @@ public class A2Tests
 	public void FiveStarsWildsLockStarsWhoseCountTheChosenBonusMultipliesTheTotalBy()
 	{
 		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (each strip has one): three stars lock.
-		var run = RunOnStaffDevice(PlayerWith(Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
 			Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
 				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
 		var screens = Screens(run.output);

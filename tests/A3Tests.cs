@@ -29,23 +29,10 @@ public class A3Tests
 		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
-	// A player who has played before, with the saved values given (PlayerPrefs key, type, value).
-	static string PlayerWith(params (string key, string type, object value)[] saved)
-	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string path = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path));
-		foreach (var (key, type, value) in saved)
-			prefs[key] = JsonSerializer.SerializeToElement(new object[] { type, value });
-		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
-		return data;
-	}
-
 	[Fact]
 	public void SpinPastTheThresholdShowsTheLevelUpPopupAndCollectCreditsItsReward()
 	{
-		string data = PlayerWith(("player_level", "i", 1), ("player_experience", "s", "99"));
+		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "99"));
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "tap Collect", "wait 6", "show", "quit");
 		var screens = Screens(run.output);
 		Assert.Equal(2, screens.Count);
@@ -116,7 +103,7 @@ public class A3Tests
 	[Fact]
 	public void AchievementTaskCompletesWithItsToastAndTheFlyoutListsTheNextLevel()
 	{
-		string data = PlayerWith(("player_level", "i", 5));
+		string data = HostRun.PlayerWith(("player_level", "i", 5));
 		var run = HostRun.Run(data, "wait 2", "show", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
 		var screens = Screens(run.output);
 		string toast = "Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/";
@@ -151,15 +138,9 @@ public class A3Tests
 	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow.
 	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
 	{
-		string data = PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
-		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000001");
-		try
-		{
-			return HostRun.Run(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
-				"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
-		}
-		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+		string data = HostRun.PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
+		return HostRun.RunOnStaffDevice(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
+			"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
 	}
 
 	const string Collection = "Monolith Singleton (self-instantiated)/Windows/BigWinCollectionInfoWindow/";

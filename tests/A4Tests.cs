@@ -247,14 +247,8 @@ public class A4Tests
 		string data = HostRun.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"01\\\"]\"]}");
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"features\":{\"FAST FORTUNE CHALLENGE\":1}}}");
-		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		try
-		{
-			return HostRun.Run(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
-				"hold Spin 3", "wait 200", "tap LevelupPopup/Collect", "wait 2", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go" }.Concat(then).Append("quit").ToArray());
-		}
-		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+		return HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
+			"hold Spin 3", "wait 200", "tap LevelupPopup/Collect", "wait 2", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go" }.Concat(then).Append("quit").ToArray());
 	}
 
 	[Fact]

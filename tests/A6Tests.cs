@@ -196,13 +196,8 @@ public class A6Tests
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_" + level + "\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\"]\"]}");
 		HostRun.Run(data, "wait 3", "tap Collect", "wait 2", "quit");
 		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
-		System.Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		try { return HostRun.Run(data, commands); }
-		finally
-		{
-			System.Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
-			System.Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
-		}
+		try { return HostRun.RunOnStaffDevice(data, commands); }
+		finally { System.Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
 	}
 
 	[Fact]

@@ -250,18 +250,11 @@ public class A8Tests
 		prefs["player_no_ads"] = new JsonArray("i", 0);
 		prefs["fixedResults_ReelsOne"] = new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]");
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
-		string old = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		(string output, string errors) run;
-		try
-		{
-			run = HostRun.Run(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
-				"wait 40", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
-				// Three 09s from the left: the picks' first five changes only count the pickers.
-				"tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1",
-				"tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap Spin", "wait 6", "show", "tap Spin", "wait 6", "show", "quit");
-		}
-		finally { Environment.SetEnvironmentVariable("GAME_DEVICE_ID", old); }
+		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
+			"wait 40", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
+			// Three 09s from the left: the picks' first five changes only count the pickers.
+			"tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1",
+			"tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap Spin", "wait 6", "show", "tap Spin", "wait 6", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		string credits = "UI Root/HUD/Credits = ", win = "Controls/WinValue/Win = ", spin = "Controls/Spin/spinLabel = ";
 		Assert.Contains(credits + "\"400\"", shows[1]);

@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Collections.Generic;
+using System.Text.Json;
 
 static class HostRun
 {
@@ -16,8 +18,27 @@ static class HostRun
 	/// Starts the host with the given saved-data folder, types the commands, and returns standard output and error.
 	public static (string output, string errors) Run(string dataDir, params string[] commands) { return RunWith(dataDir, null, commands); }
 
+	/// The same on a staff test device (an id on AllowedDevices' list), where the machine's debug panel and its reel override
+	/// open: the picks saved in PlayerPrefs "fixedResults_<machine>" (a symbol a reel, middle row) are forced once FixedResults is ticked.
+	public static (string output, string errors) RunOnStaffDevice(string dataDir, params string[] commands) { return Start(dataDir, null, "an-0000000000000005", commands); }
+
+	/// A player who has played before, with the saved values given (PlayerPrefs key, type, value).
+	public static string PlayerWith(params (string key, string type, object value)[] saved)
+	{
+		string data = NewDataDir();
+		Run(data, "quit");
+		string path = Path.Combine(data, "PlayerPrefs.json");
+		var prefs = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path));
+		foreach (var (key, type, value) in saved)
+			prefs[key] = JsonSerializer.SerializeToElement(new object[] { type, value });
+		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
+		return data;
+	}
+
 	/// The same against the server at the given address, instead of the stand-in the host starts.
-	public static (string output, string errors) RunWith(string dataDir, string serverUrl, params string[] commands)
+	public static (string output, string errors) RunWith(string dataDir, string serverUrl, params string[] commands) { return Start(dataDir, serverUrl, null, commands); }
+
+	static (string output, string errors) Start(string dataDir, string serverUrl, string deviceId, string[] commands)
 	{
 		var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
 		{
@@ -27,6 +48,7 @@ static class HostRun
 		start.Environment["GAME_DATA_DIR"] = dataDir;
 		start.Environment.Remove("GAME_SERVER_URL");
 		if (serverUrl != null) start.Environment["GAME_SERVER_URL"] = serverUrl;
+		if (deviceId != null) start.Environment["GAME_DEVICE_ID"] = deviceId;
 		using (Process p = Process.Start(start))
 		{
 			var errors = p.StandardError.ReadToEndAsync();
