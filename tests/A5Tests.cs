@@ -160,7 +160,7 @@ public class A5Tests
 		NoStoreFault(run.errors);
 	}
 
-	// The VIP-locked machine's popup leads to its offer (price $19.99 or more, 15 minutes); unpaid, the machine stays locked.
+	// The VIP-locked machine's popup leads to its offer (a credit pack's price from $19.99 up: 19.99, 49.99, 99.99 or 199.99; 15 minutes); unpaid, the machine stays locked.
 	[Fact]
 	public void TheVipLockedMachineOfferShowsWithItsExpiryAndUnpaidLeavesTheMachineLocked()
 	{
@@ -173,7 +173,7 @@ public class A5Tests
 		Assert.Contains("sprite " + offer + "Machine = FiveStar", shows[1]);
 		Assert.Contains("label " + offer + "CountDown = \"00:14:", shows[1]);
 		string price = shows[1].Split('\n').First(l => l.StartsWith("label " + offer + "Price = ")).Split('$')[1].TrimEnd('"');
-		Assert.Contains(price, new[] { "19.99", "49.99", "99.99" });
+		Assert.Contains(price, new[] { "19.99", "49.99", "99.99", "199.99" });
 		Assert.Contains("Make this $" + price + " purchase", shows[1]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits", run.errors);
 		Assert.DoesNotContain(offer, shows[2]);
