@@ -1,5 +1,6 @@
 // Shows a progressive jackpot's running total on a label, refreshed every frame. Machines showing the
-// high-roller jackpot all follow the one set by initHighRollerJackpot.
+// high-roller jackpot all follow the one set by initHighRollerJackpot. One that no caller hands a jackpot
+// (the machine's own display) shows the current machine's, and hides when that machine has no progressive jackpot.
 using UnityEngine;
 
 public class UIJackpot : MonoBehaviour
@@ -22,11 +23,34 @@ public class UIJackpot : MonoBehaviour
 		get { return isHighRollerJackpot && highRollerJackpot != null ? highRollerJackpot : jackPot; }
 	}
 
+	void Start()
+	{
+		LevelDefinition level = LevelManager.CurrentLevel;
+		if (jackPot != null || level == null)
+		{
+			return;
+		}
+		if (level.progressiveJackPot)
+		{
+			jackPot = JackPots.GetJackpotFromLevelName(level.levelName, level.jackpotSeed, false);
+			Init();
+		}
+		else
+		{
+			NGUITools.SetActive(gameObject, false);
+		}
+	}
+
 	public void Init()
 	{
 		if (totalLabel == null)
 		{
 			totalLabel = GetComponentInChildren<UILabel>();
+		}
+		// A jackpot nobody has started yet (no total) loads its rate and reset from the knobs first.
+		if (Shown != null && string.IsNullOrEmpty(Shown.TotalText))
+		{
+			Shown.DataReady();
 		}
 		Refresh();
 	}

@@ -12,6 +12,7 @@ public class A2Tests
 	const string Win = "label Machine/Controls/WinValue/Win";
 	const string TotalBet = "label Machine/Controls/TotalBet/betLabel";
 	const string NextLevel = "label Machine/Controls/nextLevelLabel";
+	const string JackpotShown = "label Machine/Jackpot/Total";
 
 	// The screens that `show` printed, in order.
 	static List<string[]> Screens(string output)
@@ -46,6 +47,8 @@ public class A2Tests
 		Assert.Equal(600m, Number(screens[0], Credits));
 		Assert.Equal(600m - bet + Number(screens[1], Win), Number(screens[1], Credits));
 		Assert.Equal(100m - bet, Number(screens[1], NextLevel));
+		// A machine without a progressive jackpot shows none.
+		Assert.DoesNotContain(screens[0], l => l.StartsWith(JackpotShown));
 		Assert.DoesNotContain("at SlotsEngine.", run.errors);
 	}
 
@@ -246,28 +249,46 @@ public class A2Tests
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 5));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"progressive_jackpot\":{\"enabled\":true,\"rate\":[1,3],\"reset\":[604800,1209600]}}}");
-		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "tap DebugTrigger", "tap debugForceJackpot",
-			"tap Spin", "wait 12", "tap MaxBet", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
-		var screens = Screens(run.output);
+		// Shared by every player, it grows with the clock's seconds: a start a second later shows more.
+		decimal earlier = Number(Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
+		System.Threading.Thread.Sleep(1100);
+		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap DebugTrigger", "tap debugForceJackpot",
+			"tap Spin", "wait 12", "tap MaxBet", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
+		var screens = Screens(run.output).Skip(1).ToList();
+		Assert.True(Number(Screens(run.output)[0], JackpotShown) > earlier);
 		var spins = SpinsTracked(run.errors);
 		Assert.False(Jackpot(spins[0]));
 		decimal before = Number(screens[0], Credits), bet = Number(screens[0], TotalBet);
 		decimal jackpot = Won(spins[1]);
 		Assert.True(Jackpot(spins[1]));
-		Assert.True(jackpot > 100000m);
+		// The machine shows the jackpot at the bet; the hit pays it, grown by the seconds since.
+		decimal shown = Number(screens[0], JackpotShown);
+		Assert.True(shown > 100000m);
+		Assert.InRange(jackpot, shown - 1, shown * 1.001m);
 		Assert.Equal(Math.Round(before - bet + jackpot), Number(screens[1], Credits));
 		Assert.Equal(Math.Round(jackpot), Number(screens[1], Win));
 		// Claimed, it grows again from its start: the next hit pays far less.
+		Assert.True(Number(screens[1], JackpotShown) < jackpot / 100);
 		Assert.True(Jackpot(spins[2]));
 		Assert.True(Won(spins[2]) < jackpot / 100);
 	}
 
 	[Fact]
-	public void PyramidsChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales()
+	public void BlazingSevensMultiplierWildStandsForTheSevensAndDoublesTheirLine()
 	{
-		// These picks show no wild or bonus symbol: the round cannot add spins.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Pyramid", "08", "08", "08", "09", "08")),
-			Forced("Pyramid", "tap debugForceFreespin", "tap Spin", "wait 8", "tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
+		// Each Blazing symbol stands between blanks: the middle row shows r7 2x r7, the top and bottom rows three blanks
+		// (1 each, not multiplied), the diagonals pay nothing. No jackpot symbol lands at the lowest bet.
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("BlazingSevens", "r7", "2x", "r7"), ("player_level", "i", 5)),
+			Forced("BlazingSevens", "tap Spin", "wait 12"));
+		Assert.Equal(2 * 200m + 2, Won(SpinsTracked(run.errors).Single()));
+	}
+
+	// The pick bonus: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show
+	// no wild or bonus symbol: the round cannot add spins.
+	static void ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales(string machine, params string[] picks)
+	{
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks(machine, picks)),
+			Forced(machine, "tap debugForceFreespin", "tap Spin", "wait 8", "tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
 		var screens = Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
@@ -278,6 +299,46 @@ public class A2Tests
 		Assert.All(spins.Skip(1), s => Assert.Equal(0m, Won(s) % mult));
 		Assert.Equal(total, Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
 		Assert.Equal(580m + Won(spins[0]) + total, Number(screens[2], Credits));
+	}
+
+	[Fact]
+	public void PyramidsChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales()
+	{
+		ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales("Pyramid", "08", "08", "08", "09", "08");
+	}
+
+	// Knight's colosseum: its level data (a Resources copy, GAME_RESOURCES) releases it, as a later release would.
+	[Fact]
+	public void KnightReleasedByItsDataOpensItsColosseumChest()
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Resources"), resources = Path.Combine(HostRun.NewDataDir(), "Resources");
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(resources, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
+		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", "2020-01-01"));
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
+		try { ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales("Knight", "08", "08", "08", "04", "08"); }
+		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+	}
+
+	[Fact]
+	public void FiveAlikeOnALineShowTheFiveOfAKindEffectThatClosesByItself()
+	{
+		// Five 01s on the middle line pay 20: wherever the reels stop on them, no big win and no feature. The reels
+		// take 3 to 6 s to reach them: a screen every second.
+		var then = new List<string> { "tap Spin" };
+		for (int i = 0; i < 8; i++) then.AddRange(new[] { "wait 1", "show" });
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "01", "01", "01", "01", "01")), Forced("ReelsOne", then.Append("wait 5").Append("show").ToArray()));
+		var screens = Screens(run.output);
+		const string effect = "sprite Monolith Singleton (self-instantiated)/Windows/FiveOfAKind/";
+		Assert.False(SpinsTracked(run.errors).Single().GetProperty("big_win").GetBoolean());
+		Assert.Contains(screens, screen => screen.Any(l => l.StartsWith(effect)));
+		Assert.DoesNotContain(screens.Last(), l => l.StartsWith(effect));
+		Assert.DoesNotContain("Five of a Kind", run.errors);
 	}
 
 	[Fact]
