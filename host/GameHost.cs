@@ -146,7 +146,7 @@ public static class GameHost
 	static bool IsWindow(Type t)
 	{
 		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-			if (t.Name.EndsWith("Window") || t.Name.EndsWith("Popup") || t.Name.EndsWith("PopUp")) return true;
+			if (t.Name.EndsWith("Window") && !t.Name.EndsWith("ShowWindow") || t.Name.EndsWith("Popup") || t.Name.EndsWith("PopUp")) return true;
 		return false;
 	}
 }

@@ -147,7 +147,7 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 			SyncFinished(false, done);
 			return;
 		}
-		App.ApiRequester.DoGet(ClubsRoute + "/mine", (method, response) =>
+		Action<string, Dictionary<string, object>> reply = (method, response) =>
 		{
 			if (response == null)
 			{
@@ -156,7 +156,16 @@ public class ClubManager : MonoSingletonSelfGenerating<ClubManager>
 			}
 			ApplySync(response);
 			SyncFinished(true, done);
-		});
+		};
+		// Winnings counted toward a club challenge other than club points go with the sync.
+		Dictionary<string, object> body = new Dictionary<string, object> { { "player_id", App.Player.id } };
+		MonoSingletonSelfGenerating<ChallengeManager>.Instance.AddChallengeContribution(ref body);
+		if (body.ContainsKey("challenge_wins"))
+		{
+			App.ApiRequester.DoPost(ClubsRoute + "/mine", body, reply);
+			return;
+		}
+		App.ApiRequester.DoGet(ClubsRoute + "/mine", reply);
 	}
 
 	private void SyncFinished(bool success, Action<bool> done)

@@ -1,4 +1,5 @@
-// The Fast Fortune challenge's screen parts: its HUD with timer and progress bar, and the explain, success and out-of-time popups.
+// The Fast Fortune challenge's screen parts: its HUD with timer and progress bar, and the explain and success popups; the
+// out-of-time popup is the window that the add-time offer also returns to.
 using UnityEngine;
 
 public class FastFortuneChallengeManager : MonoSingleton<FastFortuneChallengeManager>
@@ -8,7 +9,6 @@ public class FastFortuneChallengeManager : MonoSingleton<FastFortuneChallengeMan
 	public UISlider progressSlider;
 	public GameObject explainPopup;
 	public GameObject winSuccessPopup;
-	public GameObject outOfTimePopup;
 
 	public void ToggleHUD(bool show)
 	{
@@ -47,7 +47,7 @@ public class FastFortuneChallengeManager : MonoSingleton<FastFortuneChallengeMan
 
 	public void ShowOutOfTime()
 	{
-		Show(outOfTimePopup);
+		ConnectionlessPopupManager.EnableWindow<FastFortuneOutOfTimePrompt>();
 	}
 
 	private static void Show(GameObject popup)

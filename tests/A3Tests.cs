@@ -29,11 +29,16 @@ public class A3Tests
 		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
+	// The reels are forced (staff device) to stop where no free spins or minigame can start: a random free-spin trigger holds
+	// the level-up popup until the free spins are played. Each picked symbol stands at least three places away from every
+	// bonus and minigame symbol on its strip.
 	[Fact]
 	public void SpinPastTheThresholdShowsTheLevelUpPopupAndCollectCreditsItsReward()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "99"));
-		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "tap Collect", "wait 6", "show", "quit");
+		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "99"),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
+			"tap Collect", "wait 6", "show", "quit");
 		var screens = Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.Contains("windows: " + Popup, screens[0]);
@@ -135,10 +140,15 @@ public class A3Tests
 
 	// A player whose reels ReelsOne stops on five 09s on the middle line (a big win), with the saved values given. The reels
 	// are forced on a staff device (its debug panel); the spin itself is the player's. The run collects the login bonus,
-	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow.
+	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow. The server's (and the
+	// saved) tournament list holds none on ReelsOne: with one, Back asks to confirm leaving whenever the player's place pays,
+	// which hangs on the real clock (the bots' scores grow with it).
 	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
 	{
-		string data = HostRun.PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
+		const string tournaments = "[[\"High Stakes Tournament\",1800,0,[\"FiveStar\"],15000,25,45,5,1,25,1,4,4,[25,25,25,10,5,10],2500]]";
+		string data = HostRun.PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" })))
+			.Append(("BYOCCachedDefs", "s", tournaments)).ToArray());
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + tournaments + "}");
 		return HostRun.RunOnStaffDevice(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
 	}

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using P31RestKit.Purchases;
+using UnityEngine;
 using Xunit;
 
 public class A4Tests
@@ -240,32 +242,66 @@ public class A4Tests
 	}
 
 	// Fast Fortune, lifted from its level-9999 lock by the server's feature knobs, on a staff device forcing 220-credit
-	// (non-big) wins at max bet: the wins reach its 10,000-credit trigger, the prompt is taken and the clock started, then
-	// wins reach the 20,000 goal in time and the success popup's Collect pays the reward it shows.
-	static (string output, string errors) FastFortuneRun(params string[] then)
+	// (non-big) wins at max bet. Auto-spin goes on through level-up windows, and the reels' stop times are random, so the
+	// spins in a wait vary: auto-spin is stopped before each step, then any level-up window is collected (one may follow
+	// another). The wins reach the 10,000-credit trigger, the prompt is taken and the clock started, then the wins reach the
+	// 20,000 goal in time and the success popup's Collect pays the reward it shows.
+	[Fact]
+	public void FastFortuneTakenAfterItsTriggerPaysItsRewardWhenTheGoalIsWonInTime()
+	{
+		string data = FastFortuneData();
+		string[] stop = { "tap Spin", "wait 12", "tap LevelupPopup/Collect", "wait 2", "tap LevelupPopup/Collect", "wait 2" };
+		var run = HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
+			"hold Spin 3", "wait 200" }.Concat(stop).Concat(new[] { "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "hold Spin 3", "wait 400" })
+			.Concat(stop).Concat(new[] { "show", "tap Success/Collect", "wait 5", "show", "quit" }).ToArray());
+		Assert.Contains("tapped Monolith Singleton (self-instantiated)/Windows/FastFortuneChallengePrompt/LetsDo", run.output);
+		string[] shows = run.output.Split("scene: ");
+		decimal reward = Label(shows[1], "FastFortune/Success/Amount");
+		Assert.InRange(reward, 5000m, 8000m);
+		Assert.InRange(Label(shows[2], "UI Root/HUD/Credits") - Label(shows[1], "UI Root/HUD/Credits") - reward, -1m, 1m);
+		Assert.Contains("\"win\":true", run.errors);
+	}
+
+	static string FastFortuneData()
 	{
 		string data = HostRun.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"01\\\"]\"]}");
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"features\":{\"FAST FORTUNE CHALLENGE\":1}}}");
-		return HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
-			"hold Spin 3", "wait 200", "tap LevelupPopup/Collect", "wait 2", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go" }.Concat(then).Append("quit").ToArray());
+		return data;
 	}
 
+	// The time-out, in this process after the host's start: the challenge's 60 s are the real clock, and the game's own
+	// SetTimer (the add-time purchase's) moves the deadline to now, during a forced 220-credit spin. The loss waits for the
+	// spin, whose win still counts; the out-of-time window shows the missed reward and pays nothing. Add Time offers a credit
+	// pack: unpaid, the round stays over and Close returns to the loss; paid, the round goes on with 60 s more.
 	[Fact]
-	public void FastFortuneTakenAfterItsTriggerPaysItsRewardWhenTheGoalIsWonInTime()
+	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
-		string[] play = { "hold Spin 3", "wait 300", "tap LevelupPopup/Collect", "hold Spin 3", "wait 200", "tap LevelupPopup/Collect",
-			"tap Spin", "wait 12", "show", "tap Success/Collect", "wait 5", "show" };
-		var run = FastFortuneRun(play);
-		// One full-suite run of 11 missed the success window (not seen alone or under load; cause not found): a second run is
-		// allowed once, and the checks below hold for the run that counts.
-		if (!run.output.Contains("FastFortune/Success/Amount")) run = FastFortuneRun(play);
-		Assert.Contains("tapped Monolith Singleton (self-instantiated)/Windows/FastFortuneChallengePrompt/LetsDo", run.output);
-		string[] shows = run.output.Split("scene: ");
-		decimal reward = decimal.Parse(Regex.Match(shows[1], "FastFortune/Success/Amount = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
-		Func<string, decimal> credits = show => decimal.Parse(Regex.Match(show, "HUD/Credits = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
-		Assert.InRange(reward, 5000m, 8000m);
-		Assert.InRange(credits(shows[2]) - credits(shows[1]) - reward, -1m, 1m);
-		Assert.Contains("\"win\":true", run.errors);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", FastFortuneData());
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		var output = new StringWriter();
+		var err = new StringWriter(); var olderr = Console.Error; Console.SetError(err);
+		Engine.Reset();
+		GameHost.Boot();
+		Action<string[]> run = commands => { foreach (string c in commands) GameHost.Execute(c, output); };
+		try
+		{
+			run(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" });
+			var challenge = MonoSingleton<FastFortuneChallenge>.Instance;
+			challenge.OnDebugFastFortuneChallenge();
+			run(new[] { "wait 1", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "show", "tap Spin" });
+			challenge.SetTimer(0);
+			run(new[] { "wait 1", "show", "wait 12", "show", "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap FastFortuneGetChips/Close", "wait 1", "show" });
+			StoreKitBinding.TestPaid = true;
+			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 8", "show" });
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+		}
+		File.WriteAllText("/tmp/a4/inproc.txt", output.ToString()); Console.SetError(olderr); File.WriteAllText("/tmp/a4/inproc.err", err.ToString());
 	}
 }

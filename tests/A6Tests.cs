@@ -7,9 +7,17 @@ public class A6Tests
 {
 	const string Panel = "Tournaments/Grid/TournamentGamePanel(Clone)/";
 
+	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
+
 	static string LastShow(string output)
 	{
 		return output.Split("scene: ").Last();
+	}
+
+	/// What each show printed, in order.
+	static string[] Shows(string output)
+	{
+		return output.Split("scene: ").Skip(1).ToArray();
 	}
 
 	[Fact]
@@ -61,53 +69,82 @@ public class A6Tests
 	}
 
 	/// A player whose saved Evening Tournament on ReelsOne ended the given seconds ago (or ends, if negative) in second place (score 5000 against bots on
-	/// 9000 and 100, prize pool 10000: 2,500), with a jackpot streak of two wins (places 1 and 3, pool 3000, multiplier 2); the
+	/// 9000 and 100, prize pool 10000: 2,500; or last, with the score given), with a jackpot streak of two wins (places 1 and 3, pool 3000, multiplier 2); the
 	/// server (and the cached list) runs the Evening Tournament on ReelsOne for a day.
-	static string PlayerOnAStreak(int endedSecondsAgo)
+	static string PlayerOnAStreak(int endedSecondsAgo, string score = "5000")
 	{
 		string data = HostRun.NewDataDir();
 		HostRun.Run(data, "quit");
 		string defs = "[[\"Evening Tournament\",86400,0,[\"ReelsOne\"],10000,1,1,100000,0,100000,1,1,0,[],2500]]";
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
 		string end = System.DateTime.Now.AddSeconds(-endedSecondsAgo).ToString("o");
-		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
+		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"" + score + "\",\"timeEnd\":\"" + end
 			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]";
 		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + System.DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
 		AddPrefs(Path.Combine(data, "PlayerPrefs.json"), "BYOCCachedDefs", defs, "BYOCTournamentData", tournament, "BYOCTourneyJackpots", jackpots);
 		return data;
 	}
 
-	[Fact]
-	public void AWinAsTheTournamentEndsCountsTowardTheJackpotStreakAndTheThirdPaysIt()
+	/// Runs the game in this process (the end of a tournament counts by the real clock): the commands before, then frames until
+	/// the given seconds have passed since the input was written, then the commands after; returns what was printed.
+	static string RunUntilTheEnd(string data, int seconds, string[] before, params string[] after)
 	{
-		// The tournament ends 6 s after the input is written, in the lobby, and is counted there (within 10 s of its end, by the
-		// real clock, however long the start took), then the machine's next one runs. The game runs in this process, so its frames
-		// go on until the end has passed.
-		string data = PlayerOnAStreak(-6);
-		System.DateTime end = System.DateTime.Now.AddSeconds(6);
+		System.DateTime end = File.GetLastWriteTime(Path.Combine(data, "PlayerPrefs.json")).AddSeconds(seconds);
+		return InProcess(data, run =>
+		{
+			foreach (string c in before) run(c);
+			while (System.DateTime.Now < end) { run("wait 0.1"); System.Threading.Thread.Sleep(100); }
+			foreach (string c in after) run(c);
+		});
+	}
+
+	/// Starts the game in this process on the data given; play types its commands. Returns what was printed.
+	static string InProcess(string data, System.Action<System.Action<string>> play)
+	{
 		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
 		UnityEngine.Engine.Reset();
 		GameHost.Boot();
-		try
-		{
-			for (int i = 0; i < 200 && System.DateTime.Now < end; i++) { GameHost.Execute("wait 0.2", output); System.Threading.Thread.Sleep(50); }
-			foreach (string c in new[] { "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Open", "wait 2", "show",
-				"tap TournamentJackpotPopUp/Collect", "wait 3", "show" })
-				GameHost.Execute(c, output);
-		}
+		try { play(c => GameHost.Execute(c, output)); }
 		finally
 		{
 			GameHost.Shutdown();
 			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
 		}
-		string[] shows = output.ToString().Split("scene: ").Skip(1).ToArray();
+		return output.ToString();
+	}
+
+	[Fact]
+	public void AWinAsTheTournamentEndsCountsTowardTheJackpotStreakAndTheThirdPaysIt()
+	{
+		// The tournament ends 30 s after the input is written, in the lobby, and is counted there (within 10 s of its end, by the
+		// real clock: the start may take up to 39 s), then the machine's next one runs.
+		string[] shows = Shows(RunUntilTheEnd(PlayerOnAStreak(-30), 30, new string[0], "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Open",
+			"wait 2", "show", "tap TournamentJackpotPopUp/Collect", "wait 3", "show"));
 		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"11,000\"", shows[0]);
 		string popup = "Windows/TournamentJackpotPopUp/";
 		Assert.Contains(popup + "Trophy2/Ordinal/ordinalLabel = \"2nd\"", shows[1]);
 		Assert.Contains(popup + "winningsLabel = \"5,500\"", shows[1]);
 		Assert.Contains(popup + "tournamentJackpotLabel = \"11,000\"", shows[1]);
 		Assert.Contains("label UI Root/HUD/Credits = \"11,600\"", shows[2]);
+	}
+
+	[Fact]
+	public void ATournamentEndingUnwonOnItsMachineOffersAPackAndClosingItStartsTheNextOne()
+	{
+		// The player, last with no score, is on the tournament's machine when it ends, 30 s after the input is written (the start
+		// and the way there may take up to 30 s).
+		string output = RunUntilTheEnd(PlayerOnAStreak(-30, "0"), 30, new[] { "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5" }, "wait 3", "show",
+			"tap TournamentResultSale/Buy", "wait 2", "tap TournamentResultSale/Close", "wait 3", "show");
+		string[] shows = Shows(output);
+		string sale = "label " + Windows + "TournamentResultSale/";
+		Assert.Contains(sale + "Place = \"3\"", shows[0]);
+		Assert.Contains(sale + "Top = \"TOP 25 GET PRIZES\"", shows[0]);
+		Assert.Contains(sale + "Price = \" $", shows[0]);
+		Assert.Contains("tapped " + Windows + "TournamentResultSale/Buy", output);
+		Assert.DoesNotContain("TournamentResultSale/", shows[1]);
+		Assert.Contains("label TournamentHUD/Score = \"0\"", shows[1]);
+		Assert.Contains("label TournamentHUD/Place = \"1st\"", shows[1]);
 	}
 
 	[Fact]
@@ -118,6 +155,21 @@ public class A6Tests
 		string game = LastShow(run.output);
 		Assert.Contains("label TournamentHUD/Name = \"Evening Tournament\"", game);
 		Assert.DoesNotContain("Jackpot/Group", game);
+	}
+
+	[Fact]
+	public void BackFromAMachineWhoseTournamentPaysAsksFirstAndLeaveGivesItUp()
+	{
+		// The Evening Tournament runs for another 55 s, the player second (2,500).
+		var run = HostRun.Run(PlayerOnAStreak(-55), "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 2", "show", "tap Stay", "wait 1", "show",
+			"tap Back", "wait 2", "tap Leave", "wait 5", "show", "quit");
+		string[] shows = Shows(run.output);
+		string popup = "label " + Windows + "TournamentLeavePopUp/";
+		Assert.StartsWith("Classic_Game\nwindows: " + Windows + "TournamentLeavePopUp", shows[0]);
+		Assert.Contains(popup + "Ordinal/ordinalLabel = \"2nd\"", shows[0]);
+		Assert.Contains(popup + "Prize = \"2,500\"", shows[0]);
+		Assert.StartsWith("Classic_Game\nwindows: none", shows[1]);
+		Assert.StartsWith("Classic_MainMenu", shows[2]);
 	}
 
 	[Fact]
@@ -140,7 +192,7 @@ public class A6Tests
 	{
 		var run = HostRun.Run(PlayerWithEndedTournament(), "wait 3", "show", "tap TournamentsButton", "wait 2", "tap Tournaments/Claim", "wait 1", "show",
 			"tap TournamentResults/Grid/TournamentClaimPanel(Clone)/Collect", "wait 3", "show", "quit");
-		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
+		string[] shows = Shows(run.output);
 		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
 		Assert.Contains("label Tournaments/Claim/Amount = \"1\"", shows[1]);
 		Assert.Contains("label TournamentResults/Grid/TournamentClaimPanel(Clone)/Name = \"Evening Tournament\"", shows[1]);
@@ -172,17 +224,22 @@ public class A6Tests
 		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", LastShow(run.output));
 	}
 
-	/// CasinoRoyale's winnings event: 10 spins, 2 tickets, one tier (Bronze: a score of 500 pays 5,000).
-	static string Winnings(System.DateTime end)
+	/// CasinoRoyale's winnings event: 10 spins, 2 tickets (a ticket buys 5 spins), one tier (Bronze: a score of 500 pays 5,000), unless told otherwise.
+	static string Winnings(System.DateTime end, int spins = 10, int tickets = 2, long target = 500)
 	{
-		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s") + "\",\"tickets\":2,\"betFactor\":20,\"startingCurrencies\":"
-			+ "{\"Play Credits\":10,\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}]}";
+		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s") + "\",\"tickets\":" + tickets + ",\"betFactor\":20,\"startingCurrencies\":"
+			+ "{\"Play Credits\":" + spins + ",\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":" + target + "}]}";
 	}
 
 	/// Runs the host on a Resources copy whose Data/GameEvents holds the given event of the level's machine, as a staff test
 	/// device, whose debug panel forces reel results; the player, who took today's login bonus in an earlier start, has saved
 	/// picks of five 09s on that machine, whose middle line alone wins 500 at the event's bet.
 	static (string output, string errors) RunWithEvent(string level, string gameEvent, params string[] commands)
+	{
+		return WithEvent(level, gameEvent, data => HostRun.RunOnStaffDevice(data, commands));
+	}
+
+	static T WithEvent<T>(string level, string gameEvent, System.Func<string, T> run)
 	{
 		string resources = Path.Combine(HostRun.NewDataDir(), "Resources"), from = Path.Combine(System.AppContext.BaseDirectory, "Resources");
 		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
@@ -196,7 +253,7 @@ public class A6Tests
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_" + level + "\":[\"s\",\"[\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\",\\\"09\\\"]\"]}");
 		HostRun.Run(data, "wait 3", "tap Collect", "wait 2", "quit");
 		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
-		try { return HostRun.RunOnStaffDevice(data, commands); }
+		try { return run(data); }
 		finally { System.Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
 	}
 
@@ -205,8 +262,8 @@ public class A6Tests
 	{
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"show", "tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Next", "wait 3", "show", "quit");
-		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
-		string windows = "Monolith Singleton (self-instantiated)/Windows/", home = windows + "EventsLobbyPopup/CasinoRoyale/Bronze/", hud = "label EventsUI/Panel/CasinoRoyale/";
+		string[] shows = Shows(run.output);
+		string windows = Windows, home = windows + "EventsLobbyPopup/CasinoRoyale/Bronze/", hud = "label EventsUI/Panel/CasinoRoyale/";
 		Assert.Contains("windows: " + windows + "EventsPromoPopup", shows[0]);
 		Assert.Contains("label " + windows + "EventsPromoPopup/Timer = \"LIMITED TIME\n00:23:", shows[0]);
 		Assert.StartsWith("Classic_Game", shows[1]);
@@ -222,10 +279,83 @@ public class A6Tests
 	}
 
 	[Fact]
+	public void OutOfEventSpinsWithNoTicketOpensTheTicketStoreWhosePacksAreBoughtThroughTheStore()
+	{
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 1, 0, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play",
+			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Spin", "wait 6", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		string store = "label " + Windows + "EventsTicketStorePopup/";
+		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
+		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfSpinsLabel = \"0\n", shows[0]);
+		// The event's first two packs are not sold.
+		Assert.Contains(store + "Pack0/Tickets = \"50\"", shows[0]);
+		Assert.Contains(store + "Pack0/Price = \"4.99\"", shows[0]);
+		Assert.Contains(store + "Pack2/Tickets = \"240\"", shows[0]);
+		Assert.Contains("StoreKit: purchase of slots_classic_events_casino_royale_ticket3 cancelled", run.errors);
+		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"0\"", shows[1]);
+	}
+
+	[Fact]
+	public void ATicketBuysSpinsOrARestartFromTheRulesAndWithNoneLeftTheRestartOpensTheStore()
+	{
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 2, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
+			"tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Exchange", "wait 1", "tap Rules", "wait 2", "show", "tap Restart", "wait 3",
+			"tap Play", "wait 2", "show", "tap Rules", "wait 2", "tap Restart", "wait 3", "show", "quit");
+		string[] shows = Shows(run.output);
+		string hud = "label EventsUI/Panel/CasinoRoyale/", rules = "label " + Windows + "EventsRulesPopup/";
+		Assert.Contains(hud + "totalNumberOfTicketsLabel = \"1\"", shows[0]);
+		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"14\n", shows[0]);
+		Assert.Contains(rules + "Rule7/Index = \"7.\"", shows[0]);
+		Assert.Contains(rules + "Rule1/Text = \"event_rule_WinningsTarget_1\"", shows[0]);
+		Assert.Contains(rules + "Reset/Cost = \"COST:   1\"", shows[0]);
+		// The restart took the last ticket and gave the event's ten spins back.
+		Assert.Contains(hud + "totalNumberOfTicketsLabel = \"0\"", shows[1]);
+		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"10\n", shows[1]);
+		Assert.Contains("Windows/EventsTicketStorePopup", shows[2].Split('\n')[1]);
+	}
+
+	[Fact]
+	public void TheWinnersListShowsEachTiersWinnersInOrderByItsTab()
+	{
+		string tiers = "{\"name\":\"Bronze\",\"amount\":5000,\"target\":500,\"winners\":[\"Ann\",\"Bob\"]},{\"name\":\"Silver\",\"amount\":9000,\"target\":900,\"winners\":[\"Cy\"]},"
+			+ "{\"name\":\"Gold\",\"amount\":9000,\"target\":900},{\"name\":\"Platinum\",\"amount\":9000,\"target\":900}";
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)).Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}", tiers), "wait 5",
+			"tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap EventsLobbyPopup/Winners", "wait 2", "show", "tap EventsWinnersPopup/Silver", "wait 1", "show", "quit");
+		string[] shows = Shows(run.output);
+		string list = "label " + Windows + "EventsWinnersPopup/List/Grid/";
+		Assert.Contains(list + "WinnerPlate00/Name = \"Ann\"", shows[0]);
+		Assert.Contains(list + "WinnerPlate01/Index = \"2.\"", shows[0]);
+		Assert.Contains(list + "WinnerPlate01/Name = \"Bob\"", shows[0]);
+		Assert.Contains(list + "WinnerPlate00/Name = \"Cy\"", shows[1]);
+		Assert.DoesNotContain("WinnerPlate01", shows[1]);
+		Assert.Contains("EventsWinnersPopup/Silver/Background = PurpleButton", shows[1]);
+	}
+
+	[Fact]
+	public void APaidTicketPackAddsItsTicketsToTheEvent()
+	{
+		// With no ticket, the HUD's exchange opens the store; the pack is paid (in this process, whose store may be set to pay).
+		string output = WithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 0, 1000000000), data => InProcess(data, run =>
+		{
+			P31RestKit.Purchases.StoreKitBinding.TestPaid = true;
+			try
+			{
+				foreach (string c in new[] { "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show" })
+					run(c);
+			}
+			finally { P31RestKit.Purchases.StoreKitBinding.TestPaid = false; }
+		}));
+		string[] shows = Shows(output);
+		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
+		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"50\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[1]);
+	}
+
+	[Fact]
 	public void AnEndedEventIsNotAnnouncedAndItsMachineStaysShut()
 	{
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddHours(-1)), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
-		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
+		string[] shows = Shows(run.output);
 		Assert.Contains("windows: none", shows[0]);
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
 		Assert.DoesNotContain("-> Classic_Game", run.errors);
@@ -240,7 +370,7 @@ public class A6Tests
 			+ "[{\"name\":\"Bronze\",\"amount\":5000,\"target\":1,\"extraParam\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":1,\"extraParam\":1000000}]}";
 		var run = RunWithEvent("DollaBillz", bigWins, "wait 5", "tap EventsPromoPopup/DollaBillz/Play", "wait 5", "tap DollaBillz/Bronze/Play",
 			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap DollaBillz/Next", "wait 3", "show", "quit");
-		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
+		string[] shows = Shows(run.output);
 		string hud = "label EventsUI/Panel/DollaBillz/";
 		Assert.Contains(hud + "tokensLabel = \"9\"", shows[0]);
 		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);

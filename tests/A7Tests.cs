@@ -52,7 +52,7 @@ public class A7Tests
 	public void BlockingAPlayerHidesThemFromTheOnlinePlayersAndAnUndoneSwitchSendsNothing()
 	{
 		var run = HostRun.Run(PlayerWithOthersOnline(), "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2",
-			"tap settingsButton", "wait 1", "show", "tap Switch", "tap Switch", "tap CloseButton", "wait 1", "tap settingsButton", "tap Switch", "tap CloseButton", "wait 2", "tap OnlinePlayers", "wait 2", "show", "quit");
+			"tap settingsButton", "wait 1", "show", "tap BlockPlayerPopup/Switch", "tap BlockPlayerPopup/Switch", "tap CloseButton", "wait 1", "tap settingsButton", "tap BlockPlayerPopup/Switch", "tap CloseButton", "wait 2", "tap OnlinePlayers", "wait 2", "show", "quit");
 		Assert.Contains("BlockPlayerPopup/PlayerNameLabel = \"Ann\"", run.output);
 		string after = run.output.Substring(run.output.LastIndexOf("tapped Clubs UI/OnlinePlayers"));
 		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/PlayerNameLabel = \"Bob\"", after);
@@ -77,6 +77,72 @@ public class A7Tests
 		Assert.Contains("label UI Root/HUD/Credits = \"1,500\"", after);
 		Assert.Contains("ThankDonorsPopup/List/Grid/DG_0/NewDonorPlate(Clone)/amountLabel = \"500\"", after);
 		Assert.Contains("Root/ProfilePage/DonationReceivedLabel = \"500\"", after);
+	}
+
+	/// That player with saved values added, whose ReelsOne reels are forced (on a staff device) onto four 09s on the middle line, a win at the bet of 20.
+	static (string output, string errors) WinWhileGiving(string[] before, params (string key, string value)[] saved)
+	{
+		string data = PlayerWithOthersOnline(), file = Path.Combine(data, "PlayerPrefs.json");
+		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		foreach (var (key, value) in saved.Append(("fixedResults_ReelsOne", "[\"09\",\"09\",\"09\",\"09\",\"01\"]"))) prefs[key] = new System.Text.Json.Nodes.JsonArray("s", value);
+		File.WriteAllText(file, prefs.ToJsonString());
+		return HostRun.RunOnStaffDevice(data, before.Concat(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
+			"tap Back", "wait 8", "show", "quit" }).ToArray());
+	}
+
+	/// The spin's win, as the machine shows it.
+	static decimal Won(string screen)
+	{
+		return decimal.Parse(System.Text.RegularExpressions.Regex.Match(screen, "WinValue/Win = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+	}
+
+	[Fact]
+	public void GivingToAPlayerTakesAQuarterOfEachWinAndSendsItOnTheNextSceneLoad()
+	{
+		var run = WinWhileGiving(new[] { "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2", "tap DonateButton" });
+		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
+		decimal win = Won(shows[0]), share = System.Math.Round(win / 4);
+		Assert.True(share > 0);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (980 + win - share).ToString("#,##0") + "\"", shows[0]);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/donations/ann \\{\"to\":\"ann\",\"amount\":\"" + share + "\""));
+		Assert.Contains("Root/ProfilePage/Lifetime/First/AmountLabel = \"" + share + "\"", shows[1]);
+	}
+
+	[Fact]
+	public void AGiverWhoseMonthlyCapIsReachedKeepsTheWholeWin()
+	{
+		var run = WinWhileGiving(new[] { "wait 1" }, ("current_donation", "{\"pendingDonation\":\"0\",\"monthlyDonation\":\"1000000000\",\"playerMember\":{\"m_id\":\"ann\",\"name\":\"Ann\"}}"));
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (980 + Won(run.output)).ToString("#,##0") + "\"", run.output);
+		Assert.DoesNotContain("/social/donations/ann", run.errors);
+	}
+
+	/// A player at level 10 in Night Owls, which challenges Lucky Stars (Bob has 1,000 toward it) on the given type, collects 2,500 from a tournament.
+	static (string output, string errors) CollectTournamentWinningsInAChallenge(string type)
+	{
+		string end = System.DateTime.Now.AddMinutes(-5).ToString("o");
+		string data = HostRun.PlayerWith(("player_level", "i", 10), ("BYOCTournamentData", "s", "[[{\"name\":\"Evening\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\""
+			+ end + "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]"));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\"},{\"id\":\"bob\"}],\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],"
+			+ "\"challenge_opponent\":\"club-stars\",\"challenge_type\":\"" + type + "\"},{\"id\":\"club-stars\",\"name\":\"Lucky Stars\",\"members\":[\"bob\"],\"challenge_wins\":{\"bob\":1000}}]}");
+		return HostRun.Run(data, "wait 1", "tap Collect", "wait 6", "show", "tap TournamentsButton", "wait 2", "tap Tournaments/Claim", "wait 1",
+			"tap TournamentResults/Grid/TournamentClaimPanel(Clone)/Collect", "wait 3", "show", "quit");
+	}
+
+	[Fact]
+	public void TournamentWinningsCountTowardATournamentChallengeAndGoWithTheClubSyncButNotTowardAnother()
+	{
+		var run = CollectTournamentWinningsInAChallenge("tournament_winnings");
+		Assert.Contains("ClubsChallengePopup/challengeTitleLabel = \"Earn the most winnings from Tournaments\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/YourClub/scoreLabel = \"0\"", run.output);
+		Assert.Contains("ClubsChallengePopup/MainUI/OppoClub/scoreLabel = \"1,000\"", run.output);
+		Assert.Matches("Server POST \\S+/api/clubs/mine \\{\"player_id\":\"player-1\",\"challenge_wins\":\\{\"tournament_winnings\":2500\\}", run.errors);
+		Assert.Contains("\"my_club\":{\"public_id\":\"club-owls\",\"name\":\"Night Owls\",\"score\":2500", run.errors);
+
+		// A bonus wheel challenge does not count them: the sync after the collect sends none.
+		run = CollectTournamentWinningsInAChallenge("bonus_wheel_winnings");
+		Assert.Contains("ClubsChallengePopup/challengeTitleLabel = \"Earn the most winnings from the Bonus Wheel\"", run.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"3,500\"", run.output);
+		Assert.DoesNotContain("challenge_wins", run.errors);
 	}
 
 	[Fact]

@@ -15,9 +15,12 @@ namespace GameServer
 			public string id, name;
 			public readonly List<string> members = new List<string>();
 			public readonly Dictionary<string, decimal> points = new Dictionary<string, decimal>();
-			// Points of the last club day, and the club this one is challenged by today (the challenge counts club points).
+			// Points of the last club day, and the club this one is challenged by today.
 			public readonly Dictionary<string, decimal> previous = new Dictionary<string, decimal>();
 			public string opponent;
+			// What today's challenge counts (club_points, or winnings: winnings_from_big_wins, bonus_wheel_winnings, tournament_winnings), and each member's winnings sent for it.
+			public string challenge = "club_points";
+			public readonly Dictionary<string, decimal> wins = new Dictionary<string, decimal>();
 			public readonly List<Dictionary<string, object>> posts = new List<Dictionary<string, object>>();
 			public decimal Score { get { return points.Values.Sum(); } }
 			public decimal PreviousScore { get { return previous.Values.Sum(); } }
@@ -27,7 +30,7 @@ namespace GameServer
 		bool socialSeeded;
 
 		// Other players and clubs from the server content file: "players" [{id, profile_name, level, ...}] and
-		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent}].
+		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}].
 		void SeedSocial()
 		{
 			if (socialSeeded || content == null) return;
@@ -38,9 +41,9 @@ namespace GameServer
 			if (content.TryGetValue("clubs", out object cs) && cs is List<object> seededClubs)
 				foreach (Dictionary<string, object> c in seededClubs.OfType<Dictionary<string, object>>())
 				{
-					Club club = new Club { id = (string)c["id"], name = (string)c["name"], opponent = Text(c, "challenge_opponent") };
+					Club club = new Club { id = (string)c["id"], name = (string)c["name"], opponent = Text(c, "challenge_opponent"), challenge = Text(c, "challenge_type") ?? "club_points" };
 					if (c.TryGetValue("members", out object m) && m is List<object> members) club.members.AddRange(members.Select(x => (string)x));
-					foreach (var (key, into) in new[] { ("points", club.points), ("previous_points", club.previous) })
+					foreach (var (key, into) in new[] { ("points", club.points), ("previous_points", club.previous), ("challenge_wins", club.wins) })
 						if (c.TryGetValue(key, out object v) && v is Dictionary<string, object> values)
 							foreach (KeyValuePair<string, object> e in values) into[e.Key] = Convert.ToDecimal(e.Value, CultureInfo.InvariantCulture);
 					clubs.Add(club);
@@ -71,6 +74,14 @@ namespace GameServer
 			string me = Text(sent, "player_id");
 			if (me == null || !players.ContainsKey(me)) { status = 403; return new Dictionary<string, object> { { "error", "unknown player" } }; }
 			if (method == "GET" && path.Length == 3 && path[2] == "mine") return MyClub(me);
+			// A sync that brings winnings toward today's challenge: {"challenge_wins": {type: amount}}, counted when the type is the challenge's.
+			if (method == "POST" && path.Length == 3 && path[2] == "mine")
+			{
+				Club mine = ClubOf(me), rival = mine == null ? null : clubs.FirstOrDefault(c => c.id == mine.opponent || c.opponent == mine.id);
+				if (rival != null && sent.TryGetValue("challenge_wins", out object w) && w is Dictionary<string, object> wins && wins.TryGetValue(Challenge(mine, rival), out object amount))
+					mine.wins[me] = (mine.wins.TryGetValue(me, out decimal had) ? had : 0) + Convert.ToDecimal(amount, CultureInfo.InvariantCulture);
+				return MyClub(me);
+			}
 			if (method == "GET" && path.Length == 3 && path[2] == "leaderboards")
 				return new Dictionary<string, object> { { "current", Ranked().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.Score } }).ToList() }, { "previous", RankedPrevious().Select(c => (object)new Dictionary<string, object> { { "public_id", c.id }, { "name", c.name }, { "score", c.PreviousScore } }).ToList() } };
 			Club club = path.Length >= 3 ? clubs.FirstOrDefault(c => c.id == path[2]) : null;
@@ -219,13 +230,20 @@ namespace GameServer
 				{ "previous_rank", RankedPrevious().IndexOf(club) + 1 } };
 			Club opponent = clubs.FirstOrDefault(c => c.id == club.opponent || c.opponent == club.id);
 			if (opponent != null)
-				reply["challenge"] = new Dictionary<string, object> { { "type", "club_points" }, { "my_club", ChallengeSide(club, me) }, { "other_club", ChallengeSide(opponent, me) } };
+				reply["challenge"] = new Dictionary<string, object> { { "type", Challenge(club, opponent) }, { "my_club", ChallengeSide(club, me, Challenge(club, opponent)) }, { "other_club", ChallengeSide(opponent, me, Challenge(club, opponent)) } };
 			return reply;
 		}
 
-		Dictionary<string, object> ChallengeSide(Club club, string me)
+		// The challenge's type is set on the club that challenges.
+		static string Challenge(Club club, Club opponent)
 		{
-			return new Dictionary<string, object> { { "public_id", club.id }, { "name", club.name }, { "score", club.Score }, { "leaderboard", ClubData(club, me)["members"] } };
+			return club.opponent == opponent.id ? club.challenge : opponent.challenge;
+		}
+
+		Dictionary<string, object> ChallengeSide(Club club, string me, string type)
+		{
+			Dictionary<string, decimal> counted = type == "club_points" ? club.points : club.wins;
+			return new Dictionary<string, object> { { "public_id", club.id }, { "name", club.name }, { "score", counted.Values.Sum() }, { "leaderboard", ClubData(club, me, counted)["members"] } };
 		}
 
 		List<Club> RankedPrevious()
@@ -238,11 +256,12 @@ namespace GameServer
 			return clubs.OrderByDescending(c => c.Score).ThenBy(c => c.id, StringComparer.Ordinal).ToList();
 		}
 
-		Dictionary<string, object> ClubData(Club club, string me)
+		Dictionary<string, object> ClubData(Club club, string me, Dictionary<string, decimal> counted = null)
 		{
-			List<object> members = club.members.OrderByDescending(m => club.points.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
+			counted = counted ?? club.points;
+			List<object> members = club.members.OrderByDescending(m => counted.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
 			{
-				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (club.points.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) },
+				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (counted.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) },
 				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 }
 			}).ToList();
 			return new Dictionary<string, object>

@@ -28,6 +28,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static Dictionary<string, List<string>> index;
+		static string indexRoot;
 		static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
 		public static string Root
@@ -45,8 +46,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (index != null) return index;
+				// A run in the same process may give another folder: what was read from the last one is dropped.
+				if (index != null && indexRoot == Root) return index;
 				index = new Dictionary<string, List<string>>();
+				indexRoot = Root;
+				loaded.Clear();
 				if (!Directory.Exists(Root)) return index;
 				foreach (string f in Directory.GetFiles(Root, "*", SearchOption.AllDirectories))
 				{
@@ -64,8 +68,8 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			if (path == null) return null;
-			if (loaded.TryGetValue((Key(path), type), out Object cached) && cached) return cached;
 			Index.TryGetValue(Key(path), out List<string> files);
+			if (loaded.TryGetValue((Key(path), type), out Object cached) && cached) return cached;
 			Object asset = Read(files, path, type) ?? Placeholder(Path.GetFileName(path), type);
 			if (asset != null) loaded[(Key(path), type)] = asset;
 			return asset;
