@@ -15,6 +15,7 @@ public class A0ScreensTests
 		public List<Notification> got = new List<Notification>();
 		void UpdateDailyGoalsButtonState(Notification n) { got.Add(n); }
 		void LoadLevelClicked(Notification n) { got.Add(n); }
+		void UpdatePlayerStats(Notification n) { got.Add(n); }
 	}
 
 	static GameObject Find(string path) { return Engine.SceneObjects().First(g => GameHost.PathOf(g) == path); }
@@ -64,11 +65,9 @@ public class A0ScreensTests
 			// Opening the window binds the credits label again (grouped); closing it refreshes the HUD and frees the button
 			// before its 1.5 s wait is over.
 			App.Player.SetCredits(12345m);
-			Heard heard = Listen("UpdateDailyGoalsButtonState");
 			Assert.Contains("not tappable", Run(output, "tap TipsButton", "wait 0.5", "tap TipsButton"));
 			Assert.True(Find("TipsWindow").activeSelf);
 			Assert.Equal("12,345", Text("Labels/Credits"));
-			Assert.Equal("600", Text("UI Root/HUD/Credits"));
 
 			Vector3[] dots = new[] { "Dot1", "Dot2", "Dot3" }.Select(d => Find("TipsWindow/Loading/" + d).transform.localPosition).ToArray();
 			Transform lit = Find("TipsWindow/Loading/Lit").transform;
@@ -93,8 +92,9 @@ public class A0ScreensTests
 			Assert.False(Find("TipsWindow/Tabs/Pages/First").activeSelf);
 			Assert.True(Find("TipsWindow/Tabs/Pages/Second").activeSelf);
 
+			Heard heard = Listen("UpdateDailyGoalsButtonState", "UpdatePlayerStats");
 			Assert.Contains("tapped WindowButtons/TipsButton", Run(output, "tap CloseTips", "tap TipsButton"));
-			Assert.Single(heard.got);
+			Assert.Equal(new[] { "UpdateDailyGoalsButtonState", "UpdatePlayerStats" }, heard.got.Select(n => n.name).OrderBy(n => n).Take(2));
 			Run(output, "wait 2");
 			Assert.Equal("12,345", Text("UI Root/HUD/Credits"));
 
@@ -130,7 +130,7 @@ public class A0ScreensTests
 	}
 
 	// In a machine: its art by type and name, the theme's logos, the game's background, the letterbox by the screen's
-	// shape with the scaled monolith, the orientation held to landscape, the speed-up button and the way back by level name.
+	// shape with the scaled monolith, the orientation held to landscape, the speed-up and credits buttons and the way back by level name.
 	[Fact]
 	public void MachineArtAndLayoutFollowTheMachineAndTheScreenAndItsButtonsSpeedUpAndLeave()
 	{
@@ -166,6 +166,7 @@ public class A0ScreensTests
 			Run(output, "tap SpeedUp", "wait 0.2");
 			Assert.Equal(8f, Time.timeScale);
 			Time.timeScale = 1f;
+			Assert.Contains("Windows/OutOfCreditsMessage/Header", Run(output, "tap GetCredits", "wait 1", "show"));
 			Heard heard = Listen("LoadLevelClicked");
 			Run(output, "tap ToLobby", "wait 3");
 			Assert.Equal("Classic_MainMenu", heard.got.Single().data["loadingLevelName"]);

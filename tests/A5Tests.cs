@@ -23,6 +23,15 @@ public class A5Tests
 		Assert.DoesNotContain("   at Purchase", errors);
 	}
 
+	// A process starts the game once; a test that starts it again in this process first clears the sale managers' once-a-process flags.
+	static void BootAgain()
+	{
+		foreach (var (type, flag) in new[] { (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized") })
+			type.GetField(flag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		Engine.Reset();
+		GameHost.Boot();
+	}
+
 	[Fact]
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
 	{
@@ -326,5 +335,142 @@ public class A5Tests
 		Assert.Contains("windows: " + Store + "Store", shows[2]);
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
 		Assert.DoesNotContain("Spin Complete", run.errors);
+	}
+
+	// The Friday gift reads the real clock (no input moves it): on a Friday a whale (over $90 spent) is offered half the first pack
+	// with the VIP share, once a day; on other days nothing is offered, and Monday to Thursday the whale's info button shows instead.
+	// A player who spent exactly $90 is no whale: nothing on any day.
+	[Fact]
+	public void AWhaleIsOfferedTheFridayGiftOnlyOnAFridayAndOnlyOnce()
+	{
+		DayOfWeek day = DateTime.Now.DayOfWeek;
+		bool friday = day == DayOfWeek.Friday, weekday = day >= DayOfWeek.Monday && day <= DayOfWeek.Thursday;
+		string data = HostRun.PlayerWith(("player_total_purchased", "f", 90));
+		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "show", "tap VipFridayGiftButton/Info", "quit");
+		Assert.DoesNotContain("VIPGiftPopup", run.output);
+		Assert.Contains("no active object VipFridayGiftButton/Info", run.output);
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_total_purchased\":[\"f\",90]", "\"player_total_purchased\":[\"f\",95]"));
+		run = HostRun.Run(data, "wait 4", "show", "tap VIPGiftPopup/Collect", "wait 5", "show", "tap VipFridayGiftButton/Info", "quit");
+		string[] shows = run.output.Split("scene: ");
+		Assert.Contains((weekday ? "tapped" : "no active object") + " VipFridayGiftButton/Info", run.output);
+		const string gift = "label Monolith Singleton (self-instantiated)/Windows/VIPGiftPopup/Contents/";
+		if (friday)
+		{
+			Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/VIPGiftPopup", shows[1]);
+			Assert.Contains(gift + "Gift = \"10,000\"", shows[1]);
+			Assert.Contains(gift + "Total = \"10,000\"", shows[1]);
+			Assert.Contains("\"Amount Collected\":10000,", Lines(run.errors, "[Log] Analytics AmplitudePlugin: Free Credits").Single(l => l.Contains("FridayGift")));
+			Assert.DoesNotContain("VIPGiftPopup", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"11,000\"", shows[2]);
+		}
+		else
+		{
+			Assert.DoesNotContain("VIPGiftPopup", run.output.Replace("no active object VIPGiftPopup", ""));
+			Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[2]);
+		}
+		// Collected today: not offered again.
+		run = HostRun.Run(data, "wait 4", "show", "quit");
+		Assert.DoesNotContain("VIPGiftPopup", run.output);
+		NoStoreFault(run.errors);
+	}
+
+	// CLASSIC rolls no timed sale of its own (SalesHandler lists timed sales for other games only), but the player's saved sale is
+	// honoured: a buyer's saved 2x XP offer shows with its time left; Up steps to the next pack; buying ends unpaid. The offer's
+	// expiry is the real clock, so the game runs in this process and the test waits it out: the window closes by itself and the
+	// next sale (the VIP reminder, for a VIP 2 buyer) takes its place.
+	[Fact]
+	public void ASavedTimedSaleShowsWithItsExpiryAndClosesWhenItExpires()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_vip_points", "i", 915), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99));
+		DateTime expiry = DateTime.UtcNow.AddSeconds(15);
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		var saved = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
+		saved["player_current_sale"] = new JsonArray("s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = expiry, pricePoint = 4.99f, packageIndex = 1 }.Encode());
+		File.WriteAllText(prefs, saved.ToJsonString());
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+		var output = new StringWriter();
+		BootAgain();
+		try
+		{
+			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap SaleWindow_LimitedTimeOffers/Up", "tap SaleWindow_LimitedTimeOffers/Buy", "wait 1", "show",
+				"tap StorePurchaseFailedMessage/OK", "wait 1" }) GameHost.Execute(c, output);
+			Assert.True(DateTime.UtcNow < expiry, "the host started too slowly");
+			System.Threading.Thread.Sleep(expiry - DateTime.UtcNow + TimeSpan.FromSeconds(1));
+			foreach (string c in new[] { "wait 3", "show" }) GameHost.Execute(c, output);
+		}
+		finally
+		{
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string offer = "SaleWindowManager/salesCamera/SaleWindow_LimitedTimeOffers";
+		Assert.Contains("windows: " + offer, shows[1]);
+		Assert.Contains("label " + offer + "/Description = \"Make any $4.99+ purchase to unlock\n2x XP for 1 hour.", shows[1]);
+		Assert.Contains("label " + offer + "/Credits = \"78,650\"", shows[1]);
+		Assert.Contains("label " + offer + "/CountDown = \"LIMITED TIME OFFER! 00:1", shows[1]);
+		Assert.Contains("label " + offer + "/Credits = \"171,600\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.DoesNotContain(offer, shows[3]);
+		Assert.Contains("windows: SaleWindowManager/salesCamera/ReminderWindow_vip_reminder", shows[3]);
+	}
+
+	// A paid timed sale (paid only in this test) starts its perk: 2x XP for an hour, shown with its time left in the lobby and in the
+	// perks window. A saved perk whose hour is over is dropped: before the purchase the lobby shows no running perk.
+	[Fact]
+	public void APaidTimedSaleStartsItsPerkForAnHourAndAnEndedPerkIsNotShown()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_vip_points", "i", 915), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99));
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		var saved = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
+		saved["player_current_sale"] = new JsonArray("s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = DateTime.UtcNow.AddMinutes(10), pricePoint = 4.99f, packageIndex = 1 }.Encode());
+		var ended = new TimedSale(SaleType.TimedSale8_2xXP) { startDate = DateTime.UtcNow.AddHours(-2), durationInMinutes = 60 };
+		saved["saved_time_sales"] = new JsonArray("s", new JsonArray(ended.Encode()).ToJsonString());
+		File.WriteAllText(prefs, saved.ToJsonString());
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
+		var output = new StringWriter();
+		BootAgain();
+		try
+		{
+			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "tap LimitedTimePerks/Perks" }) GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap ReminderWindow_vip_reminder/Close", "wait 2", "show" }) GameHost.Execute(c, output);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			GameHost.Shutdown();
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);
+		// The $4.99 pack (55,000), its VIP 2 share (10%) and the sale's 30%.
+		Assert.Contains("label UI Root/HUD/Credits = \"78,040\"", shows[2]);
+		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[2]);
+		// Once the sale that follows is closed, the perks window lists the one running perk (the ended one is gone).
+		const string row = "label Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
+		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow", shows[2]);
+		Assert.Single(Lines(shows[2], row + "Title = "));
+		Assert.Contains(row + "Title = \"2X XP\"", shows[2]);
+		Assert.Contains(row + "Time/Left = \"00:59:", shows[2]);
+	}
+
+	// The store's VIP button opens the VIP card: each level's points and bonuses, the player's level (VIP 2 at 915 points) marked;
+	// closing it returns to the store front.
+	[Fact]
+	public void TheStoresVipButtonShowsTheVipCardWithThePlayersLevelMarked()
+	{
+		var run = HostRun.Run(HostRun.PlayerWith(("player_vip_points", "i", 915)), "tap StoreButton", "wait 1", "tap Store/Vip", "wait 1", "show", "tap VipHelpWindow/Close", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string card = Store + "VipHelpWindow/Levels/";
+		Assert.Contains(Store + "VipHelpWindow", shows[1].Split('\n').First(l => l.StartsWith("windows: ")));
+		Assert.Contains("label " + card + "2/Points = \"750\"", shows[1]);
+		Assert.Contains("label " + card + "2/Purchase = \"+10%\"", shows[1]);
+		Assert.Contains("label " + card + "3/Login = \"+15%\"", shows[1]);
+		Assert.Equal(new[] { "sprite " + card + "2/Current = " }, Lines(shows[1], "sprite " + card).Where(l => l.Contains("/Current")).ToArray());
+		Assert.DoesNotContain("VipHelpWindow", shows[2]);
+		Assert.Contains("priceLabel = \"$1.99\"", shows[2]);
+		NoStoreFault(run.errors);
 	}
 }
