@@ -90,7 +90,7 @@ public class FeatureLocker
 		return feature != null ? feature.unlockLevel : defaultLevel;
 	}
 
-	/// <summary>With no knobs from the server every feature exists; otherwise only those listed and enabled.</summary>
+	/// <summary>A feature exists unless the server's knobs list it as not enabled; a knob only sets what it lists.</summary>
 	public static bool FeatureExists(string name)
 	{
 		if (Configuration() == null)
@@ -98,7 +98,7 @@ public class FeatureLocker
 			return true;
 		}
 		LockedFeature feature = Instance.GetFeatureFromName(name);
-		return feature != null && feature.enabled;
+		return feature == null || feature.enabled;
 	}
 
 	public static bool IsFeatureUnlocked(string name, int defaultLevel)

@@ -241,11 +241,9 @@ public class A4Tests
 		finally { server.Stop(); }
 	}
 
-	// Fast Fortune, lifted from its level-9999 lock by the server's feature knobs, on a staff device forcing 220-credit
-	// (non-big) wins at max bet. Auto-spin goes on through level-up windows, and the reels' stop times are random, so the
-	// spins in a wait vary: auto-spin is stopped before each step, then any level-up window is collected (one may follow
-	// another). The wins reach the 10,000-credit trigger, the prompt is taken and the clock started, then the wins reach the
-	// 20,000 goal in time and the success popup's Collect pays the reward it shows.
+	// Fast Fortune, unlocked by the server's feature knob, on a staff device forcing 220-credit (non-big) wins at max bet:
+	// they reach the 10,000 trigger, the prompt is taken, then the 20,000 goal in time, and Collect pays the reward shown.
+	// Reel stop times are random, so auto-spin is stopped before each step and level-up windows (one may follow another) collected.
 	[Fact]
 	public void FastFortuneTakenAfterItsTriggerPaysItsRewardWhenTheGoalIsWonInTime()
 	{
@@ -260,6 +258,8 @@ public class A4Tests
 		Assert.InRange(reward, 5000m, 8000m);
 		Assert.InRange(Label(shows[2], "UI Root/HUD/Credits") - Label(shows[1], "UI Root/HUD/Credits") - reward, -1m, 1m);
 		Assert.Contains("\"win\":true", run.errors);
+		// Features the knob leaves out (daily goals) stay.
+		Assert.DoesNotContain("at SlotsDailyGoalsHelper", run.errors);
 	}
 
 	static string FastFortuneData()
@@ -270,19 +270,20 @@ public class A4Tests
 		return data;
 	}
 
-	// The time-out, in this process after the host's start: the challenge's 60 s are the real clock, and the game's own
-	// SetTimer (the add-time purchase's) moves the deadline to now, during a forced 220-credit spin. The loss waits for the
-	// spin, whose win still counts; the out-of-time window shows the missed reward and pays nothing. Add Time offers a credit
-	// pack: unpaid, the round stays over and Close returns to the loss; paid, the round goes on with 60 s more.
+	// The time-out, in this process (the 60 s are the real clock: the game's own SetTimer moves the deadline to now, mid-spin).
+	// The loss waits for the spin, whose win counts, and pays nothing. Add Time: unpaid, the round stays over; paid, it goes on.
 	[Fact]
 	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", FastFortuneData());
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		// The game asks once a process whether it runs on a staff device; a start before this one asked already.
+		var asked = typeof(AllowedDevices).GetField("cached", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		asked.SetValue(null, false);
 		var output = new StringWriter();
-		var err = new StringWriter(); var olderr = Console.Error; Console.SetError(err);
 		Engine.Reset();
 		GameHost.Boot();
+		string reward = null;
 		Action<string[]> run = commands => { foreach (string c in commands) GameHost.Execute(c, output); };
 		try
 		{
@@ -291,9 +292,13 @@ public class A4Tests
 			challenge.OnDebugFastFortuneChallenge();
 			run(new[] { "wait 1", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "show", "tap Spin" });
 			challenge.SetTimer(0);
-			run(new[] { "wait 1", "show", "wait 12", "show", "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap FastFortuneGetChips/Close", "wait 1", "show" });
+			run(new[] { "wait 1", "show", "wait 12", "show" });
+			Assert.Equal(110m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
 			StoreKitBinding.TestPaid = true;
-			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 8", "show" });
+			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" });
+			Assert.Equal(220m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+			reward = challenge.WinReward.ToString(Game.numberFormatInt);
 		}
 		finally
 		{
@@ -301,7 +306,20 @@ public class A4Tests
 			GameHost.Shutdown();
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+			asked.SetValue(null, false);
 		}
-		File.WriteAllText("/tmp/a4/inproc.txt", output.ToString()); Console.SetError(olderr); File.WriteAllText("/tmp/a4/inproc.err", err.ToString());
+		string[] shows = output.ToString().Split("scene: ");
+		string window = "label Monolith Singleton (self-instantiated)/Windows/", hud = "label FastFortune/HUD/Timer = ";
+		Assert.Contains(hud + "\"00:00\"", shows[2]);
+		Assert.DoesNotContain("OutOfTime", shows[2]);
+		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount = \"" + reward + "\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"690\"", shows[3]);
+		Assert.Contains(window + "FastFortuneGetChips/Price = \"$1.99\"", shows[4]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[4]);
+		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount", shows[5]);
+		Assert.Contains(hud + "\"00:00\"", shows[5]);
+		Assert.Contains("label UI Root/HUD/Credits = \"60,690\"", shows[6]);
+		Assert.Matches("Timer = \"(00:[1-5][0-9]|01:00)\"", shows[6]);
+		Assert.DoesNotContain("FastFortuneOutOfTimePrompt", shows[6]);
 	}
 }

@@ -318,9 +318,11 @@ public class A5Tests
 		string data = HostRun.NewDataDir();
 		HostRun.Run(data, "quit");
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"100000000\"]"));
+		// The spin's picks (staff device) stand clear of free-spin and bonus symbols, so its win is paid at once.
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"100000000\"],"
+			+ "\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"06\\\",\\\"06\\\",\\\"07\\\",\\\"01\\\"]\"]"));
 		string[] play = { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit" };
-		var run = HostRun.Run(data, play);
+		var run = HostRun.RunOnStaffDevice(data, play.Take(5).Concat(new[] { "tap DebugTrigger", "tap FixedResults" }).Concat(play.Skip(5)).ToArray());
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains("label Machine/Controls/TotalBet/betLabel = \"40 M\"", shows[1]);
 		string spin = Lines(run.errors, "[Log] Analytics AmplitudePlugin: Spin Complete").Single();
