@@ -17,9 +17,7 @@ public class A0LayoutTests
 
 	static void InGame(Action lobby, Action machine = null)
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		try
 		{
 			lobby();
@@ -29,8 +27,7 @@ public class A0LayoutTests
 		}
 		finally
 		{
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 	}
 

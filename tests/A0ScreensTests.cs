@@ -38,10 +38,8 @@ public class A0ScreensTests
 	[Fact]
 	public void LobbyLabelsShowTheirDataAndTheTipsWindowStepsItsPagesAndFreesItsButtonOnClose()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.PlayerWith(("player_last_daily_credits", "s", DateTime.UtcNow.ToString())));
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.PlayerWith(("player_last_daily_credits", "s", DateTime.UtcNow.ToString())));
 		try
 		{
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<App>());
@@ -124,8 +122,7 @@ public class A0ScreensTests
 		}
 		finally
 		{
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 	}
 
@@ -134,10 +131,8 @@ public class A0ScreensTests
 	[Fact]
 	public void MachineArtAndLayoutFollowTheMachineAndTheScreenAndItsButtonsSpeedUpAndLeave()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		try
 		{
 			Run(output, "tap MachineDisplayRoot_Stacked", "wait 5");
@@ -177,8 +172,7 @@ public class A0ScreensTests
 			Time.timeScale = 1f;
 			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Screen.autorotateToPortrait = Screen.autorotateToPortraitUpsideDown = true;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 	}
 }

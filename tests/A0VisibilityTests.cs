@@ -71,10 +71,8 @@ public class A0VisibilityTests
 	[Fact]
 	public void FadesSequencesAndMovesInTheLobbyAndWhatTheMachineShowsOnLoadReelsAndLayout()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		try
 		{
 			GameObject panel = Obj("Intro/Panel"), stars = Obj("StarRow");
@@ -114,8 +112,7 @@ public class A0VisibilityTests
 		}
 		finally
 		{
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 	}
 }

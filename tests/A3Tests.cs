@@ -67,10 +67,8 @@ public class A3Tests
 	[Fact]
 	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReply()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		try
 		{
 			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
@@ -91,8 +89,7 @@ public class A3Tests
 		}
 		finally
 		{
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		var screens = Screens(output.ToString());
 		Assert.Contains("sprite MachineLeveling/Glow =", screens[0]);

@@ -275,14 +275,9 @@ public class A4Tests
 	[Fact]
 	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", FastFortuneData());
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		// The game asks once a process whether it runs on a staff device; a start before this one asked already.
-		var asked = typeof(AllowedDevices).GetField("cached", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		asked.SetValue(null, false);
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(FastFortuneData());
 		string reward = null;
 		Action<string[]> run = commands => { foreach (string c in commands) GameHost.Execute(c, output); };
 		try
@@ -303,10 +298,8 @@ public class A4Tests
 		finally
 		{
 			StoreKitBinding.TestPaid = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
-			asked.SetValue(null, false);
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		string window = "label Monolith Singleton (self-instantiated)/Windows/", hud = "label FastFortune/HUD/Timer = ";

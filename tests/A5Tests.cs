@@ -24,14 +24,6 @@ public class A5Tests
 	}
 
 	// A process starts the game once; a test that starts it again in this process first clears the sale managers' once-a-process flags.
-	static void BootAgain()
-	{
-		foreach (var (type, flag) in new[] { (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized") })
-			type.GetField(flag, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-		Engine.Reset();
-		GameHost.Boot();
-	}
-
 	[Fact]
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
 	{
@@ -195,10 +187,8 @@ public class A5Tests
 	public void APaidPurchaseGrantsThePackageWithItsVipBonusAndPointsThroughTheReceipts()
 	{
 		string data = HostRun.NewDataDir();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(data);
 		try
 		{
 			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
@@ -223,8 +213,7 @@ public class A5Tests
 		finally
 		{
 			StoreKitBinding.TestPaid = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		string receipt = Store + "StoreReceiptConsolidated/";
@@ -245,10 +234,8 @@ public class A5Tests
 		HostRun.Run(data, "quit");
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
 		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_total_purchased\":[\"f\",0]", "\"player_total_purchased\":[\"f\",95]"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(data);
 		try
 		{
 			foreach (string c in new[] { "wait 1", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1",
@@ -264,8 +251,7 @@ public class A5Tests
 		finally
 		{
 			StoreKitBinding.TestPaid = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		const string popup = "Monolith Singleton (self-instantiated)/Windows/VipFeedbackPopup";
@@ -280,10 +266,8 @@ public class A5Tests
 	[Fact]
 	public void TheSubscriptionOfferShowsItsStatusAndAnUnpaidSubscriptionGrantsNothing()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		App.Configuration.storeConfig.SubscriptionsEnabled = true;
 		try
 		{
@@ -297,8 +281,7 @@ public class A5Tests
 		finally
 		{
 			App.Configuration.storeConfig.SubscriptionsEnabled = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		const string offer = "label Monolith Singleton (self-instantiated)/Windows/SubscriptionWindow/";
@@ -390,9 +373,8 @@ public class A5Tests
 		var saved = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
 		saved["player_current_sale"] = new JsonArray("s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = expiry, pricePoint = 4.99f, packageIndex = 1 }.Encode());
 		File.WriteAllText(prefs, saved.ToJsonString());
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
-		BootAgain();
+		HostRun.BootInProcess(data);
 		try
 		{
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap SaleWindow_LimitedTimeOffers/Up", "tap SaleWindow_LimitedTimeOffers/Buy", "wait 1", "show",
@@ -403,8 +385,7 @@ public class A5Tests
 		}
 		finally
 		{
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		const string offer = "SaleWindowManager/salesCamera/SaleWindow_LimitedTimeOffers";
@@ -430,9 +411,8 @@ public class A5Tests
 		var ended = new TimedSale(SaleType.TimedSale8_2xXP) { startDate = DateTime.UtcNow.AddHours(-2), durationInMinutes = 60 };
 		saved["saved_time_sales"] = new JsonArray("s", new JsonArray(ended.Encode()).ToJsonString());
 		File.WriteAllText(prefs, saved.ToJsonString());
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
-		BootAgain();
+		HostRun.BootInProcess(data);
 		try
 		{
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "tap LimitedTimePerks/Perks" }) GameHost.Execute(c, output);
@@ -442,8 +422,7 @@ public class A5Tests
 		finally
 		{
 			StoreKitBinding.TestPaid = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);

@@ -101,15 +101,12 @@ public class A6Tests
 	/// Starts the game in this process on the data given; play types its commands. Returns what was printed.
 	static string InProcess(string data, System.Action<System.Action<string>> play)
 	{
-		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
 		var output = new StringWriter();
-		UnityEngine.Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(data);
 		try { play(c => GameHost.Execute(c, output)); }
 		finally
 		{
-			GameHost.Shutdown();
-			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 		return output.ToString();
 	}

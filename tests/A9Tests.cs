@@ -212,10 +212,8 @@ public class A9Tests
 	[Fact]
 	public void FixedReelResultsAreWhatTheNextSpinShowsOnTheFirstLine()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", HostRun.NewDataDir());
 		var output = new StringWriter();
-		Engine.Reset();
-		GameHost.Boot();
+		HostRun.BootInProcess(HostRun.NewDataDir());
 		SlotsEngine engine = null;
 		try
 		{
@@ -235,8 +233,7 @@ public class A9Tests
 		finally
 		{
 			if (engine != null) engine.debugForceFixed = false;
-			GameHost.Shutdown();
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+			HostRun.ShutdownInProcess();
 		}
 	}
 

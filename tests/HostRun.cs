@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text.Json;
 
 static class HostRun
@@ -33,6 +34,30 @@ static class HostRun
 			prefs[key] = JsonSerializer.SerializeToElement(new object[] { type, value });
 		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
 		return data;
+	}
+
+	/// Starts the game in this test process on the saved-data folder given; GameHost.Execute plays it, ShutdownInProcess ends it.
+	/// What the game works out once a process (whether it runs on a staff device, the sales' set-up) is forgotten before and
+	/// after, as a new process would.
+	public static void BootInProcess(string dataDir)
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		ForgetOnceAProcess();
+		UnityEngine.Engine.Reset();
+		GameHost.Boot();
+	}
+
+	public static void ShutdownInProcess()
+	{
+		GameHost.Shutdown();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+		ForgetOnceAProcess();
+	}
+
+	static void ForgetOnceAProcess()
+	{
+		foreach (var (type, flag) in new[] { (typeof(AllowedDevices), "cached"), (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized") })
+			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	/// The same against the server at the given address, instead of the stand-in the host starts.
