@@ -78,7 +78,7 @@ public class BonusCollect {
 		
 		MachineLeveling levelManager = InstantiatorManager.GetInstanceOfType ("MachineLeveling", false, onMachineLeveling) as MachineLeveling;
 		if (levelManager != null) {
-			bonus += levelManager.getTotalBonus();	
+			bonus = levelManager.getTotalBonus();	
 		}
 		
 		int multiplier = 1;

@@ -107,7 +107,7 @@ public class SocialManager : MonoBehaviour, IFeature
 
 	public bool IsAvailable
 	{
-		get { return SocialEnabled(false); }
+		get { return SocialEnabled(); }
 	}
 
 	public int OnlineMembersCount { get; private set; }
@@ -145,15 +145,15 @@ public class SocialManager : MonoBehaviour, IFeature
 		}
 	}
 
-	// Social play needs the feature on and a player the server knows; requireConnection also needs
-	// the server to have answered.
-	public bool SocialEnabled(bool requireConnection = false)
+	// Social play needs the feature on and a player the server knows; the views pass the condition under which
+	// their button shows (e.g. another player's profile), which holds only where social play is on.
+	public bool SocialEnabled(bool condition = true)
 	{
 		if (!socialEnabled || App.Player == null || string.IsNullOrEmpty(App.Player.id) || App.Player.id.Trim().Length == 0)
 		{
 			return false;
 		}
-		return !requireConnection || (App.ApiRequester != null && App.ApiRequester.Reachable());
+		return condition;
 	}
 
 	[FeatureAction]
@@ -354,7 +354,7 @@ public class SocialManager : MonoBehaviour, IFeature
 	public SocialRequest NewSocialRequest(SocialAction action, SocialObject socialObject, string memberId, Dictionary<string, object> values = null)
 	{
 		SocialRequest request = new SocialRequest(action, socialObject, memberId, values);
-		if (!SocialEnabled(false) || App.ApiRequester == null)
+		if (!SocialEnabled() || App.ApiRequester == null)
 		{
 			Answer(request, false, "disabled");
 			return request;

@@ -132,7 +132,9 @@ public class A2Tests
 	public void ASpinPaidBeforeTheGameClosedIsPlayedOnReturnWithoutChargingAgain()
 	{
 		string data = HostRun.PlayerWith(("Stacked_betLevel", "s", "1"), ("Stacked_lineLevel", "s", "20"));
-		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 12", "show", "quit");
+		// The spin starts ~4.5 s after the tap; two bonus symbols slow the last reels (up to ~10 s) and a big win's credits
+		// then count for ~3 s more: 16 s covers every result (it plays before the debug panel could force one).
+		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 16", "show", "quit");
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal(600m, spin.GetProperty("balance_before_spin").GetDecimal());
 		Assert.Equal(600m + Won(spin), Number(Screens(run.output).Single(), Credits));

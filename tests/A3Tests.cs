@@ -49,52 +49,69 @@ public class A3Tests
 		Assert.Equal(Number(screens[0], Credits) + reward, Number(screens[1], Credits));
 	}
 
-	// A machine starts at level 1, needing 500 experience; each spin adds its bet, up to the throttle. A second tap on Spin
-	// while the reels turn (a harmless slip) adds nothing.
+	const string LevelUp = "sprite Monolith Singleton (self-instantiated)/MachineLeveling/LevelUp =";
+	const string BonusPopup = "label Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup/";
+
+	// A machine levels up at the end of the spin that passes its need (500 at level 1): each 60-credit spin adds 43, the cap
+	// (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
+	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the seven others.
+	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue.
 	[Fact]
-	public void SpinAddsItsBetToTheMachinesExperience()
+	public void TwelveSpinsLevelTheMachineUpAndTheLobbysBonusPaysItsRaisedBonus()
 	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12", "show", "quit");
-		var screen = Screens(run.output).Single();
-		decimal bet = Number(screen, "label Machine/Controls/TotalBet/betLabel");
-		Assert.Contains("label MachineLeveling/Exp = \"" + (bet / 500m * 100m).ToString("F2") + "%\"", screen);
-		Assert.DoesNotContain("[Exception]", run.errors);
+		string data = HostRun.PlayerWith(("player_level", "i", 10), ("player_credits", "s", "100000"),
+			("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "07", "01" })));
+		var commands = new List<string> { "wait 3", "tap Continue", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap BetPlus", "tap BetPlus" };
+		for (int i = 0; i < 11; i++) commands.AddRange(new[] { "tap Spin", "wait 5" });
+		commands.AddRange(new[] { "show", "tap Spin", "wait 2.5", "show", "wait 0.5", "show", "wait 0.5", "show", "tap Back", "wait 5",
+			"tap BonusCollectCheat", "tap Continue", "tap DailyBonus", "wait 2", "show", "tap Collect", "wait 6", "show", "quit" });
+		Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
+		(string output, string errors) run;
+		try { run = HostRun.RunOnStaffDevice(data, commands.ToArray()); }
+		finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
+		var screens = Screens(run.output);
+		Assert.Equal(6, screens.Count);
+		Assert.Equal(60m, Number(screens[0], "label Machine/Controls/TotalBet/betLabel"));
+		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
+		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
+		Assert.Equal(725m, Number(screens[4], BonusPopup + "Total"));
+		Assert.Equal(Number(screens[4], Credits) + 725m, Number(screens[5], Credits));
 	}
 
-	// The rules of a machine level-up, in this process after the start: a spin adds at most 8.7% of the level's need (500 at
-	// level 1); the level rises at the end of the spin that passes the need, carrying the rest over, and lights the level
-	// bar's glow; and the level holds through the server's reply to the data sent next (each reply loads the levels again).
+	// The rules of a machine level-up, in this process after the start: a spin adds its bet (a second tap on Spin while the
+	// reels turn, a harmless slip, adds nothing); a spin adds at most 8.7% of the level's need; the level rises at the end of
+	// the spin that passes the need, carrying the rest over; and the level holds through the server's reply to the data sent
+	// next (each reply loads the levels again) and through a return to the lobby and into the machine again.
 	[Fact]
-	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReply()
+	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReplyAndAReturn()
 	{
 		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.NewDataDir());
+		HostRun.BootInProcess(NoTournamentOnReelsOne());
 		try
 		{
-			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
+			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12" }) GameHost.Execute(c, output);
 			var leveling = (MachineLeveling)InstantiatorManager.GetInstanceOfType(MachineLeveling.id);
+			Assert.Equal(20, leveling.levelInfos["ReelsOne"].xp);
 			for (int i = 0; i < 11; i++) leveling.addMachineXP("ReelsOne", 60);
 			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
 			Assert.Equal(1, leveling.getMachineLevel("ReelsOne"));
 			leveling.addMachineXP("ReelsOne", 60);
 			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
-			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
-			GameHost.Execute("wait 2", output);
-			GameHost.Execute("show", output);
+			Assert.Equal(3.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
 			DefaultHandler<ServerHandler>.Instance.RequestDataFlush(false);
-			GameHost.Execute("wait 2", output);
-			GameHost.Execute("show", output);
+			foreach (string c in new[] { "wait 2", "tap Back", "wait 5" }) GameHost.Execute(c, output);
+			Assert.Equal("Classic_MainMenu", Application.loadedLevelName);
+			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
+			Assert.Equal("Classic_Game", Application.loadedLevelName);
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
+			Assert.Equal(3.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
 		}
 		finally
 		{
 			HostRun.ShutdownInProcess();
 		}
-		var screens = Screens(output.ToString());
-		Assert.Contains("sprite MachineLeveling/Glow =", screens[0]);
-		Assert.Contains("label MachineLeveling/Level = \"2\"", screens[1]);
-		Assert.Contains("label MachineLeveling/Exp = \"1.60%\"", screens[1]);
 	}
 
 	const string Flyout = "label Achievement Level/AchievementFlyout(Clone)/Content/";
@@ -135,17 +152,22 @@ public class A3Tests
 		Assert.DoesNotContain(screen, l => l.Contains("Task1/Check"));
 	}
 
-	// A player whose reels ReelsOne stops on five 09s on the middle line (a big win), with the saved values given. The reels
-	// are forced on a staff device (its debug panel); the spin itself is the player's. The run collects the login bonus,
-	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow. The server's (and the
-	// saved) tournament list holds none on ReelsOne: with one, Back asks to confirm leaving whenever the player's place pays,
-	// which hangs on the real clock (the bots' scores grow with it).
-	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
+	// A player with the saved values given whose server's (and saved) tournament list holds none on ReelsOne: with one, Back
+	// asks to confirm leaving whenever the player's place pays, which hangs on the real clock (the bots' scores grow with it).
+	static string NoTournamentOnReelsOne(params (string, string, object)[] saved)
 	{
 		const string tournaments = "[[\"High Stakes Tournament\",1800,0,[\"FiveStar\"],15000,25,45,5,1,25,1,4,4,[25,25,25,10,5,10],2500]]";
-		string data = HostRun.PlayerWith(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" })))
-			.Append(("BYOCCachedDefs", "s", tournaments)).ToArray());
+		string data = HostRun.PlayerWith(saved.Append(("BYOCCachedDefs", "s", tournaments)).ToArray());
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + tournaments + "}");
+		return data;
+	}
+
+	// A player whose reels ReelsOne stops on five 09s on the middle line (a big win), with the saved values given. The reels
+	// are forced on a staff device (its debug panel); the spin itself is the player's. The run collects the login bonus,
+	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow.
+	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
+	{
+		string data = NoTournamentOnReelsOne(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
 		return HostRun.RunOnStaffDevice(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
 	}

@@ -23,6 +23,13 @@ public class A5Tests
 		Assert.DoesNotContain("   at Purchase", errors);
 	}
 
+	// What the game keeps in statics once a process (the Vault, high-roller mode) is forgotten before an in-process start, as a new process would.
+	static void ForgetStatics(params (Type type, string field)[] fields)
+	{
+		foreach (var (type, field) in fields)
+			type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+	}
+
 	// A process starts the game once; a test that starts it again in this process first clears the sale managers' once-a-process flags.
 	[Fact]
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
@@ -119,6 +126,27 @@ public class A5Tests
 		NoStoreFault(run.errors);
 	}
 
+	// A whale (over $90 spent) out of credits with a consolation award pending (a quarter of a pack bought, saved) is offered it after
+	// the message, instead of the sale and the store; Collect pays it. Once collected it is gone: out of credits again, the store opens.
+	[Fact]
+	public void AWhaleOutOfCreditsIsOfferedItsPendingConsolationOnce()
+	{
+		string data = HostRun.PlayerWith(("player_credits", "s", "3"), ("player_total_purchased", "f", 95), ("locred_award", "s", "30000"));
+		string[] outOfCredits = { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 7", "show" };
+		var run = HostRun.Run(data, outOfCredits.Concat(new[] { "tap ConsolationAwardPopup/Collect", "wait 2", "show", "quit" }).ToArray());
+		string[] shows = run.output.Split("scene: ");
+		const string popup = "Monolith Singleton (self-instantiated)/Windows/ConsolationAwardPopup";
+		Assert.Contains("windows: " + popup, shows[1]);
+		Assert.Contains("label " + popup + "/Credits = \"30,000\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"30,003\"", shows[2]);
+		string prefs = Path.Combine(data, "PlayerPrefs.json");
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"30003\"]", "\"player_credits\":[\"s\",\"3\"]"));
+		run = HostRun.Run(data, outOfCredits.Append("quit").ToArray());
+		Assert.DoesNotContain("ConsolationAwardPopup", run.output);
+		Assert.Contains("windows: " + Store + "Store", run.output);
+		NoStoreFault(run.errors);
+	}
+
 	// Restoring finds nothing, and the button is not offered again.
 	[Fact]
 	public void RestorePurchasesFindsNothingAndIsNotOfferedAgain()
@@ -197,6 +225,8 @@ public class A5Tests
 			Assert.Equal(120000m + 240000m + 600m, App.Player.credits);
 			Assert.Equal(915, App.Player.VipPonts);
 			Assert.Equal("slots_classic_credits3", App.Player.LastItemPurchased);
+			// A quarter of the pack waits as a consolation award for a later out-of-credits moment.
+			Assert.Equal(30000m, decimal.Parse(PlayerPrefs.GetString("locred_award")));
 			foreach (string c in new[] { "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
 			// Restoring finds nothing: no credits come, and the restore button is not offered again.
 			App.Purchases.RestorePreviousPurchases();
@@ -290,7 +320,7 @@ public class A5Tests
 		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
 		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
 	}
 
 	// High-roller mode from the lobby: the lowest bet is 2% of the balance (40 M a spin on 100 M), tracked as a high roller's spin;
@@ -347,12 +377,12 @@ public class A5Tests
 			Assert.Contains(gift + "Total = \"10,000\"", shows[1]);
 			Assert.Contains("\"Amount Collected\":10000,", Lines(run.errors, "[Log] Analytics AmplitudePlugin: Free Credits").Single(l => l.Contains("FridayGift")));
 			Assert.DoesNotContain("VIPGiftPopup", shows[2]);
-			Assert.Contains("label UI Root/HUD/Credits = \"11,000\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"11,320\"", shows[2]);
 		}
 		else
 		{
 			Assert.DoesNotContain("VIPGiftPopup", run.output.Replace("no active object VIPGiftPopup", ""));
-			Assert.Contains("label UI Root/HUD/Credits = \"1,000\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
 		}
 		// Collected today: not offered again.
 		run = HostRun.Run(data, "wait 4", "show", "quit");
@@ -427,7 +457,7 @@ public class A5Tests
 		string[] shows = output.ToString().Split("scene: ");
 		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);
 		// The $4.99 pack (55,000), its VIP 2 share (10%) and the sale's 30%.
-		Assert.Contains("label UI Root/HUD/Credits = \"78,040\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"78,392\"", shows[2]);
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[2]);
 		// Once the sale that follows is closed, the perks window lists the one running perk (the ended one is gone).
 		const string row = "label Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
@@ -453,5 +483,159 @@ public class A5Tests
 		Assert.DoesNotContain("VipHelpWindow", shows[2]);
 		Assert.Contains("priceLabel = \"$1.99\"", shows[2]);
 		NoStoreFault(run.errors);
+	}
+
+	// Subscriptions on (a Resources copy; Classic's config has them off) and paid only in this test: the server validates the store's
+	// receipt, the signup pays three weeks (225,000) and the first week's collect (with the new VIP 2 share, 82,500), its receipt and
+	// banner showing 300,000 (both without the VIP share). At each start the game collects with the server: within the week nothing
+	// is due; once 15 days have passed (the server's and the saved dates moved back) two weeks are paid by the collect rule, with the banner.
+	[Fact]
+	public void APaidSubscriptionIsValidatedAndCollectedAtStartOnlyWhenAWeekHasPassed()
+	{
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server.Start(port);
+		string resources = HostRun.NewDataDir(), from = Path.Combine(AppContext.BaseDirectory, "Resources"), data = HostRun.NewDataDir();
+		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(resources, Path.GetRelativePath(from, f))));
+			File.Copy(f, Path.Combine(resources, Path.GetRelativePath(from, f)));
+		}
+		string config = Path.Combine(resources, "config", "Classic", "StoreConfig.asset");
+		File.WriteAllText(config, File.ReadAllText(config).Replace("\"SubscriptionsEnabled\": false", "\"SubscriptionsEnabled\": true"));
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		var output = new StringWriter();
+		decimal before = 0;
+		// The store tells the server of the receipt it issued.
+		Action<StoreKitTransaction> issued = t => server.ValidStoreTokens.Add(t.transactionIdentifier);
+		// The server's reply comes on its own thread: frames run until it has been handled.
+		Action<Func<bool>> until = done => { for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(100); GameHost.Execute("wait 0.1", output); } };
+		try
+		{
+			HostRun.BootInProcess(data);
+			StoreKitManager.purchaseSuccessfulEvent = issued + StoreKitManager.purchaseSuccessfulEvent;
+			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap Store/Subscription", "wait 1" })
+				GameHost.Execute(c, output);
+			before = App.Player.credits;
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap SubscriptionWindow/Subscribe", "wait 2", "tap SubscriptionWindow/Close", "wait 1", "show", "tap SubscriptionReceipt/Continue", "wait 1", "show", "wait 3", "show" })
+				GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = false;
+			string player = App.Player.id;
+			HostRun.ShutdownInProcess();
+
+			// Within the week: the game asks (its second collect request, after the signup's) and nothing is paid.
+			HostRun.BootInProcess(data);
+			DateTime started = DateTime.UtcNow;
+			until(() => DateTime.UtcNow - started > TimeSpan.FromSeconds(1));
+			Assert.Equal(before + 307500m, App.Player.credits);
+			HostRun.ShutdownInProcess();
+			Assert.Equal(2, server.Requests.ToArray().Count(r => r == "PUT /api/subscriptions/" + player));
+
+			server.AgeSubscription(player, TimeSpan.FromDays(15));
+			string file = Path.Combine(data, "PlayerPrefs.json");
+			var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+			var saved = new SubscriptionModel();
+			saved.Decode(prefs["player_subscribed_gift"][1].ToString());
+			saved.FirstSubscribed = saved.FirstSubscribed.AddDays(-15);
+			saved.LastCollected = saved.LastCollected.AddDays(-15);
+			prefs["player_subscribed_gift"] = new JsonArray("s", saved.Encode());
+			File.WriteAllText(file, prefs.ToJsonString());
+			HostRun.BootInProcess(data);
+			until(() => App.Player.credits > before + 307500m);
+			Assert.Equal(before + 307500m + 2 * 82500m, App.Player.credits);
+			var banner = UnityEngine.Object.FindObjectOfType<SubscriptionsManager>().GetComponentsInChildren<UILabel>(true).Single();
+			Assert.Equal("SUBSCRIPTION!\n+165,000 Credits", banner.text);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			StoreKitManager.purchaseSuccessfulEvent -= issued;
+			HostRun.ShutdownInProcess();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
+			server.Stop();
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string receipt = "label Monolith Singleton (self-instantiated)/Windows/SubscriptionReceipt/";
+		Assert.Contains(receipt + "Quantity = \"300,000\"", shows[1]);
+		Assert.Contains(receipt + "Description = \"Your Credits will be available\nnext " + DateTime.Now.AddDays(7).DayOfWeek, shows[1]);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Subscriptions/Banner/Quantity = \"SUBSCRIPTION!\n+300,000 Credits\"", shows[2]);
+		Assert.DoesNotContain("SubscriptionReceipt", shows[2]);
+		Assert.DoesNotContain("Subscriptions/Banner", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (before + 307500m).ToString("#,0") + "\"", shows[3]);
+	}
+
+	// A paid opening of the Vault (paid only in this test) pays the prize shown and no more: no VIP share on top for this VIP 2 player,
+	// and none of it feeds the next Vault, which starts again one pack up ($9.99) at its own prize (120,000 and the VIP 2 share).
+	[Fact]
+	public void APaidVaultOpeningPaysThePrizeShownAndTheVaultStartsAgainOnePackUp()
+	{
+		var output = new StringWriter();
+		ForgetStatics((typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"));
+		HostRun.BootInProcess(HostRun.PlayerWith(("player_vip_points", "i", 915)));
+		try
+		{
+			foreach (string c in new[] { "tap VaultButton", "wait 1", "show" }) GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap TheVaultWindow/Open", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap TheVaultWindow/Close", "tap VaultButton", "wait 1", "show" })
+				GameHost.Execute(c, output);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			HostRun.ShutdownInProcess();
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string vault = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/";
+		Assert.Contains(vault + "Prize = \"55,000\"", shows[1]);
+		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"55,600\"", shows[3]);
+		Assert.Contains(vault + "Prize = \"132,000\"", shows[3]);
+		Assert.Contains(vault + "Open/Price = \"$9.99\"", shows[3]);
+	}
+
+	// Leaving a machine after a loss above the credits of the pack nearest $1.99 and below twice those of the pack nearest $199.99 offers
+	// to recoup it: a VIP 2 high roller (3 M, a 2 M bet) loses one spin (forced picks clear of any line, staff device); Back offers
+	// the 2 M lost for $99.99.
+	// Unpaid, nothing comes back; paid (only in this test), the loss alone is returned, with no VIP share on top.
+	[Fact]
+	public void LeavingAMachineAfterABigLossOffersToRecoupItAndAPaidRecoupReturnsTheLossAlone()
+	{
+		string data = HostRun.PlayerWith(("player_credits", "s", "3000000"), ("player_vip_points", "i", 915), ("fixedResults_ReelsOne", "s", "[\"08\",\"07\",\"06\",\"07\",\"05\"]"));
+		var output = new StringWriter();
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		ForgetStatics((typeof(HighRollerManager), "initialized"));
+		HostRun.BootInProcess(data);
+		try
+		{
+			foreach (string c in new[] { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12",
+				"tap Back", "wait 2", "show", "tap RecoupYourLossesPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1" }) GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap RecoupYourLossesPopup/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
+			Assert.Equal(3000000m, App.Player.credits);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			HostRun.ShutdownInProcess();
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+			HighRollerManager.isEnabled = Economy.usingPercentageBets = false;
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string popup = "Monolith Singleton (self-instantiated)/Windows/RecoupYourLossesPopup";
+		Assert.Contains(popup, shows[1].Split('\n').First(l => l.StartsWith("windows: ")));
+		Assert.Contains("label " + popup + "/Losses = \"2,000,000\"", shows[1]);
+		Assert.Contains("label " + popup + "/Buy/Price = \"for $99.99\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[1]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[2]);
+		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"2,000,000\"", shows[3]);
+		Assert.DoesNotContain(popup, shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"3,000,000\"", shows[4]);
 	}
 }

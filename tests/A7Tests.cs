@@ -28,11 +28,14 @@ public class A7Tests
 		return data;
 	}
 
-	/// A player who has played before and taken the day's login bonus (no popup waiting), with Ann and Bob online on the server.
+	/// A player who has played before and taken the day's login bonus (no popup waiting), left with 1,000 credits, with Ann and Bob online on the server.
 	static string PlayerWithOthersOnline()
 	{
-		string data = PlayerAtLevel(1);
+		string data = PlayerAtLevel(1), file = Path.Combine(data, "PlayerPrefs.json");
 		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
+		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		prefs["player_credits"] = new System.Text.Json.Nodes.JsonArray("s", "1000");
+		File.WriteAllText(file, prefs.ToJsonString());
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]}");
 		return data;
 	}
@@ -141,7 +144,8 @@ public class A7Tests
 		// A bonus wheel challenge does not count them: the sync after the collect sends none.
 		run = CollectTournamentWinningsInAChallenge("bonus_wheel_winnings");
 		Assert.Contains("ClubsChallengePopup/challengeTitleLabel = \"Earn the most winnings from the Bonus Wheel\"", run.output);
-		Assert.Contains("label UI Root/HUD/Credits = \"3,500\"", run.output);
+		var credits = System.Text.RegularExpressions.Regex.Matches(run.output, "HUD/Credits = \"([0-9,]+)\"");
+		Assert.Equal(decimal.Parse(credits[0].Groups[1].Value.Replace(",", "")) + 2500, decimal.Parse(credits[credits.Count - 1].Groups[1].Value.Replace(",", "")));
 		Assert.DoesNotContain("challenge_wins", run.errors);
 	}
 
@@ -236,11 +240,45 @@ public class A7Tests
 	[Fact]
 	public void ProfileButtonShowsThePlayersProfileFromTheServer()
 	{
-		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap ProfileButton", "wait 2", "show", "quit");
+		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap ProfileButton", "wait 2", "show", "tap WriteOnWallButton", "quit");
 		Assert.Matches(@"Server 200 http://127\.0\.0\.1:\d+/social/profile/me\?player_id=player-1", run.errors);
 		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"player-1\"", run.output);
 		Assert.Contains("Root/ProfileHeader/LevelLabel = \"10\"", run.output);
+		// One's own profile offers no writing on one's own wall.
+		Assert.Contains("no active object WriteOnWallButton", run.output);
 		Assert.DoesNotContain("[Exception]", run.errors);
+	}
+
+	[Fact]
+	public void AnAvatarPickedInTheProfileShowsIsSavedAndSentAndStaysAfterARestart()
+	{
+		string data = HostRun.PlayerWith(("player_profile_avatar_id", "i", 0));
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server.Start(port);
+		try
+		{
+			// No Facebook id: the picture button asks to connect first; closed, the picker shows the atlas's avatars and no Facebook picture.
+			var run = HostRun.RunWith(data, server.Url, "wait 1", "tap Collect", "wait 2", "tap ProfileButton", "wait 2", "tap ProfileHeader/Avatar", "wait 1", "tap editProfilePicButton", "wait 1", "show",
+				"tap FacebookPhotoPopup/Close", "wait 1", "show", "tap SetProfileImage/RightArrow", "wait 1", "tap SetProfileImage/RightArrow", "wait 1",
+				"tap SetProfileImage/selectButton", "wait 2", "show", "quit");
+			string[] shows = run.output.Split("scene: ");
+			Assert.Matches("windows: [^\\n]*Popups/FacebookPhotoPopup", shows[1]);
+			Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(shows[2], "/SetProfileImage/Scroll/Grid/AvatarPlate\\(Clone\\)/").Count);
+			Assert.Contains("/SetProfileImage/Scroll/Grid/AvatarPlate(Clone)/avatar_4 = avatar_4", shows[2]);
+			Assert.Contains("Root/ProfileHeader/Avatar/avatar_3 = avatar_3", shows[3]);
+			Assert.Contains("sprite Clubs UI/ProfileButton/Avatar/avatar_3 = avatar_3", shows[3]);
+			Assert.Contains("\"player_profile_avatar_id\":[\"i\",2]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+			Assert.Matches("Server POST \\S+/social/profile/me \\{\"name\":\"player-1\",\"avatar\":2", run.errors);
+
+			var again = HostRun.RunWith(data, server.Url, "wait 1", "tap ProfileButton", "wait 2", "show", "quit");
+			Assert.Contains("sprite Clubs UI/ProfileButton/Avatar/avatar_3 = avatar_3", again.output);
+			Assert.Contains("Root/ProfileHeader/Avatar/avatar_3 = avatar_3", again.output);
+		}
+		finally { server.Stop(); }
 	}
 
 	[Fact]

@@ -137,7 +137,7 @@ namespace GameServer
 						return Content(method, path, ref status);
 					case "subscriptions":
 						if (method == "POST" && path.Length == 2) return ValidateSubscription(sent);
-						if (method == "PUT" && path.Length == 3) return CollectSubscription(path[2]);
+						if (method == "PUT" && path.Length == 3) return CollectSubscription(path[2], sent);
 						break;
 				}
 			}
@@ -194,12 +194,23 @@ namespace GameServer
 			return new Dictionary<string, object> { { "validated", true }, { "subscription", subscription } };
 		}
 
-		object CollectSubscription(string playerId)
+		// Moves a player's subscription back in time, as if that long had passed since it was bought and last collected.
+		public void AgeSubscription(string playerId, TimeSpan by)
+		{
+			lock (gate)
+				foreach (string date in new[] { "start", "last_collected" })
+					subscriptions[playerId][date] = Convert.ToInt64(subscriptions[playerId][date]) - (long)by.TotalSeconds;
+		}
+
+		// A collect is due a week after the last one, or at once when the client asks with force_valid (the signup's first week).
+		object CollectSubscription(string playerId, Dictionary<string, object> sent)
 		{
 			if (!subscriptions.TryGetValue(playerId, out Dictionary<string, object> subscription))
 				return new Dictionary<string, object> { { "success", false } };
-			subscription["last_collected"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			return new Dictionary<string, object> { { "success", true }, { "expired", false }, { "subscription", subscription } };
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			bool collected = sent.ContainsKey("force_valid") || now - Convert.ToInt64(subscription["last_collected"]) >= 7 * 86400;
+			if (collected) subscription["last_collected"] = now;
+			return new Dictionary<string, object> { { "success", true }, { "expired", false }, { "collected", collected }, { "subscription", subscription } };
 		}
 
 		Dictionary<string, object> Reply(string id, Dictionary<string, object> player)

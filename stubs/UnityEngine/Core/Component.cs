@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		internal GameObject owner;
 		internal bool awoken, live, started;
+		internal HashSet<string> unwired;
 
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner == null ? null : owner.transform; } }

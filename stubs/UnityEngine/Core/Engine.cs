@@ -162,7 +162,8 @@ namespace UnityEngine
 			endOfFrame.Clear();
 			foreach (Coroutine c in eof) { c.waitFor = null; Advance(c, true); }
 			RunDestroys();
-			if (pendingLevel != null) LoadPendingLevel();
+			// What the new scene destroys in its Awake is gone before any Start, as in Unity.
+			if (pendingLevel != null) { LoadPendingLevel(); RunDestroys(); }
 		}
 
 		/// Runs frames for the given seconds of game time.

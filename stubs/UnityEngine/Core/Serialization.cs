@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		static readonly HashSet<string> engineState = new HashSet<string> { "instanceId", "destroyed", "owner", "awoken", "live", "started", "routines", "invokes", "parentInternal", "children" };
+		static readonly HashSet<string> engineState = new HashSet<string> { "instanceId", "destroyed", "owner", "awoken", "live", "started", "routines", "invokes", "parentInternal", "children", "unwired" };
 		const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
@@ -41,7 +41,7 @@ namespace UnityEngine
 			if (IsEngineType(c.GetType())) return;
 			foreach (FieldInfo f in SerializedFields(c.GetType(), false))
 			{
-				if (f.GetValue(c) != null || f.IsInitOnly) continue;
+				if (f.GetValue(c) != null || f.IsInitOnly || c.unwired != null && c.unwired.Contains(f.Name)) continue;
 				Type t = f.FieldType;
 				if (t == typeof(GameObject) || t == typeof(Transform) || (typeof(Component).IsAssignableFrom(t) && IsEngineType(t) && !t.IsAbstract))
 				{
@@ -116,6 +116,7 @@ namespace UnityEngine
 				f.SetValue(to, CopyValue(f.GetValue(from), map, all, 0));
 			}
 			if (from is Behaviour b) ((Behaviour)to).behaviourEnabled = b.behaviourEnabled;
+			if (from is Component fc) ((Component)to).unwired = fc.unwired;
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map, bool all, int depth)
@@ -146,7 +147,7 @@ namespace UnityEngine
 		// ---- prefabs and assets ----
 		/// A prefab file: one line an object, "Name: Component, Component", two more spaces of indent a level deeper,
 		/// a leading '-' for an inactive object; a line "@Component.member = value" (or "@Component[2].member" for a second one of a type) sets a member on the object above,
-		/// the value being JSON, or plain text, or for an object reference a path below the prefab's root or in Resources.
+		/// the value being JSON, or plain text, or for an object reference a path below the prefab's root or in Resources (null: left unwired).
 		internal static GameObject Prefab(string[] lines, string name)
 		{
 			GameObject root = null;
@@ -225,6 +226,8 @@ namespace UnityEngine
 			try { value = JsonDocument.Parse(text).RootElement.Clone(); }
 			catch (JsonException) { value = JsonDocument.Parse(JsonSerializer.Serialize(text)).RootElement.Clone(); }
 			object v = FromJson(value, type, root);
+			// An empty inspector slot: no placeholder is put there.
+			if (value.ValueKind == JsonValueKind.Null && target is Component c) (c.unwired ??= new HashSet<string>()).Add(member);
 			if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
 		}
 
