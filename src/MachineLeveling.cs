@@ -184,18 +184,24 @@ public class MachineLeveling : MonoBehaviour
 			return; // Do load on demand
 		}	
 			
-		// A machine already held keeps its level and xp; a machine not held yet starts at level 1.
+		// A machine already held keeps its level and xp; a machine not held yet, or saved at a higher level (a server import),
+		// takes its saved level and xp (level 1 and 0 xp when never saved).
 		Dictionary<string, MachineLevelInfo> held = new Dictionary<string, MachineLevelInfo>(levelInfos);
 		levelInfos.Clear();
 		foreach (LevelDefinition level in LevelManager.Instance.levels)
 		{
 			MachineLevelInfo mli = held.ContainsKey(level.levelName) ? held[level.levelName] : new MachineLevelInfo(level.levelName);
+			if (!held.ContainsKey(level.levelName) || App.Player.Properties.GetMachineScoreLevel(mli.name) > mli.level)
+			{
+				mli.SetLevel(App.Player.Properties.GetMachineScoreLevel(mli.name));
+				mli.xp = App.Player.Properties.GetMachineScoreXP(mli.name);
+			}
 			levelInfos.Add(mli.name, mli); 
 		}
 	}
 	
 	/// <summary>
-	/// Saves the player state.
+	/// Hands each machine's level and xp to the player's properties and saves the player state.
 	/// </summary>
 	public void save()
 	{
@@ -212,6 +218,8 @@ public class MachineLeveling : MonoBehaviour
 			return;
 		}	
 
+		foreach (MachineLevelInfo mli in levelInfos.Values)
+			App.Player.Properties.SetMachineScore(mli.name, mli.level, mli.xp);
 		App.Player.SaveState();
 	}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -54,10 +55,11 @@ public class A3Tests
 
 	// A machine levels up at the end of the spin that passes its need (500 at level 1): each 60-credit spin adds 43, the cap
 	// (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
-	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the seven others.
+	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the seven others
+	// (none saved before: level 1). After a restart the saved level holds: the bonus, made due again, still pays 725.
 	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue.
 	[Fact]
-	public void TwelveSpinsLevelTheMachineUpAndTheLobbysBonusPaysItsRaisedBonus()
+	public void TwelveSpinsLevelTheMachineUpAndTheLobbysBonusPaysItsRaisedBonusAlsoAfterARestart()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 10), ("player_credits", "s", "100000"),
 			("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")),
@@ -67,8 +69,12 @@ public class A3Tests
 		commands.AddRange(new[] { "show", "tap Spin", "wait 2.5", "show", "wait 0.5", "show", "wait 0.5", "show", "tap Back", "wait 5",
 			"tap BonusCollectCheat", "tap Continue", "tap DailyBonus", "wait 2", "show", "tap Collect", "wait 6", "show", "quit" });
 		Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
-		(string output, string errors) run;
-		try { run = HostRun.RunOnStaffDevice(data, commands.ToArray()); }
+		(string output, string errors) run, again;
+		try
+		{
+			run = HostRun.RunOnStaffDevice(data, commands.ToArray());
+			again = HostRun.RunOnStaffDevice(data, "wait 3", "tap Continue", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
+		}
 		finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 		var screens = Screens(run.output);
 		Assert.Equal(6, screens.Count);
@@ -77,6 +83,41 @@ public class A3Tests
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
 		Assert.Equal(725m, Number(screens[4], BonusPopup + "Total"));
 		Assert.Equal(Number(screens[4], Credits) + 725m, Number(screens[5], Credits));
+		Assert.Equal(725m, Number(Screens(again.output).Single(), BonusPopup + "Total"));
+	}
+
+	// Restoring another player's progress brings back that player's machine levels above the ones held: a saved player with
+	// ReelsOne at level 3 sends it at its start; a returning player on the same server restores it, and the lobby's bonus
+	// (made due by its reset button, on an editor) pays 730: 400 with 50 for ReelsOne at level 3 and 40 for each other.
+	[Fact]
+	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
+	{
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start(); int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; probe.Stop(); server.Start(port);
+		string saved = HostRun.NewDataDir(), other = HostRun.NewDataDir();
+		// Starts the player on the server and quits, then saves the value given; returns the saved values.
+		JsonNode Saved(string data, string key, string value)
+		{
+			HostRun.RunWith(data, server.Url, "quit");
+			string file = Path.Combine(data, "PlayerPrefs.json");
+			JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+			prefs[key] = new JsonArray("s", value);
+			File.WriteAllText(file, prefs.ToJsonString());
+			return prefs;
+		}
+		try
+		{
+			JsonNode codes = Saved(saved, "player_machine_scores", "{\"ReelsOne\":{\"level\":3,\"xp\":7}}");
+			HostRun.RunWith(saved, server.Url, "quit");
+			Saved(other, "player_last_daily_credits", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
+			Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
+			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
+				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
+				"wait 3", "tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
+			Assert.Equal(730m, Number(Screens(run.output).Single(), BonusPopup + "Total"));
+		}
+		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 	}
 
 	// The rules of a machine level-up, in this process after the start: a spin adds its bet (a second tap on Spin while the
