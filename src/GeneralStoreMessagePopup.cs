@@ -28,8 +28,7 @@ public class GeneralStoreMessagePopup : MonoBehaviour
 
         messageLabel.text = content;
 
-        // NONE shows the OK button, just as OK_CLOSE does; only CLOSE hides it.
-        var showOk = prompt == PromptType.NONE || prompt == PromptType.OK_CLOSE;
+        var showOk = prompt == PromptType.OK || prompt == PromptType.OK_CLOSE;
         NGUITools.SetActive(buttonOk, showOk);
 
         var showClose = prompt == PromptType.CLOSE || prompt == PromptType.OK_CLOSE;

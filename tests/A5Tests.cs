@@ -638,4 +638,79 @@ public class A5Tests
 		Assert.DoesNotContain(popup, shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"3,000,000\"", shows[4]);
 	}
+
+	// The settings window's Remove Ads opens the offer: the pack nearest $4.99 with the first purchase's VIP share (55,000 and 200%).
+	// Unpaid, nothing is granted and the offer stays; paid (only in this test), the pack is granted through the receipts, the
+	// remove-ads thanks follows, and the offer closes without reopening the settings window. (Every player starts with
+	// no_ads 2, Player.cs:919, so the ads code already counts them as no-ads buyers: no flag changes.)
+	[Fact]
+	public void RemoveAdsFromTheSettingsWindowEndsUnpaidAndPaidGrantsItsPackWithTheThanks()
+	{
+		var output = new StringWriter();
+		HostRun.BootInProcess(HostRun.NewDataDir());
+		try
+		{
+			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
+				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2" }) GameHost.Execute(c, output);
+			Assert.Equal(1320m, App.Player.credits);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
+				GameHost.Execute(c, output);
+			Assert.Equal(1320m + 165000m, App.Player.credits);
+			Assert.Equal(4.99f, App.Player.TotalPurchase, 0.001f);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			HostRun.ShutdownInProcess();
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string offer = "Monolith Singleton (self-instantiated)/Windows/NoAdsPopup";
+		Assert.Contains("windows: " + offer + "\n", shows[1]);
+		Assert.Contains("label " + offer + "/Description = \"Remove all ads for $4.99\nand get 165,000 FREE CHIPS\"", shows[1]);
+		Assert.Contains("label " + offer + "/Buy/Label = \"REMOVE ADS\n$4.99\"", shows[1]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[3]);
+		Assert.DoesNotContain(offer, shows[3]);
+		Assert.Contains("windows: " + Store + "GeneralStoreMessagePopup", shows[4]);
+		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"\"", shows[4]);
+		Assert.Contains("tapped " + Store + "GeneralStoreMessagePopup/OK", shows[4]);
+		Assert.Contains("windows: none", shows[5]);
+		Assert.Contains("label UI Root/HUD/Credits = \"166,320\"", shows[5]);
+	}
+
+	// With the scratch card on (set by the test; Classic's store config has it off), a paid credit pack (paid only in this test)
+	// brings a scratch card after its receipt: its reward, drawn at random, is one of the card types' shares of the pack and its
+	// VIP share (120,000 and 200%); it shows once scratched, and Collect pays it and closes the card.
+	[Fact]
+	public void WithTheScratchCardOnAPaidPackBringsACardWhoseCollectPaysItsReward()
+	{
+		var output = new StringWriter();
+		HostRun.BootInProcess(HostRun.NewDataDir());
+		App.Configuration.storeConfig.scratchCardEnabled = true;
+		decimal before;
+		try
+		{
+			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
+			StoreKitBinding.TestPaid = true;
+			foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap SimpleScratchCard/Scratch", "wait 1", "show" })
+				GameHost.Execute(c, output);
+			before = App.Player.credits;
+			foreach (string c in new[] { "tap SimpleScratchCard/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
+		}
+		finally
+		{
+			StoreKitBinding.TestPaid = false;
+			App.Configuration.storeConfig.scratchCardEnabled = false;
+			HostRun.ShutdownInProcess();
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		const string card = Store + "SimpleScratchCard";
+		Assert.Contains(card, shows[1].Split('\n').First(l => l.StartsWith("windows: ")));
+		Assert.DoesNotContain(card + "/Scratched/Reward", shows[1]);
+		string reward = Lines(shows[2], "label " + card + "/Scratched/Reward = ").Single().Split('"')[1];
+		Assert.Contains(decimal.Parse(reward.Replace(",", "")) / 360000m, new[] { 0.025m, 0.05m, 0.075m, 0.1m, 0.125m, 0.15m, 0.25m, 0.5m });
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (before + decimal.Parse(reward.Replace(",", ""))).ToString("#,0") + "\"", shows[3]);
+		Assert.DoesNotContain(card, shows[3]);
+	}
 }
