@@ -57,11 +57,12 @@ public class A3Tests
 	// (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
 	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the seven others
 	// (none saved before: level 1). After a restart the saved level holds: the bonus, made due again, still pays 725.
-	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue.
+	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue;
+	// no tournament on ReelsOne, whose end on the real clock would bring its window.
 	[Fact]
 	public void TwelveSpinsLevelTheMachineUpAndTheLobbysBonusPaysItsRaisedBonusAlsoAfterARestart()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 10), ("player_credits", "s", "100000"),
+		string data = NoTournamentOnReelsOne(("player_level", "i", 10), ("player_credits", "s", "100000"),
 			("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "07", "01" })));
 		var commands = new List<string> { "wait 3", "tap Continue", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap BetPlus", "tap BetPlus" };

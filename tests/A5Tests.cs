@@ -23,14 +23,6 @@ public class A5Tests
 		Assert.DoesNotContain("   at Purchase", errors);
 	}
 
-	// What the game keeps in statics once a process (the Vault, high-roller mode) is forgotten before an in-process start, as a new process would.
-	static void ForgetStatics(params (Type type, string field)[] fields)
-	{
-		foreach (var (type, field) in fields)
-			type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-	}
-
-	// A process starts the game once; a test that starts it again in this process first clears the sale managers' once-a-process flags.
 	[Fact]
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
 	{
@@ -576,7 +568,6 @@ public class A5Tests
 	public void APaidVaultOpeningPaysThePrizeShownAndTheVaultStartsAgainOnePackUp()
 	{
 		var output = new StringWriter();
-		ForgetStatics((typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"));
 		HostRun.BootInProcess(HostRun.PlayerWith(("player_vip_points", "i", 915)));
 		try
 		{
@@ -609,7 +600,6 @@ public class A5Tests
 		string data = HostRun.PlayerWith(("player_credits", "s", "3000000"), ("player_vip_points", "i", 915), ("fixedResults_ReelsOne", "s", "[\"08\",\"07\",\"06\",\"07\",\"05\"]"));
 		var output = new StringWriter();
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		ForgetStatics((typeof(HighRollerManager), "initialized"));
 		HostRun.BootInProcess(data);
 		try
 		{
