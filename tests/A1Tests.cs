@@ -117,13 +117,7 @@ public class A1Tests
 	[Fact]
 	public void AMachineDueWithinTwoWeeksIsEarlyAccessOpenOnlyFromVipLevelThree()
 	{
-		string resources = Path.Combine(HostRun.NewDataDir(), "Resources");
-		foreach (string file in Directory.GetFiles(Path.Combine(System.AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
-		{
-			string copy = Path.Combine(resources, Path.GetRelativePath(Path.Combine(System.AppContext.BaseDirectory, "Resources"), file));
-			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			File.Copy(file, copy);
-		}
+		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
 		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", System.DateTime.Now.AddDays(5).ToString("yyyy-MM-dd")));
 		string vip = PreparedPlayer(1, 100000);

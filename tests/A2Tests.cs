@@ -313,13 +313,7 @@ public class A2Tests
 	[Fact]
 	public void KnightReleasedByItsDataOpensItsColosseumChest()
 	{
-		string from = Path.Combine(AppContext.BaseDirectory, "Resources"), resources = Path.Combine(HostRun.NewDataDir(), "Resources");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			string copy = Path.Combine(resources, Path.GetRelativePath(from, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			File.Copy(file, copy);
-		}
+		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
 		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", "2020-01-01"));
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);

@@ -93,9 +93,7 @@ public class A3Tests
 	[Fact]
 	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
 	{
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start(); int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; probe.Stop(); server.Start(port);
+		var server = HostRun.StartServer();
 		string saved = HostRun.NewDataDir(), other = HostRun.NewDataDir();
 		// Starts the player on the server and quits, then saves the value given; returns the saved values.
 		JsonNode Saved(string data, string key, string value)

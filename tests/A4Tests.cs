@@ -155,13 +155,7 @@ public class A4Tests
 	// The game's resources with its application config changed by edit, for a run of a game configured otherwise.
 	static string ResourcesWith(string from, string to)
 	{
-		string dir = HostRun.NewDataDir();
-		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*", SearchOption.AllDirectories))
-		{
-			string copy = Path.Combine(dir, Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), f));
-			Directory.CreateDirectory(Path.GetDirectoryName(copy));
-			File.Copy(f, copy);
-		}
+		string dir = HostRun.CopyOfResources();
 		string config = Path.Combine(dir, "config", "Classic", "ApplicationConfig.asset");
 		File.WriteAllText(config, File.ReadAllText(config).Replace(from, to));
 		return dir;
@@ -208,12 +202,7 @@ public class A4Tests
 	[Fact]
 	public void NewPlayerGiftsAreOfferedWhenTheirTimeHasComePayTheGiverAndWaitTheirTimeAgain()
 	{
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server.Start(port);
+		var server = HostRun.StartServer();
 		try
 		{
 			string data = PlayerCollectedHoursAgo(1, null, server.Url);

@@ -484,18 +484,8 @@ public class A5Tests
 	[Fact]
 	public void APaidSubscriptionIsValidatedAndCollectedAtStartOnlyWhenAWeekHasPassed()
 	{
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server.Start(port);
-		string resources = HostRun.NewDataDir(), from = Path.Combine(AppContext.BaseDirectory, "Resources"), data = HostRun.NewDataDir();
-		foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(resources, Path.GetRelativePath(from, f))));
-			File.Copy(f, Path.Combine(resources, Path.GetRelativePath(from, f)));
-		}
+		var server = HostRun.StartServer();
+		string resources = HostRun.CopyOfResources(), data = HostRun.NewDataDir();
 		string config = Path.Combine(resources, "config", "Classic", "StoreConfig.asset");
 		File.WriteAllText(config, File.ReadAllText(config).Replace("\"SubscriptionsEnabled\": false", "\"SubscriptionsEnabled\": true"));
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);

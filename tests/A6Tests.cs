@@ -238,12 +238,7 @@ public class A6Tests
 
 	static T WithEvent<T>(string level, string gameEvent, System.Func<string, T> run)
 	{
-		string resources = Path.Combine(HostRun.NewDataDir(), "Resources"), from = Path.Combine(System.AppContext.BaseDirectory, "Resources");
-		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-		{
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(resources, Path.GetRelativePath(from, file))));
-			File.Copy(file, Path.Combine(resources, Path.GetRelativePath(from, file)));
-		}
+		string resources = HostRun.CopyOfResources();
 		Directory.CreateDirectory(Path.Combine(resources, "Data"));
 		File.WriteAllText(Path.Combine(resources, "Data", "GameEvents.json"), "[" + gameEvent + "]");
 		string data = HostRun.NewDataDir();

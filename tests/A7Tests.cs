@@ -253,12 +253,7 @@ public class A7Tests
 	public void AnAvatarPickedInTheProfileShowsIsSavedAndSentAndStaysAfterARestart()
 	{
 		string data = HostRun.PlayerWith(("player_profile_avatar_id", "i", 0));
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server.Start(port);
+		var server = HostRun.StartServer();
 		try
 		{
 			// No Facebook id: the picture button asks to connect first; closed, the picker shows the atlas's avatars and no Facebook picture.

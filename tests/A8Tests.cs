@@ -149,9 +149,7 @@ public class A8Tests
 	public void RestoringWithAnotherPlayersSupportIdAndLinkCodeBringsThatPlayerBackAfterAMissingDashIsRefused()
 	{
 		// Two devices, one server: the saved player's and the other's starts talk to the same stand-in.
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start(); int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; probe.Stop(); server.Start(port);
+		var server = HostRun.StartServer();
 		try
 		{
 			string saved = HostRun.NewDataDir(), other = ReturningPlayer(null, server.Url);

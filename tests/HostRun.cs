@@ -16,6 +16,31 @@ static class HostRun
 		return dir;
 	}
 
+	/// A server stand-in of the test's own on a free port of 127.0.0.1, for starts that share it (its Url goes to RunWith).
+	public static GameServer.Server StartServer()
+	{
+		var server = new GameServer.Server();
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server.Start(port);
+		return server;
+	}
+
+	/// A copy of the game's Resources in a fresh folder, for a run (GAME_RESOURCES) on data a test changes.
+	public static string CopyOfResources()
+	{
+		string from = Path.Combine(AppContext.BaseDirectory, "Resources"), resources = Path.Combine(NewDataDir(), "Resources");
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(resources, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		return resources;
+	}
+
 	/// Starts the host with the given saved-data folder, types the commands, and returns standard output and error.
 	public static (string output, string errors) Run(string dataDir, params string[] commands) { return RunWith(dataDir, null, commands); }
 
