@@ -217,7 +217,7 @@ public class A2Tests
 		Assert.Equal(won, Number(screens[0], wheel));
 		Assert.Equal(580m, Number(screens[0], Credits));
 		// A spin of the wheel is sold in the store: the purchase ends unpaid.
-		Assert.Contains("purchase_failed", screens[1].Single(l => l.Contains("StorePurchaseFailedMessage/Message")));
+		Assert.Contains("The purchase could not be completed.", screens[1].Single(l => l.Contains("StorePurchaseFailedMessage/Message")));
 		Assert.Equal(won, Number(screens[1], wheel));
 		Assert.Equal(580m + won, Number(screens[2], Credits));
 		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));

@@ -297,7 +297,7 @@ public class A4Tests
 		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount = \"" + reward + "\"", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"690\"", shows[3]);
 		Assert.Contains(window + "FastFortuneGetChips/Price = \"$1.99\"", shows[4]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[4]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[4]);
 		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount", shows[5]);
 		Assert.Contains(hud + "\"00:00\"", shows[5]);
 		Assert.Contains("label UI Root/HUD/Credits = \"60,690\"", shows[6]);

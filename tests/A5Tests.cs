@@ -38,7 +38,7 @@ public class A5Tests
 		Assert.Contains("Most\nPopular", store);
 
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
-		Assert.Contains("label " + Store + "StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("label " + Store + "StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain("/Store/Tabs/", shows[2]);
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
 
@@ -74,7 +74,7 @@ public class A5Tests
 		Assert.Contains(vault + "Open/Price = \"$4.99\"", shows[1]);
 		Assert.Contains(vault + "DaysRemaining/Days = \"7 DAYS REMAINING\"", shows[1]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_vault2 cancelled", run.errors);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain("StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[3]);
@@ -106,7 +106,7 @@ public class A5Tests
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show",
 			"tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
-		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/OutOfCreditsMessage/Header = \"out_of_credits\"", shows[1]);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/OutOfCreditsMessage/Header = \"You are out of credits!\"", shows[1]);
 		Assert.DoesNotContain(Store + "Store/Tabs/", shows[1]);
 		Assert.DoesNotContain("OutOfCreditsMessage", shows[2]);
 		Assert.Contains("windows: " + Store + "Store", shows[2]);
@@ -175,7 +175,7 @@ public class A5Tests
 		Assert.Contains(sale + "Credits = \"132,000\"", shows[1]);
 		Assert.Contains(sale + "CountDown = \"14:", shows[1]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain("132,", shows[2].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits")));
 		Assert.DoesNotContain("ReminderWindow_vip_reminder", shows[3]);
 		NoStoreFault(run.errors);
@@ -278,8 +278,8 @@ public class A5Tests
 		string[] shows = output.ToString().Split("scene: ");
 		const string popup = "Monolith Singleton (self-instantiated)/Windows/VipFeedbackPopup";
 		Assert.Contains("windows: none", shows[1]);
-		Assert.Contains("label " + popup + "/Prompt/Question = \"vip_feedback_question\"", shows[2]);
-		Assert.Contains("label " + popup + "/ThankYou/Thanks = \"vip_feedback_thanks\"", shows[3]);
+		Assert.Contains("label " + popup + "/Prompt/Question = \"Would you like to tell us what you think of the game?\"", shows[2]);
+		Assert.Contains("label " + popup + "/ThankYou/Thanks = \"Thank you! We look forward to hearing from you.\"", shows[3]);
 		Assert.DoesNotContain(popup, shows[4]);
 	}
 
@@ -311,7 +311,7 @@ public class A5Tests
 		Assert.Contains(offer + "Price = \"$19.99\"", shows[2]);
 		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
 		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[3]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
 	}
 
@@ -416,7 +416,7 @@ public class A5Tests
 		Assert.Contains("label " + offer + "/Credits = \"78,650\"", shows[1]);
 		Assert.Contains("label " + offer + "/CountDown = \"LIMITED TIME OFFER! 00:1", shows[1]);
 		Assert.Contains("label " + offer + "/Credits = \"171,600\"", shows[2]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain(offer, shows[3]);
 		Assert.Contains("windows: SaleWindowManager/salesCamera/ReminderWindow_vip_reminder", shows[3]);
 	}
@@ -612,7 +612,7 @@ public class A5Tests
 		Assert.Contains("label " + popup + "/Losses = \"2,000,000\"", shows[1]);
 		Assert.Contains("label " + popup + "/Buy/Price = \"for $99.99\"", shows[1]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[1]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[2]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"2,000,000\"", shows[3]);
 		Assert.DoesNotContain(popup, shows[3]);
@@ -649,11 +649,11 @@ public class A5Tests
 		Assert.Contains("windows: " + offer + "\n", shows[1]);
 		Assert.Contains("label " + offer + "/Description = \"Remove all ads for $4.99\nand get 165,000 FREE CHIPS\"", shows[1]);
 		Assert.Contains("label " + offer + "/Buy/Label = \"REMOVE ADS\n$4.99\"", shows[1]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
+		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[3]);
 		Assert.DoesNotContain(offer, shows[3]);
 		Assert.Contains("windows: " + Store + "GeneralStoreMessagePopup", shows[4]);
-		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"\"", shows[4]);
+		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"Thank you! Ads are now removed.\"", shows[4]);
 		Assert.Contains("tapped " + Store + "GeneralStoreMessagePopup/OK", shows[4]);
 		Assert.Contains("windows: none", shows[5]);
 		Assert.Contains("label UI Root/HUD/Credits = \"166,320\"", shows[5]);

@@ -137,7 +137,7 @@ public class A6Tests
 		string sale = "label " + Windows + "TournamentResultSale/";
 		Assert.Contains(sale + "Place = \"3\"", shows[0]);
 		Assert.Contains(sale + "Top = \"TOP 25 GET PRIZES\"", shows[0]);
-		Assert.Contains(sale + "Price = \" $", shows[0]);
+		Assert.Contains(sale + "Price = \"for $", shows[0]);
 		Assert.Contains("tapped " + Windows + "TournamentResultSale/Buy", output);
 		Assert.DoesNotContain("TournamentResultSale/", shows[1]);
 		Assert.Contains("label TournamentHUD/Score = \"0\"", shows[1]);

@@ -33,8 +33,8 @@ public class A8Tests
 		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "show", "tap SoundOn", "tap Languages/English", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("windows: " + Windows + "SettingsWindow", shows[1]);
-		Assert.Contains("label " + Windows + "SettingsWindow/Sound/SoundOn = \"sound_on\"", shows[1]);
-		Assert.Contains("label " + Windows + "SettingsWindow/Sound/SoundOff = \"sound_off\"", shows[2]);
+		Assert.Contains("label " + Windows + "SettingsWindow/Sound/SoundOn = \"Sound: On\"", shows[1]);
+		Assert.Contains("label " + Windows + "SettingsWindow/Sound/SoundOff = \"Sound: Off\"", shows[2]);
 		Assert.DoesNotContain("Sound/SoundOn", shows[2]);
 		Assert.Equal(0, (int)Prefs(data)["AudioPlaybackEnabled"][1]);
 		Assert.Contains("label " + Windows + "SettingsWindow/Languages/English/Label = \"English\"", shows[1]);
@@ -43,9 +43,9 @@ public class A8Tests
 		var again = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "show", "tap SoundOff", "tap Help", "wait 1", "show",
 			"tap HelpContents(Clone)/Close", "tap SettingsWindow/Close", "wait 1", "show", "quit");
 		shows = again.output.Split("scene:");
-		Assert.Contains("Sound/SoundOff = \"sound_off\"", shows[1]);
-		Assert.Contains("SettingsWindow/Sound/SoundOn = \"sound_on\"", shows[2]);
-		Assert.Contains("SettingsWindow/Help/HelpContents(Clone)/Rules = \"help_rules\"", shows[2]);
+		Assert.Contains("Sound/SoundOff = \"Sound: Off\"", shows[1]);
+		Assert.Contains("SettingsWindow/Sound/SoundOn = \"Sound: On\"", shows[2]);
+		Assert.Contains("SettingsWindow/Help/HelpContents(Clone)/Rules = \"Wins pay for matching symbols", shows[2]);
 		Assert.DoesNotContain("SettingsWindow", shows[3]);
 		Assert.Equal(1, (int)Prefs(data)["AudioPlaybackEnabled"][1]);
 		Assert.DoesNotContain("[Exception]", again.errors);
@@ -62,7 +62,7 @@ public class A8Tests
 		Assert.Matches(@"^\d{4}-\d{4}-\d{4}$", support);
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("windows: " + Windows + "SaveProgressPopUp", shows[1]);
-		Assert.Contains("SaveProgressPopUp/Info = \"support_id: " + support + "\nlink_code: " + link + "\"", shows[1]);
+		Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[1]);
 		Assert.Contains("windows: " + Windows + "RestoreProgressPopUp", shows[2]);
 		Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id or Link Code\"", shows[2]);
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
@@ -78,7 +78,7 @@ public class A8Tests
 		Assert.Contains("MessagePopup/Message = \"Weekend event on\"", shows[1]);
 		Assert.DoesNotContain("MessagePopup/Close", shows[1]);
 		Assert.Contains("MessagePopup/Message = \"maintenance\"", shows[2]);
-		Assert.Contains("MessagePopup/Close = \"close\"", shows[2]);
+		Assert.Contains("MessagePopup/Close = \"Close\"", shows[2]);
 		Assert.Contains("not tappable " + Windows + "MessagePopup/Close", run.output);
 		Assert.Contains("windows: none", shows[3]);
 	}
@@ -134,7 +134,7 @@ public class A8Tests
 	{
 		string data = ReturningPlayer();
 		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap NotificationsOn", "show", "quit");
-		Assert.Contains("label " + Windows + "SettingsWindow/Notifications/NotificationsOff = \"notifications_off\"", run.output);
+		Assert.Contains("label " + Windows + "SettingsWindow/Notifications/NotificationsOff = \"Notifications: Off\"", run.output);
 		JsonNode prefs = Prefs(data);
 		Assert.Equal(1, (int)prefs["notifications_off_NOTIFICATION_TYPE_ALL"][1]);
 		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-5).ToString("MM/dd/yyyy HH:mm:ss"));
@@ -154,7 +154,7 @@ public class A8Tests
 		{
 			string saved = HostRun.NewDataDir(), other = ReturningPlayer(null, server.Url);
 			var first = HostRun.RunWith(saved, server.Url, "wait 2", "tap Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SaveProgress", "wait 1", "show", "quit");
-			var codes = System.Text.RegularExpressions.Regex.Match(first.output, "support_id: (\\S+)\nlink_code: (\\d+)");
+			var codes = System.Text.RegularExpressions.Regex.Match(first.output, "Support ID: (\\S+)\nLink Code: (\\d+)");
 			string support = codes.Groups[1].Value, link = codes.Groups[2].Value;
 			var run = HostRun.RunWith(other, server.Url, "wait 2", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + support.Substring(0, 4), "type LinkCode " + link, "tap Send", "show",
@@ -162,7 +162,7 @@ public class A8Tests
 			string[] shows = run.output.Split("scene:");
 			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
 			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
-			Assert.Contains("SaveProgressPopUp/Info = \"support_id: " + support + "\nlink_code: " + link + "\"", shows[3]);
+			Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[3]);
 			Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
 			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
 		}
@@ -176,7 +176,7 @@ public class A8Tests
 		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "tap No", "tap Submit", "show",
 			"tap Collect", "wait 3", "show", "quit");
 		string[] shows = run.output.Split("scene:");
-		Assert.Contains("RatingsFlow/AreYouEnjoyingWindow/Question = \"are_you_enjoying\"", shows[1]);
+		Assert.Contains("RatingsFlow/AreYouEnjoyingWindow/Question = \"Are you enjoying the game?\"", shows[1]);
 		Assert.Contains("RatingsFlow/ImprovementReceipt/Amount = \"4000\"", shows[2]);
 		Assert.DoesNotContain("RatingsFlow", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"4,600\"", shows[3]);
@@ -191,7 +191,7 @@ public class A8Tests
 		string data = ReturningPlayer(level: 8);
 		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "tap Yes", "show", "tap Rate", "show", "quit");
 		string[] shows = run.output.Split("scene:");
-		Assert.Contains("RatingsFlow/RateUsPrompt/Question = \"rate_us\"", shows[1]);
+		Assert.Contains("RatingsFlow/RateUsPrompt/Question = \"Rate Us\"", shows[1]);
 		Assert.DoesNotContain("AreYouEnjoyingWindow", shows[1]);
 		Assert.Contains("[OpenURL] market://details?id=game", run.output);
 		Assert.DoesNotContain("RatingsFlow", shows[2]);
@@ -228,8 +228,8 @@ public class A8Tests
 			"tap FullScreenHelp/Exit", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.DoesNotContain("FullScreenHelp/Exit", shows[1]);
-		Assert.Contains("label FullScreenHelp/HelpContents(Clone)/Rules = \"help_rules\"", shows[2]);
-		Assert.Contains("label FullScreenHelp/Exit = \"back\"", shows[2]);
+		Assert.Contains("label FullScreenHelp/HelpContents(Clone)/Rules = \"Wins pay for matching symbols", shows[2]);
+		Assert.Contains("label FullScreenHelp/Exit = \"Back\"", shows[2]);
 		// ReelsOne's 20 lines, a square a reel each; 7 of them run on reel one's top row.
 		Assert.Equal(100, shows[2].Split("FullScreenHelp/Lines/LineHelpBlock(Clone)/square").Length - 1);
 		Assert.Equal(7, shows[2].Split("LineHelpBlock(Clone)/square00 ").Length - 1);
@@ -256,15 +256,15 @@ public class A8Tests
 		string[] shows = run.output.Split("scene:");
 		string credits = "UI Root/HUD/Credits = ", win = "Controls/WinValue/Win = ", spin = "Controls/Spin/spinLabel = ";
 		Assert.Contains(credits + "\"400\"", shows[1]);
-		Assert.Contains("label Tutorials/Panel/MaxBetTip/Text = \"try_maxbet\"", shows[1]);
+		Assert.Contains("label Tutorials/Panel/MaxBetTip/Text = \"Bet more for bigger wins: try Max Bet!\"", shows[1]);
 		Assert.DoesNotContain("HelpContents", shows[1]);
 		Assert.DoesNotContain("MaxBetTip", shows[2]);
-		Assert.Contains("WatchVideosPopupStandalone/Watch = \"watch\"", shows[2]);
+		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[2]);
 		Assert.Contains(spin + "\"2X\"", shows[3]);
 		Assert.Contains(credits + "\"360\"", shows[3]);
 		Assert.Contains(win + "\"70\"", shows[4]);
 		Assert.Contains(credits + "\"410\"", shows[4]);
-		Assert.Contains(spin + "\"\"", shows[4]);
+		Assert.Contains(spin + "\"SPIN!\"", shows[4]);
 		Assert.Contains(win + "\"35\"", shows[5]);
 		Assert.Contains(credits + "\"425\"", shows[5]);
 	}
