@@ -174,7 +174,7 @@ public class A3Tests
 		Assert.Contains(Flyout + "Name = \"LEVEL 3\"", screens[1]);
 		Assert.Contains(Flyout + "Progress = \"0/2\"", screens[1]);
 		Assert.Contains(Flyout + "Tasks/Task1/Description = \"Reach Player Level 10\"", screens[1]);
-		Assert.Contains(Flyout + "Tasks/Task2/Description = \"Biggest Balance above 20 K #currency\"", screens[1]);
+		Assert.Contains(Flyout + "Tasks/Task2/Description = \"Biggest Balance above 20 K Credits\"", screens[1]);
 		Assert.DoesNotContain(screens[2], l => l.Contains("AchievementFlyout"));
 	}
 

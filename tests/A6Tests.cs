@@ -298,7 +298,7 @@ public class A6Tests
 		Assert.Contains(hud + "totalNumberOfTicketsLabel = \"1\"", shows[0]);
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"14\n", shows[0]);
 		Assert.Contains(rules + "Rule7/Index = \"7.\"", shows[0]);
-		Assert.Contains(rules + "Rule1/Text = \"event_rule_WinningsTarget_1\"", shows[0]);
+		Assert.Contains(rules + "Rule1/Text = \"Every event spin is paid from the event's own spins, not from your credits.\"", shows[0]);
 		Assert.Contains(rules + "Reset/Cost = \"COST:   1\"", shows[0]);
 		// The restart took the last ticket and gave the event's ten spins back.
 		Assert.Contains(hud + "totalNumberOfTicketsLabel = \"0\"", shows[1]);
