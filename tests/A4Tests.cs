@@ -183,7 +183,7 @@ public class A4Tests
 			decimal won = Label(shows[2], wheel + "/WheelGroup/Total");
 			Assert.Contains(won, new decimal[] { 10000000, 750000, 500000, 250000, 200000, 150000, 100000, 75000, 50000 });
 			Assert.Contains("label " + wheel + "/WheelGroup/Spins = \"0\"", shows[2]);
-			Assert.Contains("label " + wheel + "/WheelGroup/NextFreeSpin = \"2:59:", shows[2]);
+			Assert.Contains("label " + wheel + "/WheelGroup/NextFreeSpin = \"Next free spin in\n2:59:", shows[2]);
 			// A spin with none left is no spin: the buy page opens and the total stays.
 			Assert.Contains("label " + wheel + "/StoreGroup/Offer1 = \"20,000,000\"", shows[3]);
 			Assert.Equal(won, Label(shows[3], wheel + "/WheelGroup/Total"));
