@@ -17,7 +17,9 @@ public class GameOfTheWeek : MonoSingletonSelfGenerating<GameOfTheWeek>
 		}
 	}
 
-	/// <summary>True once a week while available; asking marks this week as shown.</summary>
+	private int markedFrame = -1;
+
+	/// <summary>True once a week while available; asking marks this week as shown, and the sales ask twice in that frame (to drop the old sale, then to make this one).</summary>
 	public bool isAvailableAndMustShow
 	{
 		get
@@ -29,9 +31,10 @@ public class GameOfTheWeek : MonoSingletonSelfGenerating<GameOfTheWeek>
 			string week = CurrentWeek();
 			if (PlayerPrefs.GetString(LAST_SHOWN_WEEK_KEY, string.Empty) == week)
 			{
-				return false;
+				return markedFrame == Time.frameCount;
 			}
 			PlayerPrefs.SetString(LAST_SHOWN_WEEK_KEY, week);
+			markedFrame = Time.frameCount;
 			return true;
 		}
 	}
