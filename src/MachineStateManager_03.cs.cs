@@ -353,7 +353,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 				timeTillRelease = now.Subtract(definition.releaseDateTime);
 			}
 
-			unlocked = definition.unlockLevel <= App.Player.level;
+			unlocked = definition.unlockLevel <= App.Player.level || DefaultHandler<TimedSalesHandler>.Instance.IsTimedSaleActive(SaleType.TimedSale5_UnlockMachines);
 			vipReq = definition.vipReqLevel;
 			vipUnlocked = (DefaultHandler<VipHandler>.Instance.GetVIPLevel() >= definition.vipReqLevel) || App.Player.Properties.VipUnlockedMachines.Contains(machineDefinitionName);
 			// timeTillRelease is negative before release, so -TotalDays is the days left; e.g. 2

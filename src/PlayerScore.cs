@@ -56,6 +56,11 @@ public class PlayerScore : MonoSingleton<PlayerScore>
 		{
 			amount *= 10;
 		}
+		// The 2x XP perk doubles what is earned while it runs.
+		if (DefaultHandler<TimedSalesHandler>.Instance.IsTimedSaleActive(SaleType.TimedSale8_2xXP))
+		{
+			amount *= 2;
+		}
 		App.Player.experience += amount;
 		displayedExp = App.Player.experience;
 		if (gameObject.activeInHierarchy)
