@@ -131,7 +131,7 @@ public static class AdsWrapper
 		return true;
 	}
 
-	/// <summary>Plays a rewarded video; it ends at once, the 2x spin reward is armed and OnVideoFinished is posted.</summary>
+	/// <summary>Plays a rewarded video through AppLovin; when it closes, the 2x spin reward is armed and OnVideoFinished is posted.</summary>
 	public static void ShowVideoRewards()
 	{
 		if (!VideoRewardsAvailable())
@@ -139,6 +139,11 @@ public static class AdsWrapper
 			return;
 		}
 		ShowingVideoAd = true;
+		AppLovinWrapper.ShowVideo(OnVideoClosed);
+	}
+
+	private static void OnVideoClosed()
+	{
 		videoRewardsCount++;
 		Debug.Log("Ads: rewarded video watched");
 		if (ButtonAutoSpin.Instance != null)

@@ -1,13 +1,14 @@
+using System;
 using UnityEngine;
 
 /// <summary>
 /// The AppLovin ads network as the game uses it: started with the object that gets its native
-/// callbacks, it keeps a rewarded video loaded, and it is also an analytics destination.
+/// callbacks, it keeps a rewarded video loaded and shows it, and it is also an analytics destination.
 /// </summary>
 public class AppLovinWrapper : Tracker
 {
 	private static string callbackObjectName;
-	private static bool videoLoaded;
+	private static Action videoClosed;
 
 	private readonly string gameObjectName;
 
@@ -23,17 +24,19 @@ public class AppLovinWrapper : Tracker
 
 	public static bool VideoLoaded
 	{
-		get { return videoLoaded; }
+		get { return Initialized && AppLovin.IsIncentInterstitialReady(); }
 	}
 
 	public static void Init(string gameObjectName)
 	{
 		callbackObjectName = gameObjectName;
+		AppLovin.SetUnityAdListener(OnAppLovinEventReceived);
+		AppLovin.InitializeSdk();
 		LoadNextVideo();
 	}
 
 	/// <summary>
-	/// Asks for the next rewarded video; without an ads network it is ready at once.
+	/// Asks the ads network for the next rewarded video.
 	/// </summary>
 	public static void LoadNextVideo()
 	{
@@ -41,7 +44,26 @@ public class AppLovinWrapper : Tracker
 		{
 			return;
 		}
-		videoLoaded = true;
-		Debug.Log("AppLovin: next video loaded");
+		AppLovin.LoadRewardedInterstitial();
+	}
+
+	/// <summary>
+	/// Shows the loaded rewarded video; onClosed runs when the network reports it closed.
+	/// </summary>
+	public static void ShowVideo(Action onClosed)
+	{
+		videoClosed = onClosed;
+		AppLovin.ShowRewardedInterstitial();
+	}
+
+	private static void OnAppLovinEventReceived(string appLovinEvent)
+	{
+		Debug.Log("AppLovin: event " + appLovinEvent);
+		if (appLovinEvent == "HIDDENREWARDED" && videoClosed != null)
+		{
+			Action closed = videoClosed;
+			videoClosed = null;
+			closed();
+		}
 	}
 }
