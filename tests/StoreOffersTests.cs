@@ -72,4 +72,15 @@ public class StoreOffersTests
 			"[Log] Ads: rewarded video watched", "[Log] AppLovin: event LOADEDREWARDED" }, log);
 		Assert.Contains("Controls/Spin/spinLabel = \"2X\"", shows[2]);
 	}
+
+	// The plug-in wrappers ask the device through the Android interop: the launch link, game services at start, whether the
+	// sharing app of the tweet goal is installed, and the loading dialog hidden when a machine opens.
+	[Fact]
+	public void ThePluginWrappersAskTheDevice()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "quit");
+		foreach (string call in new[] { "deeplink.DeeplinkPlugin.getMoreGamesReferal()", "gameservices.GameServicesPlugin.init()",
+			"intent.IntentPlugin.isAppInstalled(TWITTER)", "loadingdialog.LoadingDialogPlugin.hide()" })
+			Assert.Contains("[Log] Device com.pririto.plugins." + call + "\n", run.errors);
+	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's device side: Screen (1024x768, orientation kept), Input (nothing pressed, no touches), SystemInfo, Caching, Android interop (a call is logged; a static call for an object gives one of the same class).
+// Stand-in for Unity's device side: Screen (1024x768, orientation kept), Input (nothing pressed, no touches), SystemInfo, Caching, Android interop (a call is logged and answers its type's default; a static call for an object gives one of the same class).
 using System;
 
 namespace UnityEngine
@@ -88,7 +88,7 @@ namespace UnityEngine
 		readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args) { Debug.Log("Device " + className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
 		public T CallStatic<T>(string methodName, params object[] args) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T); }
 		public void Dispose() { }
 	}

@@ -1,14 +1,18 @@
+using UnityEngine;
+
 namespace pririto.plugins
 {
 	/// <summary>
-	/// The link the app was launched from. A MoreGames referral carries "moregames" or
-	/// "gameoftheweek"; the app here is never launched from a link, so there is none.
+	/// The link the app was launched from, as the device's plugin tells it. A MoreGames referral carries "moregames" or
+	/// "gameoftheweek".
 	/// </summary>
 	public static class DeeplinkPlugin
 	{
 		public static string GetMoreGamesReferal()
 		{
-			return null;
+			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.deeplink.DeeplinkPlugin");
+			AndroidJavaObject plugin = ajc.CallStatic<AndroidJavaObject>("instance");
+			return plugin != null ? plugin.Call<string>("getMoreGamesReferal") : null;
 		}
 	}
 }

@@ -3,27 +3,18 @@ using UnityEngine;
 namespace pririto.plugins
 {
 	/// <summary>
-	/// The platform's game services (leaderboards, achievements). Init signs in; without the
-	/// platform service the player stays signed out.
+	/// The platform's game services (leaderboards, achievements), started through the device's plugin, which signs the player in.
 	/// </summary>
 	public static class GameServicesPlugin
 	{
-		private static bool initialized;
-
-		public static bool Initialized
-		{
-			get { return initialized; }
-		}
-
-		public static bool SignedIn
-		{
-			get { return false; }
-		}
-
 		public static void Init()
 		{
-			initialized = true;
-			Debug.Log("Game services: not available, the player stays signed out");
+			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.gameservices.GameServicesPlugin");
+			AndroidJavaObject plugin = ajc.CallStatic<AndroidJavaObject>("instance");
+			if (plugin != null)
+			{
+				plugin.Call("init");
+			}
 		}
 	}
 }

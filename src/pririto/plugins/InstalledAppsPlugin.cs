@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace pririto.plugins
@@ -43,27 +42,38 @@ namespace pririto.plugins
 		}
 
 		/// <summary>
-		/// The games to look for; none are listed for this app.
+		/// The games to look for; none are listed for this app (the maker's other games are not named here).
 		/// </summary>
 		public static GameApp[] PackagesToCheck = new GameApp[0];
 
+		private static AndroidJavaObject Plugin()
+		{
+			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.installedapps.InstalledAppsPlugin");
+			return ajc.CallStatic<AndroidJavaObject>("instance");
+		}
+
 		/// <summary>
-		/// Checks again which of the games are installed; no other app is installed here.
+		/// Asks the device again which of the games are installed.
 		/// </summary>
 		public static void UpdateInstalledApps()
 		{
+			AndroidJavaObject plugin = Plugin();
 			foreach (GameApp app in PackagesToCheck)
 			{
-				app.isInstalled = false;
+				app.isInstalled = plugin != null && plugin.Call<bool>("isAppInstalled", app.GetPackageName());
 			}
 		}
 
 		/// <summary>
-		/// Opens the game, or its store page with the referrer when it is not installed.
+		/// Has the device open the game, or its store page with the referrer when it is not installed.
 		/// </summary>
 		public static void OpenApp(string packageName, string referrer)
 		{
-			Application.OpenURL("market://details?id=" + packageName + "&referrer=" + Uri.EscapeDataString(referrer));
+			AndroidJavaObject plugin = Plugin();
+			if (plugin != null)
+			{
+				plugin.Call("openApp", packageName, referrer);
+			}
 		}
 	}
 }

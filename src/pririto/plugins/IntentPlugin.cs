@@ -3,8 +3,7 @@ using UnityEngine;
 namespace pririto.plugins
 {
 	/// <summary>
-	/// Shares through another app on the device. No sharing app is installed here, so a share
-	/// opens nothing and only prints what would have been shared.
+	/// Shares through another app on the device, asking the device's plugin whether that app is installed and to open it.
 	/// </summary>
 	public static class IntentPlugin
 	{
@@ -14,14 +13,25 @@ namespace pririto.plugins
 			FACEBOOK,
 		}
 
+		private static AndroidJavaObject Plugin()
+		{
+			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.intent.IntentPlugin");
+			return ajc.CallStatic<AndroidJavaObject>("instance");
+		}
+
 		public static bool isAppInstalledInDevice(Network network)
 		{
-			return false;
+			AndroidJavaObject plugin = Plugin();
+			return plugin != null && plugin.Call<bool>("isAppInstalled", network.ToString());
 		}
 
 		public static void showIntent(Network network, string message, string pathToImage)
 		{
-			Debug.Log("Share to " + network + " (no app installed): " + message + (string.IsNullOrEmpty(pathToImage) ? string.Empty : " [" + pathToImage + "]"));
+			AndroidJavaObject plugin = Plugin();
+			if (plugin != null)
+			{
+				plugin.Call("showIntent", network.ToString(), message, pathToImage);
+			}
 		}
 	}
 }
