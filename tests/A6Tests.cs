@@ -117,12 +117,12 @@ public class A6Tests
 		// The tournament ends 30 s after the input is written, in the lobby, and is counted there (within 10 s of its end, by the
 		// real clock: the start may take up to 39 s), then the machine's next one runs.
 		string[] shows = Shows(RunUntilTheEnd(PlayerOnAStreak(-30), 30, new string[0], "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Open",
-			"wait 2", "show", "tap TournamentJackpotPopUp/Collect", "wait 3", "show"));
+			"wait 2", "show", "tap TournamentJackpotPopUp/Jackpot/Collect", "wait 3", "show"));
 		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"11,000\"", shows[0]);
-		string popup = "Windows/TournamentJackpotPopUp/";
+		string popup = "Windows/TournamentJackpotPopUp/Jackpot/";
 		Assert.Contains(popup + "Trophy2/Ordinal/ordinalLabel = \"2nd\"", shows[1]);
-		Assert.Contains(popup + "winningsLabel = \"5,500\"", shows[1]);
-		Assert.Contains(popup + "tournamentJackpotLabel = \"11,000\"", shows[1]);
+		Assert.Contains(popup + "Winnings = \"5,500\"", shows[1]);
+		Assert.Contains(popup + "TournamentJackpot = \"11,000\"", shows[1]);
 		Assert.Contains("label UI Root/HUD/Credits = \"11,600\"", shows[2]);
 	}
 

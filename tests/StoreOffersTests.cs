@@ -83,4 +83,29 @@ public class StoreOffersTests
 			"intent.IntentPlugin.isAppInstalled(TWITTER)", "loadingdialog.LoadingDialogPlugin.hide()" })
 			Assert.Contains("[Log] Device com.pririto.plugins." + call + "\n", run.errors);
 	}
+
+	// On the machine of a running tournament with a streak of two wins (places 1 and 3; pool 3,000 times 2), the HUD's jackpot opens
+	// the jackpot popup with its amounts; its own close button closes it.
+	[Fact]
+	public void TheTournamentJackpotPopupShowsItsAmountsAndClosesByItsOwnButton()
+	{
+		string defs = "[[\"Evening Tournament\",86400,0,[\"ReelsOne\"],10000,1,1,100000,0,100000,1,1,0,[],2500]]";
+		string end = DateTime.Now.AddHours(1).ToString("o");
+		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
+			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0}]}],[]]";
+		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
+		string data = Player(("BYOCCachedDefs", new JsonArray("s", defs)), ("BYOCTournamentData", new JsonArray("s", tournament)), ("BYOCTourneyJackpots", new JsonArray("s", jackpots)));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
+		var run = HostRun.Run(data, "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Open", "wait 2", "show", "tap TournamentJackpotPopUp/Jackpot/Close", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string popup = "Monolith Singleton (self-instantiated)/Windows/TournamentJackpotPopUp";
+		Assert.Contains("windows: " + popup, shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Winnings = \"3,000+\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Multiplier = \"2X\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/TournamentJackpot = \"6,000+\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Trophy1/Ordinal/ordinalLabel = \"3rd\"", shows[1]);
+		Assert.Contains("tapped " + popup + "/Jackpot/Close", run.output);
+		Assert.DoesNotContain(popup, shows[2]);
+		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"6,000\"", shows[2]);
+	}
 }
