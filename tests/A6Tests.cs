@@ -225,7 +225,7 @@ public class A6Tests
 	static string Winnings(System.DateTime end, int spins = 10, int tickets = 2, long target = 500)
 	{
 		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s") + "\",\"tickets\":" + tickets + ",\"betFactor\":20,\"startingCurrencies\":"
-			+ "{\"Play Credits\":" + spins + ",\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":" + target + "}]}";
+			+ "{\"Play Credits\":" + spins + ",\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":" + target + "},{\"name\":\"Silver\",\"amount\":20000,\"target\":" + target * 1000 + "}]}";
 	}
 
 	/// Runs the host on a Resources copy whose Data/GameEvents holds the given event of the level's machine, as a staff test
@@ -266,7 +266,8 @@ public class A6Tests
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"9\n", shows[2]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
 		Assert.Contains(windows + "EventsVictoryPopup/Prize = \"5,000\"", shows[2]);
-		Assert.Contains("label " + home + "Progress = \"Completed!\"", shows[3]);
+		// The next tier, Silver, is played on.
+		Assert.Contains(hud + "targetLabel = \"TARGET: 500,000\"", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"6,320\"", shows[3]);
 	}
 
@@ -311,7 +312,7 @@ public class A6Tests
 	{
 		string tiers = "{\"name\":\"Bronze\",\"amount\":5000,\"target\":500,\"winners\":[\"Ann\",\"Bob\"]},{\"name\":\"Silver\",\"amount\":9000,\"target\":900,\"winners\":[\"Cy\"]},"
 			+ "{\"name\":\"Gold\",\"amount\":9000,\"target\":900},{\"name\":\"Platinum\",\"amount\":9000,\"target\":900}";
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)).Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}", tiers), "wait 5",
+		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)).Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":500000}", tiers), "wait 5",
 			"tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap EventsLobbyPopup/Winners", "wait 2", "show", "tap EventsWinnersPopup/Silver", "wait 1", "show", "quit");
 		string[] shows = Shows(run.output);
 		string list = "label " + Windows + "EventsWinnersPopup/List/Grid/";

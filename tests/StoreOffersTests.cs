@@ -108,4 +108,27 @@ public class StoreOffersTests
 		Assert.DoesNotContain(popup, shows[2]);
 		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"6,000\"", shows[2]);
 	}
+
+	// A winnings event of two tiers: its home on the event's machine lists both, Bronze being played and Silver after it.
+	[Fact]
+	public void TheEventHomeListsBothTiersOfTheEvent()
+	{
+		string resources = HostRun.CopyOfResources();
+		Directory.CreateDirectory(Path.Combine(resources, "Data"));
+		File.WriteAllText(Path.Combine(resources, "Data", "GameEvents.json"), "[{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + DateTime.Now.AddDays(1).ToString("s")
+			+ "\",\"tickets\":2,\"betFactor\":20,\"startingCurrencies\":{\"Play Credits\":10,\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},"
+			+ "\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":5000}]}]");
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
+		try
+		{
+			var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "show", "quit");
+			const string home = "Monolith Singleton (self-instantiated)/Windows/EventsLobbyPopup";
+			string show = run.output.Split("scene: ").Last();
+			Assert.Contains("windows: " + home, show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Bronze/Reward = \"5,000\"", show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Progress = \"Beat The WinningsTarget_Silver_id and win\"", show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Reward = \"20,000\"", show);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+	}
 }
