@@ -19,22 +19,24 @@ public class StoreOffersTests
 		return data;
 	}
 
-	// A non-buyer at level 3 is offered the non-buyers' reminder with its first-purchase bonus and time left; buying ends unpaid.
+	// A non-buyer at level 3 is offered the non-buyers' reminder with its first-purchase bonus and time left; its buy button opens
+	// the store, whose packs carry the bonus, and buying one ends unpaid.
 	[Fact]
 	public void ANonBuyerIsOfferedTheReminderWindowAndItsPurchaseEndsCancelled()
 	{
 		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(10) }.Encode();
 		string data = Player(("player_level", new JsonArray("i", 3)), ("player_current_sale", new JsonArray("s", sale)));
 		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_non_purchasers_reminder/Buy", "wait 1", "show",
-			"tap StorePurchaseFailedMessage/OK", "tap ReminderWindow_non_purchasers_reminder/Close", "wait 1", "show", "quit");
+			"tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
-		const string window = "SaleWindowManager/salesCamera/ReminderWindow_non_purchasers_reminder";
+		const string window = "SaleWindowManager/salesCamera/ReminderWindow_non_purchasers_reminder", store = "StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/";
 		Assert.Contains("windows: " + window, shows[1]);
 		Assert.Contains("label " + window + "/FirstPurchase = \"Your First purchase is\nworth +200%\"", shows[1]);
 		Assert.Contains("label " + window + "/CountDown = \"09:", shows[1]);
-		Assert.Contains("[Log] StoreKit: purchase of", run.errors);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[2]);
-		Assert.DoesNotContain(window, shows[3]);
+		Assert.Contains("windows: " + store + "Store\n", shows[2]);
+		Assert.Contains("label " + store + "Store/VipBonusLabel = \"+200% ON FIRST PURCHASE\"", shows[2]);
+		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
+		Assert.Contains("windows: " + store + "StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
 	}
 
