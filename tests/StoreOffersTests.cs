@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+// Issue 22, store, offers, ads and tournaments: each point as a player reaches it from the start.
+public class StoreOffersTests
+{
+	// A player who has played before, with the saved values given (PlayerPrefs key, value as the file holds it).
+	static string Player(params (string key, JsonArray value)[] saved)
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		foreach (var (key, value) in saved) prefs[key] = value;
+		File.WriteAllText(file, prefs.ToJsonString());
+		return data;
+	}
+
+	// A non-buyer at level 3 is offered the non-buyers' reminder with its first-purchase bonus and time left; its buy button opens
+	// the store, whose packs carry the bonus, and buying one ends unpaid.
+	[Fact]
+	public void ANonBuyerIsOfferedTheReminderWindowAndItsPurchaseEndsCancelled()
+	{
+		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(10) }.Encode();
+		string data = Player(("player_level", new JsonArray("i", 3)), ("player_current_sale", new JsonArray("s", sale)));
+		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_non_purchasers_reminder/Buy", "wait 1", "show",
+			"tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string window = "SaleWindowManager/salesCamera/ReminderWindow_non_purchasers_reminder", store = "StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/";
+		Assert.Contains("windows: " + window, shows[1]);
+		Assert.Contains("label " + window + "/FirstPurchase = \"Your First purchase is\nworth +200%\"", shows[1]);
+		Assert.Contains("label " + window + "/CountDown = \"09:", shows[1]);
+		Assert.Contains("windows: " + store + "Store\n", shows[2]);
+		Assert.Contains("label " + store + "Store/VipBonusLabel = \"+200% ON FIRST PURCHASE\"", shows[2]);
+		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
+		Assert.Contains("windows: " + store + "StorePurchaseFailedMessage", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
+	}
+
+	// While the 2x XP perk runs a spin earns twice its bet in XP (ReelsOne's 20 credits: 40 of level 1's 100); while the
+	// unlock-machines perk runs the machines above the player's level open.
+	[Fact]
+	public void RunningPerksDoubleTheSpinsXpAndUnlockTheMachines()
+	{
+		string perks = new JsonArray(new TimedSale(SaleType.TimedSale8_2xXP) { durationInMinutes = 60 }.Encode(),
+			new TimedSale(SaleType.TimedSale5_UnlockMachines) { durationInMinutes = 60 }.Encode()).ToJsonString();
+		var run = HostRun.Run(Player(("saved_time_sales", new JsonArray("s", perks))), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[1]);
+		Assert.DoesNotContain("MachineDisplayRoot_BlazingSevens/Banner/UnlockLevel", shows[1]);
+		Assert.Contains("label Machine/Controls/expLabel = \"40%\"", shows[2]);
+		Assert.Contains("label Machine/Controls/nextLevelLabel = \"60\"", shows[2]);
+	}
+
+	// The rewarded video goes through the AppLovin stand-in: offered after ten losing spins (forced on a staff device), it is
+	// shown and closed, and its close arms the 2X reward on the next spin.
+	[Fact]
+	public void TheRewardedVideoIsShownAndClosedByTheAdsNetworkAndItsCloseArmsTheReward()
+	{
+		string data = Player(("player_level", new JsonArray("i", 10)), ("player_no_ads", new JsonArray("i", 0)),
+			("fixedResults_ReelsOne", new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]")),
+			("player_last_daily_credits", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))),
+			("last_more_games", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))));
+		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3",
+			"wait 40", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show", "quit");
+		string[] shows = run.output.Split("scene:");
+		Assert.Contains("WatchVideosPopupStandalone/Watch = \"watch\"", shows[1]);
+		string[] log = run.errors.Split('\n').Where(l => l.StartsWith("[Log] AppLovin: ") || l.StartsWith("[Log] Ads: rewarded")).ToArray();
+		Assert.Equal(new[] { "[Log] AppLovin: SDK initialized", "[Log] AppLovin: event LOADEDREWARDED", "[Log] AppLovin: rewarded video shown",
+			"[Log] AppLovin: event DISPLAYEDREWARDED", "[Log] AppLovin: rewarded video closed", "[Log] AppLovin: event HIDDENREWARDED",
+			"[Log] Ads: rewarded video watched", "[Log] AppLovin: event LOADEDREWARDED" }, log);
+		Assert.Contains("Controls/Spin/spinLabel = \"2X\"", shows[2]);
+	}
+
+	// The plug-in wrappers ask the device through the Android interop: the launch link, game services at start, whether the
+	// sharing app of the tweet goal is installed, and the loading dialog hidden when a machine opens.
+	[Fact]
+	public void ThePluginWrappersAskTheDevice()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "quit");
+		foreach (string call in new[] { "deeplink.DeeplinkPlugin.getMoreGamesReferal()", "gameservices.GameServicesPlugin.init()",
+			"intent.IntentPlugin.isAppInstalled(TWITTER)", "loadingdialog.LoadingDialogPlugin.hide()" })
+			Assert.Contains("[Log] Device com.pririto.plugins." + call + "\n", run.errors);
+	}
+
+	// On the machine of a running tournament with a streak of two wins (places 1 and 3; pool 3,000 times 2), the HUD's jackpot opens
+	// the jackpot popup with its amounts; its own close button closes it.
+	[Fact]
+	public void TheTournamentJackpotPopupShowsItsAmountsAndClosesByItsOwnButton()
+	{
+		string defs = "[[\"Evening Tournament\",86400,0,[\"ReelsOne\"],10000,1,1,100000,0,100000,1,1,0,[],2500]]";
+		string end = DateTime.Now.AddHours(1).ToString("o");
+		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
+			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0}]}],[]]";
+		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
+		string data = Player(("BYOCCachedDefs", new JsonArray("s", defs)), ("BYOCTournamentData", new JsonArray("s", tournament)), ("BYOCTourneyJackpots", new JsonArray("s", jackpots)));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
+		var run = HostRun.Run(data, "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Open", "wait 2", "show", "tap TournamentJackpotPopUp/Jackpot/Close", "wait 1", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		const string popup = "Monolith Singleton (self-instantiated)/Windows/TournamentJackpotPopUp";
+		Assert.Contains("windows: " + popup, shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Winnings = \"3,000+\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Multiplier = \"2X\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/TournamentJackpot = \"6,000+\"", shows[1]);
+		Assert.Contains("label " + popup + "/Jackpot/Trophy1/Ordinal/ordinalLabel = \"3rd\"", shows[1]);
+		Assert.Contains("tapped " + popup + "/Jackpot/Close", run.output);
+		Assert.DoesNotContain(popup, shows[2]);
+		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"6,000\"", shows[2]);
+	}
+
+	// A winnings event of two tiers: its home on the event's machine lists both, Bronze being played and Silver after it.
+	[Fact]
+	public void TheEventHomeListsBothTiersOfTheEvent()
+	{
+		string resources = HostRun.CopyOfResources();
+		Directory.CreateDirectory(Path.Combine(resources, "Data"));
+		File.WriteAllText(Path.Combine(resources, "Data", "GameEvents.json"), "[{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + DateTime.Now.AddDays(1).ToString("s")
+			+ "\",\"tickets\":2,\"betFactor\":20,\"startingCurrencies\":{\"Play Credits\":10,\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},"
+			+ "\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":5000}]}]");
+		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
+		try
+		{
+			var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "show", "quit");
+			const string home = "Monolith Singleton (self-instantiated)/Windows/EventsLobbyPopup";
+			string show = run.output.Split("scene: ").Last();
+			Assert.Contains("windows: " + home, show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Bronze/Reward = \"5,000\"", show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Progress = \"Beat The WinningsTarget_Silver_id and win\"", show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Reward = \"20,000\"", show);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+	}
+}
