@@ -67,7 +67,7 @@ public class StoreOffersTests
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3",
 			"wait 40", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show", "quit");
 		string[] shows = run.output.Split("scene:");
-		Assert.Contains("WatchVideosPopupStandalone/Watch = \"watch\"", shows[1]);
+		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[1]);
 		string[] log = run.errors.Split('\n').Where(l => l.StartsWith("[Log] AppLovin: ") || l.StartsWith("[Log] Ads: rewarded")).ToArray();
 		Assert.Equal(new[] { "[Log] AppLovin: SDK initialized", "[Log] AppLovin: event LOADEDREWARDED", "[Log] AppLovin: rewarded video shown",
 			"[Log] AppLovin: event DISPLAYEDREWARDED", "[Log] AppLovin: rewarded video closed", "[Log] AppLovin: event HIDDENREWARDED",
@@ -128,7 +128,7 @@ public class StoreOffersTests
 			string show = run.output.Split("scene: ").Last();
 			Assert.Contains("windows: " + home, show);
 			Assert.Contains("label " + home + "/CasinoRoyale/Bronze/Reward = \"5,000\"", show);
-			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Progress = \"Beat The WinningsTarget_Silver_id and win\"", show);
+			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Progress = \"Beat The Silver Rank and win\"", show);
 			Assert.Contains("label " + home + "/CasinoRoyale/Silver/Reward = \"20,000\"", show);
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
