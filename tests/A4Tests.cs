@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using P31RestKit.Purchases;
 using UnityEngine;
 using Xunit;
 
@@ -279,14 +278,12 @@ public class A4Tests
 			run(new[] { "wait 1", "show", "wait 12", "show" });
 			Assert.Equal(110m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
-			StoreKitBinding.TestPaid = true;
-			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" });
+			A5Tests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
 			Assert.Equal(220m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 			reward = challenge.WinReward.ToString(Game.numberFormatInt);
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using P31RestKit.Purchases;
 using UnityEngine;
@@ -14,6 +15,18 @@ public class A5Tests
 	static string[] Lines(string output, string prefix)
 	{
 		return output.Split('\n').Where(l => l.StartsWith(prefix)).ToArray();
+	}
+
+	// The store stand-in ends every purchase cancelled. While the body runs, the test answers each purchase in the store's place
+	// with the store's success event, a receipt for the product being bought; the game's own purchase path takes it from there.
+	internal static void Paid(Action body)
+	{
+		Action<string> cancelled = StoreKitManager.purchaseCancelledEvent;
+		FieldInfo pending = typeof(PurchasesHandler).GetField("pending", BindingFlags.NonPublic | BindingFlags.Instance);
+		StoreKitManager.purchaseCancelledEvent = error => StoreKitManager.purchaseSuccessfulEvent(new StoreKitTransaction
+			{ productIdentifier = ((PurchaseModel)pending.GetValue(App.Purchases)).Id, transactionIdentifier = Guid.NewGuid().ToString() });
+		try { body(); }
+		finally { StoreKitManager.purchaseCancelledEvent = cancelled; }
 	}
 
 	// Other areas' faults may show in the log; none may come from the store or the purchase path.
@@ -202,7 +215,7 @@ public class A5Tests
 		NoStoreFault(run.errors);
 	}
 
-	// Billing pays only in a test: this one runs the game in this process, sets billing to paid, and buys from the store.
+	// Billing pays only in a test: this one runs the game in this process and answers its purchases with the store's success event.
 	[Fact]
 	public void APaidPurchaseGrantsThePackageWithItsVipBonusAndPointsThroughTheReceipts()
 	{
@@ -212,8 +225,7 @@ public class A5Tests
 		try
 		{
 			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output); });
 			Assert.Equal(120000m + 240000m + 600m, App.Player.credits);
 			Assert.Equal(915, App.Player.VipPonts);
 			Assert.Equal("slots_classic_credits3", App.Player.LastItemPurchased);
@@ -226,7 +238,7 @@ public class A5Tests
 			Assert.Equal(0, PlayerPrefs.GetInt("player_restored", 1));
 			Assert.Equal(360600m, App.Player.credits);
 			// A second purchase within a day of the first adds the rebuy bonus: a quarter of the package and its VIP bonus.
-			foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output); });
 			string second = output.ToString().Substring(output.ToString().LastIndexOf("scene: "));
 			Assert.Contains("label " + Store + "StoreReceiptConsolidated/Values/Rebuy/Row/Bonus = \"+", second);
 			// The 120,000 package again, with the VIP level 2 bonus (10%), and a quarter of both on top.
@@ -234,7 +246,6 @@ public class A5Tests
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
@@ -263,16 +274,14 @@ public class A5Tests
 			foreach (string c in new[] { "wait 1", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1",
 				"tap StorePurchaseFailedMessage/OK", "tap Store/Close", "wait 2", "show" })
 				GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show",
+			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show",
 				"tap VipFeedbackPopup/Prompt/Yes", "wait 1", "show", "tap VipFeedbackPopup/ThankYou/Close", "wait 1",
 				"tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show" })
-				GameHost.Execute(c, output);
+				GameHost.Execute(c, output); });
 			Assert.Equal(2, App.Player.NumPurchase);
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
@@ -438,12 +447,10 @@ public class A5Tests
 		try
 		{
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "tap LimitedTimePerks/Perks" }) GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap ReminderWindow_vip_reminder/Close", "wait 2", "show" }) GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap ReminderWindow_vip_reminder/Close", "wait 2", "show" }) GameHost.Execute(c, output); });
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
@@ -503,10 +510,8 @@ public class A5Tests
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap Store/Subscription", "wait 1" })
 				GameHost.Execute(c, output);
 			before = App.Player.credits;
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap SubscriptionWindow/Subscribe", "wait 2", "tap SubscriptionWindow/Close", "wait 1", "show", "tap SubscriptionReceipt/Continue", "wait 1", "show", "wait 3", "show" })
-				GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = false;
+			Paid(() => { foreach (string c in new[] { "tap SubscriptionWindow/Subscribe", "wait 2", "tap SubscriptionWindow/Close", "wait 1", "show", "tap SubscriptionReceipt/Continue", "wait 1", "show", "wait 3", "show" })
+				GameHost.Execute(c, output); });
 			string player = App.Player.id;
 			HostRun.ShutdownInProcess();
 
@@ -535,7 +540,6 @@ public class A5Tests
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			StoreKitManager.purchaseSuccessfulEvent -= issued;
 			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
@@ -562,13 +566,11 @@ public class A5Tests
 		try
 		{
 			foreach (string c in new[] { "tap VaultButton", "wait 1", "show" }) GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap TheVaultWindow/Open", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap TheVaultWindow/Close", "tap VaultButton", "wait 1", "show" })
-				GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap TheVaultWindow/Open", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap TheVaultWindow/Close", "tap VaultButton", "wait 1", "show" })
+				GameHost.Execute(c, output); });
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
@@ -595,13 +597,11 @@ public class A5Tests
 		{
 			foreach (string c in new[] { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12",
 				"tap Back", "wait 2", "show", "tap RecoupYourLossesPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1" }) GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap RecoupYourLossesPopup/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap RecoupYourLossesPopup/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output); });
 			Assert.Equal(3000000m, App.Player.credits);
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 			HighRollerManager.isEnabled = Economy.usingPercentageBets = false;
@@ -633,15 +633,13 @@ public class A5Tests
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
 				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2" }) GameHost.Execute(c, output);
 			Assert.Equal(1320m, App.Player.credits);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
-				GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
+				GameHost.Execute(c, output); });
 			Assert.Equal(1320m + 165000m, App.Player.credits);
 			Assert.Equal(4.99f, App.Player.TotalPurchase, 0.001f);
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			HostRun.ShutdownInProcess();
 		}
 		string[] shows = output.ToString().Split("scene: ");
@@ -672,15 +670,13 @@ public class A5Tests
 		try
 		{
 			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
-			StoreKitBinding.TestPaid = true;
-			foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap SimpleScratchCard/Scratch", "wait 1", "show" })
-				GameHost.Execute(c, output);
+			Paid(() => { foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap SimpleScratchCard/Scratch", "wait 1", "show" })
+				GameHost.Execute(c, output); });
 			before = App.Player.credits;
 			foreach (string c in new[] { "tap SimpleScratchCard/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
 		}
 		finally
 		{
-			StoreKitBinding.TestPaid = false;
 			App.Configuration.storeConfig.scratchCardEnabled = false;
 			HostRun.ShutdownInProcess();
 		}

@@ -326,16 +326,14 @@ public class A6Tests
 	[Fact]
 	public void APaidTicketPackAddsItsTicketsToTheEvent()
 	{
-		// With no ticket, the HUD's exchange opens the store; the pack is paid (in this process, whose store may be set to pay).
+		// With no ticket, the HUD's exchange opens the store; the pack is paid (in this process, by the store's success event).
 		string output = WithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 0, 1000000000), data => InProcess(data, run =>
 		{
-			P31RestKit.Purchases.StoreKitBinding.TestPaid = true;
-			try
+			A5Tests.Paid(() =>
 			{
 				foreach (string c in new[] { "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show" })
 					run(c);
-			}
-			finally { P31RestKit.Purchases.StoreKitBinding.TestPaid = false; }
+			});
 		}));
 		string[] shows = Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);

@@ -20,10 +20,6 @@ namespace P31RestKit.Purchases
 
 	public static class StoreKitBinding
 	{
-		// Only tests set this: when true a purchase is paid; nothing in the game or the host may set it.
-		public static bool TestPaid;
-		static int transactions;
-
 		public static bool canMakePayments() { return true; }
 
 		public static void requestProductData(string[] productIdentifiers)
@@ -36,14 +32,8 @@ namespace P31RestKit.Purchases
 
 		public static void purchaseProduct(string productIdentifier, int quantity)
 		{
-			Debug.Log("StoreKit: purchase of " + productIdentifier + (TestPaid ? " paid (test)" : " cancelled"));
-			if (TestPaid)
-			{
-				StoreKitTransaction transaction = new StoreKitTransaction { productIdentifier = productIdentifier, transactionIdentifier = "test-" + (++transactions), quantity = quantity };
-				StoreKitManager.Post(() => StoreKitManager.Raise(StoreKitManager.purchaseSuccessfulEvent, transaction));
-			}
-			else
-				StoreKitManager.Post(() => StoreKitManager.Raise(StoreKitManager.purchaseCancelledEvent, "Purchase cancelled"));
+			Debug.Log("StoreKit: purchase of " + productIdentifier + " cancelled");
+			StoreKitManager.Post(() => StoreKitManager.Raise(StoreKitManager.purchaseCancelledEvent, "Purchase cancelled"));
 		}
 
 		public static void restoreCompletedTransactions()
