@@ -53,11 +53,6 @@ public class ConnectionlessPopupManager : MonoSingleton<ConnectionlessPopupManag
         return EnableWindowPopup(prefab,priority, doQueue) as T;
     }
 
-    public static T EnableWindow<T>(PuPNoInternetState noInternetState, int priority = 128, bool doQueue = true) where T : Component
-    {
-        return EnableWindow<T>(priority, doQueue);
-    }
-
     public static Component EnableWindow(string prefabType, int priority = 128, bool doQueue = true)
     {
         return EnableWindowPopup(prefabType, priority, doQueue);

@@ -115,9 +115,10 @@ public class FeatureLocker
 		return IsFeatureUnlocked(name, 1);
 	}
 
+	/// <summary>By LEVEL, the feature unlocks at the player level the server sets for it (level 1 when it sets none).</summary>
 	public static bool IsFeatureUnlocked(string name, UNLOCK_REASON reason)
 	{
-		return IsFeatureUnlocked(name, 1);
+		return reason == UNLOCK_REASON.LEVEL && IsFeatureUnlocked(name, 1);
 	}
 
 	public static bool IsFeatureUnlocked(string name, LockPoints lockPoint)

@@ -163,7 +163,7 @@ public class FriendsBoard : MonoBehaviour
 	private void ShowOnlinePlayers(GameObject sender)
 	{
 		MonoSingleton<UIPlayerProfileHandler>.Instance.ClosePlayerProfile();
-		ConnectionlessPopupManager.EnableWindow<OnlinePlayersPopup>(noInternetState: PuPNoInternetState.Show);
+		ConnectionlessPopupManager.EnableWindow<OnlinePlayersPopup>();
 	}
 
 	/// <summary>

@@ -102,7 +102,7 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 		{
 			Sale s = new Sale();
 			
-			if(!NonBuyer && VipHandler.Instance.GetVIPLevel(-1, VipHandler.RelatedFeature.SalesReminders) > 1)
+			if(!NonBuyer && VipHandler.Instance.GetVIPLevel(-1) > 1)
 			{//vip_reminder
 				s.saleType = SaleType.vip_reminder;
 				s.pricePoint = MaximumPurchase;
@@ -382,7 +382,7 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 				randomSet.add((int)SaleCategory.TimedSale, 4);
 			}
 			
-			if (VipHandler.Instance.GetVIPLevel(-1, VipHandler.RelatedFeature.SalesReminders) >= 2)
+			if (VipHandler.Instance.GetVIPLevel(-1) >= 2)
 			{
 				randomSet.add((int)SaleCategory.Reminder, 1);
 			}

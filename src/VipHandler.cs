@@ -17,8 +17,6 @@ public class VipHandler : DefaultHandler<VipHandler>
 	const string VipPointsRewardedKey = "vip_gifts_rewarded";
 	const string COUPON_BONUS = "coupon_bonus";
 
-	public enum RelatedFeature { SalesReminders }
-
 
 	List<VipFriendGift> vipGiftsHistory = null;
 	public List<VipFriendGift> VipGiftsHistory
@@ -807,11 +805,6 @@ public class VipHandler : DefaultHandler<VipHandler>
 		}
 		
 		return mLevel;
-	}
-
-	public int GetVIPLevel(int fromPoints, RelatedFeature feature)
-	{
-		return GetVIPLevel(fromPoints);
 	}
 
 	public int GetVIPLevel(int fromPoints = -1, int econVersion = 2)
