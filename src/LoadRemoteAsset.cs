@@ -59,8 +59,6 @@ public class LoadRemoteAsset : MonoBehaviour
 				string defaulturlFormat = "https://cdn.content-host.example/{0}/v{1}/";
 				if (AllowedDevices.CompanyDevice())
 					defaulturlFormat = "https://static-content.content-host.example/{0}/v{1}/";
-				// The content lies beside the game server that the settings name.
-				defaulturlFormat = App.Configuration.appConfig.GetServerURL() + "/api/content/{0}/v{1}/";
 
 				instance.urlToLoad = string.Format(defaulturlFormat, App.Configuration.appConfig.ResourcesDataPath, LevelManager.Instance.DLC_Version);
 			}	      	

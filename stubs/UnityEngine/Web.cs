@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW (a real HTTP request through System.Net.Http, waited on as a coroutine) and AssetBundle (holds no assets).
+// Stand-in for Unity's WWW (a real HTTP request through System.Net.Http, to this machine's game server for other hosts, waited on as a coroutine) and AssetBundle (holds no assets).
 using System;
 using System.IO;
 using System.Net;
@@ -42,11 +42,21 @@ namespace UnityEngine
 			Task.Run(() => Fetch(url));
 		}
 
+		// The game's content hosts are out of reach here: a request to another host than the game server's goes, with its
+		// path, to the content route of the game server that the setting GAME_SERVER_URL names.
+		static Uri OnThisMachine(string address)
+		{
+			Uri uri = new Uri(address);
+			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			if (uri.IsFile || string.IsNullOrEmpty(server) || uri.Authority == new Uri(server).Authority) return uri;
+			return new Uri(server.TrimEnd('/') + "/api/content" + uri.PathAndQuery);
+		}
+
 		async Task Fetch(string address)
 		{
 			try
 			{
-				Uri uri = new Uri(address);
+				Uri uri = OnThisMachine(address);
 				if (uri.IsFile) data = File.ReadAllBytes(uri.LocalPath);
 				else
 				{
