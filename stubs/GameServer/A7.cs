@@ -262,7 +262,9 @@ namespace GameServer
 			List<object> members = club.members.OrderByDescending(m => counted.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
 			{
 				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (counted.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) },
-				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 }
+				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 },
+				// The member's place among the club's givers of the last club day (0 when the member gave nothing).
+				{ "previous_rank", q > 0 ? club.previous.Count(e => e.Value > q && club.members.Contains(e.Key)) + 1 : 0 }
 			}).ToList();
 			return new Dictionary<string, object>
 			{
