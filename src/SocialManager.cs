@@ -420,6 +420,7 @@ public class SocialManager : MonoBehaviour, IFeature
 				}
 				if (profile != null)
 				{
+					ReadMembers(reply.getList("members"));
 					profile.LoadDonations(reply);
 					profile.needToUpdate = false;
 				}
@@ -439,6 +440,8 @@ public class SocialManager : MonoBehaviour, IFeature
 
 	private void StoreProfile(string memberId, JsonDictionary data)
 	{
+		// The players its donors and wall posts name by id come with it, so that their names show.
+		ReadMembers(data.getList("members"));
 		PlayerProfile profile = new PlayerProfile();
 		profile.LoadData(data);
 		if (memberId == PlayerMember.meKey)

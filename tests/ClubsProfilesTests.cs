@@ -23,4 +23,16 @@ public class ClubsProfilesTests
 		Assert.Contains("UIClubsDailyReport/yourContributionCP = \"450\"", run.output);
 		Assert.Contains("UIClubsDailyReport/yourRank = \"2nd\"", run.output);
 	}
+
+	[Fact]
+	public void TheDonorsNamesShowWhenTheirGiftsAreCollected()
+	{
+		// Ann and Bob were last seen long ago, so no online list names them.
+		string data = PlayerWithServer("{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"updated_at\":\"2000-01-01T00:00:00Z\"},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"updated_at\":\"2000-01-01T00:00:00Z\"}],"
+			+ "\"donations\":[{\"from\":\"ann\",\"to\":\"player-1\",\"amount\":500},{\"from\":\"bob\",\"to\":\"player-1\",\"amount\":300}]}");
+		var run = HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "tap ProfileButton", "wait 2", "tap EnabledButton", "wait 1", "tap CollectButton", "wait 1", "tap CollectButton", "wait 2", "show", "quit");
+		Assert.Contains("ThankDonorsPopup/List/Grid/DG_0/NewDonorPlate(Clone)/nameLabel = \"Ann\"", run.output);
+		Assert.Contains("ThankDonorsPopup/List/Grid/DG_1/NewDonorPlate(Clone)/nameLabel = \"Bob\"", run.output);
+		Assert.Contains("Root/ProfilePage/Lifetime/Second/NameLabel = \"Bob\"", run.output);
+	}
 }

@@ -29,7 +29,7 @@ namespace GameServer
 		readonly List<Club> clubs = new List<Club>();
 		bool socialSeeded;
 
-		// Other players and clubs from the server content file: "players" [{id, profile_name, level, ...}] and
+		// Other players and clubs from the server content file: "players" [{id, profile_name, level, updated_at (last seen, else now), ...}] and
 		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}].
 		void SeedSocial()
 		{
@@ -37,7 +37,7 @@ namespace GameServer
 			socialSeeded = true;
 			if (content.TryGetValue("players", out object ps) && ps is List<object> seededPlayers)
 				foreach (Dictionary<string, object> p in seededPlayers.OfType<Dictionary<string, object>>())
-					players[(string)p["id"]] = new Dictionary<string, object>(p) { ["updated_at"] = DateTime.UtcNow.ToString("o") };
+					players[(string)p["id"]] = new Dictionary<string, object>(p) { ["updated_at"] = Text(p, "updated_at") ?? DateTime.UtcNow.ToString("o") };
 			if (content.TryGetValue("clubs", out object cs) && cs is List<object> seededClubs)
 				foreach (Dictionary<string, object> c in seededClubs.OfType<Dictionary<string, object>>())
 				{
@@ -173,7 +173,7 @@ namespace GameServer
 					}
 					return new Dictionary<string, object> { { "profile", Profile(who, me) } };
 				case "donations":
-					if (method == "GET") { Dictionary<string, object> donors = new Dictionary<string, object>(); AddDonors(donors, who); return donors; }
+					if (method == "GET") { Dictionary<string, object> donors = new Dictionary<string, object>(); AddDonors(donors, who); donors["members"] = Named(who); return donors; }
 					if (method != "POST" || delete) break;
 					decimal amount = Convert.ToDecimal(Text(sent, "amount") ?? "0", CultureInfo.InvariantCulture);
 					if (amount <= 0 || who == me) { status = 400; return new Dictionary<string, object> { { "error", "a donation goes to another player and is positive" } }; }
@@ -194,6 +194,12 @@ namespace GameServer
 			return new Dictionary<string, object> { { "error", "no social route" } };
 		}
 
+		// The records of the players that a player's donors and wall name by id only, which the client caches to show their names.
+		List<object> Named(string who)
+		{
+			return (donated.TryGetValue(who, out Dictionary<string, decimal> by) ? by.Keys : Enumerable.Empty<string>()).Union(List(walls, who).Select(w => (string)w["poster"])).Select(m => (object)new Dictionary<string, object> { { "m_id", m }, { "name", NameOf(m) }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 } }).ToList();
+		}
+
 		Dictionary<string, object> Profile(string who, string me)
 		{
 			Dictionary<string, object> p = players[who];
@@ -206,6 +212,7 @@ namespace GameServer
 				{ "friends", new List<object>() }, { "followers", new List<object>() }, { "following", new List<object>() }
 			};
 			AddDonors(profile, who);
+			profile["members"] = Named(who);
 			// The player's own profile hands over what was given since, once.
 			if (who == me && uncollected.TryGetValue(me, out Dictionary<string, decimal> waiting))
 			{
