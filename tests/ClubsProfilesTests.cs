@@ -35,4 +35,17 @@ public class ClubsProfilesTests
 		Assert.Contains("ThankDonorsPopup/List/Grid/DG_1/NewDonorPlate(Clone)/nameLabel = \"Bob\"", run.output);
 		Assert.Contains("Root/ProfilePage/Lifetime/Second/NameLabel = \"Bob\"", run.output);
 	}
+
+	[Fact]
+	public void OtherPlayersAvatarsShowOnTheOnlineListTheClubAndTheDailyReport()
+	{
+		string data = PlayerWithServer("{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"profile_avatar_id\":2}],"
+			+ "\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],\"points\":{\"ann\":40},\"previous_points\":{\"ann\":300}}]}");
+		HostRun.Run(data, "wait 1", "tap Collect", "wait 6", "quit");
+		var run = HostRun.Run(data, "wait 1", "tap OnlinePlayers", "wait 2", "show", "tap ClubButton", "wait 3", "tap DailyReport", "wait 2", "show", "quit");
+		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/Avatar/avatar_3 = avatar_3", run.output);
+		Assert.Contains("UI Root/Club/ClubInfo/Members/Grid/DG_0/001_ClubPlate/Avatar/avatar_3 = avatar_3", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Members/001_ClubPlate/Avatar/avatar_3 = avatar_3", run.output);
+		Assert.DoesNotContain("AvatarSlot atlas is null", run.errors);
+	}
 }

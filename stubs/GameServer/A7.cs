@@ -183,7 +183,7 @@ namespace GameServer
 					if (method != "GET") break;
 					DateTime since = DateTime.UtcNow.AddMinutes(-10);
 					List<object> online = players.Where(p => p.Key != me && !blocked.Contains(p.Key) && p.Value.TryGetValue("updated_at", out object at) && DateTime.Parse((string)at, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) > since)
-						.Select(p => (object)new Dictionary<string, object> { { "m_id", p.Key }, { "name", NameOf(p.Key) } }).ToList();
+						.Select(p => (object)new Dictionary<string, object> { { "m_id", p.Key }, { "name", NameOf(p.Key) }, { "avatar", p.Value.TryGetValue("profile_avatar_id", out object a) ? a : 0 } }).ToList();
 					return new Dictionary<string, object> { { "members", online }, { "count", online.Count } };
 				case "blocked":
 					if (method != "POST" || who == me) break;
