@@ -47,6 +47,7 @@ public class AvatarSlot : MonoBehaviour {
         if(App.Player.Properties.profile_avatar_id == -1)
         {
             App.Player.Properties.profile_avatar_id = MonoSingleton<AvatarManager>.Instance.GetRandomIndexAvatar();
+            if (SocialManager.Instance != null) SocialManager.Instance.UpdatePlayerProfile();
         }
         
         SetAvatarSprite(App.Player.Properties.profile_avatar_id, App.Player.Properties.offline_fb_id);

@@ -122,6 +122,8 @@ public class PlayerProperties
 		jsonPlayer.Add(last_more_games_key, last_more_games_bonus.ToString());
 		jsonPlayer.Add("vip_unlocked_machines", vip_unlocked_machines);
 		jsonPlayer.Add(LAST_VIP_GIFT_COLLECTED, last_vip_gift_collected.ToString());
+		jsonPlayer.Add("profile_name", profile_name);
+		jsonPlayer.Add("profile_avatar_id", profile_avatar_id);
 		
 	}
 	

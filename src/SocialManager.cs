@@ -308,15 +308,14 @@ public class SocialManager : MonoBehaviour, IFeature
 		NewSocialRequest(SocialAction.DELETE, SocialObject.wall_post, memberId, new Dictionary<string, object> { { "timestamp", timestamp } });
 	}
 
-	// Sends the local player's name, avatar and location to the server.
+	// Sends the local player's saved name, avatar and location to the server.
 	public void UpdatePlayerProfile()
 	{
-		PlayerProfile me = GetCachedProfile(PlayerMember.meKey);
 		Dictionary<string, object> values = new Dictionary<string, object>
 		{
-			{ PlayerMember.nameKey, me != null ? me.name : App.Player.Properties.profile_name },
-			{ PlayerMember.avatarKey, me != null ? me.Avatar : App.Player.Properties.profile_avatar_id },
-			{ "location", me != null ? me.Location : App.Player.Properties.profile_location },
+			{ PlayerMember.nameKey, App.Player.Properties.profile_name },
+			{ PlayerMember.avatarKey, App.Player.Properties.profile_avatar_id },
+			{ "location", App.Player.Properties.profile_location },
 		};
 		NewSocialRequest(SocialAction.UPDATE, SocialObject.profile, PlayerMember.meKey, values);
 	}

@@ -5,13 +5,14 @@ using Xunit;
 
 public class A7Tests
 {
-	/// A player who has played before, at the given level (clubs open at level 8, club points for the bonus at 10).
+	/// A player who has played before, named Owl Fan, at the given level (clubs open at level 8, club points for the bonus at 10).
 	static string PlayerAtLevel(int level)
 	{
 		string data = HostRun.NewDataDir();
 		HostRun.Run(data, "quit");
 		string file = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(file, File.ReadAllText(file).Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]"));
+		File.WriteAllText(file, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file).Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]"),
+			"\"player_profile_name\":\\[\"s\",\"[^\"]*\"\\]", "\"player_profile_name\":[\"s\",\"Owl Fan\"]"));
 		return data;
 	}
 
@@ -154,8 +155,8 @@ public class A7Tests
 	{
 		var run = HostRun.Run(PlayerAmongOthers(10), "wait 1", "tap ClubButton", "wait 3", "type MessageInput hello club", "wait 1", "type MessageInput hello club", "wait 1",
 			"type MessageInput two", "type MessageInput three", "type MessageInput four", "wait 1", "show", "quit");
-		Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]player-1:[-] hello club\"", run.output);
-		Assert.Contains("Chat/Table/DG_2/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]player-1:[-] three\"", run.output);
+		Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]Owl Fan:[-] hello club\"", run.output);
+		Assert.Contains("Chat/Table/DG_2/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]Owl Fan:[-] three\"", run.output);
 		Assert.Contains("label UI Root/Club/ClubInfo/Chat/Throttle", run.output);
 		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts").Count);
 		Assert.DoesNotContain("four", run.errors);
@@ -169,7 +170,7 @@ public class A7Tests
 		Assert.Contains("not tappable UI Root/Club/ClubInfo/Join/joinButton", run.output);
 		Assert.Contains("ConfirmJoinClub/Message = \"You will give up your spot in your\ncurrent Club when you join the\n[ffffff]Lucky Stars[-]\"", run.output);
 		string after = run.output.Substring(run.output.IndexOf("tapped Monolith Singleton (self-instantiated)/Windows/ConfirmJoinClub/Confirm"));
-		Assert.Contains("DG_1/002_ClubPlate/clubNameLabel = \"player-1\"", after);
+		Assert.Contains("DG_1/002_ClubPlate/clubNameLabel = \"Owl Fan\"", after);
 		Assert.Contains("Members/membersLabel = \"2 MEMBERS\"", after);
 		Assert.Contains("\"public_id\":\"club-stars\",\"name\":\"Lucky Stars\"", run.errors.Substring(run.errors.LastIndexOf("/api/clubs/mine")));
 		Assert.DoesNotContain("club-full/join", run.errors);
@@ -188,7 +189,7 @@ public class A7Tests
 		// Yesterday: Ann gave 300 of the club's points, the player nothing; Lucky Stars came first.
 		Assert.Contains("UIClubsDailyReport/clubPoints = \"300\"", run.output);
 		Assert.Contains("UIClubsDailyReport/Report/Members/001_ClubPlate/clubNameLabel = \"Ann\"", run.output);
-		Assert.Contains("UIClubsDailyReport/Report/Members/002_ClubPlate/clubNameLabel = \"player-1\"", run.output);
+		Assert.Contains("UIClubsDailyReport/Report/Members/002_ClubPlate/clubNameLabel = \"Owl Fan\"", run.output);
 		Assert.Contains("UIClubsDailyReport/clubRank = \"2nd\"", run.output);
 		Assert.Contains("UIClubsDailyReport/Report/Winners/First/Name = \"Lucky Stars\"", run.output);
 		Assert.Contains("UIClubsDailyReport/Report/Winners/First/Prize = \"100,000\"", run.output);
@@ -201,9 +202,9 @@ public class A7Tests
 		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap Collect", "wait 6", "show", "wait 6", "tap ClubButton", "wait 3", "show", "tap PostButton", "wait 1", "tap joinRankButton", "wait 2", "show", "quit");
 		Assert.Contains("Toasts/ClubPointsToast/Amount = \"10\"", run.output);
 		Assert.Contains("scene: ClubsScene", run.output);
-		Assert.Contains("001_ClubPlate/clubNameLabel = \"player-1\"", run.output);
+		Assert.Contains("001_ClubPlate/clubNameLabel = \"Owl Fan\"", run.output);
 		Assert.Contains("Members/membersLabel = \"1 MEMBERS\"", run.output);
-		Assert.Contains("000_ClubRankPlate/nameLabel = \"player-1's Club\"", run.output);
+		Assert.Contains("000_ClubRankPlate/nameLabel = \"Owl Fan's Club\"", run.output);
 		Assert.Contains("000_ClubRankPlate/pointsLabel = \"10\"", run.output);
 		Assert.Contains("MyClub/prizePointsLabel = \"100,000\"", run.output);
 		// The empty chat message is not sent.
@@ -242,7 +243,7 @@ public class A7Tests
 	{
 		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap ProfileButton", "wait 2", "show", "tap WriteOnWallButton", "quit");
 		Assert.Matches(@"Server 200 http://127\.0\.0\.1:\d+/social/profile/me\?player_id=player-1", run.errors);
-		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"player-1\"", run.output);
+		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"Owl Fan\"", run.output);
 		Assert.Contains("Root/ProfileHeader/LevelLabel = \"10\"", run.output);
 		// One's own profile offers no writing on one's own wall.
 		Assert.Contains("no active object WriteOnWallButton", run.output);
@@ -267,7 +268,7 @@ public class A7Tests
 			Assert.Contains("Root/ProfileHeader/Avatar/avatar_3 = avatar_3", shows[3]);
 			Assert.Contains("sprite Clubs UI/ProfileButton/Avatar/avatar_3 = avatar_3", shows[3]);
 			Assert.Contains("\"player_profile_avatar_id\":[\"i\",2]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
-			Assert.Matches("Server POST \\S+/social/profile/me \\{\"name\":\"player-1\",\"avatar\":2", run.errors);
+			Assert.Matches("Server POST \\S+/social/profile/me \\{\"name\":\"[^\"]+\",\"avatar\":2", run.errors);
 
 			var again = HostRun.RunWith(data, server.Url, "wait 1", "tap ProfileButton", "wait 2", "show", "quit");
 			Assert.Contains("sprite Clubs UI/ProfileButton/Avatar/avatar_3 = avatar_3", again.output);

@@ -48,4 +48,31 @@ public class ClubsProfilesTests
 		Assert.Contains("UIClubsDailyReport/Report/Members/001_ClubPlate/Avatar/avatar_3 = avatar_3", run.output);
 		Assert.DoesNotContain("AvatarSlot atlas is null", run.errors);
 	}
+
+	/// A saved PlayerPrefs value of a player, as text.
+	static string Saved(string data, string key)
+	{
+		return System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"))).RootElement.GetProperty(key)[1].ToString();
+	}
+
+	[Fact]
+	public void ThePlayersSavedNameAndRandomAvatarGoToTheServerAndShowAfterARestart()
+	{
+		// A player at level 10 whose avatar is not picked yet; the name was made at the first start.
+		string data = HostRun.PlayerWith(("player_level", "i", 10), ("player_profile_avatar_id", "i", -1));
+		string name = Saved(data, "player_profile_name");
+		var server = HostRun.StartServer();
+		try
+		{
+			var run = HostRun.RunWith(data, server.Url, "wait 1", "tap Collect", "wait 6", "tap ClubButton", "wait 3", "type MessageInput hi", "wait 1", "show", "quit");
+			string avatar = "avatar_" + (int.Parse(Saved(data, "player_profile_avatar_id")) + 1);
+			Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]" + name + ":[-] hi\"", run.output);
+			Assert.Contains("DG_0/001_ClubPlate/clubNameLabel = \"" + name + "\"", run.output);
+
+			var again = HostRun.RunWith(data, server.Url, "wait 1", "tap ProfileButton", "wait 2", "show", "quit");
+			Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"" + name + "\"", again.output);
+			Assert.Contains("Root/ProfileHeader/Avatar/" + avatar + " = " + avatar, again.output);
+		}
+		finally { server.Stop(); }
+	}
 }
