@@ -75,4 +75,21 @@ public class ClubsProfilesTests
 		}
 		finally { server.Stop(); }
 	}
+
+	[Fact]
+	public void EditingTheNameSavesAndSendsItButAnObjectionableOrEmptyNameIsRefused()
+	{
+		string data = HostRun.PlayerWith();
+		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
+		string name = Saved(data, "player_profile_name"), erase = new string('\b', 40);
+		var run = HostRun.Run(data, "wait 1", "tap ProfileButton", "wait 2", "tap ProfileHeader/Avatar", "wait 1", "show",
+			"type NameInput " + erase + "Lucky Lou", "wait 2", "show", "type NameInput " + erase + "Stupid Bob", "wait 2", "type NameInput " + erase, "wait 2", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		Assert.Contains("EditPlayerProfile/NameInput/Text = \"" + name + "\"", shows[1]);
+		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"Lucky Lou\"", shows[2]);
+		Assert.Matches("Server POST \\S+/social/profile/me \\{\"name\":\"Lucky Lou\"", run.errors);
+		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"Lucky Lou\"", shows[3]);
+		Assert.DoesNotContain("Stupid Bob\"", run.errors);
+		Assert.Equal("Lucky Lou", Saved(data, "player_profile_name"));
+	}
 }
