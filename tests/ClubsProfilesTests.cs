@@ -92,4 +92,18 @@ public class ClubsProfilesTests
 		Assert.DoesNotContain("Stupid Bob\"", run.errors);
 		Assert.Equal("Lucky Lou", Saved(data, "player_profile_name"));
 	}
+
+	[Fact]
+	public void TheBlockedListOfTheOwnProfileShowsABlockedPlayerWhoCanBeUnblocked()
+	{
+		string data = HostRun.PlayerWith();
+		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\"},{\"id\":\"bob\",\"profile_name\":\"Bob\"}]}");
+		var run = HostRun.Run(data, "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2", "tap settingsButton", "wait 1", "tap BlockPlayerPopup/Switch", "tap CloseButton", "wait 2",
+			"tap ProfileButton", "wait 2", "tap settingsButton", "wait 1", "show", "tap UnblockButton", "wait 2", "tap BlockedPlayersListPopup/Close", "wait 1", "tap OnlinePlayers", "wait 2", "show", "quit");
+		string[] shows = run.output.Split("scene: ");
+		Assert.Contains("Popups/BlockedPlayersListPopup/List/Grid/DG_0/BlockedPlayerPlate(Clone)/PlayerNameLabel = \"Ann\"", shows[1]);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/blocked/ann/delete"));
+		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/PlayerNameLabel = \"Ann\"", shows[2]);
+	}
 }
