@@ -16,6 +16,9 @@ public class ProfileTabController : MonoBehaviour
 	void Awake()
 	{
 		NotificationCenter.DefaultCenter.AddObserver(this, UIPlayerProfileHandler.OnPlayerProfileUpdate);
+		// A tap on a side button shows its tab's page (buttons in ProfileTab's order).
+		TabButtonsController buttons = GetComponent<TabButtonsController>();
+		if (buttons != null) buttons.onTabSelected += index => SelectTab((ProfileTab)index);
 	}
 
 	// The page of the chosen tab shows once the profile has arrived; a page's list is told which tab it lists.

@@ -172,11 +172,11 @@ public class SocialManager : MonoBehaviour, IFeature
 	}
 
 	// The cached profile when it is up to date; otherwise asks the server and returns null until the
-	// "OnProfileResponse" notification.
+	// "OnProfileResponse" notification. The player's own profile, which others change (wall posts, gifts), is always asked for.
 	public PlayerProfile GetPlayerProfile(string memberId)
 	{
 		PlayerProfile profile = GetCachedProfile(memberId);
-		if (profile == null || profile.needToUpdate)
+		if (profile == null || profile.needToUpdate || Key(memberId) == PlayerMember.meKey)
 		{
 			NewSocialRequest(SocialAction.GET, SocialObject.profile, memberId);
 			return null;
@@ -441,11 +441,20 @@ public class SocialManager : MonoBehaviour, IFeature
 	{
 		// The players its donors and wall posts name by id come with it, so that their names show.
 		ReadMembers(data.getList("members"));
-		PlayerProfile profile = new PlayerProfile();
+		// The cached profile is loaded again in place, so that a screen showing it shows the change.
+		PlayerProfile cached = GetCachedProfile(memberId), profile = cached ?? new PlayerProfile();
+		decimal lifetimeReceived = profile.lifetimeDonationReceivedByPlayer, monthlyReceived = profile.monthlyDonationReceivedByPlayer;
 		profile.LoadData(data);
 		if (memberId == PlayerMember.meKey)
 		{
 			profile.me = true;
+			// The server counts a gift as received once it hands it over; the game counts it when the player collects it
+			// (DonationsManager.collectDonations), so after the first load the player's own totals are the game's.
+			if (cached != null)
+			{
+				profile.lifetimeDonationReceivedByPlayer = lifetimeReceived;
+				profile.monthlyDonationReceivedByPlayer = monthlyReceived;
+			}
 		}
 		profiles[Key(memberId)] = profile;
 		members[Key(memberId)] = profile;

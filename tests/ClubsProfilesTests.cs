@@ -106,4 +106,39 @@ public class ClubsProfilesTests
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/blocked/ann/delete"));
 		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/PlayerNameLabel = \"Ann\"", shows[2]);
 	}
+
+	[Fact]
+	public void APostThatAnotherPlayerWritesOnTheOwnWallShowsOnTheWallTabAndCanBeDeleted()
+	{
+		string data = HostRun.PlayerWith();
+		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
+		var server = HostRun.StartServer();
+		server.LoadContent("{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\"}]}");
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		var output = new StringWriter();
+		HostRun.BootInProcess(data);
+		try
+		{
+			foreach (string c in new[] { "tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show" }) GameHost.Execute(c, output);
+			// While the game runs, Ann writes on the player's wall.
+			using (var http = new System.Net.Http.HttpClient())
+				http.PostAsync(server.Url + "/social/wall_post/player-1", new System.Net.Http.StringContent("{\"player_id\":\"ann\",\"message\":\"hello from ann\"}")).Result.EnsureSuccessStatusCode();
+			foreach (string c in new[] { "tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show", "tap DeleteBtn", "wait 1", "show", "tap ConfirmDeleteWallPostPopup/Confirm", "wait 2", "show" })
+				GameHost.Execute(c, output);
+		}
+		finally
+		{
+			HostRun.ShutdownInProcess();
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			server.Stop();
+		}
+		string[] shows = output.ToString().Split("scene: ");
+		Assert.Contains("Root/ProfileSideButtons/wallPostsCountLabel = \"0\"", shows[1]);
+		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallPostText = \"hello from ann\"", shows[2]);
+		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallName = \"Ann\"", shows[2]);
+		Assert.Contains("windows: PlayerProfileOnDemand/Player Profile (instanced)/Popups/ConfirmDeleteWallPostPopup", shows[3]);
+		Assert.DoesNotContain("hello from ann", shows[4]);
+		Assert.Contains("Root/ProfileSideButtons/wallPostsCountLabel = \"0\"", shows[4]);
+		Assert.Contains("POST /social/wall_post/me/delete", server.Requests);
+	}
 }

@@ -164,7 +164,8 @@ namespace GameServer
 				case "wall_post":
 					if (method != "POST") break;
 					List<Dictionary<string, object>> wall = List(walls, who);
-					if (delete) wall.RemoveAll(p => p["poster"] as string == me && Convert.ToInt64(p["timestamp"]) == Convert.ToInt64(sent.TryGetValue("timestamp", out object t) ? t : -1L));
+					// A post is deleted by its writer, or by the player whose wall it is on.
+					if (delete) wall.RemoveAll(p => (p["poster"] as string == me || who == me) && Convert.ToInt64(p["timestamp"]) == Convert.ToInt64(sent.TryGetValue("timestamp", out object t) ? t : -1L));
 					else
 					{
 						string message = (Text(sent, "message") ?? "").Trim();
