@@ -30,7 +30,8 @@ namespace GameServer
 		bool socialSeeded;
 
 		// Other players and clubs from the server content file: "players" [{id, profile_name, level, updated_at (last seen, else now), ...}] and
-		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}].
+		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}],
+		// "donations" [{from, to, amount}] and "wall_posts" [{from, to, message}].
 		void SeedSocial()
 		{
 			if (socialSeeded || content == null) return;
@@ -51,6 +52,10 @@ namespace GameServer
 			if (content.TryGetValue("donations", out object ds) && ds is List<object> seededDonations)
 				foreach (Dictionary<string, object> d in seededDonations.OfType<Dictionary<string, object>>())
 					Donate((string)d["from"], (string)d["to"], Convert.ToDecimal(d["amount"], CultureInfo.InvariantCulture));
+			// "wall_posts" [{from, to, message}]: posts already on players' walls, the last one a second old, each one before it a second older.
+			if (content.TryGetValue("wall_posts", out object ws) && ws is List<object> seededPosts)
+				foreach (var (w, age) in seededPosts.OfType<Dictionary<string, object>>().Reverse().Select((w, i) => (w, i + 1)))
+					List(walls, (string)w["to"]).Insert(0, new Dictionary<string, object> { { "poster", (string)w["from"] }, { "name", NameOf((string)w["from"]) }, { "message", Text(w, "message") }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() - age } });
 		}
 
 		static string Text(Dictionary<string, object> sent, string key)
