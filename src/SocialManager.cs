@@ -172,11 +172,11 @@ public class SocialManager : MonoBehaviour, IFeature
 	}
 
 	// The cached profile when it is up to date; otherwise asks the server and returns null until the
-	// "OnProfileResponse" notification.
+	// "OnProfileResponse" notification. The player's own profile, which others change (wall posts, gifts), is always asked for.
 	public PlayerProfile GetPlayerProfile(string memberId)
 	{
 		PlayerProfile profile = GetCachedProfile(memberId);
-		if (profile == null || profile.needToUpdate)
+		if (profile == null || profile.needToUpdate || Key(memberId) == PlayerMember.meKey)
 		{
 			NewSocialRequest(SocialAction.GET, SocialObject.profile, memberId);
 			return null;
@@ -308,15 +308,14 @@ public class SocialManager : MonoBehaviour, IFeature
 		NewSocialRequest(SocialAction.DELETE, SocialObject.wall_post, memberId, new Dictionary<string, object> { { "timestamp", timestamp } });
 	}
 
-	// Sends the local player's name, avatar and location to the server.
+	// Sends the local player's saved name, avatar and location to the server.
 	public void UpdatePlayerProfile()
 	{
-		PlayerProfile me = GetCachedProfile(PlayerMember.meKey);
 		Dictionary<string, object> values = new Dictionary<string, object>
 		{
-			{ PlayerMember.nameKey, me != null ? me.name : App.Player.Properties.profile_name },
-			{ PlayerMember.avatarKey, me != null ? me.Avatar : App.Player.Properties.profile_avatar_id },
-			{ "location", me != null ? me.Location : App.Player.Properties.profile_location },
+			{ PlayerMember.nameKey, App.Player.Properties.profile_name },
+			{ PlayerMember.avatarKey, App.Player.Properties.profile_avatar_id },
+			{ "location", App.Player.Properties.profile_location },
 		};
 		NewSocialRequest(SocialAction.UPDATE, SocialObject.profile, PlayerMember.meKey, values);
 	}
@@ -420,6 +419,7 @@ public class SocialManager : MonoBehaviour, IFeature
 				}
 				if (profile != null)
 				{
+					ReadMembers(reply.getList("members"));
 					profile.LoadDonations(reply);
 					profile.needToUpdate = false;
 				}
@@ -439,11 +439,22 @@ public class SocialManager : MonoBehaviour, IFeature
 
 	private void StoreProfile(string memberId, JsonDictionary data)
 	{
-		PlayerProfile profile = new PlayerProfile();
+		// The players its donors and wall posts name by id come with it, so that their names show.
+		ReadMembers(data.getList("members"));
+		// The cached profile is loaded again in place, so that a screen showing it shows the change.
+		PlayerProfile cached = GetCachedProfile(memberId), profile = cached ?? new PlayerProfile();
+		decimal lifetimeReceived = profile.lifetimeDonationReceivedByPlayer, monthlyReceived = profile.monthlyDonationReceivedByPlayer;
 		profile.LoadData(data);
 		if (memberId == PlayerMember.meKey)
 		{
 			profile.me = true;
+			// The server counts a gift as received once it hands it over; the game counts it when the player collects it
+			// (DonationsManager.collectDonations), so after the first load the player's own totals are the game's.
+			if (cached != null)
+			{
+				profile.lifetimeDonationReceivedByPlayer = lifetimeReceived;
+				profile.monthlyDonationReceivedByPlayer = monthlyReceived;
+			}
 		}
 		profiles[Key(memberId)] = profile;
 		members[Key(memberId)] = profile;

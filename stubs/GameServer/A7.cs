@@ -29,15 +29,16 @@ namespace GameServer
 		readonly List<Club> clubs = new List<Club>();
 		bool socialSeeded;
 
-		// Other players and clubs from the server content file: "players" [{id, profile_name, level, ...}] and
-		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}].
+		// Other players and clubs from the server content file: "players" [{id, profile_name, level, updated_at (last seen, else now), ...}] and
+		// "clubs" [{id, name, members [ids], points {id: n}, previous_points {id: n}, challenge_opponent, challenge_type, challenge_wins {id: n}}],
+		// "donations" [{from, to, amount}] and "wall_posts" [{from, to, message}].
 		void SeedSocial()
 		{
 			if (socialSeeded || content == null) return;
 			socialSeeded = true;
 			if (content.TryGetValue("players", out object ps) && ps is List<object> seededPlayers)
 				foreach (Dictionary<string, object> p in seededPlayers.OfType<Dictionary<string, object>>())
-					players[(string)p["id"]] = new Dictionary<string, object>(p) { ["updated_at"] = DateTime.UtcNow.ToString("o") };
+					players[(string)p["id"]] = new Dictionary<string, object>(p) { ["updated_at"] = Text(p, "updated_at") ?? DateTime.UtcNow.ToString("o") };
 			if (content.TryGetValue("clubs", out object cs) && cs is List<object> seededClubs)
 				foreach (Dictionary<string, object> c in seededClubs.OfType<Dictionary<string, object>>())
 				{
@@ -51,6 +52,10 @@ namespace GameServer
 			if (content.TryGetValue("donations", out object ds) && ds is List<object> seededDonations)
 				foreach (Dictionary<string, object> d in seededDonations.OfType<Dictionary<string, object>>())
 					Donate((string)d["from"], (string)d["to"], Convert.ToDecimal(d["amount"], CultureInfo.InvariantCulture));
+			// "wall_posts" [{from, to, message}]: posts already on players' walls, the last one a second old, each one before it a second older.
+			if (content.TryGetValue("wall_posts", out object ws) && ws is List<object> seededPosts)
+				foreach (var (w, age) in seededPosts.OfType<Dictionary<string, object>>().Reverse().Select((w, i) => (w, i + 1)))
+					List(walls, (string)w["to"]).Insert(0, new Dictionary<string, object> { { "poster", (string)w["from"] }, { "name", NameOf((string)w["from"]) }, { "message", Text(w, "message") }, { "timestamp", DateTimeOffset.UtcNow.ToUnixTimeSeconds() - age } });
 		}
 
 		static string Text(Dictionary<string, object> sent, string key)
@@ -164,7 +169,8 @@ namespace GameServer
 				case "wall_post":
 					if (method != "POST") break;
 					List<Dictionary<string, object>> wall = List(walls, who);
-					if (delete) wall.RemoveAll(p => p["poster"] as string == me && Convert.ToInt64(p["timestamp"]) == Convert.ToInt64(sent.TryGetValue("timestamp", out object t) ? t : -1L));
+					// A post is deleted by its writer, or by the player whose wall it is on.
+					if (delete) wall.RemoveAll(p => (p["poster"] as string == me || who == me) && Convert.ToInt64(p["timestamp"]) == Convert.ToInt64(sent.TryGetValue("timestamp", out object t) ? t : -1L));
 					else
 					{
 						string message = (Text(sent, "message") ?? "").Trim();
@@ -173,7 +179,7 @@ namespace GameServer
 					}
 					return new Dictionary<string, object> { { "profile", Profile(who, me) } };
 				case "donations":
-					if (method == "GET") { Dictionary<string, object> donors = new Dictionary<string, object>(); AddDonors(donors, who); return donors; }
+					if (method == "GET") { Dictionary<string, object> donors = new Dictionary<string, object>(); AddDonors(donors, who); donors["members"] = Named(who); return donors; }
 					if (method != "POST" || delete) break;
 					decimal amount = Convert.ToDecimal(Text(sent, "amount") ?? "0", CultureInfo.InvariantCulture);
 					if (amount <= 0 || who == me) { status = 400; return new Dictionary<string, object> { { "error", "a donation goes to another player and is positive" } }; }
@@ -183,7 +189,7 @@ namespace GameServer
 					if (method != "GET") break;
 					DateTime since = DateTime.UtcNow.AddMinutes(-10);
 					List<object> online = players.Where(p => p.Key != me && !blocked.Contains(p.Key) && p.Value.TryGetValue("updated_at", out object at) && DateTime.Parse((string)at, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) > since)
-						.Select(p => (object)new Dictionary<string, object> { { "m_id", p.Key }, { "name", NameOf(p.Key) } }).ToList();
+						.Select(p => (object)new Dictionary<string, object> { { "m_id", p.Key }, { "name", NameOf(p.Key) }, { "avatar", p.Value.TryGetValue("profile_avatar_id", out object a) ? a : 0 } }).ToList();
 					return new Dictionary<string, object> { { "members", online }, { "count", online.Count } };
 				case "blocked":
 					if (method != "POST" || who == me) break;
@@ -192,6 +198,12 @@ namespace GameServer
 			}
 			status = 404;
 			return new Dictionary<string, object> { { "error", "no social route" } };
+		}
+
+		// The records of the players that a player's donors and wall name by id only, which the client caches to show their names.
+		List<object> Named(string who)
+		{
+			return (donated.TryGetValue(who, out Dictionary<string, decimal> by) ? by.Keys : Enumerable.Empty<string>()).Union(List(walls, who).Select(w => (string)w["poster"])).Select(m => (object)new Dictionary<string, object> { { "m_id", m }, { "name", NameOf(m) }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 } }).ToList();
 		}
 
 		Dictionary<string, object> Profile(string who, string me)
@@ -206,6 +218,7 @@ namespace GameServer
 				{ "friends", new List<object>() }, { "followers", new List<object>() }, { "following", new List<object>() }
 			};
 			AddDonors(profile, who);
+			profile["members"] = Named(who);
 			// The player's own profile hands over what was given since, once.
 			if (who == me && uncollected.TryGetValue(me, out Dictionary<string, decimal> waiting))
 			{
@@ -262,7 +275,9 @@ namespace GameServer
 			List<object> members = club.members.OrderByDescending(m => counted.TryGetValue(m, out decimal p) ? p : 0).Select(m => (object)new Dictionary<string, object>
 			{
 				{ "m_id", m }, { "name", NameOf(m) }, { "me", m == me }, { "contribution", (counted.TryGetValue(m, out decimal p) ? p : 0).ToString(CultureInfo.InvariantCulture) },
-				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 }
+				{ "previous_contribution", club.previous.TryGetValue(m, out decimal q) ? q : 0 }, { "avatar", players.TryGetValue(m, out var r) && r.TryGetValue("profile_avatar_id", out object a) ? a : 0 },
+				// The member's place among the club's givers of the last club day (0 when the member gave nothing).
+				{ "previous_rank", q > 0 ? club.previous.Count(e => e.Value > q && club.members.Contains(e.Key)) + 1 : 0 }
 			}).ToList();
 			return new Dictionary<string, object>
 			{
