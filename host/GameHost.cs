@@ -29,7 +29,7 @@ public static class GameHost
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 		}
 		// Unity loads the game's scripts before the first scene; so does the host.
-		System.Reflection.Assembly scripts = typeof(App).Assembly;
+		_ = typeof(App).Assembly;
 		Engine.SceneBuilder = BuildScene;
 		BuildScene("Start");
 		Engine.Run(BootSeconds);

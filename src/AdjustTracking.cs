@@ -14,19 +14,8 @@ public class AdjustTracking : Tracker
 		this.appToken = appToken;
 	}
 
-	public string AppToken
-	{
-		get { return appToken; }
-	}
-
 	public void SetEventToken(string eventName, string token)
 	{
 		eventTokens[eventName] = token;
-	}
-
-	public string GetEventToken(string eventName)
-	{
-		string token;
-		return eventTokens.TryGetValue(eventName, out token) ? token : null;
 	}
 }

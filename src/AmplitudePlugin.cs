@@ -10,9 +10,4 @@ public class AmplitudePlugin : Tracker
 		this.apiKey = apiKey;
 		identify(deviceId);
 	}
-
-	public string ApiKey
-	{
-		get { return apiKey; }
-	}
 }

@@ -39,11 +39,6 @@ public class ApiRequester
 		return string.IsNullOrEmpty(url) ? DefaultServerUrl : url;
 	}
 
-	public string BaseUrl
-	{
-		get { return baseUrl; }
-	}
-
 	public bool Reachable()
 	{
 		return reachable;

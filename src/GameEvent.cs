@@ -8,7 +8,6 @@ public class GameEvent
 {
 	public enum Type { WinningsTarget, BigWins, KOTH }
 
-	public const string TICKETS = "Tickets";
 	public const string WINNINGS = "Winnings";
 	public const string BIG_WINS = "Big Wins ";
 

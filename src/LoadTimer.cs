@@ -9,15 +9,6 @@ public class LoadTimer : MonoSingletonSelfGenerating<LoadTimer>
 {
 	private readonly Dictionary<string, float> started = new Dictionary<string, float>();
 	private readonly List<string> stopOnLevelLoad = new List<string>();
-	private readonly Dictionary<string, float> lastDurations = new Dictionary<string, float>();
-
-	/// <summary>
-	/// The last measured time of each stopped timer, in seconds.
-	/// </summary>
-	public Dictionary<string, float> LastDurations
-	{
-		get { return lastDurations; }
-	}
 
 	private void Awake()
 	{
@@ -44,7 +35,6 @@ public class LoadTimer : MonoSingletonSelfGenerating<LoadTimer>
 		started.Remove(timerName);
 		stopOnLevelLoad.Remove(timerName);
 		float seconds = Time.realtimeSinceStartup - start;
-		lastDurations[timerName] = seconds;
 		Debug.Log("LoadTimer: " + timerName + " took " + seconds.ToString("0.000") + " s");
 	}
 

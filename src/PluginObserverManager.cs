@@ -35,9 +35,4 @@ public class PluginObserverManager
 			observers.Add(observer);
 		}
 	}
-
-	public List<PluginObserver> GetObservers(ObserverType type)
-	{
-		return observers.FindAll(o => o.getType() == type);
-	}
 }

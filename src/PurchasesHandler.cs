@@ -69,19 +69,6 @@ public class PurchasesHandler
 		return Consumable.special;
 	}
 
-	/// <summary>
-	/// The product ids the store offers.
-	/// </summary>
-	public List<string> Products
-	{
-		get { return products; }
-	}
-
-	public bool PurchaseInProgress
-	{
-		get { return pending != null; }
-	}
-
 	public void addPurchaseListener(Action<NativePurchase> onSuccess, Action<NativePurchase> onFailure)
 	{
 		listeners.Add(new KeyValuePair<Action<NativePurchase>, Action<NativePurchase>>(onSuccess, onFailure));

@@ -14,7 +14,6 @@ public abstract class Tracker
 	private readonly List<KeyValuePair<Regex, string>> patterns = new List<KeyValuePair<Regex, string>>();
 	private readonly Dictionary<string, int> eventCounter = new Dictionary<string, int>();
 	private readonly List<string> queued = new List<string>();
-	private readonly List<string> sent = new List<string>();
 	protected readonly Dictionary<string, string> userProperties = new Dictionary<string, string>();
 	protected string userId;
 
@@ -24,14 +23,6 @@ public abstract class Tracker
 	public Dictionary<string, int> EventCounter
 	{
 		get { return eventCounter; }
-	}
-
-	/// <summary>
-	/// The events flushed so far, as printed.
-	/// </summary>
-	public List<string> Sent
-	{
-		get { return sent; }
 	}
 
 	/// <summary>
@@ -126,14 +117,13 @@ public abstract class Tracker
 	}
 
 	/// <summary>
-	/// Prints the recorded events and keeps them as sent.
+	/// Prints the recorded events.
 	/// </summary>
 	public void flush()
 	{
 		foreach (string line in queued)
 		{
 			Debug.Log("Analytics " + line);
-			sent.Add(line);
 		}
 		queued.Clear();
 	}

@@ -160,7 +160,6 @@ namespace GameServer
 					foreach (var (key, field) in new[] { ("name", "profile_name"), ("avatar", "profile_avatar_id"), ("location", "profile_location") })
 						if (sent.ContainsKey(key)) players[me][field] = sent[key];
 					return new Dictionary<string, object> { { "profile", Profile(me, me) } };
-					break;
 				case "wall_post":
 					if (method != "POST") break;
 					List<Dictionary<string, object>> wall = List(walls, who);

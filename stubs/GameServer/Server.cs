@@ -21,7 +21,6 @@ namespace GameServer
 		HttpListener listener;
 		Thread loop;
 		int nextPlayer = 1;
-		int nextAward = 1;
 
 		// Server-side settings and content; empty unless a test puts something there.
 		public readonly Dictionary<string, object> Knobs = new Dictionary<string, object>();
@@ -50,27 +49,6 @@ namespace GameServer
 			listener.Stop();
 			listener.Close();
 			listener = null;
-		}
-
-		// The award is paid out to the player at the next update the player sends.
-		public string AddAward(string playerId, string kind, decimal amount)
-		{
-			lock (gate)
-			{
-				string id = "award-" + nextAward++;
-				List(awards, playerId).Add(new Dictionary<string, object> { { "id", id }, { "kind", kind }, { "amount", amount } });
-				return id;
-			}
-		}
-
-		public void AddMessage(string playerId, string message, string prompt = "OK", bool localize = false)
-		{
-			lock (gate) List(messages, playerId).Add(new Dictionary<string, object> { { "message", message }, { "prompt", prompt }, { "localize", localize } });
-		}
-
-		public Dictionary<string, object> Player(string id)
-		{
-			lock (gate) return players.TryGetValue(id, out Dictionary<string, object> p) ? new Dictionary<string, object>(p) : null;
 		}
 
 		void Serve()

@@ -3,22 +3,8 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public class MouseOrTouch
-	{
-		public Vector2 pos;
-		public Vector2 delta;
-		public Vector2 totalDelta;
-		public GameObject current;
-		public GameObject pressed;
-		public float clickTime;
-	}
-
-	public static UICamera current;
-	public static MouseOrTouch currentTouch;
-	public static int currentTouchID = -1;
 	public static Vector2 lastTouchPosition = Vector2.zero;
 	public static RaycastHit lastHit;
-	public static GameObject hoveredObject;
 
 	static GameObject mSel;
 
@@ -67,21 +53,11 @@ public class UICamera : MonoBehaviour
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled && isDown) return false;
 
-		current = FindObjectOfType<UICamera>();
 		Camera cam = mainCamera;
-		Vector3 screen = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
-		currentTouch = new MouseOrTouch { pos = screen, current = go, pressed = go, clickTime = Time.realtimeSinceStartup };
-		currentTouchID = 0;
-		lastTouchPosition = currentTouch.pos;
-
-		hoveredObject = go;
+		lastTouchPosition = cam != null ? cam.WorldToScreenPoint(go.transform.position) : Vector3.zero;
 		Notify(go, "OnPress", isDown);
 		if (isDown) selectedObject = go;
 		else Notify(go, "OnClick", null);
-
-		hoveredObject = null;
-		currentTouch = null;
-		current = null;
 		return true;
 	}
 }

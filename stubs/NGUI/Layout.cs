@@ -147,7 +147,6 @@ public class UIDraggablePanel : MonoBehaviour
 	/// Bounds of the content's widgets in the panel's local space.
 	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
 
-	public bool shouldMoveHorizontally { get { UIPanel p = panel; return p != null && bounds.size.x > p.clipRange.z; } }
 	public bool shouldMoveVertically { get { UIPanel p = panel; return p != null && bounds.size.y > p.clipRange.w; } }
 
 	/// Moves the panel and its clipped area the opposite way, so the view scrolls by relative.

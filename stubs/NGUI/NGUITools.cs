@@ -13,7 +13,6 @@ public static class NGUITools
 	}
 
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f, 1f); }
-	public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
 
 	/// Plays clip once on the listener's audio source, at volume times soundVolume.
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)

@@ -42,7 +42,6 @@ namespace UnityEngine
 		public void Pause() { if (playing && !paused) { paused = true; pausedAt = Time.unscaledTime; } }
 		public void UnPause() { if (paused) { startedAt += Time.unscaledTime - pausedAt; paused = false; } }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
@@ -93,11 +92,6 @@ namespace UnityEngine
 		}
 		public AnimationState this[string name] { get { return States.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return States.ToList().GetEnumerator(); }
-		public void AddClip(AnimationClip c, string newName)
-		{
-			states.RemoveAll(s => s.name == newName);
-			states.Add(new AnimationState { clip = c, name = newName });
-		}
 		public bool isPlaying { get { return States.Any(s => s.Running(wrapMode)); } }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
@@ -110,10 +104,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in States) s.enabled = false; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
-		public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
 	}
 
 	public struct Keyframe

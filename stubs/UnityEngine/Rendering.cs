@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		public static Camera current { get { return allCameras.FirstOrDefault(); } }
 		// The first enabled camera tagged MainCamera among active objects.
-		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
+		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray(); } }
 
 		public Rect pixelRect
@@ -26,8 +26,6 @@ namespace UnityEngine
 			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect { get { Rect p = pixelRect; return p.height > 0f ? p.width / p.height : 1f; } }
 
 		// Half extents of the view at distance z from the camera.
@@ -125,8 +123,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset { get { return Get("_MainTex_Offset", Vector2.zero); } set { SetTextureOffset("_MainTex", value); } }
 		public void SetColor(string p, Color c) { Set(p, c); }
 		public Color GetColor(string p) { return Get(p, Color.white); }
-		public void SetFloat(string p, float f) { Set(p, f); }
-		public float GetFloat(string p) { return Get(p, 0f); }
 		public void SetTextureOffset(string p, Vector2 o) { Set(p + "_Offset", o); }
 	}
 
@@ -152,22 +148,6 @@ namespace UnityEngine
 			for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) SetPixel(x + i, y + j, colors[j * bw + i]);
 		}
 		public void Apply() { }
-		// Reads the size of a PNG or JPEG image and takes it on (pixels left blank); other data is refused.
-		public bool LoadImage(byte[] data)
-		{
-			if (data == null || data.Length < 24) return false;
-			if (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-				return Resize(Big(data, 16, 4), Big(data, 20, 4));
-			if (data[0] != 0xFF || data[1] != 0xD8) return false;
-			for (int i = 2; i + 9 < data.Length && data[i] == 0xFF;)
-			{
-				int marker = data[i + 1];
-				if (marker >= 0xC0 && marker <= 0xC3) return Resize(Big(data, i + 7, 2), Big(data, i + 5, 2));
-				i += 2 + Big(data, i + 2, 2);
-			}
-			return false;
-		}
-		static int Big(byte[] d, int at, int n) { int v = 0; for (int i = 0; i < n; i++) v = (v << 8) | d[at + i]; return v; }
 	}
 
 	public class Mesh : Object { }

@@ -18,12 +18,8 @@ namespace UnityEngine
 		AssetBundle bundle;
 
 		public string url { get; private set; }
-		public bool isDone { get { return done; } }
 		public override bool keepWaiting { get { return !done; } }
 		public string error { get { return done ? failure : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
-		public string text { get { return done ? Encoding.UTF8.GetString(data).TrimStart('\uFEFF') : ""; } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		// A bundle downloaded without error opens as an empty AssetBundle.
 		public AssetBundle assetBundle
 		{
@@ -71,8 +67,6 @@ namespace UnityEngine
 
 	public class AssetBundle : Object
 	{
-		public static AssetBundle LoadFromFile(string path) { return null; }
 		public Object Load(string name, Type type) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

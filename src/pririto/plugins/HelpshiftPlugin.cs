@@ -28,11 +28,6 @@ namespace pririto.plugins
 			}
 		}
 
-		public bool Initialized
-		{
-			get { return apiKey != null; }
-		}
-
 		public void Init(string gameObjectName, string apiKey, string domain, string appId, Func<string> playerCurrencies)
 		{
 			callbackObjectName = gameObjectName;
@@ -41,14 +36,6 @@ namespace pririto.plugins
 			this.appId = appId;
 			currencies = playerCurrencies;
 			Debug.Log("Helpshift: set up for " + domain + " (no support service here)");
-		}
-
-		/// <summary>
-		/// What a support request would carry about the player's currencies.
-		/// </summary>
-		public string PlayerCurrencies()
-		{
-			return currencies == null ? string.Empty : currencies();
 		}
 	}
 }

@@ -28,11 +28,6 @@ namespace pririto.plugins
 		private const string OffKeyPrefix = "notifications_off_";
 		private static readonly List<Scheduled> scheduled = new List<Scheduled>();
 
-		public static List<Scheduled> ScheduledNotifications
-		{
-			get { return scheduled; }
-		}
-
 		public static void PostNotification(NotificationType type, DateTime when, string message, Dictionary<string, object> extras)
 		{
 			Post(type, when, NotificationInterval.NO_INTERVAL, null, message, extras);

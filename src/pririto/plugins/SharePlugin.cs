@@ -9,11 +9,6 @@ namespace pririto.plugins
 	{
 		private static string clipboard = string.Empty;
 
-		public static string Clipboard
-		{
-			get { return clipboard; }
-		}
-
 		public static void CopyToClipBoard(string text, string toastMessage)
 		{
 			clipboard = text ?? string.Empty;

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Transform transform { get { return owner == null ? null : owner.transform; } }
 		public override string name { get { return owner == null ? base.name : owner.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
@@ -54,7 +53,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public class Behaviour : Component

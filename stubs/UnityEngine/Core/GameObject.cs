@@ -59,7 +59,6 @@ namespace UnityEngine
 			SetActive(state);
 			foreach (Transform c in transform.children.ToArray()) c.gameObject.SetActiveRecursively(state);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		internal Component AddComponentInternal(Type type)
 		{
@@ -158,11 +157,9 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public void SampleAnimation(AnimationClip clip, float time) { }
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}

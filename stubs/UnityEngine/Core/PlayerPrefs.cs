@@ -54,7 +54,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 		public static void SetInt(string key, int value) { Prefs[key] = value; }
 		public static void SetFloat(string key, float value) { Prefs[key] = value; }
 		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }

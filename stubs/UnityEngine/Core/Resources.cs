@@ -116,7 +116,6 @@ namespace UnityEngine
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), isDone = true }; }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 
-		public static Object[] LoadAll(string folder) { return LoadAll(folder, typeof(Object)); }
 		public static Object[] LoadAll(string folder, Type type)
 		{
 			string k = Key(folder);
@@ -135,6 +134,5 @@ namespace UnityEngine
 		}
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }

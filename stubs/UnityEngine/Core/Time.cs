@@ -12,10 +12,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
-		public static float fixedTime { get { return time; } }
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
@@ -49,9 +45,7 @@ namespace UnityEngine
 				return dir;
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		/// The device this runs as: the setting GAME_PLATFORM (a RuntimePlatform name), Android when unset.
 		public static RuntimePlatform platform
 		{
@@ -59,60 +53,35 @@ namespace UnityEngine
 		}
 		public static bool isEditor { get { return platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.LinuxEditor; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
-		public static int levelCount { get { return Engine.SceneNames.Count; } }
-		public static bool isLoadingLevel { get { return false; } }
 		public static string version { get; set; } = "1.0";
 		public static string bundleIdentifier { get; set; } = "game";
-		public static string unityVersion { get { return "4.6"; } }
-		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
 
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 		public static void LoadLevel(int index) { Engine.RequestLevel(Engine.SceneNames[index]); }
-		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestLevel(name); return new AsyncOperation { isDone = true }; }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void Quit() { Engine.Quit(); }
-		public static void CaptureScreenshot(string filename) { }
 		public static void CaptureScreenshot(string filename, int superSize) { }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		static void Write(string kind, object message) { Console.Error.WriteLine("[" + kind + "] " + message); }
 		public static void Log(object message) { Write("Log", message); }
-		public static void Log(object message, Object context) { Write("Log", message); }
 		public static void LogWarning(object message) { Write("Warning", message); }
 		public static void LogWarning(object message, Object context) { Write("Warning", message); }
 		public static void LogError(object message) { Write("Error", message); }
 		public static void LogError(object message, Object context) { Write("Error", message); }
 		public static void LogException(Exception exception) { Write("Exception", exception); }
-		public static void LogException(Exception exception, Object context) { Write("Exception", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void Break() { }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-		public bool isLoaded { get { return true; } }
-	}
-
-	public static class SceneManager
-	{
-		public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-	}
+	// src/Player.cs names this namespace and calls nothing in it.
+	public static class SceneManager { }
 }
