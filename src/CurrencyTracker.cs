@@ -10,16 +10,6 @@ public class CurrencyTracker : Tracker
 	private readonly Dictionary<string, decimal> totals = new Dictionary<string, decimal>();
 	private string economyVersion = string.Empty;
 
-	public string EconomyVersion
-	{
-		get { return economyVersion; }
-	}
-
-	public Dictionary<string, decimal> Totals
-	{
-		get { return totals; }
-	}
-
 	public void initEconomyVersion(string version)
 	{
 		economyVersion = version ?? string.Empty;

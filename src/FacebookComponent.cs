@@ -4,8 +4,6 @@
 /// </summary>
 public class FacebookComponent : AppComponent
 {
-	private bool initialized;
-
 	public FacebookComponent(string gameName, string gameObjectName) : base(gameName, gameObjectName)
 	{
 		componentName = "FacebookComponent";
@@ -16,11 +14,6 @@ public class FacebookComponent : AppComponent
 		get { return true; }
 	}
 
-	public bool Initialized
-	{
-		get { return initialized; }
-	}
-
 	public override void initializeOnMainThread()
 	{
 		FB.Init(OnInitComplete, null);
@@ -28,7 +21,6 @@ public class FacebookComponent : AppComponent
 
 	private void OnInitComplete()
 	{
-		initialized = true;
 		NotificationCenter.DefaultCenter.PostNotification(null, "OnFacebookPluginUpdate");
 	}
 }

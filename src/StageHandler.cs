@@ -14,8 +14,6 @@ public class StageHandler : MonoBehaviour
 	public GameObject[] menuItems = new GameObject[0];
 	public int[] itemLevels = new int[0];
 
-	public int CurrentStage { get; private set; }
-
 	private MenuGrid menuGrid;
 
 	void Awake()
@@ -55,7 +53,6 @@ public class StageHandler : MonoBehaviour
 
 	public void ShowStage(int stage)
 	{
-		CurrentStage = stage;
 		for (int i = 0; i < stageRoots.Length; i++)
 		{
 			NGUITools.SetActive(stageRoots[i], i == stage);

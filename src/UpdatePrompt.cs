@@ -11,28 +11,21 @@ public class UpdatePrompt
 {
 	private const string PromptedKey = "update_prompt_shown_for";
 
-	public static bool UpdateAvailable { get; private set; }
-	public static bool UpdateRequired { get; private set; }
-	public static string StoreUrl { get; private set; }
-
 	public static void Init(JsonDictionary config)
 	{
-		UpdateAvailable = UpdateRequired = false;
 		if (config == null || !config.getBool("enabled", true))
 		{
 			return;
 		}
 		string latest = config.getString("latest_version", string.Empty);
 		string minimum = config.getString("min_version", string.Empty);
-		StoreUrl = config.getString("url", string.Empty);
-		UpdateAvailable = IsNewer(latest, Application.version);
-		UpdateRequired = IsNewer(minimum, Application.version);
-		if (!UpdateAvailable && !UpdateRequired)
+		bool available = IsNewer(latest, Application.version), required = IsNewer(minimum, Application.version);
+		if (!available && !required)
 		{
 			return;
 		}
 		// An optional update is offered once per version; a required one every time.
-		if (!UpdateRequired && PlayerPrefs.GetString(PromptedKey, string.Empty) == latest)
+		if (!required && PlayerPrefs.GetString(PromptedKey, string.Empty) == latest)
 		{
 			return;
 		}
@@ -40,8 +33,8 @@ public class UpdatePrompt
 		Hashtable data = new Hashtable
 		{
 			{ "message", config.getString("message", "A new version is available!") },
-			{ "url", StoreUrl },
-			{ "force", UpdateRequired },
+			{ "url", config.getString("url", string.Empty) },
+			{ "force", required },
 		};
 		NotificationCenter.DefaultCenter.PostNotification(null, "OnUpdatePrompt", data);
 	}

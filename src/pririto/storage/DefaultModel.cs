@@ -20,11 +20,6 @@ namespace pririto.storage
 			mainDataSource = data ?? new Dictionary<string, object>();
 		}
 
-		public IDictionary Data
-		{
-			get { return mainDataSource; }
-		}
-
 		/// <summary>
 		/// The name an entry is stored under: its first key, or an empty string for an empty entry.
 		/// </summary>
