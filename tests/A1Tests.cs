@@ -7,30 +7,11 @@ public class A1Tests
 {
 	const string Tile = "Lobby UI/Machine Slider/Grid/MachineDisplayRoot_";
 
-	/// The output of each show, in order.
-	static string[] Shows(string output)
-	{
-		return output.Split("scene: ").Skip(1).ToArray();
-	}
-
-	/// A player who has played before, with the given saved values in place of the new player's.
-	static string PreparedPlayer(int level, int vipPoints)
-	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		string prefs = File.ReadAllText(file)
-			.Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]")
-			.Replace("\"player_vip_points\":[\"i\",0]", "\"player_vip_points\":[\"i\"," + vipPoints + "]");
-		File.WriteAllText(file, prefs);
-		return data;
-	}
-
 	[Fact]
 	public void NewPlayerLobbyShowsATileForEachMachineWithItsLock()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "quit");
-		string lobby = Shows(run.output)[0];
+		string lobby = HostRun.Shows(run.output)[0];
 		Assert.StartsWith("Classic_MainMenu", lobby);
 		foreach (string machine in new[] { "ReelsOne", "Stacked", "BlazingSevens", "FiveStar", "Knight", "Pyramid" })
 			Assert.Contains("sprite " + Tile + machine + "/Logo = " + machine, lobby);
@@ -46,7 +27,7 @@ public class A1Tests
 	public void TappingAnOpenTileLoadsItsMachineThroughTheTransition()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "tap MachineDisplayRoot_Stacked", "wait 0.5", "show", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
 		Assert.Contains("sprite TransitionUI (instanced)/MenuToGame/Logo/machineSprite = Stacked", shows[1]);
@@ -60,7 +41,7 @@ public class A1Tests
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_BlazingSevens", "wait 2", "tap MachineDisplayRoot_Knight", "wait 2",
 			"show", "tap MachineDisplayRoot_FiveStar", "wait 1", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		Assert.StartsWith("Classic_MainMenu", shows[0]);
 		Assert.Contains("label " + Tile + "BlazingSevens/Banner/UnlockLevel = \"5\"", shows[0]);
 		Assert.DoesNotContain("VipLockedMachine", shows[0]);
@@ -73,7 +54,7 @@ public class A1Tests
 	public void BackButtonInAMachineReturnsToTheLobbyWithCreditsKept()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 3", "show", "tap Back", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		Assert.StartsWith("Classic_Game", shows[0]);
 		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
@@ -84,10 +65,10 @@ public class A1Tests
 	[Fact]
 	public void PlayerWithHigherLevelsFindsThoseLocksOpenAndPlaysBehindThem()
 	{
-		string data = PreparedPlayer(10, 100000);
+		string data = HostRun.PlayerWith(("player_level", "i", 10), ("player_vip_points", "i", 100000));
 		var run = HostRun.Run(data, "wait 1", "show", "tap MachineDisplayRoot_BlazingSevens", "wait 3", "show", "tap Back", "wait 3",
 			"tap MachineDisplayRoot_FiveStar", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		Assert.Contains("sprite " + Tile + "BlazingSevens/Logo = BlazingSevens", shows[0]);
 		Assert.DoesNotContain(Tile + "BlazingSevens/Banner", shows[0]);
 		Assert.DoesNotContain(Tile + "FiveStar/VipLockSquare", shows[0]);
@@ -103,7 +84,7 @@ public class A1Tests
 	{
 		string data = HostRun.NewDataDir();
 		var run = HostRun.Run(data, "wait 1", "show", "tap MachineDisplayRoot_Pyramid", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		Assert.DoesNotContain(Tile + "Pyramid/ComingSoon", shows[0]);
 		Assert.StartsWith("Classic_Game", shows[1]);
 		Assert.Contains("sprite UI Root/Logo/machineSprite = Pyramid", shows[1]);
@@ -120,18 +101,18 @@ public class A1Tests
 		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
 		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", System.DateTime.Now.AddDays(5).ToString("yyyy-MM-dd")));
-		string vip = PreparedPlayer(1, 100000);
+		string vip = HostRun.PlayerWith(("player_vip_points", "i", 100000));
 		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
 		try
 		{
 			var low = HostRun.Run(HostRun.NewDataDir(), "wait 1", "show", "tap MachineDisplayRoot_Knight", "wait 3", "show", "quit");
-			string[] shows = Shows(low.output);
+			string[] shows = HostRun.Shows(low.output);
 			Assert.Contains("label " + Tile + "Knight/VipEarlyAccess", shows[0]);
 			Assert.Contains("label " + Tile + "Knight/VipBadge/PlayNow", shows[0]);
 			Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate", shows[0]);
 			Assert.StartsWith("Classic_MainMenu", shows[1]);
 			var high = HostRun.Run(vip, "wait 1", "show", "tap MachineDisplayRoot_Knight", "wait 3", "show", "quit");
-			shows = Shows(high.output);
+			shows = HostRun.Shows(high.output);
 			Assert.Contains("label " + Tile + "Knight/VipBadge/PlayNow", shows[0]);
 			Assert.DoesNotContain(Tile + "Knight/Banner", shows[0]);
 			Assert.StartsWith("Classic_Game", shows[1]);

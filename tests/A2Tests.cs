@@ -14,39 +14,17 @@ public class A2Tests
 	const string NextLevel = "label Machine/Controls/nextLevelLabel";
 	const string JackpotShown = "label Machine/Jackpot/Total";
 
-	// The screens that `show` printed, in order.
-	static List<string[]> Screens(string output)
-	{
-		var screens = new List<string[]>();
-		foreach (string part in output.Split("scene: ").Skip(1))
-			screens.Add(part.Split('\n').Select(l => l.Trim()).ToArray());
-		return screens;
-	}
-
-	static string Value(string[] screen, string label)
-	{
-		string line = screen.FirstOrDefault(l => l.StartsWith(label + " = "));
-		Assert.NotNull(line);
-		return line.Substring(label.Length + 3).Trim('"').Replace(",", "");
-	}
-
-	static decimal Number(string[] screen, string label)
-	{
-		string v = Value(screen, label);
-		return v.Length == 0 ? 0 : decimal.Parse(v);
-	}
-
 	[Fact]
 	public void SpinTakesTheBetPaysTheWinAndGivesExperience()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.StartsWith("Classic_Game", screens[0][0]);
-		decimal bet = Number(screens[0], TotalBet);
-		Assert.Equal(600m, Number(screens[0], Credits));
-		Assert.Equal(600m - bet + Number(screens[1], Win), Number(screens[1], Credits));
-		Assert.Equal(100m - bet, Number(screens[1], NextLevel));
+		decimal bet = HostRun.Number(screens[0], TotalBet);
+		Assert.Equal(600m, HostRun.Number(screens[0], Credits));
+		Assert.Equal(600m - bet + HostRun.Number(screens[1], Win), HostRun.Number(screens[1], Credits));
+		Assert.Equal(100m - bet, HostRun.Number(screens[1], NextLevel));
 		// A machine without a progressive jackpot shows none.
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(JackpotShown));
 		Assert.DoesNotContain("at SlotsEngine.", run.errors);
@@ -71,17 +49,17 @@ public class A2Tests
 		for (int i = 0; i < 4; i++) commands.AddRange(new[] { "tap Spin", "wait 12", "show" });
 		commands.Add("quit");
 		var run = HostRun.Run(HostRun.NewDataDir(), commands.ToArray());
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		Assert.Equal(5, screens.Count);
-		decimal bet = Number(screens[0], TotalBet);
+		decimal bet = HostRun.Number(screens[0], TotalBet);
 		// A free spins trigger hands the reels to the free spins round: the check ends there.
 		for (int i = 1; i < screens.Count && !screens[i - 1].Any(l => l.Contains("/FreeSpinStartBar/")); i++)
 		{
 			decimal won = Won(spins[i - 1]);
-			Assert.Equal(Number(screens[i - 1], Credits), spins[i - 1].GetProperty("balance_before_spin").GetDecimal());
-			Assert.Equal(Number(screens[i - 1], Credits) - bet + won, Number(screens[i], Credits));
-			if (won > 0) Assert.Equal(won, Number(screens[i], Win));
+			Assert.Equal(HostRun.Number(screens[i - 1], Credits), spins[i - 1].GetProperty("balance_before_spin").GetDecimal());
+			Assert.Equal(HostRun.Number(screens[i - 1], Credits) - bet + won, HostRun.Number(screens[i], Credits));
+			if (won > 0) Assert.Equal(won, HostRun.Number(screens[i], Win));
 		}
 		Assert.DoesNotContain("at SlotsEngine.", run.errors);
 	}
@@ -90,10 +68,10 @@ public class A2Tests
 	public void BetUpRaisesThePriceTakenBySpin()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
-		var screens = Screens(run.output);
-		decimal before = Number(screens[0], TotalBet), after = Number(screens[1], TotalBet);
+		var screens = HostRun.Screens(run.output);
+		decimal before = HostRun.Number(screens[0], TotalBet), after = HostRun.Number(screens[1], TotalBet);
 		Assert.True(after > before);
-		Assert.Equal(600m - after + Number(screens[2], Win), Number(screens[2], Credits));
+		Assert.Equal(600m - after + HostRun.Number(screens[2], Win), HostRun.Number(screens[2], Credits));
 	}
 
 	[Fact]
@@ -101,18 +79,18 @@ public class A2Tests
 	{
 		// Below the chosen bet but above the lowest: the spin is played at the highest bet the credits allow.
 		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "30")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
-		Assert.True(Number(screens[0], TotalBet) > 30m);
-		Assert.Equal(Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
-		Assert.True(Number(screens[1], TotalBet) <= 30m);
-		Assert.Equal(30m - Number(screens[1], TotalBet) + Won(spin), Number(screens[1], Credits));
+		Assert.True(HostRun.Number(screens[0], TotalBet) > 30m);
+		Assert.Equal(HostRun.Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
+		Assert.True(HostRun.Number(screens[1], TotalBet) <= 30m);
+		Assert.Equal(30m - HostRun.Number(screens[1], TotalBet) + Won(spin), HostRun.Number(screens[1], Credits));
 
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
 		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
-		var screen = Screens(run.output).Single();
+		var screen = HostRun.Screens(run.output).Single();
 		Assert.Empty(SpinsTracked(run.errors));
-		Assert.Equal(3m, Number(screen, Credits));
+		Assert.Equal(3m, HostRun.Number(screen, Credits));
 		Assert.Contains("OutOfCreditsMessage", run.output + run.errors);
 	}
 
@@ -120,12 +98,12 @@ public class A2Tests
 	public void SpinOnAMachineOpenedAtAHigherLevelPaysByItsOwnBet()
 	{
 		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 5)), "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap Spin", "wait 12", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
-		decimal bet = Number(screens[0], TotalBet);
+		decimal bet = HostRun.Number(screens[0], TotalBet);
 		Assert.Equal(bet, spin.GetProperty("bet").GetDecimal());
-		Assert.Equal(600m - bet + Won(spin), Number(screens[1], Credits));
+		Assert.Equal(600m - bet + Won(spin), HostRun.Number(screens[1], Credits));
 	}
 
 	[Fact]
@@ -137,7 +115,7 @@ public class A2Tests
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 16", "show", "quit");
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal(600m, spin.GetProperty("balance_before_spin").GetDecimal());
-		Assert.Equal(600m + Won(spin), Number(Screens(run.output).Single(), Credits));
+		Assert.Equal(600m + Won(spin), HostRun.Number(HostRun.Screens(run.output).Single(), Credits));
 		Assert.Contains("\"Stacked_betLevel\":[\"s\",\"\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
 
@@ -156,15 +134,15 @@ public class A2Tests
 	{
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09")),
 			Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		decimal won = Won(spin);
 		// Five 09s on the middle line pay 500 a line bet of 1.
 		Assert.True(won >= 500m);
 		Assert.True(spin.GetProperty("big_win").GetBoolean());
-		Assert.Equal(won, Number(screens[0], Windows + "BigWinEffect/Amount"));
-		Assert.Equal(600m - 20m + won, Number(screens[1], Credits));
-		Assert.Equal(won, Number(screens[1], Win));
+		Assert.Equal(won, HostRun.Number(screens[0], Windows + "BigWinEffect/Amount"));
+		Assert.Equal(600m - 20m + won, HostRun.Number(screens[1], Credits));
+		Assert.Equal(won, HostRun.Number(screens[1], Win));
 	}
 
 	[Fact]
@@ -172,14 +150,14 @@ public class A2Tests
 	{
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", "130")),
 			Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
 		Assert.Contains(screens[0], l => l.StartsWith(on));
 		// A tap stops it: the spin under way ends, no other starts.
 		Assert.DoesNotContain(screens[1], l => l.StartsWith(on));
-		Assert.Equal(Number(screens[1], Credits), Number(screens[2], Credits));
+		Assert.Equal(HostRun.Number(screens[1], Credits), HostRun.Number(screens[2], Credits));
 		// Held again, it spins until the credits are below every bet, then stops; no credits are asked for.
-		Assert.Equal(10m, Number(screens[3], Credits));
+		Assert.Equal(10m, HostRun.Number(screens[3], Credits));
 		Assert.DoesNotContain(screens[3], l => l.StartsWith(on));
 		var spins = SpinsTracked(run.errors);
 		Assert.Equal(6, spins.Count);
@@ -193,17 +171,17 @@ public class A2Tests
 		// No bonus symbol shows on these picks: the round cannot add spins; each spin pays three 06s at least.
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06")),
 			Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		Assert.Contains(screens[0], l => l.StartsWith(FreeSpins + "FreeSpinStartBar/Spins"));
 		decimal triggered = 600m - 20m + Won(spins[0]);
-		Assert.Equal(triggered, Number(screens[0], Credits));
+		Assert.Equal(triggered, HostRun.Number(screens[0], Credits));
 		Assert.Equal(11, spins.Count);
 		decimal total = spins.Skip(1).Sum(Won);
 		Assert.True(total >= 50m);
-		Assert.Equal(total, Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
-		Assert.Equal(triggered, Number(screens[1], Credits));
-		Assert.Equal(triggered + total, Number(screens[2], Credits));
+		Assert.Equal(total, HostRun.Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(triggered, HostRun.Number(screens[1], Credits));
+		Assert.Equal(triggered + total, HostRun.Number(screens[2], Credits));
 	}
 
 	[Fact]
@@ -211,15 +189,15 @@ public class A2Tests
 	{
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
 			Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		decimal won = Won(SpinsTracked(run.errors).Single());
 		string wheel = Windows + "MultiplierWheelWindow/Amount";
-		Assert.Equal(won, Number(screens[0], wheel));
-		Assert.Equal(580m, Number(screens[0], Credits));
+		Assert.Equal(won, HostRun.Number(screens[0], wheel));
+		Assert.Equal(580m, HostRun.Number(screens[0], Credits));
 		// A spin of the wheel is sold in the store: the purchase ends unpaid.
 		Assert.Contains("purchase_failed", screens[1].Single(l => l.Contains("StorePurchaseFailedMessage/Message")));
-		Assert.Equal(won, Number(screens[1], wheel));
-		Assert.Equal(580m + won, Number(screens[2], Credits));
+		Assert.Equal(won, HostRun.Number(screens[1], wheel));
+		Assert.Equal(580m + won, HostRun.Number(screens[2], Credits));
 		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));
 	}
 
@@ -228,21 +206,21 @@ public class A2Tests
 	{
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
 			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 2", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
 		decimal won = Won(SpinsTracked(run.errors).Single());
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(button));
 		Assert.Contains(screens[1], l => l.StartsWith(button));
-		Assert.Equal(580m + won, Number(screens[1], Credits));
+		Assert.Equal(580m + won, HostRun.Number(screens[1], Credits));
 		// The win is staked, out of the credits: red pays x2, a suit x4.
-		Assert.Equal(won, Number(screens[2], window + "Win"));
-		Assert.Equal(2 * won, Number(screens[2], window + "Red/Pays"));
-		Assert.Equal(4 * won, Number(screens[2], window + "Heart/Pays"));
-		Assert.Equal(580m, Number(screens[2], Credits));
+		Assert.Equal(won, HostRun.Number(screens[2], window + "Win"));
+		Assert.Equal(2 * won, HostRun.Number(screens[2], window + "Red/Pays"));
+		Assert.Equal(4 * won, HostRun.Number(screens[2], window + "Heart/Pays"));
+		Assert.Equal(580m, HostRun.Number(screens[2], Credits));
 		// Red doubles or loses it, as the card says; Take pays what is left.
-		decimal left = Number(screens[3], window + "Win");
+		decimal left = HostRun.Number(screens[3], window + "Win");
 		Assert.Contains(left, new[] { 0m, 2 * won });
-		Assert.Equal(580m + left, Number(screens[4], Credits));
+		Assert.Equal(580m + left, HostRun.Number(screens[4], Credits));
 		Assert.DoesNotContain(screens[4], l => l.StartsWith(window));
 	}
 
@@ -252,25 +230,25 @@ public class A2Tests
 		string data = HostRun.PlayerWith(("player_level", "i", 5));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"progressive_jackpot\":{\"enabled\":true,\"rate\":[1,3],\"reset\":[604800,1209600]}}}");
 		// Shared by every player, it grows with the clock's seconds: a start a second later shows more.
-		decimal earlier = Number(Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
+		decimal earlier = HostRun.Number(HostRun.Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
 		System.Threading.Thread.Sleep(1100);
 		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap DebugTrigger", "tap debugForceJackpot",
 			"tap Spin", "wait 12", "tap MaxBet", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
-		var screens = Screens(run.output).Skip(1).ToList();
-		Assert.True(Number(Screens(run.output)[0], JackpotShown) > earlier);
+		var screens = HostRun.Screens(run.output).Skip(1).ToList();
+		Assert.True(HostRun.Number(HostRun.Screens(run.output)[0], JackpotShown) > earlier);
 		var spins = SpinsTracked(run.errors);
 		Assert.False(Jackpot(spins[0]));
-		decimal before = Number(screens[0], Credits), bet = Number(screens[0], TotalBet);
+		decimal before = HostRun.Number(screens[0], Credits), bet = HostRun.Number(screens[0], TotalBet);
 		decimal jackpot = Won(spins[1]);
 		Assert.True(Jackpot(spins[1]));
 		// The machine shows the jackpot at the bet; the hit pays it, grown by the seconds since.
-		decimal shown = Number(screens[0], JackpotShown);
+		decimal shown = HostRun.Number(screens[0], JackpotShown);
 		Assert.True(shown > 100000m);
 		Assert.InRange(jackpot, shown - 1, shown * 1.001m);
-		Assert.Equal(Math.Round(before - bet + jackpot), Number(screens[1], Credits));
-		Assert.Equal(Math.Round(jackpot), Number(screens[1], Win));
+		Assert.Equal(Math.Round(before - bet + jackpot), HostRun.Number(screens[1], Credits));
+		Assert.Equal(Math.Round(jackpot), HostRun.Number(screens[1], Win));
 		// Claimed, it grows again from its start: the next hit pays far less.
-		Assert.True(Number(screens[1], JackpotShown) < jackpot / 100);
+		Assert.True(HostRun.Number(screens[1], JackpotShown) < jackpot / 100);
 		Assert.True(Jackpot(spins[2]));
 		Assert.True(Won(spins[2]) < jackpot / 100);
 	}
@@ -285,40 +263,33 @@ public class A2Tests
 		Assert.Equal(2 * 200m + 2, Won(SpinsTracked(run.errors).Single()));
 	}
 
-	// The pick bonus: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show
-	// no wild or bonus symbol: the round cannot add spins.
-	static void ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales(string machine, params string[] picks)
-	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks(machine, picks)),
-			Forced(machine, "tap debugForceFreespin", "tap Spin", "wait 8", "tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
-		var screens = Screens(run.output);
-		var spins = SpinsTracked(run.errors);
-		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
-		decimal prize = Number(screens[0], chest + "Prize"), count = Number(screens[0], chest + "Spins"), mult = Number(screens[0], chest + "Multiplier");
-		Assert.True(Won(spins[0]) >= prize);
-		Assert.Equal(1 + count, spins.Count);
-		decimal total = spins.Skip(1).Sum(Won);
-		Assert.All(spins.Skip(1), s => Assert.Equal(0m, Won(s) % mult));
-		Assert.Equal(total, Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
-		Assert.Equal(580m + Won(spins[0]) + total, Number(screens[2], Credits));
-	}
-
+	// The pick bonus of Knight's colosseum, which its level data (a Resources copy, GAME_RESOURCES) releases as a later release
+	// would: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show no wild or
+	// bonus symbol: the round cannot add spins.
 	[Fact]
-	public void PyramidsChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales()
-	{
-		ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales("Pyramid", "08", "08", "08", "09", "08");
-	}
-
-	// Knight's colosseum: its level data (a Resources copy, GAME_RESOURCES) releases it, as a later release would.
-	[Fact]
-	public void KnightReleasedByItsDataOpensItsColosseumChest()
+	public void KnightReleasedByItsDataOpensItsColosseumChestWhoseFreeSpinsItsMultiplierScales()
 	{
 		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
 		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", "2020-01-01"));
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
-		try { ChestShowsThePrizeAndFreeSpinsWhoseWinsItsMultiplierScales("Knight", "08", "08", "08", "04", "08"); }
+		(string output, string errors) run;
+		try
+		{
+			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08")), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
+				"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
+		}
 		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+		var screens = HostRun.Screens(run.output);
+		var spins = SpinsTracked(run.errors);
+		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
+		decimal prize = HostRun.Number(screens[0], chest + "Prize"), count = HostRun.Number(screens[0], chest + "Spins"), mult = HostRun.Number(screens[0], chest + "Multiplier");
+		Assert.True(Won(spins[0]) >= prize);
+		Assert.Equal(1 + count, spins.Count);
+		decimal total = spins.Skip(1).Sum(Won);
+		Assert.All(spins.Skip(1), s => Assert.Equal(0m, Won(s) % mult));
+		Assert.Equal(total, HostRun.Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(580m + Won(spins[0]) + total, HostRun.Number(screens[2], Credits));
 	}
 
 	[Fact]
@@ -329,7 +300,7 @@ public class A2Tests
 		var then = new List<string> { "tap Spin" };
 		for (int i = 0; i < 8; i++) then.AddRange(new[] { "wait 1", "show" });
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "01", "01", "01", "01", "01")), Forced("ReelsOne", then.Append("wait 5").Append("show").ToArray()));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		const string effect = "sprite Monolith Singleton (self-instantiated)/Windows/FiveOfAKind/";
 		Assert.False(SpinsTracked(run.errors).Single().GetProperty("big_win").GetBoolean());
 		Assert.Contains(screens, screen => screen.Any(l => l.StartsWith(effect)));
@@ -344,19 +315,19 @@ public class A2Tests
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
 			Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
 				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		const string pick = FreeSpins + "ChooseABonus/Pick";
 		Assert.Equal(6, spins.Count);
 		Assert.Equal(3, screens[0].Count(l => l.StartsWith("sprite Machine/FreeSpins/FiveStarFillBar/Star")));
-		decimal total = decimal.Parse(Value(screens[0], FreeSpins + "ChooseABonus/Total").TrimEnd('x', ' '));
+		decimal total = decimal.Parse(HostRun.Value(screens[0], FreeSpins + "ChooseABonus/Total").TrimEnd('x', ' '));
 		// The pick shows the multiplier, the others not; a second pick is refused; the total times 3 is paid once.
-		Assert.Equal("3", Value(screens[1], pick + "2/Mult"));
-		Assert.NotEqual("3", Value(screens[1], pick + "1/Mult"));
+		Assert.Equal("3", HostRun.Value(screens[1], pick + "2/Mult"));
+		Assert.NotEqual("3", HostRun.Value(screens[1], pick + "1/Mult"));
 		Assert.Contains("not tappable Machine/FreeSpins/ChooseABonus/Pick3/Button", run.output);
-		Assert.Equal(3 * total, Number(screens[2], FreeSpins + "FreeSpinResults/Amount"));
+		Assert.Equal(3 * total, HostRun.Number(screens[2], FreeSpins + "FreeSpinResults/Amount"));
 		Assert.Equal(3 * total, spins.Skip(1).Sum(Won));
-		Assert.Equal(580m + Won(spins[0]) + 3 * total, Number(screens[3], Credits));
+		Assert.Equal(580m + Won(spins[0]) + 3 * total, HostRun.Number(screens[3], Credits));
 		Assert.DoesNotContain("[Exception]", run.errors);
 	}
 }

@@ -14,22 +14,6 @@ public class A3Tests
 	const string Win = "label Machine/Controls/WinValue/Win";
 	const string Popup = "Monolith Singleton (self-instantiated)/Windows/LevelupPopup";
 
-	static List<string[]> Screens(string output)
-	{
-		var screens = new List<string[]>();
-		foreach (string part in output.Split("scene: ").Skip(1))
-			screens.Add(part.Split('\n').Select(l => l.Trim()).ToArray());
-		return screens;
-	}
-
-	static decimal Number(string[] screen, string label)
-	{
-		string line = screen.FirstOrDefault(l => l.StartsWith(label + " = "));
-		Assert.NotNull(line);
-		string v = line.Substring(label.Length + 3).Trim('"').Replace(",", "");
-		return v.Length == 0 ? 0 : decimal.Parse(v);
-	}
-
 	// The reels are forced (staff device) to stop where no free spins or minigame can start: a random free-spin trigger holds
 	// the level-up popup until the free spins are played. Each picked symbol stands at least three places away from every
 	// bonus and minigame symbol on its strip.
@@ -40,14 +24,14 @@ public class A3Tests
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Collect", "wait 6", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.Contains("windows: " + Popup, screens[0]);
-		Assert.Equal(2m, Number(screens[0], "label " + Popup + "/Level"));
-		decimal reward = Number(screens[0], "label " + Popup + "/Rewards/Reward");
+		Assert.Equal(2m, HostRun.Number(screens[0], "label " + Popup + "/Level"));
+		decimal reward = HostRun.Number(screens[0], "label " + Popup + "/Rewards/Reward");
 		Assert.True(reward > 0);
 		Assert.Contains("windows: none", screens[1]);
-		Assert.Equal(Number(screens[0], Credits) + reward, Number(screens[1], Credits));
+		Assert.Equal(HostRun.Number(screens[0], Credits) + reward, HostRun.Number(screens[1], Credits));
 	}
 
 	const string LevelUp = "sprite Monolith Singleton (self-instantiated)/MachineLeveling/LevelUp =";
@@ -77,14 +61,14 @@ public class A3Tests
 			again = HostRun.RunOnStaffDevice(data, "wait 3", "tap Continue", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		Assert.Equal(6, screens.Count);
-		Assert.Equal(60m, Number(screens[0], "label Machine/Controls/TotalBet/betLabel"));
+		Assert.Equal(60m, HostRun.Number(screens[0], "label Machine/Controls/TotalBet/betLabel"));
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
-		Assert.Equal(725m, Number(screens[4], BonusPopup + "Total"));
-		Assert.Equal(Number(screens[4], Credits) + 725m, Number(screens[5], Credits));
-		Assert.Equal(725m, Number(Screens(again.output).Single(), BonusPopup + "Total"));
+		Assert.Equal(725m, HostRun.Number(screens[4], BonusPopup + "Total"));
+		Assert.Equal(HostRun.Number(screens[4], Credits) + 725m, HostRun.Number(screens[5], Credits));
+		Assert.Equal(725m, HostRun.Number(HostRun.Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
 	// Restoring another player's progress brings back that player's machine levels above the ones held: a saved player with
@@ -114,7 +98,7 @@ public class A3Tests
 			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
 				"wait 3", "tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
-			Assert.Equal(730m, Number(Screens(run.output).Single(), BonusPopup + "Total"));
+			Assert.Equal(730m, HostRun.Number(HostRun.Screens(run.output).Single(), BonusPopup + "Total"));
 		}
 		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 	}
@@ -164,7 +148,7 @@ public class A3Tests
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 5));
 		var run = HostRun.Run(data, "wait 2", "show", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		string toast = "Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/";
 		Assert.Contains("label " + toast + "Description = \"Reach Player Level 5\"", screens[0]);
 		Assert.Contains("label " + toast + "Index = \"1.\"", screens[0]);
@@ -183,7 +167,7 @@ public class A3Tests
 	public void AchievementTaskBelowItsTargetStaysOpen()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap Achievement Level", "wait 1", "show", "quit");
-		var screen = Screens(run.output).Single();
+		var screen = HostRun.Screens(run.output).Single();
 		Assert.DoesNotContain(screen, l => l.Contains("AchievementLevelBanner"));
 		Assert.Contains(Flyout + "Name = \"LEVEL 2\"", screen);
 		Assert.Contains(Flyout + "Progress = \"0/1\"", screen);
@@ -219,11 +203,11 @@ public class A3Tests
 	[Fact]
 	public void ABigWinIsSavedAndTheTilesBarShowsItInTheCollection()
 	{
-		var screens = Screens(BigWinRun(new (string, string, object)[0], "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show").output);
-		decimal won = Number(screens[0], Win);
+		var screens = HostRun.Screens(BigWinRun(new (string, string, object)[0], "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show").output);
+		decimal won = HostRun.Number(screens[0], Win);
 		Assert.True(won >= 500m);
 		Assert.Contains("label " + Collection + "MachineName = \"ReelsOne\"", screens[1]);
-		Assert.Equal(won, Number(screens[1], "label " + Collection + "BestBigWin"));
+		Assert.Equal(won, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
 		Assert.Contains("label " + Collection + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
 		Assert.Contains("label " + Collection + "MachineName = \"Stacked\"", screens[2]);
 		Assert.Contains("label " + Collection + "BestBigWin = \"No Collection Wins! Get Spinning!\"", screens[2]);
@@ -234,9 +218,9 @@ public class A3Tests
 	[Fact]
 	public void ASmallerWinKeepsTheBestAndTheLevelsItReachedAreChecked()
 	{
-		var screens = Screens(BigWinRun(new (string, string, object)[] { ("big_win_collection_machines", "s", "ReelsOne"), ("big_win_collection_ReelsOne", "s", "1000") }).output);
-		Assert.True(Number(screens[0], Win) < 1000m);
-		Assert.Equal(1000m, Number(screens[1], "label " + Collection + "BestBigWin"));
+		var screens = HostRun.Screens(BigWinRun(new (string, string, object)[] { ("big_win_collection_machines", "s", "ReelsOne"), ("big_win_collection_ReelsOne", "s", "1000") }).output);
+		Assert.True(HostRun.Number(screens[0], Win) < 1000m);
+		Assert.Equal(1000m, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
 		Assert.Contains("sprite " + Collection + "Collection/Stars/1/Check =", screens[1]);
 		Assert.Contains("label " + Collection + "Collection/Stars/2/Amount = \"2K\"", screens[1]);
 		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Stars/1 =", screens[1]);

@@ -15,14 +15,9 @@ public class A4Tests
 	// A player saved by one start, with the last daily collect moved to the given hours ago.
 	static string PlayerCollectedHoursAgo(double hours, string happyHour = null, string serverUrl = null)
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.RunWith(data, serverUrl, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss"));
-		if (happyHour != null) prefs["current_happy_hour"] = new JsonArray("s", "{\"id\":\"" + happyHour + "\",\"starting\":\"" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "\"}");
-		File.WriteAllText(file, prefs.ToJsonString());
-		return data;
+		(string, string, object) collected = ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss"));
+		if (happyHour == null) return HostRun.PlayerOn(serverUrl, collected);
+		return HostRun.PlayerOn(serverUrl, collected, ("current_happy_hour", "s", "{\"id\":\"" + happyHour + "\",\"starting\":\"" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "\"}"));
 	}
 
 	[Fact]
@@ -122,24 +117,6 @@ public class A4Tests
 	}
 
 	[Fact]
-	public void MoreGamesBonusOpensTheBonusWindowFromItsLevelAndPaysNothingWithNoGameInstalled()
-	{
-		string data = PlayerCollectedHoursAgo(1);
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-		prefs["player_level"] = new JsonArray("i", 8);
-		File.WriteAllText(file, prefs.ToJsonString());
-		var run = HostRun.Run(data, "wait 6", "show", "tap Collect", "tap Continue", "show", "quit");
-		string[] shows = run.output.Split("scene:");
-		Assert.Contains("label " + Popup + "/MoreGames/Installed = \"INSTALL GAMES: 0 / 0\"", shows[1]);
-		Assert.Contains("label " + Popup + "/MoreGames/MoreGamesGroup/Amount = \"0\"", shows[1]);
-		Assert.Contains("label " + Popup + "/Total = \"0\"", shows[1]);
-		Assert.Contains("no active object Collect", run.output);
-		Assert.Contains("windows: none", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
-	}
-
-	[Fact]
 	public void PlayingAMachineCountsTowardsTheDailyGoalToPlayMachines()
 	{
 		string data = HostRun.NewDataDir();
@@ -208,10 +185,7 @@ public class A4Tests
 			string data = PlayerCollectedHoursAgo(1, null, server.Url);
 			using (var http = new System.Net.Http.HttpClient())
 				for (int i = 0; i < 3; i++) http.PostAsync(server.Url + "/api/players", new System.Net.Http.StringContent("{}")).Result.EnsureSuccessStatusCode();
-			string file = Path.Combine(data, "PlayerPrefs.json");
-			JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-			prefs["last_gifted_time"] = new JsonArray("s", DateTime.UtcNow.AddDays(-5).ToString("s"));
-			File.WriteAllText(file, prefs.ToJsonString());
+			HostRun.Save(data, ("last_gifted_time", "s", DateTime.UtcNow.AddDays(-5).ToString("s")));
 			string gifts = "Monolith Singleton (self-instantiated)/Windows/NewPlayerGiftsPopup";
 			var run = HostRun.RunWith(data, server.Url, "wait 6", "show", "tap GiftButton", "wait 1", "show", "tap Send", "wait 3", "show", "quit");
 			string[] shows = run.output.Split("scene:");

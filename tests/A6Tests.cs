@@ -9,22 +9,11 @@ public class A6Tests
 
 	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
 
-	static string LastShow(string output)
-	{
-		return output.Split("scene: ").Last();
-	}
-
-	/// What each show printed, in order.
-	static string[] Shows(string output)
-	{
-		return output.Split("scene: ").Skip(1).ToArray();
-	}
-
 	[Fact]
 	public void LobbyTournamentListComesFromTheServersDefinitions()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap TournamentsButton", "wait 2", "show", "quit");
-		string lobby = LastShow(run.output);
+		string lobby = HostRun.Shows(run.output).Last();
 		Assert.StartsWith("Classic_MainMenu", lobby);
 		Assert.Contains("label " + Panel + "Name = \"Reel Masters Tournament\"", lobby);
 		Assert.Contains("label " + Panel + "Name = \"High Stakes Tournament\"", lobby);
@@ -37,7 +26,7 @@ public class A6Tests
 	public void TappingATournamentMachineLaunchesItWithTheTournamentHud()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap TournamentsButton", "wait 2", "tap " + Panel + "Games/Game1", "wait 3", "show", "quit");
-		string game = LastShow(run.output);
+		string game = HostRun.Shows(run.output).Last();
 		Assert.StartsWith("Classic_Game", game);
 		Assert.Contains("sprite UI Root/Logo/machineSprite = Stacked", game);
 		Assert.Contains("label TournamentHUD/Name = \"Reel Masters Tournament\"", game);
@@ -48,24 +37,11 @@ public class A6Tests
 	/// one never played.
 	static string PlayerWithEndedTournament()
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
 		string end = System.DateTime.Now.AddMinutes(-5).ToString("o");
 		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
 			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]},"
 			+ "{\"name\":\"Noon Tournament\",\"machines\":[\"Stacked\"],\"prize\":\"10000\",\"playerScore\":\"0\",\"timeEnd\":\"" + end + "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"100\",\"behavior\":0}]}],[]]";
-		AddPrefs(file, "BYOCTournamentData", tournament);
-		return data;
-	}
-
-	/// Adds text entries to a PlayerPrefs file.
-	static void AddPrefs(string file, params string[] keysAndValues)
-	{
-		string prefs = File.ReadAllText(file);
-		for (int i = 0; i < keysAndValues.Length; i += 2)
-			prefs = prefs.Substring(0, prefs.LastIndexOf('}')) + ",\"" + keysAndValues[i] + "\":[\"s\"," + System.Text.Json.JsonSerializer.Serialize(keysAndValues[i + 1]) + "]}";
-		File.WriteAllText(file, prefs);
+		return HostRun.PlayerWith(("BYOCTournamentData", "s", tournament));
 	}
 
 	/// A player whose saved Evening Tournament on ReelsOne ended the given seconds ago (or ends, if negative) in second place (score 5000 against bots on
@@ -73,15 +49,14 @@ public class A6Tests
 	/// server (and the cached list) runs the Evening Tournament on ReelsOne for a day.
 	static string PlayerOnAStreak(int endedSecondsAgo, string score = "5000")
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
+		string data = HostRun.PlayerWith();
 		string defs = "[[\"Evening Tournament\",86400,0,[\"ReelsOne\"],10000,1,1,100000,0,100000,1,1,0,[],2500]]";
-		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
 		string end = System.DateTime.Now.AddSeconds(-endedSecondsAgo).ToString("o");
 		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"" + score + "\",\"timeEnd\":\"" + end
 			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]";
 		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + System.DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
-		AddPrefs(Path.Combine(data, "PlayerPrefs.json"), "BYOCCachedDefs", defs, "BYOCTournamentData", tournament, "BYOCTourneyJackpots", jackpots);
+		HostRun.Save(data, ("BYOCCachedDefs", "s", defs), ("BYOCTournamentData", "s", tournament), ("BYOCTourneyJackpots", "s", jackpots));
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
 		return data;
 	}
 
@@ -116,7 +91,7 @@ public class A6Tests
 	{
 		// The tournament ends 30 s after the input is written, in the lobby, and is counted there (within 10 s of its end, by the
 		// real clock: the start may take up to 39 s), then the machine's next one runs.
-		string[] shows = Shows(RunUntilTheEnd(PlayerOnAStreak(-30), 30, new string[0], "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Open",
+		string[] shows = HostRun.Shows(RunUntilTheEnd(PlayerOnAStreak(-30), 30, new string[0], "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Open",
 			"wait 2", "show", "tap TournamentJackpotPopUp/Collect", "wait 3", "show"));
 		Assert.Contains("label TournamentHUD/Menu/Jackpot/Group/Amount = \"11,000\"", shows[0]);
 		string popup = "Windows/TournamentJackpotPopUp/";
@@ -133,7 +108,7 @@ public class A6Tests
 		// and the way there may take up to 30 s).
 		string output = RunUntilTheEnd(PlayerOnAStreak(-30, "0"), 30, new[] { "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5" }, "wait 3", "show",
 			"tap TournamentResultSale/Buy", "wait 2", "tap TournamentResultSale/Close", "wait 3", "show");
-		string[] shows = Shows(output);
+		string[] shows = HostRun.Shows(output);
 		string sale = "label " + Windows + "TournamentResultSale/";
 		Assert.Contains(sale + "Place = \"3\"", shows[0]);
 		Assert.Contains(sale + "Top = \"TOP 25 GET PRIZES\"", shows[0]);
@@ -149,7 +124,7 @@ public class A6Tests
 	{
 		// The player was away when it ended five minutes ago: the prize waits in the lobby, but the streak does not go on.
 		var run = HostRun.Run(PlayerOnAStreak(300), "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "quit");
-		string game = LastShow(run.output);
+		string game = HostRun.Shows(run.output).Last();
 		Assert.Contains("label TournamentHUD/Name = \"Evening Tournament\"", game);
 		Assert.DoesNotContain("Jackpot/Group", game);
 	}
@@ -160,7 +135,7 @@ public class A6Tests
 		// The Evening Tournament runs for another 55 s, the player second (2,500).
 		var run = HostRun.Run(PlayerOnAStreak(-55), "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 2", "show", "tap Stay", "wait 1", "show",
 			"tap Back", "wait 2", "tap Leave", "wait 5", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string popup = "label " + Windows + "TournamentLeavePopUp/";
 		Assert.StartsWith("Classic_Game\nwindows: " + Windows + "TournamentLeavePopUp", shows[0]);
 		Assert.Contains(popup + "Ordinal/ordinalLabel = \"2nd\"", shows[0]);
@@ -176,7 +151,7 @@ public class A6Tests
 		string data = HostRun.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[[\"Duel Tournament\",86400,0,[\"ReelsOne\"],1000,1,1,100000,0,1000000,1,1,0,[],2500]]}");
 		var run = HostRun.Run(data, "wait 2", "tap TournamentsButton", "wait 2", "tap " + Panel + "Games/Game0", "wait 3", "show", "quit");
-		string game = LastShow(run.output);
+		string game = HostRun.Shows(run.output).Last();
 		Assert.Contains("label TournamentHUD/Row0/Ordinal/ordinalLabel = \"1st\"", game);
 		Assert.Contains("label TournamentHUD/Row0/Name = \"YOU\"", game);
 		Assert.Contains("label TournamentHUD/Row1/Ordinal/ordinalLabel = \"2nd\"", game);
@@ -189,7 +164,7 @@ public class A6Tests
 	{
 		var run = HostRun.Run(PlayerWithEndedTournament(), "wait 3", "show", "tap TournamentsButton", "wait 2", "tap Tournaments/Claim", "wait 1", "show",
 			"tap TournamentResults/Grid/TournamentClaimPanel(Clone)/Collect", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string credits = shows[0].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
 		Assert.Contains("label Tournaments/Claim/Amount = \"1\"", shows[1]);
 		Assert.Contains("label TournamentResults/Grid/TournamentClaimPanel(Clone)/Name = \"Evening Tournament\"", shows[1]);
@@ -208,7 +183,7 @@ public class A6Tests
 		string data = HostRun.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[[\"Typo Tournament\",600,0,[\"NoSuchMachine\",\"Stacked\"],100]]}");
 		var run = HostRun.Run(data, "wait 2", "tap TournamentsButton", "wait 2", "show", "quit");
-		string lobby = LastShow(run.output);
+		string lobby = HostRun.Shows(run.output).Last();
 		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", lobby);
 		Assert.Contains("sprite " + Panel + "Games/Game0/Logo = Stacked", lobby);
 		Assert.DoesNotContain("NoSuchMachine", lobby);
@@ -218,7 +193,7 @@ public class A6Tests
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[]}");
 		run = HostRun.Run(data, "wait 2", "tap TournamentsButton", "wait 2", "show", "quit");
 		Assert.Contains("{\"success\":false", run.errors);
-		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", LastShow(run.output));
+		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", HostRun.Shows(run.output).Last());
 	}
 
 	/// CasinoRoyale's winnings event: 10 spins, 2 tickets (a ticket buys 5 spins), one tier (Bronze: a score of 500 pays 5,000), unless told otherwise.
@@ -254,7 +229,7 @@ public class A6Tests
 	{
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"show", "tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Next", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string windows = Windows, home = windows + "EventsLobbyPopup/CasinoRoyale/Bronze/", hud = "label EventsUI/Panel/CasinoRoyale/";
 		Assert.Contains("windows: " + windows + "EventsPromoPopup", shows[0]);
 		Assert.Contains("label " + windows + "EventsPromoPopup/Timer = \"LIMITED TIME\n00:23:", shows[0]);
@@ -275,7 +250,7 @@ public class A6Tests
 	{
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 1, 0, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play",
 			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Spin", "wait 6", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string store = "label " + Windows + "EventsTicketStorePopup/";
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
 		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfSpinsLabel = \"0\n", shows[0]);
@@ -293,7 +268,7 @@ public class A6Tests
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 2, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Exchange", "wait 1", "tap Rules", "wait 2", "show", "tap Restart", "wait 3",
 			"tap Play", "wait 2", "show", "tap Rules", "wait 2", "tap Restart", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string hud = "label EventsUI/Panel/CasinoRoyale/", rules = "label " + Windows + "EventsRulesPopup/";
 		Assert.Contains(hud + "totalNumberOfTicketsLabel = \"1\"", shows[0]);
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"14\n", shows[0]);
@@ -313,7 +288,7 @@ public class A6Tests
 			+ "{\"name\":\"Gold\",\"amount\":9000,\"target\":900},{\"name\":\"Platinum\",\"amount\":9000,\"target\":900}";
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)).Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500}", tiers), "wait 5",
 			"tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap EventsLobbyPopup/Winners", "wait 2", "show", "tap EventsWinnersPopup/Silver", "wait 1", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string list = "label " + Windows + "EventsWinnersPopup/List/Grid/";
 		Assert.Contains(list + "WinnerPlate00/Name = \"Ann\"", shows[0]);
 		Assert.Contains(list + "WinnerPlate01/Index = \"2.\"", shows[0]);
@@ -337,7 +312,7 @@ public class A6Tests
 			}
 			finally { P31RestKit.Purchases.StoreKitBinding.TestPaid = false; }
 		}));
-		string[] shows = Shows(output);
+		string[] shows = HostRun.Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
 		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"50\"", shows[1]);
 		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[1]);
@@ -347,7 +322,7 @@ public class A6Tests
 	public void AnEndedEventIsNotAnnouncedAndItsMachineStaysShut()
 	{
 		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddHours(-1)), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		Assert.Contains("windows: none", shows[0]);
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
 		Assert.DoesNotContain("-> Classic_Game", run.errors);
@@ -362,7 +337,7 @@ public class A6Tests
 			+ "[{\"name\":\"Bronze\",\"amount\":5000,\"target\":1,\"extraParam\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":1,\"extraParam\":1000000}]}";
 		var run = RunWithEvent("DollaBillz", bigWins, "wait 5", "tap EventsPromoPopup/DollaBillz/Play", "wait 5", "tap DollaBillz/Bronze/Play",
 			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap DollaBillz/Next", "wait 3", "show", "quit");
-		string[] shows = Shows(run.output);
+		string[] shows = HostRun.Shows(run.output);
 		string hud = "label EventsUI/Panel/DollaBillz/";
 		Assert.Contains(hud + "tokensLabel = \"9\"", shows[0]);
 		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);

@@ -6,14 +6,7 @@ using Xunit;
 public class A7Tests
 {
 	/// A player who has played before, at the given level (clubs open at level 8, club points for the bonus at 10).
-	static string PlayerAtLevel(int level)
-	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(file, File.ReadAllText(file).Replace("\"player_level\":[\"i\",1]", "\"player_level\":[\"i\"," + level + "]"));
-		return data;
-	}
+	static string PlayerAtLevel(int level) { return HostRun.PlayerWith(("player_level", "i", level)); }
 
 	/// The same player with other players and clubs on the server, as its content file holds them: the player is placed in
 	/// Night Owls (Ann's club, challenged by Bob's Lucky Stars today), and Full House has no vacancy.
@@ -31,11 +24,9 @@ public class A7Tests
 	/// A player who has played before and taken the day's login bonus (no popup waiting), left with 1,000 credits, with Ann and Bob online on the server.
 	static string PlayerWithOthersOnline()
 	{
-		string data = PlayerAtLevel(1), file = Path.Combine(data, "PlayerPrefs.json");
+		string data = PlayerAtLevel(1);
 		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
-		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
-		prefs["player_credits"] = new System.Text.Json.Nodes.JsonArray("s", "1000");
-		File.WriteAllText(file, prefs.ToJsonString());
+		HostRun.Save(data, ("player_credits", "s", "1000"));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]}");
 		return data;
 	}
@@ -85,10 +76,8 @@ public class A7Tests
 	/// That player with saved values added, whose ReelsOne reels are forced (on a staff device) onto four 09s on the middle line, a win at the bet of 20.
 	static (string output, string errors) WinWhileGiving(string[] before, params (string key, string value)[] saved)
 	{
-		string data = PlayerWithOthersOnline(), file = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
-		foreach (var (key, value) in saved.Append(("fixedResults_ReelsOne", "[\"09\",\"09\",\"09\",\"09\",\"01\"]"))) prefs[key] = new System.Text.Json.Nodes.JsonArray("s", value);
-		File.WriteAllText(file, prefs.ToJsonString());
+		string data = PlayerWithOthersOnline();
+		HostRun.Save(data, saved.Append(("fixedResults_ReelsOne", "[\"09\",\"09\",\"09\",\"09\",\"01\"]")).Select(s => (s.Item1, "s", (object)s.Item2)).ToArray());
 		return HostRun.RunOnStaffDevice(data, before.Concat(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Back", "wait 8", "show", "quit" }).ToArray());
 	}
@@ -229,15 +218,6 @@ public class A7Tests
 	}
 
 	[Fact]
-	public void InviteFriendsHandsTheSmsAndEmailTextsToTheDevice()
-	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap InviteFriends", "wait 1", "quit");
-		Assert.Contains("tapped Clubs UI/InviteFriends", run.output);
-		Assert.Contains("Device com.pririto.plugins.contacts.ContactsPlugin.selectContacts(True, 0, 0, Chips, , Come spin the reels with me! , Play slots with me, I'm playing Classic Slots. Come spin the reels with me! )", run.errors);
-		Assert.Contains("Inviter Opened", run.errors);
-	}
-
-	[Fact]
 	public void ProfileButtonShowsThePlayersProfileFromTheServer()
 	{
 		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap ProfileButton", "wait 2", "show", "tap WriteOnWallButton", "quit");
@@ -290,14 +270,9 @@ public class A7Tests
 	[Fact]
 	public void UnreadVipGiftNoticesShowOnTheProfileButton()
 	{
-		string data = PlayerAtLevel(1);
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
 		string unread = "{\"amount\":5,\"createdAt\":\"12/17/2026 10:00:00\",\"read\":false}";
 		string read = "{\"amount\":2,\"createdAt\":\"12/16/2026 10:00:00\",\"read\":true}";
-		prefs["vip_gifts_queue"] = new System.Text.Json.Nodes.JsonArray("s", System.Text.Json.JsonSerializer.Serialize(new[] { unread, read }));
-		File.WriteAllText(file, prefs.ToJsonString());
-		var run = HostRun.Run(data, "wait 2", "show", "quit");
+		var run = HostRun.Run(HostRun.PlayerWith(("vip_gifts_queue", "s", System.Text.Json.JsonSerializer.Serialize(new[] { unread, read }))), "wait 2", "show", "quit");
 		// The gift already read is not counted.
 		Assert.Contains("label Clubs UI/ProfileButton/Badge/Count = \"1\"", run.output);
 

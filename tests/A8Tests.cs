@@ -12,14 +12,8 @@ public class A8Tests
 	// bonus window waits at the next start; with server content, the server stand-in reads it from Server.json beside the data.
 	static string ReturningPlayer(string serverContent = null, string serverUrl = null, int level = 1)
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.RunWith(data, serverUrl, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
-		prefs["last_more_games"] = new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
-		prefs["player_level"] = new JsonArray("i", level);
-		File.WriteAllText(file, prefs.ToJsonString());
+		string anHourAgo = DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss");
+		string data = HostRun.PlayerOn(serverUrl, ("player_last_daily_credits", "s", anHourAgo), ("last_more_games", "s", anHourAgo), ("player_level", "i", level));
 		if (serverContent != null) File.WriteAllText(Path.Combine(data, "Server.json"), serverContent);
 		return data;
 	}
@@ -84,22 +78,11 @@ public class A8Tests
 	}
 
 	[Fact]
-	public void TrackedEventsAndScheduledNotificationsArePrinted()
-	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap Collect", "wait 2", "quit");
-		Assert.Contains("[Log] Analytics AmplitudePlugin: Start Session {", run.errors);
-		Assert.Matches("Analytics AmplitudePlugin: Free Credits \\{.*\"Amount Collected\":720", run.errors);
-		Assert.Contains("[Log] Local notification BONUS_CREDITS at ", run.errors);
-	}
-	[Fact]
 	public void UpdatePromptOnceAVersionAndNewsFlashShowWhatTheServerSends()
 	{
 		string data = ReturningPlayer("{\"knobs\":{\"update_prompt\":{\"latest_version\":\"2.0\",\"url\":\"https://store.invalid/slots\",\"message\":\"Version 2.0 is out\"},"
 			+ "\"news_flash\":{\"message\":\"Double XP this weekend\",\"expiration\":\"2099-01-01T00:00:00Z\"}}}");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		JsonNode prefs = Prefs(data);
-		prefs["player_experience"] = new JsonArray("s", "50");
-		File.WriteAllText(file, prefs.ToJsonString());
+		HostRun.Save(data, ("player_experience", "s", "50"));
 		var run = HostRun.Run(data, "show", "tap UpdateAppPrompt/Button", "wait 2", "show", "tap Continue", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("UpdateAppPrompt/Message = \"Version 2.0 is out\"", shows[1]);

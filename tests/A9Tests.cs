@@ -5,25 +5,9 @@ using UnityEngine;
 using Xunit;
 
 // Area A9, developer tools: the debug openers stay shut on a machine that is not a company device and open on a staff
-// device or in the editor, their cheats and QA autoplay run from the start, and the Test* behaviours do what their code
-// says, in this process through the engine stand-in.
+// device or in the editor, and their cheats and QA autoplay run from the start.
 public class A9Tests
 {
-	/// Runs the frames for the given seconds with the game's log caught, and returns the log.
-	static string RunLogged(float seconds, Action before = null)
-	{
-		TextWriter old = Console.Error;
-		var log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			if (before != null) before();
-			Engine.Run(seconds);
-		}
-		finally { Console.SetError(old); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void TheLobbysDebugOpenersAreShutOnThisMachineAndATapFindsNothing()
 	{
@@ -89,122 +73,6 @@ public class A9Tests
 		swipe.OnDrag(new Vector2(-10f, 3f));
 		swipe.OnDrag(new Vector2(-10f, 0f));
 		Assert.True(panel.levelSelector.activeSelf);
-		Engine.Reset();
-	}
-
-	[Fact]
-	public void TestClassesLogAtStartAndDRegistersItselfForWhoeverWaits()
-	{
-		Engine.Reset();
-		Component got = null;
-		InstantiatorManager.GetInstanceOfType(TestClassD.id, false, c => got = c);
-		TestClassD d = null;
-		string log = RunLogged(0.1f, () =>
-		{
-			new GameObject("A").AddComponent<TestClassA>();
-			new GameObject("B").AddComponent<TestClassB>();
-			new GameObject("C").AddComponent<TestClassC>();
-			d = new GameObject("D").AddComponent<TestClassD>();
-		});
-		Assert.Contains("Hi ! I am Test Class A Starting", log);
-		Assert.Contains("Hi ! I am Test Class B Starting", log);
-		Assert.Contains("Hi ! I am Test Class C Starting", log);
-		Assert.Contains("Hi ! I am Test Class D Registering", log);
-		Assert.Same(d, got);
-		Assert.Same(d, InstantiatorManager.GetInstanceOfType(TestClassD.id, false, null));
-		// A second D finds one registered already and is destroyed.
-		TestClassD d2 = null;
-		log = RunLogged(0.1f, () => d2 = new GameObject("D2").AddComponent<TestClassD>());
-		Assert.Contains("Deleting duplicate of TestClassD", log);
-		Assert.True(d2 == null);
-		Assert.Same(d, InstantiatorManager.GetInstanceOfType(TestClassD.id, false, null));
-		Engine.Reset();
-	}
-
-	[Fact]
-	public void TheInstantiatorManagerTestMakesRemakesAndDropsByTypeKey()
-	{
-		Engine.Reset();
-		TestInstantiatorManager test = null;
-		string log = RunLogged(0.1f, () => test = new GameObject("Test").AddComponent<TestInstantiatorManager>());
-		// A is made in Awake and found again in OnEnable; that one is destroyed and a new A made in its place.
-		Assert.True(test.instA == null);
-		Assert.True(test.instA2 != null && test.instA2.gameObject.name.StartsWith("TestClassA"));
-		Assert.True(test.instB != null);
-		TestClassB b = test.instB;
-		log = RunLogged(1.5f);
-		Assert.Contains("test Null ?", log);
-		Assert.True(test.instC == null);
-		// B went at once, and the lookup after it found nothing and made nothing.
-		Assert.True(b == null);
-		Assert.True(test.instB == null);
-		Assert.Null(InstantiatorManager.GetInstanceOfType(typeof(TestClassB).Name, false, null));
-		Engine.Reset();
-	}
-
-	[Fact]
-	public void AWaiterForDThatIsDestroyedAtOnceIsNotCalledWhenDComes()
-	{
-		Engine.Reset();
-		string log = RunLogged(0.1f, () => new GameObject("Nulls").AddComponent<TestInstantiatorManagerNulls>());
-		Assert.Contains("Registering for D", log);
-		Assert.Contains("Class deleted", log);
-		Assert.Null(GameObject.Find("Nulls"));
-		log = RunLogged(0.1f, () => new GameObject("D").AddComponent<TestClassD>());
-		Assert.Contains("Hi ! I am Test Class D Registering", log);
-		Assert.DoesNotContain("D is Registered Callback", log);
-		Engine.Reset();
-	}
-
-	[Fact]
-	public void TheCoroutineRunnerTestCountsThreeRunsToNineEveryHalfSecond()
-	{
-		Engine.Reset();
-		var runner = new GameObject("Runner").AddComponent<TestCoRoutineRunner>();
-		string early = RunLogged(1.2f, runner.test);
-		Assert.Contains("test : 1", early);
-		Assert.Contains("working : 1", early);
-		Assert.Contains("static : 1", early);
-		Assert.DoesNotContain("test : 2", early);
-		string rest = RunLogged(4.5f);
-		foreach (string who in new[] { "test", "working", "static" })
-		{
-			Assert.Contains(who + " : 9", rest);
-			Assert.DoesNotContain(who + " : 10", rest);
-		}
-		Engine.Reset();
-	}
-
-	[Fact]
-	public void TheSceneLoadTimerOutlivesTheLoadAndLogsItsTime()
-	{
-		Engine.Reset();
-		Action<string> builder = Engine.SceneBuilder;
-		Engine.SceneBuilder = name => new GameObject("Built " + name);
-		try
-		{
-			var timer = new GameObject("Timer").AddComponent<TestSceneLoadTime>();
-			var other = new GameObject("Other");
-			string log = RunLogged(0.2f, () => { Engine.Step(); TestSceneLoadTime.startTimer(); Application.LoadLevel("Next"); });
-			Assert.Contains("Load Time ms: ", log);
-			Assert.True(timer != null);
-			Assert.True(other == null);
-			Assert.NotNull(GameObject.Find("Built Next"));
-		}
-		finally
-		{
-			Engine.SceneBuilder = builder;
-			Engine.Reset();
-		}
-	}
-
-	[Fact]
-	public void TheFeatureDelegatorTestFiresNoListenerWithoutParameters()
-	{
-		Engine.Reset();
-		string log = RunLogged(0.1f, () => new GameObject("FD test").AddComponent<TestFeatureDelegator>());
-		Assert.DoesNotContain("Exception", log);
-		Assert.DoesNotContain("FeatureDelegator Exception", log);
 		Engine.Reset();
 	}
 

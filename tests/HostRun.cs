@@ -3,8 +3,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using Xunit;
 
 static class HostRun
 {
@@ -49,16 +51,45 @@ static class HostRun
 	public static (string output, string errors) RunOnStaffDevice(string dataDir, params string[] commands) { return Start(dataDir, null, "an-0000000000000005", commands); }
 
 	/// A player who has played before, with the saved values given (PlayerPrefs key, type, value).
-	public static string PlayerWith(params (string key, string type, object value)[] saved)
+	public static string PlayerWith(params (string key, string type, object value)[] saved) { return PlayerOn(null, saved); }
+
+	/// The same, saved by a start against the server at the given address (null: the host's own stand-in).
+	public static string PlayerOn(string serverUrl, params (string key, string type, object value)[] saved)
 	{
 		string data = NewDataDir();
-		Run(data, "quit");
-		string path = Path.Combine(data, "PlayerPrefs.json");
+		RunWith(data, serverUrl, "quit");
+		Save(data, saved);
+		return data;
+	}
+
+	/// Puts the values given (PlayerPrefs key, type, value) into a player's saved data.
+	public static void Save(string dataDir, params (string key, string type, object value)[] saved)
+	{
+		string path = Path.Combine(dataDir, "PlayerPrefs.json");
 		var prefs = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(path));
 		foreach (var (key, type, value) in saved)
 			prefs[key] = JsonSerializer.SerializeToElement(new object[] { type, value });
 		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
-		return data;
+	}
+
+	/// What each `show` printed, in order.
+	public static string[] Shows(string output) { return output.Split("scene: ").Skip(1).ToArray(); }
+
+	/// The same, each as its trimmed lines.
+	public static List<string[]> Screens(string output) { return Shows(output).Select(s => s.Split('\n').Select(l => l.Trim()).ToArray()).ToList(); }
+
+	/// The text of a label on a screen, without thousands separators.
+	public static string Value(string[] screen, string label)
+	{
+		string line = screen.FirstOrDefault(l => l.StartsWith(label + " = "));
+		Assert.NotNull(line);
+		return line.Substring(label.Length + 3).Trim('"').Replace(",", "");
+	}
+
+	public static decimal Number(string[] screen, string label)
+	{
+		string v = Value(screen, label);
+		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
 	/// Starts the game in this test process on the saved-data folder given; GameHost.Execute plays it, ShutdownInProcess ends it.

@@ -4,20 +4,25 @@ using Xunit;
 
 public class StartTests
 {
+	const string Credits = "label UI Root/HUD/Credits", NextLevel = "label Machine/Controls/nextLevelLabel";
+
 	[Fact]
-	public void NewPlayerBootsToLobbyAndComesBackWithTheSameCredits()
+	public void NewPlayerBootsToLobbyAndComesBackAsLeftAfterASpin()
 	{
 		string data = HostRun.NewDataDir();
-		var first = HostRun.Run(data, "show", "quit");
-		Assert.Contains("scene: Classic_MainMenu", first.output);
+		var first = HostRun.Run(data, "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
 		Assert.DoesNotContain("[Exception]", first.errors);
-		string credits = first.output.Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits"));
-		string prefs = File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"));
-		Assert.Contains("\"player_credits\":[\"s\",\"600\"]", prefs);
-		Assert.Contains("\"600\"", credits);
+		var screens = HostRun.Screens(first.output);
+		Assert.StartsWith("Classic_MainMenu", screens[0][0]);
+		Assert.Equal(600m, HostRun.Number(screens[0], Credits));
+		decimal credits = HostRun.Number(screens[1], Credits), toNextLevel = HostRun.Number(screens[1], NextLevel);
+		Assert.True(toNextLevel < 100m);
+		Assert.Contains("\"player_credits\":[\"s\",\"" + credits + "\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 
-		var second = HostRun.Run(data, "show", "quit");
-		Assert.Contains(credits, second.output);
+		// A new player would have 600 credits, and 100 less one bet to go to the next level after a spin.
+		var second = HostRun.Screens(HostRun.Run(data, "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit").output);
+		Assert.Equal(credits, HostRun.Number(second[0], Credits));
+		Assert.Equal(toNextLevel - (100m - toNextLevel), HostRun.Number(second[1], NextLevel));
 	}
 }
 
