@@ -20,12 +20,7 @@ public static class GameHost
 	{
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
 		{
-			var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			server = new GameServer.Server();
-			server.Start(port);
+			server = StartServer();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 		}
 		// Unity loads the game's scripts before the first scene; so does the host.
@@ -33,6 +28,18 @@ public static class GameHost
 		Engine.SceneBuilder = BuildScene;
 		BuildScene("Start");
 		Engine.Run(BootSeconds);
+	}
+
+	/// A server stand-in on a free port of 127.0.0.1.
+	public static GameServer.Server StartServer()
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		var started = new GameServer.Server();
+		started.Start(port);
+		return started;
 	}
 
 	/// Stops the frame loop's world and the server stand-in.

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class BonusWheelManager : MonoBehaviour
+public class BonusWheelManager : MonoSingleton<BonusWheelManager>
 {
 	[Serializable]
 	public class WedgeGrade
@@ -28,7 +28,6 @@ public class BonusWheelManager : MonoBehaviour
 		new Color(1f, 0.5f, 0.1f), new Color(0.9f, 0.2f, 0.2f), new Color(0.3f, 0.8f, 0.9f), new Color(0.7f, 0.7f, 0.7f)
 	};
 
-	public static BonusWheelManager Instance { get; private set; }
 	/// <summary>The player opened the wheel himself rather than the game showing it.</summary>
 	public static bool OpenedWheelVoluntarily;
 
@@ -83,24 +82,16 @@ public class BonusWheelManager : MonoBehaviour
 
 	void Awake()
 	{
-		if (Instance != null && Instance != this)
+		if (_Instance != null && _Instance != this)
 		{
 			Destroy(gameObject);
 			return;
 		}
-		Instance = this;
+		_Instance = this;
 		DontDestroyOnLoad(gameObject);
 		if (wedgeGrades.Count == 0)
 		{
 			BuildGrades();
-		}
-	}
-
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
 		}
 	}
 

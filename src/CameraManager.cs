@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class CameraManager : MonoBehaviour
+public class CameraManager : MonoSingleton<CameraManager>
 {
-	public static CameraManager Instance { get; private set; }
 	/// <summary>Log of camera switches, shown by the debug camera panel.</summary>
 	public static string DebugCamEventsString = string.Empty;
 
@@ -18,19 +17,6 @@ public class CameraManager : MonoBehaviour
 	public GameObject CurrentlyActiveGameObject { get; private set; }
 
 	private readonly List<Camera> switchedOff = new List<Camera>();
-
-	void Awake()
-	{
-		Instance = this;
-	}
-
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
-		}
-	}
 
 	public Camera GetCameraInTransform(Transform root)
 	{

@@ -1,27 +1,12 @@
 // The company-device debug panel: shows or hides its window and its level and language selectors, and switches debug options.
 using UnityEngine;
 
-public class DebugTweakPanel : MonoBehaviour
+public class DebugTweakPanel : MonoSingleton<DebugTweakPanel>
 {
-	public static DebugTweakPanel Instance { get; private set; }
-
 	public GameObject window;
 	public GameObject levelSelector;
 	public GameObject languageSelector;
 	public Vector3 centerPosition = Vector3.zero;
-
-	void Awake()
-	{
-		Instance = this;
-	}
-
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
-		}
-	}
 
 	public void ShowDebugTweakPanel(bool show)
 	{

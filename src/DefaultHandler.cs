@@ -4,31 +4,9 @@ using UnityEngine;
 /// Base of the game's handlers: one instance of T kept across scene loads, found in the scene or
 /// created on first use. Subclasses put their set-up in AwakeLogic.
 /// </summary>
-public class DefaultHandler<T> : MonoBehaviour where T : DefaultHandler<T>
+public class DefaultHandler<T> : MonoSingletonSelfGenerating<T> where T : DefaultHandler<T>
 {
 	protected const string CREDITS = PackagesManager.CREDITS;
-
-	/// <summary>
-	/// The instance if there is one yet; reading it creates nothing.
-	/// </summary>
-	protected static T _Instance;
-
-	public static T Instance
-	{
-		get
-		{
-			if (_Instance == null)
-			{
-				_Instance = FindObjectOfType<T>();
-				if (_Instance == null)
-				{
-					GameObject go = new GameObject(typeof(T).Name);
-					_Instance = go.AddComponent<T>();
-				}
-			}
-			return _Instance;
-		}
-	}
 
 	/// <summary>
 	/// The running player, for handlers that read or change it.

@@ -3,14 +3,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class LevelManager : MonoBehaviour
+public class LevelManager : MonoSingleton<LevelManager>
 {
 	public enum MiniGame { None, Catch, Hunt, Luck, Match, Tap, Wheel, Stairway }
 
 	/// <summary>Days after its release date during which a machine shows as new.</summary>
 	public const double NEW_MACHINE_DAYS = 14;
 
-	public static LevelManager Instance { get; private set; }
 
 	/// <summary>The selected level; null until one is set.</summary>
 	public static LevelDefinition CurrentLevel { get; private set; }
@@ -33,12 +32,12 @@ public class LevelManager : MonoBehaviour
 
 	void Awake()
 	{
-		if (Instance != null && Instance != this)
+		if (_Instance != null && _Instance != this)
 		{
 			Destroy(gameObject);
 			return;
 		}
-		Instance = this;
+		_Instance = this;
 		DontDestroyOnLoad(gameObject);
 	}
 
@@ -47,14 +46,6 @@ public class LevelManager : MonoBehaviour
 		if (CurrentLevel != null && Application.loadedLevelName.EndsWith("_Game"))
 		{
 			LastLevel = CurrentLevel;
-		}
-	}
-
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
 		}
 	}
 

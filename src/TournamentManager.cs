@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-public class TournamentManager : MonoBehaviour
+public class TournamentManager : MonoSingleton<TournamentManager>
 {
 	// The panel that tells the player what the tournament paid.
 	[Serializable]
@@ -40,23 +40,8 @@ public class TournamentManager : MonoBehaviour
 		}
 	}
 
-	public static TournamentManager Instance { get; private set; }
-
 	public GameObject tournamentHUD;
 	public WinPanel tournamentWin = new WinPanel();
-
-	void Awake()
-	{
-		Instance = this;
-	}
-
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
-		}
-	}
 
 	public void ShowTournamentMode(bool show)
 	{

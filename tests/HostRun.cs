@@ -19,16 +19,7 @@ static class HostRun
 	}
 
 	/// A server stand-in of the test's own on a free port of 127.0.0.1, for starts that share it (its Url goes to RunWith).
-	public static GameServer.Server StartServer()
-	{
-		var server = new GameServer.Server();
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server.Start(port);
-		return server;
-	}
+	public static GameServer.Server StartServer() { return GameHost.StartServer(); }
 
 	/// A copy of the game's Resources in a fresh folder, for a run (GAME_RESOURCES) on data a test changes.
 	public static string CopyOfResources()

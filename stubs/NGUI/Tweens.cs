@@ -303,15 +303,20 @@ public class SpringPosition : MonoBehaviour
 		bool done = (target - next).sqrMagnitude < 0.0001f;
 		if (done) next = target;
 		if (worldSpace) transform.position = next; else transform.localPosition = next;
+		Moved(cur, next);
 		if (!done) return;
 		enabled = false;
 		if (onFinished != null) onFinished();
 	}
 
-	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength)
+	protected virtual void Moved(Vector3 before, Vector3 after) { }
+
+	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength) { return Begin<SpringPosition>(go, pos, strength); }
+
+	protected static T Begin<T>(GameObject go, Vector3 pos, float strength) where T : SpringPosition
 	{
-		SpringPosition sp = go.GetComponent<SpringPosition>();
-		if (sp == null) sp = go.AddComponent<SpringPosition>();
+		T sp = go.GetComponent<T>();
+		if (sp == null) sp = go.AddComponent<T>();
 		sp.target = pos;
 		sp.strength = strength;
 		sp.onFinished = null;
@@ -320,23 +325,13 @@ public class SpringPosition : MonoBehaviour
 	}
 }
 
-/// Springs a panel's local position to target, moving its clipped area the other way so the view scrolls.
-public class SpringPanel : MonoBehaviour
+/// Springs a panel's local position to target on the unscaled clock, moving its clipped area the other way so the view scrolls.
+public class SpringPanel : SpringPosition
 {
-	public delegate void OnFinished();
+	void Awake() { ignoreTimeScale = true; }
 
-	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-	public OnFinished onFinished;
-
-	void Update()
+	protected override void Moved(Vector3 before, Vector3 after)
 	{
-		Vector3 before = transform.localPosition;
-		float k = 1f - Mathf.Exp(-strength * Time.unscaledDeltaTime);
-		Vector3 after = before + (target - before) * k;
-		bool done = (target - after).sqrMagnitude < 0.0001f;
-		if (done) after = target;
-		transform.localPosition = after;
 		UIPanel panel = GetComponent<UIPanel>();
 		if (panel != null)
 		{
@@ -347,19 +342,7 @@ public class SpringPanel : MonoBehaviour
 		}
 		UIDraggablePanel drag = GetComponent<UIDraggablePanel>();
 		if (drag != null) drag.UpdateScrollbars(false);
-		if (!done) return;
-		enabled = false;
-		if (onFinished != null) onFinished();
 	}
 
-	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-	{
-		SpringPanel sp = go.GetComponent<SpringPanel>();
-		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.onFinished = null;
-		sp.enabled = true;
-		return sp;
-	}
+	public static new SpringPanel Begin(GameObject go, Vector3 pos, float strength) { return Begin<SpringPanel>(go, pos, strength); }
 }
