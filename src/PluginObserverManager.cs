@@ -1,5 +1,4 @@
-// Keeps the native plugins that report their state, so debug and support screens can list which
-// are initialized and working.
+// Keeps the native plugins that report their state.
 using System.Collections.Generic;
 
 public class PluginObserverManager
