@@ -38,11 +38,9 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKey(string name) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyDown(string name) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyUp(string name) { return false; }
 		public static bool GetMouseButton(int button) { return false; }
 		public static int touchCount { get { return 0; } }
 	}

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
-		public static Camera current { get { return allCameras.FirstOrDefault(); } }
 		// The first enabled camera tagged MainCamera among active objects.
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.tag == "MainCamera"); } }
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).OrderBy(c => c.depth).ToArray(); } }

@@ -353,6 +353,5 @@ namespace UnityEngine
 				.SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c));
 		}
 
-		internal static Transform TransformOf(Object o) { return o is GameObject g ? g.transform : (o as Component)?.transform; }
 	}
 }

@@ -18,13 +18,11 @@ namespace UnityEngine
 		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, Type.EmptyTypes) { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Engine.Register(this);
 			AddComponentInternal(typeof(Transform));
-			foreach (Type t in components) AddComponent(t);
 		}
 		internal GameObject(string name, bool asset)
 		{
@@ -46,18 +44,12 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
 			if (selfActive == value) return;
 			selfActive = value;
 			Engine.RefreshTree(this);
-		}
-		public void SetActiveRecursively(bool state)
-		{
-			SetActive(state);
-			foreach (Transform c in transform.children.ToArray()) c.gameObject.SetActiveRecursively(state);
 		}
 
 		internal Component AddComponentInternal(Type type)
@@ -152,11 +144,6 @@ namespace UnityEngine
 
 		// Unity 4's shortcut properties.
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public void SampleAnimation(AnimationClip clip, float time) { }
 
 		public static GameObject Find(string name) { return Engine.Find(name); }

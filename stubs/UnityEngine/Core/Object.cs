@@ -31,24 +31,12 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
 		public override int GetHashCode() { return instanceId; }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Engine.Clone(original, null);
-			Transform t = Engine.TransformOf(copy);
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return copy;
-		}
-		public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Engine.Clone(original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent, false); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		byte[] data = new byte[0];
 		public TextAsset() { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data; } }
@@ -114,7 +113,6 @@ namespace UnityEngine
 
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), isDone = true }; }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 
 		public static Object[] LoadAll(string folder, Type type)
 		{
@@ -126,7 +124,6 @@ namespace UnityEngine
 
 		/// Editor only in Unity: a player build finds nothing.
 		public static Object LoadAssetAtPath(string assetPath, Type type) { return null; }
-		public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return null; }
 
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{

@@ -70,7 +70,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate ----
-		internal static Object Clone(Object original, Transform parent, bool worldPositionStays = false)
+		internal static Object Clone(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -86,7 +86,6 @@ namespace UnityEngine
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component c) CopyFields(c, pair.Value, map, IsEngineType(c.GetType()));
 			clone.name = source.name + "(Clone)";
-			if (parent != null) clone.transform.SetParent(parent, worldPositionStays);
 			RefreshTree(clone);
 			return original is GameObject ? clone : (Object)map[original];
 		}
