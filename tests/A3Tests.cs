@@ -78,22 +78,12 @@ public class A3Tests
 	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
 	{
 		var server = HostRun.StartServer();
-		string saved = HostRun.NewDataDir(), other = HostRun.NewDataDir();
-		// Starts the player on the server and quits, then saves the value given; returns the saved values.
-		JsonNode Saved(string data, string key, string value)
-		{
-			HostRun.RunWith(data, server.Url, "quit");
-			string file = Path.Combine(data, "PlayerPrefs.json");
-			JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
-			prefs[key] = new JsonArray("s", value);
-			File.WriteAllText(file, prefs.ToJsonString());
-			return prefs;
-		}
 		try
 		{
-			JsonNode codes = Saved(saved, "player_machine_scores", "{\"ReelsOne\":{\"level\":3,\"xp\":7}}");
+			string saved = HostRun.PlayerOn(server.Url, ("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":3,\"xp\":7}}"));
+			JsonNode codes = JsonNode.Parse(File.ReadAllText(Path.Combine(saved, "PlayerPrefs.json")));
 			HostRun.RunWith(saved, server.Url, "quit");
-			Saved(other, "player_last_daily_credits", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"));
+			string other = HostRun.PlayerOn(server.Url, ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
 			Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
 			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
