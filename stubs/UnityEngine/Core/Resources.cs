@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		byte[] data = new byte[0];
 		public TextAsset() { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data; } }
@@ -114,9 +113,7 @@ namespace UnityEngine
 
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), isDone = true }; }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 
-		public static Object[] LoadAll(string folder) { return LoadAll(folder, typeof(Object)); }
 		public static Object[] LoadAll(string folder, Type type)
 		{
 			string k = Key(folder);
@@ -127,7 +124,6 @@ namespace UnityEngine
 
 		/// Editor only in Unity: a player build finds nothing.
 		public static Object LoadAssetAtPath(string assetPath, Type type) { return null; }
-		public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return null; }
 
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
@@ -135,6 +131,5 @@ namespace UnityEngine
 		}
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object { return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray(); }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
