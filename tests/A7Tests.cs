@@ -5,8 +5,8 @@ using Xunit;
 
 public class A7Tests
 {
-	/// A player who has played before, named Owl Fan, at the given level (clubs open at level 8, club points for the bonus at 10).
-	static string PlayerAtLevel(int level) { return HostRun.PlayerWith(("player_level", "i", level), ("player_profile_name", "s", "Owl Fan")); }
+	/// A player who has played before, named Owl Fan, at the given level (clubs open at level 8, club points for the bonus at 10), who has seen the sale.
+	static string PlayerAtLevel(int level) { return HostRun.PlayerWith(("player_level", "i", level), ("player_profile_name", "s", "Owl Fan"), HostRun.SaleSeen()); }
 
 	/// The same player with other players and clubs on the server, as its content file holds them: the player is placed in
 	/// Night Owls (Ann's club, challenged by Bob's Lucky Stars today), and Full House has no vacancy.
@@ -112,7 +112,7 @@ public class A7Tests
 	static (string output, string errors) CollectTournamentWinningsInAChallenge(string type)
 	{
 		string end = System.DateTime.Now.AddMinutes(-5).ToString("o");
-		string data = HostRun.PlayerWith(("player_level", "i", 10), ("BYOCTournamentData", "s", "[[{\"name\":\"Evening\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\""
+		string data = HostRun.PlayerWith(("player_level", "i", 10), HostRun.SaleSeen(), ("BYOCTournamentData", "s", "[[{\"name\":\"Evening\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\""
 			+ end + "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]"));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\"},{\"id\":\"bob\"}],\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],"
 			+ "\"challenge_opponent\":\"club-stars\",\"challenge_type\":\"" + type + "\"},{\"id\":\"club-stars\",\"name\":\"Lucky Stars\",\"members\":[\"bob\"],\"challenge_wins\":{\"bob\":1000}}]}");

@@ -8,12 +8,12 @@ public class A8Tests
 {
 	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
 
-	// A player saved by one start who collected the daily bonus (and the more-games bonus of level 5 on) an hour ago, so no
-	// bonus window waits at the next start; with server content, the server stand-in reads it from Server.json beside the data.
+	// A player saved by one start who collected the daily bonus (and the more-games bonus of level 5 on) an hour ago and has seen the sale, so no
+	// bonus or sale window waits at the next start; with server content, the server stand-in reads it from Server.json beside the data.
 	static string ReturningPlayer(string serverContent = null, string serverUrl = null, int level = 1)
 	{
 		string anHourAgo = DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss");
-		string data = HostRun.PlayerOn(serverUrl, ("player_last_daily_credits", "s", anHourAgo), ("last_more_games", "s", anHourAgo), ("player_level", "i", level));
+		string data = HostRun.PlayerOn(serverUrl, ("player_last_daily_credits", "s", anHourAgo), ("last_more_games", "s", anHourAgo), ("player_level", "i", level), HostRun.SaleSeen());
 		if (serverContent != null) File.WriteAllText(Path.Combine(data, "Server.json"), serverContent);
 		return data;
 	}
@@ -199,7 +199,7 @@ public class A8Tests
 		// Collecting the bonus completes a daily goal (its toast) and, past level 10, earns club points (theirs, queued as the window closes).
 		var run = HostRun.Run(data, "wait 2", "tap Collect", "wait 3", "show", "tap DailyGoalsBannerToast", "wait 0.5", "show", "quit");
 		string[] shows = run.output.Split("scene:");
-		Assert.Contains("Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\"", shows[1]);
+		Assert.Contains("Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus Credits\"", shows[1]);
 		Assert.DoesNotContain("ClubPointsToast", shows[1]);
 		Assert.Contains("Toasts/ClubPointsToast/Type = \"Login_Bonus\"", shows[2]);
 	}

@@ -53,6 +53,12 @@ static class HostRun
 		return data;
 	}
 
+	/// A saved value for a non-buyer: the reminder sale, seen and good for a day, so no new sale is drawn and no sale window opens at the start.
+	public static (string key, string type, object value) SaleSeen()
+	{
+		return ("player_current_sale", "s", new Sale { saleType = SaleType.non_purchasers_reminder, seen = true, expirationTime = DateTime.UtcNow.AddDays(1) }.Encode());
+	}
+
 	/// Puts the values given (PlayerPrefs key, type, value) into a player's saved data.
 	public static void Save(string dataDir, params (string key, string type, object value)[] saved)
 	{
