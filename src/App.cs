@@ -194,6 +194,17 @@ public abstract class App : MonoBehaviour
 		ApiRequester.DispatchCallbacks();
 	}
 
+	/// <summary>
+	/// Every lobby load starts the game again, which tells the lobby's observers that the data is ready.
+	/// </summary>
+	protected virtual void OnLevelWasLoaded(int level)
+	{
+		if (instance == this && Application.loadedLevelName == Config.gamePathName + "_MainMenu")
+		{
+			startApp();
+		}
+	}
+
 	protected virtual void OnApplicationPause(bool pauseStatus)
 	{
 		if (pauseStatus && Player != null)
