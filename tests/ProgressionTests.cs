@@ -27,4 +27,13 @@ public class ProgressionTests
 		Assert.Contains("label GameControl/levelLabel = \"4\"", lobby);
 		Assert.Contains("label Clubs UI/OnlinePlayers/statusLabel = \"ONLINE\"", lobby);
 	}
+
+	// The machines' sound set starts its sound player and follows the scenes: no error at boot, in a machine or back.
+	[Fact]
+	public void TheSoundSetHasItsSoundPlayer()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 5", "quit");
+		Assert.Contains("SlotsSounds :: Loaded", run.errors);
+		Assert.DoesNotContain("soundManagerPrefab not set", run.errors);
+	}
 }
