@@ -100,6 +100,15 @@ public static class GameHost
 				Engine.Step();
 				output.WriteLine("typed into " + PathOf(field));
 				return true;
+			case "background":
+				float away;
+				if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out away)) away = 5f;
+				Engine.Pause(true);
+				Engine.Run(away);
+				Engine.Pause(false);
+				Engine.Step();
+				output.WriteLine("back after " + away + "s in the background");
+				return true;
 			case "show":
 				Show(output);
 				return true;

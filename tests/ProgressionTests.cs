@@ -36,4 +36,19 @@ public class ProgressionTests
 		Assert.Contains("SlotsSounds :: Loaded", run.errors);
 		Assert.DoesNotContain("soundManagerPrefab not set", run.errors);
 	}
+
+	// Going to the background schedules the daily reminders; coming back shows the resume interstitial (a level-10 player
+	// who sees ads): one more than a run that only waits.
+	[Fact]
+	public void GoingToTheBackgroundSchedulesRemindersAndComingBackShowsTheInterstitial()
+	{
+		(string key, string type, object value)[] player = { ("player_level", "i", 10), ("player_no_ads", "i", 1) };
+		var waited = HostRun.Run(HostRun.PlayerWith(player), "wait 6", "quit");
+		var away = HostRun.Run(HostRun.PlayerWith(player), "background 5", "quit");
+		int Shown(string log) { return log.Split('\n').Count(l => l.Contains("Chartboost: interstitial shown at prestitial")); }
+		Assert.Contains("back after 5s in the background", away.output);
+		Assert.DoesNotContain("Local notification DAILY_REMINDER", waited.errors);
+		Assert.Contains("Local notification DAILY_REMINDER", away.errors);
+		Assert.Equal(Shown(waited.errors) + 1, Shown(away.errors));
+	}
 }
