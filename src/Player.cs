@@ -141,6 +141,7 @@ public class Player : ScriptableObject {
 		}
 
 		properties.best_balance = Math.Max(properties.best_balance, _credits);
+		ChallengeTracker.Instance.CreditBalance(_credits);
 
 		AddFreeCredits(amount);
 	}

@@ -89,6 +89,7 @@ public class PlayerScore : MonoSingleton<PlayerScore>
 			return;
 		}
 		App.Player.SoftSave();
+		ChallengeTracker.Instance.LeveledUp(App.Player.level);
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnLevelUp");
 		if (MonoSingleton<GameControlUI>.Instance != null)
 		{

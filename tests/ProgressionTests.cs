@@ -51,4 +51,19 @@ public class ProgressionTests
 		Assert.Contains("Local notification DAILY_REMINDER", away.errors);
 		Assert.Equal(Shown(waited.errors) + 1, Shown(away.errors));
 	}
+
+	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
+	// there. The reels are forced (staff device) on a small win, with no free spins.
+	[Fact]
+	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
+			"tap Spin", "wait 11", "show", "quit");
+		string[] machine = Screens(run.output).Single();
+		Assert.Equal("Classic_Game", machine[0]);
+		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", machine);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\"", machine);
+	}
 }
