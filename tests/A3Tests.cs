@@ -163,7 +163,7 @@ public class A3Tests
 	public void AchievementTaskCompletesWithItsToastAndTheFlyoutListsTheNextLevel()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 5));
-		var run = HostRun.Run(data, "wait 2", "show", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
+		var run = HostRun.Run(data, "show", "wait 2", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
 		var screens = Screens(run.output);
 		string toast = "Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/";
 		Assert.Contains("label " + toast + "Description = \"Reach Player Level 5\"", screens[0]);

@@ -53,17 +53,27 @@ public class ProgressionTests
 	}
 
 	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
-	// there. The reels are forced (staff device) on a small win, with no free spins.
+	// there after the daily goal's toast. The reels are forced (staff device) on a small win, with no free spins.
 	[Fact]
 	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
-			"tap Spin", "wait 11", "show", "quit");
-		string[] machine = Screens(run.output).Single();
-		Assert.Equal("Classic_Game", machine[0]);
-		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", machine);
-		Assert.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\"", machine);
+			"tap Spin", "wait 5", "show", "wait 2", "show", "wait 2", "show", "wait 2", "show", "quit");
+		var screens = Screens(run.output);
+		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
+		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\""));
+	}
+
+	// A toast leaves after its time: the daily goal's toast, shown when the bonus is collected, is gone 6 seconds later.
+	[Fact]
+	public void AToastLeavesAfterItsTime()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 1", "show", "wait 6", "show", "quit");
+		var screens = Screens(run.output);
+		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\""));
+		Assert.DoesNotContain(screens[1], l => l.Contains("/Toasts/"));
 	}
 }
