@@ -18,6 +18,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 
 	private void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnTaskCompleted");
 	}
 

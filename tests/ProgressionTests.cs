@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // Lobby, progression, daily goals and settings (issue 20): each run from the host's start.
@@ -75,5 +76,48 @@ public class ProgressionTests
 		var screens = Screens(run.output);
 		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\""));
 		Assert.DoesNotContain(screens[1], l => l.Contains("/Toasts/"));
+	}
+
+	// A daily-goal tier finished inside a machine pays once: the bronze tier's first and third goals are done and its second
+	// is to play any machine. In the machine a spin (forced on the staff device: it pays its bet back) finishes it, its
+	// toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
+	[Fact]
+	public void ATierFinishedInAMachineIsPaidOnce()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "wait 3", "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+		JsonNode goals = JsonNode.Parse(prefs["dg_dailyGoals_data"][1].GetValue<string>());
+		JsonNode playAnyMachine = goals["dg_currentgoals"][1];
+		playAnyMachine["goal_id"] = "goal_play_any_machine";
+		playAnyMachine["goal_value"] = "1";
+		goals["dg_currentgoals"][0]["goal_completed"] = true;
+		goals["dg_currentgoals"][2]["goal_completed"] = true;
+		decimal reward = 0;
+		for (int i = 0; i < 3; i++) reward += decimal.Parse(goals["dg_currentgoals"][i]["goal_reward"].GetValue<string>());
+		JsonArray challenges = JsonNode.Parse(prefs["ChallengeTrackerData"][1].GetValue<string>()).AsArray();
+		JsonNode challenge = challenges.Single(c => c["id"].GetValue<int>() == playAnyMachine["goal_challenge"].GetValue<int>());
+		challenge["subject"] = 2;
+		challenge["target"] = "1";
+		challenge["progress"] = "0";
+		challenge["extra"] = "";
+		prefs["dg_dailyGoals_data"][1] = goals.ToJsonString();
+		prefs["ChallengeTrackerData"][1] = challenges.ToJsonString();
+		prefs["fixedResults_ReelsOne"] = new JsonArray("s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" }));
+		File.WriteAllText(file, prefs.ToJsonString());
+		var commands = new List<string> { "wait 3", "tap Collect", "wait 6", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger",
+			"tap FixedResults", "tap Spin" };
+		for (int i = 0; i < 8; i++) commands.AddRange(new[] { "wait 1.5", "show" });
+		commands.Add("quit");
+		var run = HostRun.RunOnStaffDevice(data, commands.ToArray());
+		var again = HostRun.Run(data, "show", "quit");
+		var screens = Screens(run.output);
+		decimal Credits(string[] screen) { return decimal.Parse(screen.Single(l => l.StartsWith("label UI Root/HUD/Credits = ")).Split('"')[1].Replace(",", "")); }
+		Assert.Equal("Classic_Game", screens.Last()[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\""));
+		Assert.Equal(Credits(screens[0]) + reward, Credits(screens.Last()));
+		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
+		Assert.DoesNotContain("TIER COMPLETED", again.output);
 	}
 }
