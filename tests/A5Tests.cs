@@ -241,7 +241,7 @@ public class A5Tests
 		string receipt = Store + "StoreReceiptConsolidated/";
 		Assert.Contains("label " + receipt + "Receipt/Item/Amount = \"120,000\"", shows[1]);
 		Assert.Contains("label " + Store.Replace("Windows/", "") + "Stats/Credits = \"360,600\"", shows[1]);
-		Assert.DoesNotContain("Rebuy", shows[1]);
+		Assert.DoesNotContain(receipt + "Values/Rebuy", shows[1]);
 		Assert.Contains("label " + receipt + "VipTotal = \"915\"", shows[2]);
 		Assert.Contains("label " + receipt + "VipBar/levelLabel = \"2\"", shows[2]);
 		Assert.DoesNotContain(receipt, shows[3]);

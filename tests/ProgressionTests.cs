@@ -120,4 +120,28 @@ public class ProgressionTests
 		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
 		Assert.DoesNotContain("TIER COMPLETED", again.output);
 	}
+
+	// Behaviours placed where their code runs: a new player's spin tip in the machine, gone when a spin starts; a returning
+	// player's update notice, dismissed for good by Close; the rebuy bonus's button an hour after a purchase, with its time
+	// left, which opens the rebuy window.
+	[Fact]
+	public void SpinTipUpdateNoticeAndRebuyBonusShowWhereTheirCodeRuns()
+	{
+		var machine = Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
+		Assert.Contains("label SpinHelp/Panel/Text = \"spin_help\"", machine[0]);
+		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
+
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+			("player_last_purchase", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		prefs.Remove("popupSeen1");
+		File.WriteAllText(file, prefs.ToJsonString());
+		var lobby = Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
+		Assert.Contains("label UpdatePopup/Panel/Text = \"update_popup\"", lobby[0]);
+		Assert.Contains(lobby[0], l => l.StartsWith("label RebuyBonus/Button/Timer = \"23:59:"));
+		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow", lobby[1]);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow/Percent = \"+25%\"", lobby[1]);
+		Assert.DoesNotContain("update_popup", HostRun.Run(data, "wait 3", "show", "quit").output);
+	}
 }
