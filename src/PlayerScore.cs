@@ -90,6 +90,13 @@ public class PlayerScore : MonoSingleton<PlayerScore>
 		}
 		App.Player.SoftSave();
 		ChallengeTracker.Instance.LeveledUp(App.Player.level);
+		// A level that earns the secret gift shows it with what Economy computed; it pays when it closes.
+		SecretGiftAnimation secretGift = GetComponentInChildren<SecretGiftAnimation>(true);
+		if (Economy.awardSecretCreditBonus && secretGift != null)
+		{
+			secretGift.UpdateSecretGift(Economy.secretCreditBonus);
+			NGUITools.SetActive(secretGift.gameObject, true);
+		}
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnLevelUp");
 		if (MonoSingleton<GameControlUI>.Instance != null)
 		{

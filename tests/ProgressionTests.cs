@@ -144,4 +144,48 @@ public class ProgressionTests
 		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow/Percent = \"+25%\"", lobby[1]);
 		Assert.DoesNotContain("update_popup", HostRun.Run(data, "wait 3", "show", "quit").output);
 	}
+
+	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
+	// machine's teaser tells of it as the machine opens. A level-up that earns it shows the gift with the amount Economy
+	// computed and pays it when it closes after its time. The economy the game runs (its SlotsHeaven branch) marks no level
+	// for a gift, so this start (in this process, on a staff device whose forced spin levels the player up) sets Economy's
+	// award as a level step of the Classic branch would.
+	[Fact]
+	public void TheSecretGiftShowsItsLevelAndALevelThatEarnsItPaysItWhenItCloses()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+		var lobby = Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
+		string level = lobby[0].Single(l => l.StartsWith("label SecretGift/Level = "));
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Level = " + level.Split(" = ")[1], lobby[1]);
+		Assert.Contains(lobby[1], l => l.StartsWith("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Details = \"Reach Player Level "));
+
+		var output = new StringWriter();
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		HostRun.BootInProcess(data);
+		try
+		{
+			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 2", "show", "wait 3", "tap DebugTrigger", "tap FixedResults" }) GameHost.Execute(c, output);
+			Economy.awardSecretCreditBonus = true;
+			Economy.secretCreditBonus = 10000m;
+			foreach (string c in new[] { "tap Spin", "wait 3", "show" }) GameHost.Execute(c, output);
+			decimal shown = App.Player.credits;
+			foreach (string c in new[] { "wait 4", "show" }) GameHost.Execute(c, output);
+			Assert.Equal(5, App.Player.level);
+			Assert.Equal(shown + 10000m, App.Player.credits);
+		}
+		finally
+		{
+			Economy.awardSecretCreditBonus = false;
+			HostRun.ShutdownInProcess();
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+		}
+		var machine = Screens(output.ToString());
+		Assert.Contains(machine[0], l => l.StartsWith("label Machine/Controls/GiftTeaser/Level = "));
+		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  10,000\"", machine[1]);
+		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
+		Assert.DoesNotContain(machine[2], l => l.Contains("SecretGiftAnimation"));
+		Assert.Contains(machine[2], l => l.StartsWith("label Machine/Controls/SecretGift/Level = "));
+	}
 }
