@@ -83,7 +83,10 @@ public class A3Tests
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
 		Assert.Equal(725m, Number(screens[4], BonusPopup + "Total"));
-		Assert.Equal(Number(screens[4], Credits) + 725m, Number(screens[5], Credits));
+		// The collect also finishes the bronze daily-goal tier when the spins finished its machine goal; then it pays that too.
+		JsonNode goals = JsonNode.Parse(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))["dg_dailyGoals_data"][1].GetValue<string>());
+		decimal tier = goals["dg_rewardcollected0"].GetValue<bool>() ? goals["dg_currentgoals"].AsArray().Take(3).Sum(g => decimal.Parse(g["goal_reward"].GetValue<string>())) : 0m;
+		Assert.Equal(Number(screens[4], Credits) + 725m + tier, Number(screens[5], Credits));
 		Assert.Equal(725m, Number(Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
