@@ -67,7 +67,10 @@ public class A3Tests
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
 		Assert.Equal(725m, HostRun.Number(screens[4], BonusPopup + "Total"));
-		Assert.Equal(HostRun.Number(screens[4], Credits) + 725m, HostRun.Number(screens[5], Credits));
+		// The collect also finishes the bronze daily-goal tier when the spins finished its machine goal; then it pays that too.
+		JsonNode goals = JsonNode.Parse(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))["dg_dailyGoals_data"][1].GetValue<string>());
+		decimal tier = goals["dg_rewardcollected0"].GetValue<bool>() ? goals["dg_currentgoals"].AsArray().Take(3).Sum(g => decimal.Parse(g["goal_reward"].GetValue<string>())) : 0m;
+		Assert.Equal(HostRun.Number(screens[4], Credits) + 725m + tier, HostRun.Number(screens[5], Credits));
 		Assert.Equal(725m, HostRun.Number(HostRun.Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
@@ -137,7 +140,7 @@ public class A3Tests
 	public void AchievementTaskCompletesWithItsToastAndTheFlyoutListsTheNextLevel()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 5));
-		var run = HostRun.Run(data, "wait 2", "show", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
+		var run = HostRun.Run(data, "show", "wait 2", "tap Achievement Level", "tap Achievement Level", "wait 1", "show", "tap AchievementFlyout(Clone)", "wait 1", "show", "quit");
 		var screens = HostRun.Screens(run.output);
 		string toast = "Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/";
 		Assert.Contains("label " + toast + "Description = \"Reach Player Level 5\"", screens[0]);

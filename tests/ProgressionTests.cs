@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Xunit;
+
+// Lobby, progression, daily goals and settings (issue 20): each run from the host's start.
+public class ProgressionTests
+{
+	static List<string[]> Screens(string output)
+	{
+		var screens = new List<string[]>();
+		foreach (string part in output.Split("scene: ").Skip(1))
+			screens.Add(part.Split('\n').Select(l => l.Trim()).ToArray());
+		return screens;
+	}
+
+	// Back in the lobby from a machine, the lobby shows the player's data again.
+	[Fact]
+	public void BackInTheLobbyFromAMachineShowsThePlayersLevel()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 4));
+		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 5", "show", "quit");
+		string[] lobby = Screens(run.output).Single();
+		Assert.Equal("Classic_MainMenu", lobby[0]);
+		Assert.Contains("label GameControl/levelLabel = \"4\"", lobby);
+		Assert.Contains("label Clubs UI/OnlinePlayers/statusLabel = \"ONLINE\"", lobby);
+	}
+
+	// The machines' sound set starts its sound player and follows the scenes: no error at boot, in a machine or back.
+	[Fact]
+	public void TheSoundSetHasItsSoundPlayer()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 5", "quit");
+		Assert.Contains("SlotsSounds :: Loaded", run.errors);
+		Assert.DoesNotContain("soundManagerPrefab not set", run.errors);
+	}
+
+	// Going to the background schedules the daily reminders; coming back shows the resume interstitial (a level-10 player
+	// who sees ads): one more than a run that only waits.
+	[Fact]
+	public void GoingToTheBackgroundSchedulesRemindersAndComingBackShowsTheInterstitial()
+	{
+		(string key, string type, object value)[] player = { ("player_level", "i", 10), ("player_no_ads", "i", 1) };
+		var waited = HostRun.Run(HostRun.PlayerWith(player), "wait 6", "quit");
+		var away = HostRun.Run(HostRun.PlayerWith(player), "background 5", "quit");
+		int Shown(string log) { return log.Split('\n').Count(l => l.Contains("Chartboost: interstitial shown at prestitial")); }
+		Assert.Contains("back after 5s in the background", away.output);
+		Assert.DoesNotContain("Local notification DAILY_REMINDER", waited.errors);
+		Assert.Contains("Local notification DAILY_REMINDER", away.errors);
+		Assert.Equal(Shown(waited.errors) + 1, Shown(away.errors));
+	}
+
+	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
+	// there after the daily goal's toast. The reels are forced (staff device) on a small win, with no free spins.
+	[Fact]
+	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
+			"tap Spin", "wait 5", "show", "wait 2", "show", "wait 2", "show", "wait 2", "show", "quit");
+		var screens = Screens(run.output);
+		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
+		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\""));
+	}
+
+	// A toast leaves after its time: the daily goal's toast, shown when the bonus is collected, is gone 6 seconds later.
+	[Fact]
+	public void AToastLeavesAfterItsTime()
+	{
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 1", "show", "wait 6", "show", "quit");
+		var screens = Screens(run.output);
+		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\""));
+		Assert.DoesNotContain(screens[1], l => l.Contains("/Toasts/"));
+	}
+
+	// A daily-goal tier finished inside a machine pays once: the bronze tier's first and third goals are done and its second
+	// is to play any machine. In the machine a spin (forced on the staff device: it pays its bet back) finishes it, its
+	// toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
+	[Fact]
+	public void ATierFinishedInAMachineIsPaidOnce()
+	{
+		string data = HostRun.NewDataDir();
+		HostRun.Run(data, "wait 3", "quit");
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonNode prefs = JsonNode.Parse(File.ReadAllText(file));
+		JsonNode goals = JsonNode.Parse(prefs["dg_dailyGoals_data"][1].GetValue<string>());
+		JsonNode playAnyMachine = goals["dg_currentgoals"][1];
+		playAnyMachine["goal_id"] = "goal_play_any_machine";
+		playAnyMachine["goal_value"] = "1";
+		goals["dg_currentgoals"][0]["goal_completed"] = true;
+		goals["dg_currentgoals"][2]["goal_completed"] = true;
+		decimal reward = 0;
+		for (int i = 0; i < 3; i++) reward += decimal.Parse(goals["dg_currentgoals"][i]["goal_reward"].GetValue<string>());
+		JsonArray challenges = JsonNode.Parse(prefs["ChallengeTrackerData"][1].GetValue<string>()).AsArray();
+		JsonNode challenge = challenges.Single(c => c["id"].GetValue<int>() == playAnyMachine["goal_challenge"].GetValue<int>());
+		challenge["subject"] = 2;
+		challenge["target"] = "1";
+		challenge["progress"] = "0";
+		challenge["extra"] = "";
+		prefs["dg_dailyGoals_data"][1] = goals.ToJsonString();
+		prefs["ChallengeTrackerData"][1] = challenges.ToJsonString();
+		prefs["fixedResults_ReelsOne"] = new JsonArray("s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" }));
+		File.WriteAllText(file, prefs.ToJsonString());
+		var commands = new List<string> { "wait 3", "tap Collect", "wait 6", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger",
+			"tap FixedResults", "tap Spin" };
+		for (int i = 0; i < 8; i++) commands.AddRange(new[] { "wait 1.5", "show" });
+		commands.Add("quit");
+		var run = HostRun.RunOnStaffDevice(data, commands.ToArray());
+		var again = HostRun.Run(data, "show", "quit");
+		var screens = Screens(run.output);
+		decimal Credits(string[] screen) { return decimal.Parse(screen.Single(l => l.StartsWith("label UI Root/HUD/Credits = ")).Split('"')[1].Replace(",", "")); }
+		Assert.Equal("Classic_Game", screens.Last()[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\""));
+		Assert.Equal(Credits(screens[0]) + reward, Credits(screens.Last()));
+		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
+		Assert.DoesNotContain("TIER COMPLETED", again.output);
+	}
+
+	// Behaviours placed where their code runs: a new player's spin tip in the machine, gone when a spin starts; a returning
+	// player's update notice, dismissed for good by Close; the rebuy bonus's button an hour after a purchase, with its time
+	// left, which opens the rebuy window.
+	[Fact]
+	public void SpinTipUpdateNoticeAndRebuyBonusShowWhereTheirCodeRuns()
+	{
+		var machine = Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
+		Assert.Contains("label SpinHelp/Panel/Text = \"spin_help\"", machine[0]);
+		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
+
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+			("player_last_purchase", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
+		string file = Path.Combine(data, "PlayerPrefs.json");
+		JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		prefs.Remove("popupSeen1");
+		File.WriteAllText(file, prefs.ToJsonString());
+		var lobby = Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
+		Assert.Contains("label UpdatePopup/Panel/Text = \"update_popup\"", lobby[0]);
+		Assert.Contains(lobby[0], l => l.StartsWith("label RebuyBonus/Button/Timer = \"23:59:"));
+		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow", lobby[1]);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow/Percent = \"+25%\"", lobby[1]);
+		Assert.DoesNotContain("update_popup", HostRun.Run(data, "wait 3", "show", "quit").output);
+	}
+
+	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
+	// machine's teaser tells of it as the machine opens. A level-up that earns it shows the gift with the amount Economy
+	// computed and pays it when it closes after its time. The economy the game runs (its SlotsHeaven branch) marks no level
+	// for a gift, so this start (in this process, on a staff device whose forced spin levels the player up) sets Economy's
+	// award as a level step of the Classic branch would.
+	[Fact]
+	public void TheSecretGiftShowsItsLevelAndALevelThatEarnsItPaysItWhenItCloses()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+		var lobby = Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
+		string level = lobby[0].Single(l => l.StartsWith("label SecretGift/Level = "));
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Level = " + level.Split(" = ")[1], lobby[1]);
+		Assert.Contains(lobby[1], l => l.StartsWith("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Details = \"Reach Player Level "));
+
+		var output = new StringWriter();
+		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
+		HostRun.BootInProcess(data);
+		try
+		{
+			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 2", "show", "wait 3", "tap DebugTrigger", "tap FixedResults" }) GameHost.Execute(c, output);
+			Economy.awardSecretCreditBonus = true;
+			Economy.secretCreditBonus = 10000m;
+			foreach (string c in new[] { "tap Spin", "wait 3", "show" }) GameHost.Execute(c, output);
+			decimal shown = App.Player.credits;
+			foreach (string c in new[] { "wait 4", "show" }) GameHost.Execute(c, output);
+			Assert.Equal(5, App.Player.level);
+			Assert.Equal(shown + 10000m, App.Player.credits);
+		}
+		finally
+		{
+			Economy.awardSecretCreditBonus = false;
+			HostRun.ShutdownInProcess();
+			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
+		}
+		var machine = Screens(output.ToString());
+		Assert.Contains(machine[0], l => l.StartsWith("label Machine/Controls/GiftTeaser/Level = "));
+		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  10,000\"", machine[1]);
+		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
+		Assert.DoesNotContain(machine[2], l => l.Contains("SecretGiftAnimation"));
+		Assert.Contains(machine[2], l => l.StartsWith("label Machine/Controls/SecretGift/Level = "));
+	}
+}
