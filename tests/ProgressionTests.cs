@@ -74,7 +74,7 @@ public class ProgressionTests
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 1", "show", "wait 6", "show", "quit");
 		var screens = Screens(run.output);
-		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus #currency\""));
+		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus Credits\""));
 		Assert.DoesNotContain(screens[1], l => l.Contains("/Toasts/"));
 	}
 
@@ -131,7 +131,7 @@ public class ProgressionTests
 		Assert.Contains("label SpinHelp/Panel/Text = \"spin_help\"", machine[0]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
 
-		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+		string data = HostRun.PlayerWith(("player_level", "i", 3), HostRun.SaleSeen(), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			("player_last_purchase", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
 		string file = Path.Combine(data, "PlayerPrefs.json");
 		JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
@@ -153,7 +153,7 @@ public class ProgressionTests
 	[Fact]
 	public void TheSecretGiftShowsItsLevelAndALevelThatEarnsItPaysItWhenItCloses()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"), HostRun.SaleSeen(),
 			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var lobby = Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
