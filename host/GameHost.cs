@@ -140,6 +140,7 @@ public static class GameHost
 		{
 			foreach (UILabel l in g.GetComponents<UILabel>()) if (l.enabled) output.WriteLine("label " + PathOf(g) + " = \"" + l.text + "\"");
 			foreach (UISprite s in g.GetComponents<UISprite>()) if (s.enabled) output.WriteLine("sprite " + PathOf(g) + " = " + s.spriteName);
+			foreach (EasyFontTextMesh t in g.GetComponents<EasyFontTextMesh>()) if (t.enabled) output.WriteLine("text " + PathOf(g) + " = \"" + t.Text + "\"");
 		}
 	}
 
