@@ -6,12 +6,14 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; private set; }
+		// The clock adds up in doubles, as Unity's does, so that 60 steps of 1/30 s make 2 s and not 1.9999994.
+		static double clock, unscaledClock, realClock, levelClock;
+		public static float time { get { return (float)clock; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return (float)unscaledClock; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get; internal set; }
+		public static float realtimeSinceStartup { get { return (float)realClock; } }
+		public static float timeSinceLevelLoad { get { return (float)levelClock; } internal set { levelClock = value; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = Engine.FrameStep;
 		public static float fixedTime { get { return time; } }
@@ -23,13 +25,13 @@ namespace UnityEngine
 		{
 			frameCount++;
 			unscaledDeltaTime = step;
-			unscaledTime += step;
-			realtimeSinceStartup += step;
+			unscaledClock += step;
+			realClock += step;
 			deltaTime = step * timeScale;
-			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
+			clock += deltaTime;
+			levelClock += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { clock = unscaledClock = realClock = levelClock = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, XBOX360 = 10 }
