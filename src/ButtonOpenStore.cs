@@ -40,9 +40,9 @@ public class ButtonOpenStore : MonoBehaviour {
 	}
 	
 	void OnSpinEnded() {
-		// Re-enabled only when the next spin is a normal one; otherwise the button stays disabled
-		// until a later spin ends.
-		if (MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL || MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL) {
+		// Re-enabled only when the next spin is a normal one (or none is queued); otherwise the button stays
+		// disabled until a later spin ends.
+		if (MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NORMAL || MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.NextToken() == SlotMachine.SpinType.NONE) {
 			button.isEnabled = true;
 		}
 	}

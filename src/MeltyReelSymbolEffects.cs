@@ -25,7 +25,7 @@ public class MeltyReelSymbolEffects : MonoBehaviour
 		this.reel = reel;
 		this.row = row;
 		name = "MeltySymbol " + reel + "," + row;
-		if (SymbolPositionManager.Instance != null)
+		if (SymbolPositionManager.Instance != null && SymbolPositionManager.Instance.IsReady)
 		{
 			transform.position = SymbolPositionManager.Instance.GetPosition(SymbolPositionManager.E_CAMERA_SPACE.GAME, reel, row);
 		}
