@@ -6,7 +6,10 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		// The clock adds up in doubles, as Unity's does, so that 60 steps of 1/30 s make 2 s and not 1.9999994.
+		// The clock counts frames and reads them on a grid of 2^-20 s, so that a frame's deltaTime is a binary fraction and
+		// a float that adds them up (a held button's time) is exact: 60 frames at 30 a second make 2 s, not 1.9999994.
+		const double TicksPerSecond = 1 << 20;
+		static long ticks;
 		static double clock, unscaledClock, realClock, levelClock;
 		public static float time { get { return (float)clock; } }
 		public static float deltaTime { get; private set; }
@@ -24,14 +27,16 @@ namespace UnityEngine
 		internal static void Advance(float step)
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
-			unscaledClock += step;
-			realClock += step;
-			deltaTime = step * timeScale;
+			long next = (long)Math.Round(frameCount * TicksPerSecond / Math.Round(1.0 / step));
+			unscaledDeltaTime = (float)((next - ticks) / TicksPerSecond);
+			ticks = next;
+			unscaledClock += unscaledDeltaTime;
+			realClock += unscaledDeltaTime;
+			deltaTime = unscaledDeltaTime * timeScale;
 			clock += deltaTime;
 			levelClock += deltaTime;
 		}
-		internal static void Reset() { clock = unscaledClock = realClock = levelClock = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { clock = unscaledClock = realClock = levelClock = 0; ticks = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, XBOX360 = 10 }
