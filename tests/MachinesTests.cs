@@ -16,10 +16,50 @@ public class MachinesTests
 		return log.Split('\n').Where(l => l.Contains(tag)).Select(l => JsonDocument.Parse(l.Substring(l.IndexOf(tag) + tag.Length)).RootElement.Clone()).ToList();
 	}
 
+	// Picks for the engine's fixed results (a symbol a reel, on the first line) whose reels, as the fixed results stop them
+	// from where they stand, show line symbols only, none of the first reel's on the second: no line or way pays, no
+	// feature symbol shows.
+	static string[] LosingPicks(SlotMachine machine)
+	{
+		int[] stops = (int[])typeof(SlotMachine).GetField("stops", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(machine);
+		// TheFruit's nine one-symbol reels are three lines of three, which its own results fill: they are not forced.
+		if (machine.lineStrings[0].Length != machine.numberOfReels || machine.numberOfReels < 3) return new string[machine.numberOfReels];
+		var shownFor = Enumerable.Range(0, machine.numberOfReels).Select(reel =>
+		{
+			string[] strip = machine.reelsData[reel];
+			return machine.lineSymbols.Where(strip.Contains).Select(symbol =>
+			{
+				int stop = stops[reel];
+				while (strip[(stop + machine.lineStrings[0][reel]) % strip.Length] != symbol) stop++;
+				return (symbol, shown: Enumerable.Range(0, machine.numberOfRows).Select(row => strip[(stop + row) % strip.Length]).ToArray());
+			}).Where(c => c.shown.All(machine.lineSymbols.Contains)).ToList();
+		}).ToList();
+		// The first three reels, preferring no symbol of the first reel on the second, else none on all three.
+		var triples = shownFor[0].SelectMany(a => shownFor[1].SelectMany(b => shownFor[2].Select(c => new[] { a, b, c }))).ToList();
+		var picked = triples.FirstOrDefault(t => !t[0].shown.Intersect(t[1].shown).Any()) ?? triples.FirstOrDefault(t => !t[0].shown.Intersect(t[1].shown).Intersect(t[2].shown).Any());
+		// The Blazing machines' named symbols (bars, sevens, blanks) are no line symbols: their reels are not forced.
+		if (picked == null) return new string[machine.numberOfReels];
+		return shownFor.Select((c, reel) => reel < 3 ? picked[reel].symbol : c.Select(x => x.symbol).FirstOrDefault()).ToArray();
+	}
+
+	// The credits before a spin less its bet plus its win, as the spin's tracking reports them.
+	static decimal Paid(decimal before, JsonElement spin) { return before - spin.GetProperty("bet").GetDecimal() + spin.GetProperty("amount_won").GetDecimal(); }
+
+	// Runs frames, a quarter of a second at a time, until the condition holds (30 s at most). A big win from level ten
+	// waits on the multiplier wheel: its Collect is tapped, as a player would.
+	static void WaitUntil(Func<bool> condition, TextWriter output = null)
+	{
+		for (int i = 0; i < 120 && !condition(); i++)
+		{
+			Engine.Run(0.25f);
+			if (output != null) GameHost.Execute("tap MultiplierWheelWindow/Collect", output);
+		}
+	}
+
 	// In this process, from the start: a player past every lock (level, VIP; Knight's release date is cleared in a copy of
-	// the data) and no tournament opens each type's tile in turn and spins three times. The reels are forced on line
-	// symbols that differ from reel to reel (the engine's fixed results), so no feature starts and every spin is the
-	// player's: the credits after it are the credits before, less the bet, plus the win.
+	// the data) and no tournament opens each type's tile in turn and spins three times. The reels are forced (the engine's
+	// fixed results) where line symbols allow a losing stop, so no feature starts and every spin is the player's alone: the
+	// credits after it are the credits before, less the bet, plus the win; no exception is logged.
 	[Fact]
 	public void EveryTypeOpensFromItsTileAndEachSpinTakesTheBetAndPaysTheWin()
 	{
@@ -36,30 +76,28 @@ public class MachinesTests
 		try
 		{
 			HostRun.BootInProcess(data);
-			GameHost.Execute("wait 1", output);
 			foreach (string type in Enum.GetNames(typeof(SlotMachine.MachineType)).Where(t => t != "TumbleDeleted"))
 			{
+				WaitUntil(() => MachineStateManager_03.Instance != null && MachineStateManager_03.Instance.machinesCreated);
 				GameHost.Execute("tap MachineDisplayRoot_" + type, output);
-				GameHost.Execute("wait 4", output);
-				Assert.Equal("Classic_Game", Application.loadedLevelName);
+				WaitUntil(() => Application.loadedLevelName == "Classic_Game" && ReelsManager.Instance != null && ReelsManager.Instance.IsInitialized);
 				SlotsEngine engine = SlotsEngine.Instance;
 				SlotMachine machine = engine.machine;
 				Assert.Equal(type, machine.type.ToString());
-				engine.debugFixedResults = Enumerable.Range(0, machine.numberOfReels).Select(reel => machine.lineSymbols[reel % 2]).ToArray();
+				engine.debugFixedResults = LosingPicks(machine);
 				engine.debugForceFixed = true;
 				for (int spin = 0; spin < 3; spin++)
 				{
 					decimal before = App.Player.credits;
 					int done = SpinsTracked(log.ToString()).Count;
 					GameHost.Execute("tap Spin", output);
-					for (int wait = 0; wait < 60 && (SpinsTracked(log.ToString()).Count == done || !engine.IsIdle()); wait++) Engine.Run(0.5f);
+					WaitUntil(() => SpinsTracked(log.ToString()).Count > done && engine.IsIdle() && App.Player.credits == Paid(before, SpinsTracked(log.ToString()).Last()), output);
 					JsonElement tracked = SpinsTracked(log.ToString()).Last();
-					Assert.True(SpinsTracked(log.ToString()).Count == done + 1, type + " spin " + spin + " did not finish " + engine.IsIdle() + " " + string.Join(" | ", output.ToString().Split('\n').TakeLast(4)) + string.Join("\n", log.ToString().Split('\n').Where(l => l.Contains("Exception") || l.Contains("[Error]") || l.StartsWith("   at")).TakeLast(12)));
-					Assert.Equal(before, tracked.GetProperty("balance_before_spin").GetDecimal());
-					Assert.Equal(before - tracked.GetProperty("bet").GetDecimal() + tracked.GetProperty("amount_won").GetDecimal(), App.Player.credits);
+					Assert.True(SpinsTracked(log.ToString()).Count == done + 1, type + " spin " + spin + " did not finish alone");
+					Assert.True(before == tracked.GetProperty("balance_before_spin").GetDecimal(), type + " spin " + spin + ": " + before + " " + tracked);
+					Assert.True(Paid(before, tracked) == App.Player.credits, type + " spin " + spin + ": " + App.Player.credits + " " + tracked);
 				}
 				GameHost.Execute("tap Back", output);
-				GameHost.Execute("wait 3", output);
 			}
 		}
 		finally
@@ -69,5 +107,53 @@ public class MachinesTests
 			Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
 		}
 		Assert.DoesNotContain("[Exception]", log.ToString());
+	}
+
+	// ReelsOne on a staff device with the reels forced (its debug panel): the picks given, then the commands given.
+	static (string output, string errors) ForcedReelsOne(string[] picks, params string[] then)
+	{
+		string data = HostRun.PlayerWith(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(picks)));
+		return HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" }.Concat(then).Append("quit").ToArray());
+	}
+
+	// ReelsOne picks whose every stop shows no wild, bonus or minigame symbol: no line pays, no feature starts.
+	static readonly string[] Losing = { "09", "05", "06", "07", "01" };
+
+	// After a spin with nothing to follow (no spin queued next), the store button is back: the store opens from the machine.
+	[Fact]
+	public void TheStoreOpensFromAMachineAfterASpin()
+	{
+		var run = ForcedReelsOne(Losing, "tap Spin", "wait 12", "tap StoreButton", "wait 1", "show");
+		Assert.Contains("tapped StoreButton", run.output);
+		Assert.Contains("windows: StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/Store", run.output);
+	}
+
+	// Auto-spin starts once Spin is held for its two seconds, not before: a shorter hold plays one spin, a two-second hold
+	// turns auto-spin on.
+	[Fact]
+	public void HoldingSpinForTwoSecondsStartsAutoSpinAndAShorterHoldSpinsOnce()
+	{
+		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
+		var run = ForcedReelsOne(Losing, "hold Spin 1.9", "wait 10", "show", "hold Spin 2", "wait 1", "show");
+		string[] shows = run.output.Split("scene: ");
+		Assert.DoesNotContain(on, shows[1]);
+		Assert.Single(SpinsTracked(run.errors.Substring(0, run.errors.IndexOf("auto_spin\":true") < 0 ? run.errors.Length : run.errors.IndexOf("auto_spin\":true"))));
+		Assert.Contains(on, shows[2]);
+	}
+
+	// In ReelsOne's free spins each bonus symbol flies to the next star of the bonus stars bar, which lights it, and the
+	// spin it adds is shown: a bonus symbol on the first reel's middle row in every spin of a forced free spins round.
+	[Fact]
+	public void ReelsOneFreeSpinBonusSymbolsLightTheBonusStars()
+	{
+		var run = ForcedReelsOne(new[] { "bo", "05", "06", "07", "01" }, "tap debugForceFreespin", "tap Spin", "wait 12", "tap debugForceFreespin",
+			"tap SpinEm", "wait 4", "show", "wait 4", "show");
+		string[] shows = run.output.Split("scene: ");
+		const string stars = "sprite Machine/FreeSpins/FreeSpinStatusBar/BonusStarsBar/Star";
+		Assert.Contains(stars + "1", shows[1]);
+		Assert.DoesNotContain(stars + "2", shows[1]);
+		Assert.Contains("label Machine/FreeSpins/AdditionalSpinsMessage/Message = \"+1\"", shows[1]);
+		Assert.Contains(stars + "2", shows[2]);
+		Assert.DoesNotContain("[Exception]", run.errors);
 	}
 }
