@@ -6,26 +6,33 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; private set; }
+		// The clock counts frames and reads them on a grid of 2^-20 s, so that a frame's deltaTime is a binary fraction and
+		// a float that adds them up (a held button's time) is exact: 60 frames at 30 a second make 2 s, not 1.9999994.
+		const double TicksPerSecond = 1 << 20;
+		static long ticks;
+		static double clock, unscaledClock, realClock, levelClock;
+		public static float time { get { return (float)clock; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return (float)unscaledClock; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get; internal set; }
+		public static float realtimeSinceStartup { get { return (float)realClock; } }
+		public static float timeSinceLevelLoad { get { return (float)levelClock; } internal set { levelClock = value; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance(float step)
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
-			unscaledTime += step;
-			realtimeSinceStartup += step;
-			deltaTime = step * timeScale;
-			time += deltaTime;
-			timeSinceLevelLoad += deltaTime;
+			long next = (long)Math.Round(frameCount * TicksPerSecond / Math.Round(1.0 / step));
+			unscaledDeltaTime = (float)((next - ticks) / TicksPerSecond);
+			ticks = next;
+			unscaledClock += unscaledDeltaTime;
+			realClock += unscaledDeltaTime;
+			deltaTime = unscaledDeltaTime * timeScale;
+			clock += deltaTime;
+			levelClock += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { clock = unscaledClock = realClock = levelClock = 0; ticks = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsWebPlayer = 5, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, XBOX360 = 10 }
