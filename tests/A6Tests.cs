@@ -239,11 +239,11 @@ public class A6Tests
 		string win = shows[2].Split('\n').First(l => l.StartsWith(hud + "lastWinLabel")).Split("WIN: ")[1];
 		Assert.Contains(hud + "scoreLabel = \"SCORE: " + win, shows[2]);
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"9\n", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
 		Assert.Contains(windows + "EventsVictoryPopup/Prize = \"5,000\"", shows[2]);
 		// The next tier, Silver, is played on.
 		Assert.Contains(hud + "targetLabel = \"TARGET: 500,000\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"6,320\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[3]);
 	}
 
 	[Fact]
@@ -314,7 +314,7 @@ public class A6Tests
 		string[] shows = HostRun.Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
 		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"50\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[1]);
 	}
 
 	[Fact]
@@ -342,6 +342,6 @@ public class A6Tests
 		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);
 		Assert.Contains(hud + "Silver = \"0/1\"", shows[0]);
 		Assert.Contains("EventsVictoryPopup/Prize = \"5,000\"", shows[0]);
-		Assert.Contains("label UI Root/HUD/Credits = \"6,320\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[1]);
 	}
 }

@@ -146,7 +146,7 @@ public class A8Tests
 			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
 			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
 			Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[3]);
-			Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
+			Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
 			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
 		}
 		finally { server.Stop(); }

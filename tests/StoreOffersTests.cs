@@ -37,7 +37,7 @@ public class StoreOffersTests
 		Assert.Contains("label " + store + "Store/VipBonusLabel = \"+200% ON FIRST PURCHASE\"", shows[2]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
 		Assert.Contains("windows: " + store + "StorePurchaseFailedMessage", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
 	}
 
 	// While the 2x XP perk runs a spin earns twice its bet in XP (ReelsOne's 20 credits: 40 of level 1's 100); while the
