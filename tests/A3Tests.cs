@@ -55,8 +55,8 @@ public class A3Tests
 
 	// A machine levels up at the end of the spin that passes its need (500 at level 1): each 60-credit spin adds 43, the cap
 	// (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
-	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the seven others
-	// (none saved before: level 1). After a restart the saved level holds: the bonus, made due again, still pays 725.
+	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the 44 others
+	// (none saved before: level 1). After a restart the saved level holds: the bonus, made due again, still pays 2,205.
 	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue;
 	// no tournament on ReelsOne, whose end on the real clock would bring its window.
 	[Fact]
@@ -82,14 +82,14 @@ public class A3Tests
 		Assert.Equal(60m, Number(screens[0], "label Machine/Controls/TotalBet/betLabel"));
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
-		Assert.Equal(725m, Number(screens[4], BonusPopup + "Total"));
-		Assert.Equal(Number(screens[4], Credits) + 725m, Number(screens[5], Credits));
-		Assert.Equal(725m, Number(Screens(again.output).Single(), BonusPopup + "Total"));
+		Assert.Equal(2205m, Number(screens[4], BonusPopup + "Total"));
+		Assert.Equal(Number(screens[4], Credits) + 2205m, Number(screens[5], Credits));
+		Assert.Equal(2205m, Number(Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
 	// Restoring another player's progress brings back that player's machine levels above the ones held: a saved player with
 	// ReelsOne at level 3 sends it at its start; a returning player on the same server restores it, and the lobby's bonus
-	// (made due by its reset button, on an editor) pays 730: 400 with 50 for ReelsOne at level 3 and 40 for each other.
+	// (made due by its reset button, on an editor) pays 2,210: 400 with 50 for ReelsOne at level 3 and 40 for each other.
 	[Fact]
 	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
 	{
@@ -114,7 +114,7 @@ public class A3Tests
 			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
 				"wait 3", "tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
-			Assert.Equal(730m, Number(Screens(run.output).Single(), BonusPopup + "Total"));
+			Assert.Equal(2210m, Number(Screens(run.output).Single(), BonusPopup + "Total"));
 		}
 		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 	}

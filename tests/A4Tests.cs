@@ -31,11 +31,11 @@ public class A4Tests
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "show", "tap Collect", "wait 6", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("windows: " + Popup, shows[1]);
-		Assert.Contains("label " + Popup + "/LoginBonusGroup/LoginGroup/Amount = \"720\"", shows[1]);
-		Assert.Contains("label " + Popup + "/Total = \"720\"", shows[1]);
+		Assert.Contains("label " + Popup + "/LoginBonusGroup/LoginGroup/Amount = \"2,200\"", shows[1]);
+		Assert.Contains("label " + Popup + "/Total = \"2,200\"", shows[1]);
 		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[1]);
 		Assert.Contains("windows: none", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
 		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", shows[2]);
 		Assert.Contains("Choose a machine for your 5 bonus spins", shows[2]);
 		Assert.DoesNotContain("at LoginBonusPopup", run.errors);
@@ -61,11 +61,11 @@ public class A4Tests
 	{
 		string data = PlayerCollectedHoursAgo(5, "2x_bonus_collect");
 		var run = HostRun.Run(data, "wait 3", "show", "tap Collect", "wait 6", "quit");
-		Assert.Contains("label " + Popup + "/Total = \"720\"", run.output);
+		Assert.Contains("label " + Popup + "/Total = \"2,200\"", run.output);
 		Assert.DoesNotContain("Valentines/Popup", run.output);
 		var again = HostRun.Run(data, "wait 3", "show", "quit");
 		Assert.Contains("windows: none", again.output);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", again.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", again.output);
 		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", again.output);
 	}
 
@@ -116,9 +116,9 @@ public class A4Tests
 		File.WriteAllText(file, prefs.ToJsonString());
 		var run = HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "show", "quit");
 		Assert.Contains("/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\"", run.output);
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (1320 + reward).ToString("#,##0") + "\"", run.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (2800 + reward).ToString("#,##0") + "\"", run.output);
 		var again = HostRun.Run(data, "wait 3", "show", "quit");
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (1320 + reward).ToString("#,##0") + "\"", again.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (2800 + reward).ToString("#,##0") + "\"", again.output);
 	}
 
 	[Fact]
@@ -189,7 +189,7 @@ public class A4Tests
 			Assert.Equal(won, Label(shows[3], wheel + "/WheelGroup/Total"));
 			Assert.Equal(won, Label(shows[4], Popup + "/BonusWheel/AmountGroup/Amount"));
 			decimal total = Label(shows[4], Popup + "/Total");
-			Assert.Equal(720 + won, total);
+			Assert.Equal(2200 + won, total);
 			Assert.Contains("windows: none", shows[5]);
 			Assert.Equal(600 + total, Label(shows[5], "UI Root/HUD/Credits"));
 		}

@@ -312,7 +312,7 @@ public class A5Tests
 		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
 		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"purchase_failed\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
 	}
 
 	// High-roller mode from the lobby: the lowest bet is 2% of the balance (40 M a spin on 100 M), tracked as a high roller's spin;
@@ -369,12 +369,12 @@ public class A5Tests
 			Assert.Contains(gift + "Total = \"10,000\"", shows[1]);
 			Assert.Contains("\"Amount Collected\":10000,", Lines(run.errors, "[Log] Analytics AmplitudePlugin: Free Credits").Single(l => l.Contains("FridayGift")));
 			Assert.DoesNotContain("VIPGiftPopup", shows[2]);
-			Assert.Contains("label UI Root/HUD/Credits = \"11,320\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"12,800\"", shows[2]);
 		}
 		else
 		{
 			Assert.DoesNotContain("VIPGiftPopup", run.output.Replace("no active object VIPGiftPopup", ""));
-			Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
 		}
 		// Collected today: not offered again.
 		run = HostRun.Run(data, "wait 4", "show", "quit");
@@ -449,7 +449,7 @@ public class A5Tests
 		string[] shows = output.ToString().Split("scene: ");
 		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);
 		// The $4.99 pack (55,000), its VIP 2 share (10%) and the sale's 30%.
-		Assert.Contains("label UI Root/HUD/Credits = \"78,392\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"80,020\"", shows[2]);
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[2]);
 		// Once the sale that follows is closed, the perks window lists the one running perk (the ended one is gone).
 		const string row = "label Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
@@ -632,11 +632,11 @@ public class A5Tests
 		{
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
 				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2" }) GameHost.Execute(c, output);
-			Assert.Equal(1320m, App.Player.credits);
+			Assert.Equal(2800m, App.Player.credits);
 			StoreKitBinding.TestPaid = true;
 			foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
 				GameHost.Execute(c, output);
-			Assert.Equal(1320m + 165000m, App.Player.credits);
+			Assert.Equal(2800m + 165000m, App.Player.credits);
 			Assert.Equal(4.99f, App.Player.TotalPurchase, 0.001f);
 		}
 		finally
@@ -656,7 +656,7 @@ public class A5Tests
 		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"\"", shows[4]);
 		Assert.Contains("tapped " + Store + "GeneralStoreMessagePopup/OK", shows[4]);
 		Assert.Contains("windows: none", shows[5]);
-		Assert.Contains("label UI Root/HUD/Credits = \"166,320\"", shows[5]);
+		Assert.Contains("label UI Root/HUD/Credits = \"167,800\"", shows[5]);
 	}
 
 	// With the scratch card on (set by the test; Classic's store config has it off), a paid credit pack (paid only in this test)

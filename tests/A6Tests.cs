@@ -264,10 +264,10 @@ public class A6Tests
 		string win = shows[2].Split('\n').First(l => l.StartsWith(hud + "lastWinLabel")).Split("WIN: ")[1];
 		Assert.Contains(hud + "scoreLabel = \"SCORE: " + win, shows[2]);
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"9\n", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
 		Assert.Contains(windows + "EventsVictoryPopup/Prize = \"5,000\"", shows[2]);
 		Assert.Contains("label " + home + "Progress = \"Completed!\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"6,320\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[3]);
 	}
 
 	[Fact]
@@ -340,7 +340,7 @@ public class A6Tests
 		string[] shows = Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
 		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"50\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[1]);
 	}
 
 	[Fact]
@@ -368,6 +368,6 @@ public class A6Tests
 		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);
 		Assert.Contains(hud + "Silver = \"0/1\"", shows[0]);
 		Assert.Contains("EventsVictoryPopup/Prize = \"5,000\"", shows[0]);
-		Assert.Contains("label UI Root/HUD/Credits = \"6,320\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[1]);
 	}
 }

@@ -88,7 +88,7 @@ public class A8Tests
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap Collect", "wait 2", "quit");
 		Assert.Contains("[Log] Analytics AmplitudePlugin: Start Session {", run.errors);
-		Assert.Matches("Analytics AmplitudePlugin: Free Credits \\{.*\"Amount Collected\":720", run.errors);
+		Assert.Matches("Analytics AmplitudePlugin: Free Credits \\{.*\"Amount Collected\":2200", run.errors);
 		Assert.Contains("[Log] Local notification BONUS_CREDITS at ", run.errors);
 	}
 	[Fact]
@@ -163,7 +163,7 @@ public class A8Tests
 			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
 			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
 			Assert.Contains("SaveProgressPopUp/Info = \"support_id: " + support + "\nlink_code: " + link + "\"", shows[3]);
-			Assert.Contains("label UI Root/HUD/Credits = \"1,320\"", shows[3]);
+			Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
 			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
 		}
 		finally { server.Stop(); }
