@@ -90,8 +90,8 @@ static class HostRun
 	}
 
 	/// Starts the game in this test process on the saved-data folder given; GameHost.Execute plays it, ShutdownInProcess ends it.
-	/// What the game works out once a process (whether it runs on a staff device, the sales', the Vault's and high-roller
-	/// mode's set-up) is forgotten before and after, as a new process would.
+	/// What the game works out once a process (whether it runs on a staff device, the sales', the Vault's, high-roller
+	/// mode's and the daily goals' set-up) is forgotten before and after, as a new process would.
 	public static void BootInProcess(string dataDir)
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
@@ -110,7 +110,8 @@ static class HostRun
 	static void ForgetOnceAProcess()
 	{
 		foreach (var (type, flag) in new[] { (typeof(AllowedDevices), "cached"), (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized"),
-			(typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"), (typeof(HighRollerManager), "initialized") })
+			(typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"), (typeof(HighRollerManager), "initialized"),
+			(typeof(DailyGoalsManager), "<initialized>k__BackingField") })
 			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
