@@ -16,30 +16,48 @@ public class MachinesTests
 		return log.Split('\n').Where(l => l.Contains(tag)).Select(l => JsonDocument.Parse(l.Substring(l.IndexOf(tag) + tag.Length)).RootElement.Clone()).ToList();
 	}
 
-	// Picks for the engine's fixed results (a symbol a reel, on the first line) whose reels, as the fixed results stop them
-	// from where they stand, show line symbols only, none of the first reel's on the second: no line or way pays, no
-	// feature symbol shows.
+	// Picks for the engine's fixed results (a symbol a reel, on the first line), with each reel's stop set where its pick
+	// shows, whose reels show line symbols only, none of the first reel's on the second and no symbol three times: no line
+	// or way pays, no feature symbol shows, no count of symbols starts a feature (as Plato's top symbol does).
 	static string[] LosingPicks(SlotMachine machine)
 	{
 		int[] stops = (int[])typeof(SlotMachine).GetField("stops", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(machine);
-		// TheFruit's nine one-symbol reels are three lines of three, which its own results fill: they are not forced.
-		if (machine.lineStrings[0].Length != machine.numberOfReels || machine.numberOfReels < 3) return new string[machine.numberOfReels];
+		// TheFruit's nine one-symbol reels, three lines of three: nine different line symbols, none of its bonus symbols.
+		if (machine.numberOfRows == 1)
+		{
+			var used = new List<string>();
+			for (int reel = 0; reel < machine.numberOfReels; reel++)
+				used.Add(machine.lineSymbols.FirstOrDefault(x => machine.reelsData[reel].Contains(x) && !used.Contains(x)));
+			return used.ToArray();
+		}
 		var shownFor = Enumerable.Range(0, machine.numberOfReels).Select(reel =>
 		{
 			string[] strip = machine.reelsData[reel];
-			return machine.lineSymbols.Where(strip.Contains).Select(symbol =>
-			{
-				int stop = stops[reel];
-				while (strip[(stop + machine.lineStrings[0][reel]) % strip.Length] != symbol) stop++;
-				return (symbol, shown: Enumerable.Range(0, machine.numberOfRows).Select(row => strip[(stop + row) % strip.Length]).ToArray());
-			}).Where(c => c.shown.All(machine.lineSymbols.Contains)).ToList();
+			return Enumerable.Range(0, strip.Length).Select(stop => (stop, symbol: strip[(stop + machine.lineStrings[0][reel]) % strip.Length],
+				shown: Enumerable.Range(0, machine.numberOfRows).Select(row => strip[(stop + row) % strip.Length]).ToArray()))
+				.Where(c => c.shown.All(machine.lineSymbols.Contains)).ToList();
 		}).ToList();
-		// The first three reels, preferring no symbol of the first reel on the second, else none on all three.
-		var triples = shownFor[0].SelectMany(a => shownFor[1].SelectMany(b => shownFor[2].Select(c => new[] { a, b, c }))).ToList();
-		var picked = triples.FirstOrDefault(t => !t[0].shown.Intersect(t[1].shown).Any()) ?? triples.FirstOrDefault(t => !t[0].shown.Intersect(t[1].shown).Intersect(t[2].shown).Any());
-		// The Blazing machines' named symbols (bars, sevens, blanks) are no line symbols: their reels are not forced.
-		if (picked == null) return new string[machine.numberOfReels];
-		return shownFor.Select((c, reel) => reel < 3 ? picked[reel].symbol : c.Select(x => x.symbol).FirstOrDefault()).ToArray();
+		var chosen = Choose(shownFor, true) ?? Choose(shownFor, false);
+		// No such stops (the Blazing machines' named symbols, Racetrack's and FortunateWheel's reels): not forced; their spins
+		// start no round of more spins.
+		if (chosen == null) return new string[machine.numberOfReels];
+		for (int reel = 0; reel < chosen.Count; reel++) stops[reel] = chosen[reel].stop;
+		return chosen.Select(c => c.symbol).ToArray();
+	}
+
+	// A clean stop for each reel, none of the first reel's symbols on the second; everywhere fewer than three of a symbol
+	// when that is asked and the reels have the symbols for it (else on the first two reels only). Null if none is found.
+	static List<(int stop, string symbol, string[] shown)> Choose(List<List<(int stop, string symbol, string[] shown)>> shownFor, bool everywhere)
+	{
+		Func<IEnumerable<string[]>, bool> fewer = columns => columns.SelectMany(c => c).GroupBy(x => x).All(g => g.Count() < 3);
+		var chosen = shownFor[0].SelectMany(a => shownFor[1].Where(b => !a.shown.Intersect(b.shown).Any() && fewer(new[] { a.shown, b.shown })).Select(b => new List<(int, string, string[])> { a, b })).FirstOrDefault();
+		for (int reel = 2; chosen != null && reel < shownFor.Count; reel++)
+		{
+			var c = shownFor[reel].FirstOrDefault(x => !everywhere || fewer(chosen.Select(y => y.Item3).Append(x.shown)));
+			if (c.shown == null) return null;
+			chosen.Add(c);
+		}
+		return chosen;
 	}
 
 	// The credits before a spin less its bet plus its win, as the spin's tracking reports them.
