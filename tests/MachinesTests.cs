@@ -84,7 +84,7 @@ public class MachinesTests
 		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
 		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", ""));
-		string data = HostRun.PlayerWith(("player_level", "i", 100), ("player_vip_points", "i", 100000), ("player_credits", "s", "1000000"), ("BYOCCachedDefs", "s", "[]"));
+		string data = HostRun.PlayerWith(("player_level", "i", 100), ("player_vip_points", "i", 100000), ("player_credits", "s", "1000000"), ("BYOCCachedDefs", "s", "[]"), HostRun.SaleSeen());
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[]}");
 		var log = new StringWriter();
 		TextWriter stderr = Console.Error;
