@@ -96,7 +96,8 @@ public class MachinesTests
 			HostRun.BootInProcess(data);
 			foreach (string type in Enum.GetNames(typeof(SlotMachine.MachineType)).Where(t => t != "TumbleDeleted"))
 			{
-				WaitUntil(() => MachineStateManager_03.Instance != null && MachineStateManager_03.Instance.machinesCreated);
+				WaitUntil(() => Application.loadedLevelName == "Classic_MainMenu" && MachineStateManager_03.Instance != null && MachineStateManager_03.Instance.machinesCreated
+					&& GameObject.Find("MachineDisplayRoot_" + type) != null);
 				GameHost.Execute("tap MachineDisplayRoot_" + type, output);
 				WaitUntil(() => Application.loadedLevelName == "Classic_Game" && ReelsManager.Instance != null && ReelsManager.Instance.IsInitialized);
 				SlotsEngine engine = SlotsEngine.Instance;
