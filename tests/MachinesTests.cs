@@ -116,7 +116,8 @@ public class MachinesTests
 					Assert.True(before == tracked.GetProperty("balance_before_spin").GetDecimal(), type + " spin " + spin + ": " + before + " " + tracked);
 					Assert.True(Paid(before, tracked) == App.Player.credits, type + " spin " + spin + ": " + App.Player.credits + " " + tracked);
 				}
-				GameHost.Execute("tap Back", output);
+				// Leaving after the losses of many machines may offer to recoup them first: the player declines.
+				foreach (string c in new[] { "tap Back", "wait 2", "tap RecoupYourLossesPopup/Close" }) GameHost.Execute(c, output);
 			}
 		}
 		finally
