@@ -332,9 +332,9 @@ public class A5Tests
 		string data = HostRun.NewDataDir();
 		HostRun.Run(data, "quit");
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		// The spin's picks (staff device) stand clear of free-spin and bonus symbols, so its win is paid at once.
+		// The spin's picks (staff device) show no wild, bonus or minigame symbol and pay no line, so the bet alone leaves the balance.
 		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"100000000\"],"
-			+ "\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"06\\\",\\\"06\\\",\\\"07\\\",\\\"01\\\"]\"]"));
+			+ "\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"05\\\",\\\"06\\\",\\\"07\\\",\\\"01\\\"]\"]"));
 		string[] play = { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit" };
 		var run = HostRun.RunOnStaffDevice(data, play.Take(5).Concat(new[] { "tap DebugTrigger", "tap FixedResults" }).Concat(play.Skip(5)).ToArray());
 		string[] shows = run.output.Split("scene: ");
@@ -342,8 +342,8 @@ public class A5Tests
 		string spin = Lines(run.errors, "[Log] Analytics AmplitudePlugin: Spin Complete").Single();
 		Assert.Contains("\"bet\":40000000,", spin);
 		Assert.Contains("\"High Roller\":true", spin);
-		decimal won = decimal.Parse(JsonNode.Parse(spin.Substring(spin.IndexOf('{')))["amount_won"].ToString());
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (60000000m + won).ToString("#,0") + "\"", shows[2]);
+		Assert.Contains("\"amount_won\":0,", spin);
+		Assert.Contains("label UI Root/HUD/Credits = \"60,000,000\"", shows[2]);
 
 		run = HostRun.Run(HostRun.NewDataDir(), play);
 		shows = run.output.Split("scene: ");
