@@ -79,8 +79,8 @@ public class ProgressionTests
 	}
 
 	// A daily-goal tier finished inside a machine pays once: the bronze tier's first and third goals are done and its second
-	// is to play any machine. In the machine a spin (forced on the staff device: no line pays) finishes it, its
-	// toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
+	// is to play any machine. In the machine a spin (a bonus spin of the daily bonus: it costs nothing; forced on the staff
+	// device: no line pays) finishes it, its toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
 	[Fact]
 	public void ATierFinishedInAMachineIsPaidOnce()
 	{
@@ -116,7 +116,7 @@ public class ProgressionTests
 		decimal Credits(string[] screen) { return decimal.Parse(screen.Single(l => l.StartsWith("label UI Root/HUD/Credits = ")).Split('"')[1].Replace(",", "")); }
 		Assert.Equal("Classic_Game", screens.Last()[0]);
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\""));
-		Assert.Equal(Credits(screens[0]) - 20 + reward, Credits(screens.Last()));
+		Assert.Equal(Credits(screens[0]) + reward, Credits(screens.Last()));
 		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
 		Assert.DoesNotContain("TIER COMPLETED", again.output);
 	}
