@@ -50,11 +50,13 @@ public class ProgressionTests
 		Assert.Contains("back after 5s in the background", away.output);
 		Assert.DoesNotContain("Local notification DAILY_REMINDER", waited.errors);
 		Assert.Contains("Local notification DAILY_REMINDER", away.errors);
+		Assert.DoesNotContain("#currency", away.errors);
 		Assert.Equal(Shown(waited.errors) + 1, Shown(away.errors));
 	}
 
 	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
-	// there after the daily goal's toast. The reels are forced (staff device) on a small win, with no free spins.
+	// there after the daily goal's toast. The level-up window shows the new max bet (5 on 20 lines, 3 before). The reels are
+	// forced (staff device) on a small win, with no free spins.
 	[Fact]
 	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
 	{
@@ -65,6 +67,7 @@ public class ProgressionTests
 		var screens = Screens(run.output);
 		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
 		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Windows/LevelupPopup/Rewards/MaxBet/Bet = \"100\""));
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\""));
 	}
 
@@ -128,7 +131,7 @@ public class ProgressionTests
 	public void SpinTipUpdateNoticeAndRebuyBonusShowWhereTheirCodeRuns()
 	{
 		var machine = Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
-		Assert.Contains("label SpinHelp/Panel/Text = \"spin_help\"", machine[0]);
+		Assert.Contains("label SpinHelp/Panel/Text = \"Tap SPIN to play!\"", machine[0]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
 
 		string data = HostRun.PlayerWith(("player_level", "i", 3), HostRun.SaleSeen(), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
@@ -138,11 +141,11 @@ public class ProgressionTests
 		prefs.Remove("popupSeen1");
 		File.WriteAllText(file, prefs.ToJsonString());
 		var lobby = Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
-		Assert.Contains("label UpdatePopup/Panel/Text = \"update_popup\"", lobby[0]);
+		Assert.Contains("label UpdatePopup/Panel/Text = \"The game has been updated: enjoy the new machines and features!\"", lobby[0]);
 		Assert.Contains(lobby[0], l => l.StartsWith("label RebuyBonus/Button/Timer = \"23:59:"));
 		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow", lobby[1]);
 		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow/Percent = \"+25%\"", lobby[1]);
-		Assert.DoesNotContain("update_popup", HostRun.Run(data, "wait 3", "show", "quit").output);
+		Assert.DoesNotContain("label UpdatePopup/", HostRun.Run(data, "wait 3", "show", "quit").output);
 	}
 
 	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
