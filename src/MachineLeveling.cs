@@ -136,7 +136,8 @@ public class MachineLeveling : MonoBehaviour
 		load();
 		save();
 		
-		if (machineLevelLabel && machineExpLabel && machineExpSlider)
+		// Before the first machine is played there is no machine for the bar to show.
+		if (machineLevelLabel && machineExpLabel && machineExpSlider && !string.IsNullOrEmpty(Game.levelName))
 		{
 			updateExperienceUIQuick (machineLevelLabel, machineExpLabel, machineExpSlider, Game.levelName);
 		}

@@ -18,9 +18,14 @@ public class MachineLevelingDisplay : MachineDisplayUpdateSpecific
 		base.DoUpdateDisplay(machineInfo);
 	}
 
+	public override void onUpdate(MachineStateManager_03.MachineButtonState state)
+	{
+		DoMachineLevelDisplayStuff(null);
+	}
+
 	void DoMachineLevelDisplayStuff(MachineStatePayload machineInfo)
 	{
-		levelDef = LevelManager.getLevelDefinition(displayRoot.MachineName);
+		levelDef = LevelManager.getLevelDefinition(machineName);
 		// The callback may fire later, so the display is refreshed both here and in
 		// onMachineLeveling.
 		machineLevelingInstance = InstantiatorManager.GetInstanceOfType("MachineLeveling", false, onMachineLeveling) as MachineLeveling;

@@ -188,4 +188,28 @@ public class ProgressionTests
 		Assert.DoesNotContain(machine[2], l => l.Contains("SecretGiftAnimation"));
 		Assert.Contains(machine[2], l => l.StartsWith("label Machine/Controls/SecretGift/Level = "));
 	}
+
+	// A machine's own level and xp show on its lobby tile and in the level bar in the machine: ReelsOne is saved 5 xp short
+	// of level 2, one spin (forced on the staff device: no line pays) levels it up, the bar shows level 2 with its glow and
+	// the xp carried over, and back in the lobby the tile shows the same.
+	[Fact]
+	public void AMachinesLevelAndXpShowOnItsTileAndInTheMachine()
+	{
+		string data = HostRun.PlayerWith(("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":1,\"xp\":495}}"),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "05", "06", "07", "01" })));
+		var run = HostRun.RunOnStaffDevice(data, "wait 3", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
+			"tap Spin", "wait 5", "show", "tap Back", "wait 5", "show", "quit");
+		var screens = Screens(run.output);
+		const string Tile = "label Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/MachineLevel/";
+		const string Bar = "Monolith Singleton (self-instantiated)/MachineLeveling/";
+		Assert.Contains(Tile + "Level = \"1\"", screens[0]);
+		Assert.Contains(Tile + "Exp = \"99.00%\"", screens[0]);
+		Assert.Equal("Classic_Game", screens[1][0]);
+		Assert.Contains("label " + Bar + "Level = \"2\"", screens[1]);
+		Assert.Contains("label " + Bar + "Exp = \"1.50%\"", screens[1]);
+		Assert.Contains(screens[1], l => l.StartsWith("sprite " + Bar + "LevelUpGlow"));
+		Assert.Contains(Tile + "Level = \"2\"", screens[2]);
+		Assert.Contains(Tile + "Exp = \"1.50%\"", screens[2]);
+		Assert.DoesNotContain("Exception", run.errors);
+	}
 }
