@@ -136,7 +136,7 @@ public class MachineLeveling : MonoBehaviour
 		load();
 		save();
 		
-		// Before the first machine is played there is no machine for the bar to show.
+		// In the lobby before any machine of this session (Game.levelName empty) there is no machine for the bar to show.
 		if (machineLevelLabel && machineExpLabel && machineExpSlider && !string.IsNullOrEmpty(Game.levelName))
 		{
 			updateExperienceUIQuick (machineLevelLabel, machineExpLabel, machineExpSlider, Game.levelName);
