@@ -655,7 +655,7 @@ public class FreeSpinUI : MonoSingleton<FreeSpinUI>
 			{
 				stackStreakMessage.ShowRegular();
 			}
-			if( (slotsEngine.machine.spinType == SlotMachine.SpinType.RESPIN  && slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL) ||
+			if( (slotsEngine.machine.spinType == SlotMachine.SpinType.RESPIN  && slotsEngine.machine.NextToken() != SlotMachine.SpinType.RESPIN) ||
 			   (slotsEngine.machine.spinType == SlotMachine.SpinType.FREESPIN && sharknadoMachine.freeGameRespins == 0))
 			{
 				stackStreakMessage.Hide();

@@ -1420,7 +1420,7 @@ public class ReelsManager : MonoSingleton<ReelsManager>
         if (slotsEngine.machine.type == SlotMachine.MachineType.MeltyReels)
         {
             if (slotsEngine.machine.freespinFeatureTriggered || 
-                slotsEngine.machine.spinType == SlotMachine.SpinType.FREESPIN && slotsEngine.machine.NextToken() == SlotMachine.SpinType.NORMAL)
+                slotsEngine.machine.spinType == SlotMachine.SpinType.FREESPIN && slotsEngine.machine.NextToken() != SlotMachine.SpinType.FREESPIN)
             {
                 meltyReelEffectHandler.SetFrozenSymbols();
             }
