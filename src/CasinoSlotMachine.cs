@@ -76,7 +76,8 @@ public class CasinoSlotMachine : SlotMachine
 		}
 	}
 
-	// A win with a wild on the reels respins for free, the wild reels held.
+	// A win with a wild on the reels respins for free, the wild reels held. Each win of the streak marks one more reel from the
+	// right edge (ReelsManager turns reel numberOfReels - winningStreak wild); the streak ends once it has reached the second.
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
@@ -91,7 +92,7 @@ public class CasinoSlotMachine : SlotMachine
 			reelsLocked[c] = wildReel;
 			wildShown |= wildReel;
 		}
-		if (CalcPayout() > 0 && wildShown)
+		if (CalcPayout() > 0 && wildShown && winningStreak < numberOfReels - 1)
 		{
 			winningStreak++;
 			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
