@@ -50,11 +50,13 @@ public class ProgressionTests
 		Assert.Contains("back after 5s in the background", away.output);
 		Assert.DoesNotContain("Local notification DAILY_REMINDER", waited.errors);
 		Assert.Contains("Local notification DAILY_REMINDER", away.errors);
+		Assert.DoesNotContain("#currency", away.errors);
 		Assert.Equal(Shown(waited.errors) + 1, Shown(away.errors));
 	}
 
 	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
-	// there after the daily goal's toast. The reels are forced (staff device) on a small win, with no free spins.
+	// there after the daily goal's toast. The level-up window shows the new max bet (5 on 20 lines, 3 before). The reels are
+	// forced (staff device) on a small win, with no free spins.
 	[Fact]
 	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
 	{
@@ -65,6 +67,7 @@ public class ProgressionTests
 		var screens = Screens(run.output);
 		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
 		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
+		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Windows/LevelupPopup/Rewards/MaxBet/Bet = \"100\""));
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\""));
 	}
 
@@ -79,8 +82,8 @@ public class ProgressionTests
 	}
 
 	// A daily-goal tier finished inside a machine pays once: the bronze tier's first and third goals are done and its second
-	// is to play any machine. In the machine a spin (forced on the staff device: no line pays) finishes it, its
-	// toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
+	// is to play any machine. In the machine a spin (a bonus spin of the daily bonus: it costs nothing; forced on the staff
+	// device: no line pays) finishes it, its toast shows and its reward is added; after a restart the balance holds and nothing is paid again.
 	[Fact]
 	public void ATierFinishedInAMachineIsPaidOnce()
 	{
@@ -116,7 +119,7 @@ public class ProgressionTests
 		decimal Credits(string[] screen) { return decimal.Parse(screen.Single(l => l.StartsWith("label UI Root/HUD/Credits = ")).Split('"')[1].Replace(",", "")); }
 		Assert.Equal("Classic_Game", screens.Last()[0]);
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\""));
-		Assert.Equal(Credits(screens[0]) - 20 + reward, Credits(screens.Last()));
+		Assert.Equal(Credits(screens[0]) + reward, Credits(screens.Last()));
 		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
 		Assert.DoesNotContain("TIER COMPLETED", again.output);
 	}
@@ -128,7 +131,7 @@ public class ProgressionTests
 	public void SpinTipUpdateNoticeAndRebuyBonusShowWhereTheirCodeRuns()
 	{
 		var machine = Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
-		Assert.Contains("label SpinHelp/Panel/Text = \"spin_help\"", machine[0]);
+		Assert.Contains("label SpinHelp/Panel/Text = \"Tap SPIN to play!\"", machine[0]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
 
 		string data = HostRun.PlayerWith(("player_level", "i", 3), HostRun.SaleSeen(), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
@@ -138,11 +141,11 @@ public class ProgressionTests
 		prefs.Remove("popupSeen1");
 		File.WriteAllText(file, prefs.ToJsonString());
 		var lobby = Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
-		Assert.Contains("label UpdatePopup/Panel/Text = \"update_popup\"", lobby[0]);
+		Assert.Contains("label UpdatePopup/Panel/Text = \"The game has been updated: enjoy the new machines and features!\"", lobby[0]);
 		Assert.Contains(lobby[0], l => l.StartsWith("label RebuyBonus/Button/Timer = \"23:59:"));
 		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow", lobby[1]);
 		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow/Percent = \"+25%\"", lobby[1]);
-		Assert.DoesNotContain("update_popup", HostRun.Run(data, "wait 3", "show", "quit").output);
+		Assert.DoesNotContain("label UpdatePopup/", HostRun.Run(data, "wait 3", "show", "quit").output);
 	}
 
 	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
@@ -187,5 +190,29 @@ public class ProgressionTests
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
 		Assert.DoesNotContain(machine[2], l => l.Contains("SecretGiftAnimation"));
 		Assert.Contains(machine[2], l => l.StartsWith("label Machine/Controls/SecretGift/Level = "));
+	}
+
+	// A machine's own level and xp show on its lobby tile and in the level bar in the machine: ReelsOne is saved 5 xp short
+	// of level 2, one spin (forced on the staff device: no line pays) levels it up, the bar shows level 2 with its glow and
+	// the xp carried over, and back in the lobby the tile shows the same.
+	[Fact]
+	public void AMachinesLevelAndXpShowOnItsTileAndInTheMachine()
+	{
+		string data = HostRun.PlayerWith(("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":1,\"xp\":495}}"),
+			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "05", "06", "07", "01" })));
+		var run = HostRun.RunOnStaffDevice(data, "wait 3", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
+			"tap Spin", "wait 5", "show", "tap Back", "wait 5", "show", "quit");
+		var screens = Screens(run.output);
+		const string Tile = "label Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/MachineLevel/";
+		const string Bar = "Monolith Singleton (self-instantiated)/MachineLeveling/";
+		Assert.Contains(Tile + "Level = \"1\"", screens[0]);
+		Assert.Contains(Tile + "Exp = \"99.00%\"", screens[0]);
+		Assert.Equal("Classic_Game", screens[1][0]);
+		Assert.Contains("label " + Bar + "Level = \"2\"", screens[1]);
+		Assert.Contains("label " + Bar + "Exp = \"1.50%\"", screens[1]);
+		Assert.Contains(screens[1], l => l.StartsWith("sprite " + Bar + "LevelUpGlow"));
+		Assert.Contains(Tile + "Level = \"2\"", screens[2]);
+		Assert.Contains(Tile + "Exp = \"1.50%\"", screens[2]);
+		Assert.DoesNotContain("Exception", run.errors);
 	}
 }
