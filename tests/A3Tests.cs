@@ -199,7 +199,7 @@ public class A3Tests
 		var screens = HostRun.Screens(BigWinRun(new (string, string, object)[0], "tap Close", "tap MachineDisplayRoot_Stacked/BigWinCollection", "wait 1", "show").output);
 		decimal won = HostRun.Number(screens[0], Win);
 		Assert.True(won >= 500m);
-		Assert.Contains("label " + Collection + "MachineName = \"ReelsOne\"", screens[1]);
+		Assert.Contains("label " + Collection + "MachineName = \"Reels One\"", screens[1]);
 		Assert.Equal(won, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
 		Assert.Contains("label " + Collection + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
 		Assert.Contains("label " + Collection + "MachineName = \"Stacked\"", screens[2]);
