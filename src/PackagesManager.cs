@@ -380,7 +380,8 @@ public class PackagesManager
             case GlobalGameNames.GameNames.DELUXE: return CreditPackages;
             case GlobalGameNames.GameNames.PHARAOHS: return PharaohsCredits;
             case GlobalGameNames.GameNames.JASON_TALVAREN: return TalvarenCredits;
-            case GlobalGameNames.GameNames.CLASSIC: return ClassicCredits;
+            case GlobalGameNames.GameNames.CLASSIC:
+            case GlobalGameNames.GameNames.Classic: return ClassicCredits;
             default: return null;
         }
     }
