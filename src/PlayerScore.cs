@@ -132,9 +132,10 @@ public class PlayerScore : MonoSingleton<PlayerScore>
 			yield break;
 		}
 		int level = App.Player.level;
-		decimal floor = Economy.GetNextXPNeeded(Math.Max(level - 1, 0));
-		decimal ceiling = Economy.GetNextXPNeeded(level);
-		decimal progress = ceiling > floor ? (displayedExp - floor) / (ceiling - floor) : 0m;
+		// The threshold that CheckForLevelUp reads; the bar fills from 0 to it, as the profile header's does.
+		Economy.setLevel(level);
+		decimal ceiling = Economy.xpNeeded;
+		decimal progress = ceiling > 0m ? displayedExp / ceiling : 0m;
 		progress = Math.Min(Math.Max(progress, 0m), 1m);
 		if (ui.levelLabel != null)
 		{
