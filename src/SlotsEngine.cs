@@ -1532,11 +1532,11 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 			if (Economy.getBetCount() < 1) return;
 			if (!Economy.usingPercentageBets)
 				newBetLevel = Math.Min(newBetLevel, Economy.getBet(Economy.getBetCount() - 1));
-			// Walking downward, the last assignment is the smallest bet above betValue; if none is
-			// above, the clamped betValue is kept.
+			// Walking downward, the last assignment is the smallest bet at or above betValue, the
+			// player's usual bet; if none is, the clamped betValue is kept.
 			for (int i = Economy.getBetCount() - 1; i >= 0; i--)
 			{
-				if (Economy.getBet(i) > betValue)
+				if (Economy.getBet(i) >= betValue)
 					newBetLevel = Economy.getBet(i);
 			}
 			SetBetLevel(newBetLevel);
