@@ -111,8 +111,9 @@ static class HostRun
 	{
 		foreach (var (type, flag) in new[] { (typeof(AllowedDevices), "cached"), (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized"),
 			(typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"), (typeof(HighRollerManager), "initialized"),
-			(typeof(DailyGoalsManager), "<initialized>k__BackingField") })
+			(typeof(DailyGoalsManager), "<initialized>k__BackingField"), (typeof(CurrencyMode), "initialized") })
 			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		((System.Collections.IList)typeof(CurrencyMode).GetField("creditBetSessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	/// The same against the server at the given address, instead of the stand-in the host starts.
