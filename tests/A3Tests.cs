@@ -20,7 +20,7 @@ public class A3Tests
 	[Fact]
 	public void SpinPastTheThresholdShowsTheLevelUpPopupAndCollectCreditsItsReward()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "99"),
+		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "1599"),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Collect", "wait 6", "show", "quit");
@@ -37,10 +37,11 @@ public class A3Tests
 	const string LevelUp = "sprite Monolith Singleton (self-instantiated)/MachineLeveling/LevelUp =";
 	const string BonusPopup = "label Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup/";
 
-	// A machine levels up at the end of the spin that passes its need (500 at level 1): each 60-credit spin adds 43, the cap
-	// (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
-	// lobby's own reset button, on an editor) pays 400 with 45 for the machine at level 2 and 40 for each of the 44 others
-	// (none saved before: level 1). After a restart the saved level holds: the bonus, made due again, still pays 2,205.
+	// A machine levels up at the end of the spin that passes its need (500 at level 1): each 1,000-credit spin adds 43, the
+	// cap (8.7% of the need), so the twelfth does it and its window shows. Back in the lobby the daily bonus (due again by the
+	// lobby's own reset button, on an editor) pays 45 for the machine at level 2 and 40 for each of the 44 others (none saved
+	// before: level 1), 1,805 (the Classic economy adds no periodic part). After a restart the saved level holds: the bonus,
+	// made due again, still pays 1,805.
 	// The reels are forced (staff device) on a small win: no free spins, and no losing-streak tip holding the window queue;
 	// no tournament on ReelsOne, whose end on the real clock would bring its window.
 	[Fact]
@@ -49,7 +50,7 @@ public class A3Tests
 		string data = NoTournamentOnReelsOne(("player_level", "i", 10), ("player_credits", "s", "100000"),
 			("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "07", "01" })));
-		var commands = new List<string> { "wait 3", "tap Continue", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap BetPlus", "tap BetPlus" };
+		var commands = new List<string> { "wait 3", "tap Continue", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults" };
 		for (int i = 0; i < 11; i++) commands.AddRange(new[] { "tap Spin", "wait 5" });
 		commands.AddRange(new[] { "show", "tap Spin", "wait 2.5", "show", "wait 0.5", "show", "wait 0.5", "show", "tap Back", "wait 5",
 			"tap BonusCollectCheat", "tap Continue", "tap DailyBonus", "wait 2", "show", "tap Collect", "wait 6", "show", "quit" });
@@ -63,20 +64,20 @@ public class A3Tests
 		finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 		var screens = HostRun.Screens(run.output);
 		Assert.Equal(6, screens.Count);
-		Assert.Equal(60m, HostRun.Number(screens[0], "label Machine/Controls/TotalBet/betLabel"));
+		Assert.Equal("1 K", HostRun.Value(screens[0], "label Machine/Controls/TotalBet/betLabel"));
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(LevelUp));
 		Assert.Contains(screens.Skip(1).Take(3), s => s.Any(l => l.StartsWith(LevelUp)));
-		Assert.Equal(2205m, HostRun.Number(screens[4], BonusPopup + "Total"));
+		Assert.Equal(1805m, HostRun.Number(screens[4], BonusPopup + "Total"));
 		// The collect also finishes the bronze daily-goal tier when the spins finished its machine goal; then it pays that too.
 		JsonNode goals = JsonNode.Parse(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))["dg_dailyGoals_data"][1].GetValue<string>());
 		decimal tier = goals["dg_rewardcollected0"].GetValue<bool>() ? goals["dg_currentgoals"].AsArray().Take(3).Sum(g => decimal.Parse(g["goal_reward"].GetValue<string>())) : 0m;
-		Assert.Equal(HostRun.Number(screens[4], Credits) + 2205m + tier, HostRun.Number(screens[5], Credits));
-		Assert.Equal(2205m, HostRun.Number(HostRun.Screens(again.output).Single(), BonusPopup + "Total"));
+		Assert.Equal(HostRun.Number(screens[4], Credits) + 1805m + tier, HostRun.Number(screens[5], Credits));
+		Assert.Equal(1805m, HostRun.Number(HostRun.Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
 	// Restoring another player's progress brings back that player's machine levels above the ones held: a saved player with
 	// ReelsOne at level 3 sends it at its start; a returning player on the same server restores it, and the lobby's bonus
-	// (made due by its reset button, on an editor) pays 2,210: 400 with 50 for ReelsOne at level 3 and 40 for each other.
+	// (made due by its reset button, on an editor) pays 1,810: 50 for ReelsOne at level 3 and 40 for each of the 44 others.
 	[Fact]
 	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
 	{
@@ -91,15 +92,16 @@ public class A3Tests
 			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
 				"wait 3", "tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
-			Assert.Equal(2210m, HostRun.Number(HostRun.Screens(run.output).Single(), BonusPopup + "Total"));
+			Assert.Equal(1810m, HostRun.Number(HostRun.Screens(run.output).Single(), BonusPopup + "Total"));
 		}
 		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 	}
 
-	// The rules of a machine level-up, in this process after the start: a spin adds its bet (a second tap on Spin while the
-	// reels turn, a harmless slip, adds nothing); a spin adds at most 8.7% of the level's need; the level rises at the end of
-	// the spin that passes the need, carrying the rest over; and the level holds through the server's reply to the data sent
-	// next (each reply loads the levels again) and through a return to the lobby and into the machine again.
+	// The rules of a machine level-up, in this process after the start: a spin adds its bet, at most 8.7% of the level's need
+	// (a new player's 1,000 bet at level 1, need 500: 43; a second tap on Spin while the reels turn, a harmless slip, adds
+	// nothing); the level rises at the end of the spin that passes the need (1,000 at level 2), carrying the rest over; and the
+	// level holds through the server's reply to the data sent next (each reply loads the levels again) and through a return to
+	// the lobby and into the machine again.
 	[Fact]
 	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReplyAndAReturn()
 	{
@@ -109,21 +111,21 @@ public class A3Tests
 		{
 			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12" }) GameHost.Execute(c, output);
 			var leveling = (MachineLeveling)InstantiatorManager.GetInstanceOfType(MachineLeveling.id);
-			Assert.Equal(20, leveling.levelInfos["ReelsOne"].xp);
-			for (int i = 0; i < 11; i++) leveling.addMachineXP("ReelsOne", 60);
+			Assert.Equal(43, leveling.levelInfos["ReelsOne"].xp);
+			for (int i = 0; i < 10; i++) leveling.addMachineXP("ReelsOne", 60);
 			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
 			Assert.Equal(1, leveling.getMachineLevel("ReelsOne"));
 			leveling.addMachineXP("ReelsOne", 60);
 			NotificationCenter.DefaultCenter.PostNotification(null, "OnSpinEnded");
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
-			Assert.Equal(3.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
+			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
 			DefaultHandler<ServerHandler>.Instance.RequestDataFlush(false);
 			foreach (string c in new[] { "wait 2", "tap Back", "wait 5" }) GameHost.Execute(c, output);
 			Assert.Equal("Classic_MainMenu", Application.loadedLevelName);
 			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
 			Assert.Equal("Classic_Game", Application.loadedLevelName);
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
-			Assert.Equal(3.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
+			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
 		}
 		finally
 		{
@@ -201,7 +203,7 @@ public class A3Tests
 		Assert.True(won >= 500m);
 		Assert.Contains("label " + Collection + "MachineName = \"Reels One\"", screens[1]);
 		Assert.Equal(won, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
-		Assert.Contains("label " + Collection + "Collection/Stars/1/Amount = \"1K\"", screens[1]);
+		Assert.Contains("label " + Collection + "Collection/Diamonds/3/Amount = \"50K\"", screens[1]);
 		Assert.Contains("label " + Collection + "MachineName = \"Stacked\"", screens[2]);
 		Assert.Contains("label " + Collection + "BestBigWin = \"No Collection Wins! Get Spinning!\"", screens[2]);
 	}
@@ -211,12 +213,12 @@ public class A3Tests
 	[Fact]
 	public void ASmallerWinKeepsTheBestAndTheLevelsItReachedAreChecked()
 	{
-		var screens = HostRun.Screens(BigWinRun(new (string, string, object)[] { ("big_win_collection_machines", "s", "ReelsOne"), ("big_win_collection_ReelsOne", "s", "1000") }).output);
-		Assert.True(HostRun.Number(screens[0], Win) < 1000m);
-		Assert.Equal(1000m, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
-		Assert.Contains("sprite " + Collection + "Collection/Stars/1/Check =", screens[1]);
-		Assert.Contains("label " + Collection + "Collection/Stars/2/Amount = \"2K\"", screens[1]);
-		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Stars/1 =", screens[1]);
-		Assert.DoesNotContain("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Stars/2 =", screens[1]);
+		var screens = HostRun.Screens(BigWinRun(new (string, string, object)[] { ("big_win_collection_machines", "s", "ReelsOne"), ("big_win_collection_ReelsOne", "s", "30000") }).output);
+		Assert.True(HostRun.Number(screens[0], Win) < 30000m);
+		Assert.Equal(30000m, HostRun.Number(screens[1], "label " + Collection + "BestBigWin"));
+		Assert.Contains("sprite " + Collection + "Collection/Diamonds/2/Check =", screens[1]);
+		Assert.Contains("label " + Collection + "Collection/Diamonds/3/Amount = \"50K\"", screens[1]);
+		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Diamonds/2 =", screens[1]);
+		Assert.DoesNotContain("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/BigWinCollection/Diamonds/3 =", screens[1]);
 	}
 }

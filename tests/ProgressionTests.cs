@@ -55,19 +55,20 @@ public class ProgressionTests
 	}
 
 	// A level-up in a machine completes the achievement task "Reach Player Level 5" in the same session: its toast shows
-	// there after the daily goal's toast. The level-up window shows the new max bet (5 on 20 lines, 3 before). The reels are
-	// forced (staff device) on a small win, with no free spins.
+	// there after the daily goal's toast. The level-up window shows no max bet: the Classic bet ladder does not grow with the
+	// player's level. The reels are forced (staff device) on a small win, with no free spins.
 	[Fact]
 	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"),
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
 			"tap Spin", "wait 5", "show", "wait 2", "show", "wait 2", "show", "wait 2", "show", "quit");
 		var screens = Screens(run.output);
 		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
 		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
-		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Windows/LevelupPopup/Rewards/MaxBet/Bet = \"100\""));
+		Assert.Contains(screens, s => s.Contains("windows: Monolith Singleton (self-instantiated)/Windows/LevelupPopup"));
+		Assert.DoesNotContain(screens, s => s.Any(l => l.Contains("/LevelupPopup/Rewards/MaxBet")));
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/AchievementLevelBanner/Description = \"Reach Player Level 5\""));
 	}
 
@@ -150,13 +151,13 @@ public class ProgressionTests
 
 	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
 	// machine's teaser tells of it as the machine opens. A level-up that earns it shows the gift with the amount Economy
-	// computed and pays it when it closes after its time. The economy the game runs (its SlotsHeaven branch) marks no level
-	// for a gift, so this start (in this process, on a staff device whose forced spin levels the player up) sets Economy's
-	// award as a level step of the Classic branch would.
+	// computed and pays it when it closes after its time: here (in this process, on a staff device whose forced spin levels
+	// the player up) level 5, the first gift level of the Classic economy after the start. Its amount is 12,500: the Classic
+	// branch's 10,000 starter went to level 1 (the first level step awards), and each later gift adds 2,500 or 5,000 in turn.
 	[Fact]
 	public void TheSecretGiftShowsItsLevelAndALevelThatEarnsItPaysItWhenItCloses()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "749"), HostRun.SaleSeen(),
+		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"), HostRun.SaleSeen(),
 			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var lobby = Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
@@ -170,31 +171,29 @@ public class ProgressionTests
 		try
 		{
 			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 2", "show", "wait 3", "tap DebugTrigger", "tap FixedResults" }) GameHost.Execute(c, output);
-			Economy.awardSecretCreditBonus = true;
-			Economy.secretCreditBonus = 10000m;
 			foreach (string c in new[] { "tap Spin", "wait 3", "show" }) GameHost.Execute(c, output);
 			decimal shown = App.Player.credits;
 			foreach (string c in new[] { "wait 4", "show" }) GameHost.Execute(c, output);
 			Assert.Equal(5, App.Player.level);
-			Assert.Equal(shown + 10000m, App.Player.credits);
+			Assert.Equal(shown + 12500m, App.Player.credits);
 		}
 		finally
 		{
-			Economy.awardSecretCreditBonus = false;
 			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 		}
 		var machine = Screens(output.ToString());
 		Assert.Contains(machine[0], l => l.StartsWith("label Machine/Controls/GiftTeaser/Level = "));
-		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  10,000\"", machine[1]);
+		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  12,500\"", machine[1]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
 		Assert.DoesNotContain(machine[2], l => l.Contains("SecretGiftAnimation"));
 		Assert.Contains(machine[2], l => l.StartsWith("label Machine/Controls/SecretGift/Level = "));
 	}
 
 	// A machine's own level and xp show on its lobby tile and in the level bar in the machine: ReelsOne is saved 5 xp short
-	// of level 2, one spin (forced on the staff device: no line pays) levels it up, the bar shows level 2 with its glow and
-	// the xp carried over, and back in the lobby the tile shows the same.
+	// of level 2, one spin (forced on the staff device: no line pays; its 1,000 bet adds 43, the cap of 8.7% of the need)
+	// levels it up, the bar shows level 2 with its glow and the 38 xp carried over (of 1,000), and back in the lobby the tile
+	// shows the same.
 	[Fact]
 	public void AMachinesLevelAndXpShowOnItsTileAndInTheMachine()
 	{
@@ -209,10 +208,10 @@ public class ProgressionTests
 		Assert.Contains(Tile + "Exp = \"99.00%\"", screens[0]);
 		Assert.Equal("Classic_Game", screens[1][0]);
 		Assert.Contains("label " + Bar + "Level = \"2\"", screens[1]);
-		Assert.Contains("label " + Bar + "Exp = \"1.50%\"", screens[1]);
+		Assert.Contains("label " + Bar + "Exp = \"3.80%\"", screens[1]);
 		Assert.Contains(screens[1], l => l.StartsWith("sprite " + Bar + "LevelUpGlow"));
 		Assert.Contains(Tile + "Level = \"2\"", screens[2]);
-		Assert.Contains(Tile + "Exp = \"1.50%\"", screens[2]);
+		Assert.Contains(Tile + "Exp = \"3.80%\"", screens[2]);
 		Assert.DoesNotContain("Exception", run.errors);
 	}
 }
