@@ -25,11 +25,11 @@ public class A4Tests
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "show", "tap Collect", "wait 6", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("windows: " + Popup, shows[1]);
-		Assert.Contains("label " + Popup + "/LoginBonusGroup/LoginGroup/Amount = \"2,200\"", shows[1]);
-		Assert.Contains("label " + Popup + "/Total = \"2,200\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[1]);
+		Assert.Contains("label " + Popup + "/LoginBonusGroup/LoginGroup/Amount = \"1,800\"", shows[1]);
+		Assert.Contains("label " + Popup + "/Total = \"1,800\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[1]);
 		Assert.Contains("windows: none", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[2]);
 		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", shows[2]);
 		Assert.Contains("Choose a machine for your 5 bonus spins", shows[2]);
 		Assert.DoesNotContain("at LoginBonusPopup", run.errors);
@@ -47,7 +47,7 @@ public class A4Tests
 		Assert.Contains("label " + Popup + "/Total = \"0\"", shows[2]);
 		Assert.Contains("no active object Collect", run.output);
 		Assert.Contains("windows: none", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[3]);
 	}
 
 	[Fact]
@@ -55,11 +55,11 @@ public class A4Tests
 	{
 		string data = PlayerCollectedHoursAgo(5, "2x_bonus_collect");
 		var run = HostRun.Run(data, "wait 3", "show", "tap Collect", "wait 6", "quit");
-		Assert.Contains("label " + Popup + "/Total = \"2,200\"", run.output);
+		Assert.Contains("label " + Popup + "/Total = \"1,800\"", run.output);
 		Assert.DoesNotContain("Valentines/Popup", run.output);
 		var again = HostRun.Run(data, "wait 3", "show", "quit");
 		Assert.Contains("windows: none", again.output);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", again.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", again.output);
 		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", again.output);
 	}
 
@@ -110,9 +110,9 @@ public class A4Tests
 		File.WriteAllText(file, prefs.ToJsonString());
 		var run = HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "show", "quit");
 		Assert.Contains("/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\"", run.output);
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (2800 + reward).ToString("#,##0") + "\"", run.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (11800 + reward).ToString("#,##0") + "\"", run.output);
 		var again = HostRun.Run(data, "wait 3", "show", "quit");
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (2800 + reward).ToString("#,##0") + "\"", again.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (11800 + reward).ToString("#,##0") + "\"", again.output);
 	}
 
 	[Fact]
@@ -154,10 +154,10 @@ public class A4Tests
 			string[] shows = run.output.Split("scene:");
 			Assert.Contains("windows: " + wheel, shows[1]);
 			Assert.Contains("label " + wheel + "/WheelGroup/Spins = \"1\"", shows[1]);
-			Assert.Contains("label " + wheel + "/WheelGroup/Jackpot = \"10,000,000\"", shows[1]);
+			Assert.Contains("label " + wheel + "/WheelGroup/Jackpot = \"100,000\"", shows[1]);
 			Assert.Equal(19, Regex.Matches(shows[1], "WheelWedge\\(Clone\\)/Amount = \"[0-9,]+\"").Count);
 			decimal won = Label(shows[2], wheel + "/WheelGroup/Total");
-			Assert.Contains(won, new decimal[] { 10000000, 750000, 500000, 250000, 200000, 150000, 100000, 75000, 50000 });
+			Assert.Contains(won, new decimal[] { 100000, 5000, 2500, 2000, 1500, 1000, 750, 500 });
 			Assert.Contains("label " + wheel + "/WheelGroup/Spins = \"0\"", shows[2]);
 			Assert.Contains("label " + wheel + "/WheelGroup/NextFreeSpin = \"Next free spin in\n2:59:", shows[2]);
 			// A spin with none left is no spin: the buy page opens and the total stays.
@@ -165,9 +165,9 @@ public class A4Tests
 			Assert.Equal(won, Label(shows[3], wheel + "/WheelGroup/Total"));
 			Assert.Equal(won, Label(shows[4], Popup + "/BonusWheel/AmountGroup/Amount"));
 			decimal total = Label(shows[4], Popup + "/Total");
-			Assert.Equal(2200 + won, total);
+			Assert.Equal(1800 + won, total);
 			Assert.Contains("windows: none", shows[5]);
-			Assert.Equal(600 + total, Label(shows[5], "UI Root/HUD/Credits"));
+			Assert.Equal(10000 + total, Label(shows[5], "UI Root/HUD/Credits"));
 		}
 		finally
 		{
@@ -194,7 +194,7 @@ public class A4Tests
 			Assert.Contains("label " + gifts + "/Reward = \"3,000\"", shows[2]);
 			Assert.Contains("label " + gifts + "/Member3/Name = ", shows[2]);
 			Assert.Contains("windows: none", shows[3]);
-			Assert.Contains("label UI Root/HUD/Credits = \"3,600\"", shows[3]);
+			Assert.Contains("label UI Root/HUD/Credits = \"13,000\"", shows[3]);
 			// Back before the gift time has come again: no gift button, the online players in its place.
 			var again = HostRun.RunWith(data, server.Url, "wait 3", "show", "tap GiftButton", "quit");
 			Assert.Contains("Clubs UI/OnlinePlayers", again.output);
@@ -203,15 +203,16 @@ public class A4Tests
 		finally { server.Stop(); }
 	}
 
-	// Fast Fortune, unlocked by the server's feature knob, on a staff device forcing 220-credit (non-big) wins at max bet:
-	// they reach the 10,000 trigger, the prompt is taken, then the 20,000 goal in time, and Collect pays the reward shown.
+	// Fast Fortune, unlocked by the server's feature knob, on a staff device forcing 5,500-credit (non-big) wins at the
+	// lowest bet (1,000): two reach the 10,000 trigger while the balance is too small to raise the goal over the 20,000 of
+	// the first credits pack, the prompt is taken, then that goal is won in time, and Collect pays the reward shown.
 	// Reel stop times are random, so auto-spin is stopped before each step and level-up windows (one may follow another) collected.
 	[Fact]
 	public void FastFortuneTakenAfterItsTriggerPaysItsRewardWhenTheGoalIsWonInTime()
 	{
 		string data = FastFortuneData();
 		string[] stop = { "tap Spin", "wait 12", "tap LevelupPopup/Collect", "wait 2", "tap LevelupPopup/Collect", "wait 2" };
-		var run = HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults", "tap MaxBet",
+		var run = HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults",
 			"hold Spin 3", "wait 200" }.Concat(stop).Concat(new[] { "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "hold Spin 3", "wait 400" })
 			.Concat(stop).Concat(new[] { "show", "tap Success/Collect", "wait 5", "show", "quit" }).ToArray());
 		Assert.Contains("tapped Monolith Singleton (self-instantiated)/Windows/FastFortuneChallengePrompt/LetsDo", run.output);
@@ -234,6 +235,7 @@ public class A4Tests
 
 	// The time-out, in this process (the 60 s are the real clock: the game's own SetTimer moves the deadline to now, mid-spin).
 	// The loss waits for the spin, whose win counts, and pays nothing. Add Time: unpaid, the round stays over; paid, it goes on.
+	// The lowest bet (1,000) is picked, as a bet left by this process's earlier games would be kept; the picks pay it 5,500.
 	[Fact]
 	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
@@ -245,15 +247,16 @@ public class A4Tests
 		try
 		{
 			run(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" });
+			MonoSingletonSelfGenerating<SlotsEngine>.Instance.SetBetLevel(Economy.getBet(0));
 			var challenge = MonoSingleton<FastFortuneChallenge>.Instance;
 			challenge.OnDebugFastFortuneChallenge();
 			run(new[] { "wait 1", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "show", "tap Spin" });
 			challenge.SetTimer(0);
 			run(new[] { "wait 1", "show", "wait 12", "show" });
-			Assert.Equal(110m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+			Assert.Equal(5500m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
 			A5Tests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
-			Assert.Equal(220m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+			Assert.Equal(11000m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 			reward = challenge.WinReward.ToString(Game.numberFormatInt);
 		}
 		finally
@@ -266,12 +269,12 @@ public class A4Tests
 		Assert.Contains(hud + "\"00:00\"", shows[2]);
 		Assert.DoesNotContain("OutOfTime", shows[2]);
 		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount = \"" + reward + "\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"690\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"14,500\"", shows[3]);
 		Assert.Contains(window + "FastFortuneGetChips/Price = \"$1.99\"", shows[4]);
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[4]);
 		Assert.Contains(window + "FastFortuneOutOfTimePrompt/Amount", shows[5]);
 		Assert.Contains(hud + "\"00:00\"", shows[5]);
-		Assert.Contains("label UI Root/HUD/Credits = \"60,690\"", shows[6]);
+		Assert.Contains("label UI Root/HUD/Credits = \"74,500\"", shows[6]);
 		Assert.Matches("Timer = \"(00:[1-5][0-9]|01:00)\"", shows[6]);
 		Assert.DoesNotContain("FastFortuneOutOfTimePrompt", shows[6]);
 	}

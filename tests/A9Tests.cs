@@ -138,10 +138,11 @@ public class A9Tests
 			Assert.Contains("label DebugTweakPanel/Window/ReelOverride/reel" + r + "/Symbol = \"01\"", shows[3]);
 			Assert.Matches(@"Reels \(UIGrid\)/reel" + r + @"/Symbols/SymbolsStrip \d/Symbols/s2_01/Sprite = 01", shows[3]);
 		}
-		// The other rows are the reels' own: the first line's five 01s pay 20 at least, and what is won is credited.
-		int win = int.Parse(System.Text.RegularExpressions.Regex.Match(shows[3], "WinValue/Win = \"([0-9]+)\"").Groups[1].Value);
-		Assert.True(win >= 20);
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (580 + win).ToString("#,##0") + "\"", shows[3]);
+		// The other rows are the reels' own: the first line's five 01s pay the bet (the lowest, 1,000) at least, and what is
+		// won is credited to the 10,000 a new player starts with, less the bet.
+		int win = int.Parse(System.Text.RegularExpressions.Regex.Match(shows[3], "WinValue/Win = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+		Assert.True(win >= 1000);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (9000 + win).ToString("#,##0") + "\"", shows[3]);
 		// Back in the lobby, the VIP level 2 that the cheat gave opens FiveStar's VIP lock.
 		Assert.StartsWith("Classic_MainMenu", shows[4]);
 		Assert.Contains("sprite Lobby UI/Machine Slider/Grid/MachineDisplayRoot_FiveStar/Logo", shows[4]);
