@@ -235,7 +235,8 @@ public class A4Tests
 
 	// The time-out, in this process (the 60 s are the real clock: the game's own SetTimer moves the deadline to now, mid-spin).
 	// The loss waits for the spin, whose win counts, and pays nothing. Add Time: unpaid, the round stays over; paid, it goes on.
-	// The lowest bet (1,000) is picked, as a bet left by this process's earlier games would be kept; the picks pay it 5,500.
+	// The lowest bet (1,000) is picked: in this process the game would start from the bets its earlier games remembered.
+	// The picks pay it 5,500.
 	[Fact]
 	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
