@@ -53,14 +53,14 @@ public class A5Tests
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
 		Assert.Contains("label " + Store + "StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain("/Store/Tabs/", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[2]);
 
 		Assert.DoesNotContain("StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains(Store + "Store/Tabs/", shows[3]);
 		Assert.DoesNotContain("StoreRootOnDemand", shows[4]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[4]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[4]);
 		NoStoreFault(run.errors);
-		Assert.Contains("\"player_credits\":[\"s\",\"600\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
+		Assert.Contains("\"player_credits\":[\"s\",\"10000\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
 
 	[Fact]
@@ -90,11 +90,11 @@ public class A5Tests
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
 		Assert.DoesNotContain("StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[3]);
 		NoStoreFault(run.errors);
 	}
 
-	// Each spin adds to the Vault's prize 5 to 15% of its bet of 20 (at least 1).
+	// Each spin adds to the Vault's prize 5 to 15% of its bet: a new player's, the lowest (50) on ReelsOne's 20 lines, 1,000.
 	[Fact]
 	public void TheVaultPrizeGrowsWithEachSpin()
 	{
@@ -104,7 +104,8 @@ public class A5Tests
 		const string prize = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/Prize = \"";
 		Assert.Contains(prize + "55,000\"", shows[1]);
 		int grown = int.Parse(shows[2].Split('\n').First(l => l.StartsWith(prize)).Substring(prize.Length).TrimEnd('"').Replace(",", ""));
-		Assert.InRange(grown, 55002, 55006);
+		const int bet = 1000;
+		Assert.InRange(grown, 55000 + 2 * bet * 5 / 100, 55000 + 2 * bet * 15 / 100);
 		NoStoreFault(run.errors);
 	}
 
@@ -114,7 +115,7 @@ public class A5Tests
 		string data = HostRun.NewDataDir();
 		HostRun.Run(data, "quit");
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"3\"]"));
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"10000\"]", "\"player_credits\":[\"s\",\"3\"]"));
 		// A spin with too few credits for the bet starts the flow.
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show",
 			"tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
@@ -226,7 +227,7 @@ public class A5Tests
 		{
 			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
 			Paid(() => { foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output); });
-			Assert.Equal(120000m + 240000m + 600m, App.Player.credits);
+			Assert.Equal(120000m + 240000m + 10000m, App.Player.credits);
 			Assert.Equal(915, App.Player.VipPonts);
 			Assert.Equal("slots_classic_credits3", App.Player.LastItemPurchased);
 			// A quarter of the pack waits as a consolation award for a later out-of-credits moment.
@@ -236,13 +237,13 @@ public class A5Tests
 			App.Purchases.RestorePreviousPurchases();
 			GameHost.Execute("wait 1", output);
 			Assert.Equal(0, PlayerPrefs.GetInt("player_restored", 1));
-			Assert.Equal(360600m, App.Player.credits);
+			Assert.Equal(370000m, App.Player.credits);
 			// A second purchase within a day of the first adds the rebuy bonus: a quarter of the package and its VIP bonus.
 			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output); });
 			string second = output.ToString().Substring(output.ToString().LastIndexOf("scene: "));
 			Assert.Contains("label " + Store + "StoreReceiptConsolidated/Values/Rebuy/Row/Bonus = \"+", second);
 			// The 120,000 package again, with the VIP level 2 bonus (10%), and a quarter of both on top.
-			Assert.Equal(120000m + 12000m + 33000m, App.Player.credits - 360600m);
+			Assert.Equal(120000m + 12000m + 33000m, App.Player.credits - 370000m);
 		}
 		finally
 		{
@@ -251,12 +252,12 @@ public class A5Tests
 		string[] shows = output.ToString().Split("scene: ");
 		string receipt = Store + "StoreReceiptConsolidated/";
 		Assert.Contains("label " + receipt + "Receipt/Item/Amount = \"120,000\"", shows[1]);
-		Assert.Contains("label " + Store.Replace("Windows/", "") + "Stats/Credits = \"360,600\"", shows[1]);
+		Assert.Contains("label " + Store.Replace("Windows/", "") + "Stats/Credits = \"370,000\"", shows[1]);
 		Assert.DoesNotContain(receipt + "Values/Rebuy", shows[1]);
 		Assert.Contains("label " + receipt + "VipTotal = \"915\"", shows[2]);
 		Assert.Contains("label " + receipt + "VipBar/levelLabel = \"2\"", shows[2]);
 		Assert.DoesNotContain(receipt, shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"360,600\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"370,000\"", shows[3]);
 	}
 
 	// A player who spent over $90 is asked for feedback after a paid purchase, not an unpaid one, and not again once answered.
@@ -321,11 +322,11 @@ public class A5Tests
 		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
 		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
 		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 	}
 
 	// High-roller mode from the lobby: the lowest bet is 2% of the balance (40 M a spin on 100 M), tracked as a high roller's spin;
-	// a new player's 600 gets the floor of 5 base packs (2 M a spin), cannot pay it, so the spin charges nothing and the store opens.
+	// a new player's 10,000 gets the floor of 5 base packs (2 M a spin), cannot pay it, so the spin charges nothing and the store opens.
 	[Fact]
 	public void HighRollerModeBetsAPercentageOfTheBalanceAboveItsFloor()
 	{
@@ -333,7 +334,7 @@ public class A5Tests
 		HostRun.Run(data, "quit");
 		string prefs = Path.Combine(data, "PlayerPrefs.json");
 		// The spin's picks (staff device) show no wild, bonus or minigame symbol and pay no line, so the bet alone leaves the balance.
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"600\"]", "\"player_credits\":[\"s\",\"100000000\"],"
+		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"10000\"]", "\"player_credits\":[\"s\",\"100000000\"],"
 			+ "\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"05\\\",\\\"06\\\",\\\"07\\\",\\\"01\\\"]\"]"));
 		string[] play = { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit" };
 		var run = HostRun.RunOnStaffDevice(data, play.Take(5).Concat(new[] { "tap DebugTrigger", "tap FixedResults" }).Concat(play.Skip(5)).ToArray());
@@ -349,7 +350,7 @@ public class A5Tests
 		shows = run.output.Split("scene: ");
 		Assert.Contains("label Machine/Controls/TotalBet/betLabel = \"2 M\"", shows[1]);
 		Assert.Contains("windows: " + Store + "Store", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[2]);
 		Assert.DoesNotContain("Spin Complete", run.errors);
 	}
 
@@ -378,12 +379,12 @@ public class A5Tests
 			Assert.Contains(gift + "Total = \"10,000\"", shows[1]);
 			Assert.Contains("\"Amount Collected\":10000,", Lines(run.errors, "[Log] Analytics AmplitudePlugin: Free Credits").Single(l => l.Contains("FridayGift")));
 			Assert.DoesNotContain("VIPGiftPopup", shows[2]);
-			Assert.Contains("label UI Root/HUD/Credits = \"12,800\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"21,800\"", shows[2]);
 		}
 		else
 		{
 			Assert.DoesNotContain("VIPGiftPopup", run.output.Replace("no active object VIPGiftPopup", ""));
-			Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
+			Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[2]);
 		}
 		// Collected today: not offered again.
 		run = HostRun.Run(data, "wait 4", "show", "quit");
@@ -455,8 +456,8 @@ public class A5Tests
 		}
 		string[] shows = output.ToString().Split("scene: ");
 		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);
-		// The $4.99 pack (55,000), its VIP 2 share (10%) and the sale's 30%.
-		Assert.Contains("label UI Root/HUD/Credits = \"80,020\"", shows[2]);
+		// The start's 10,000 and the login bonus (1,800) with its VIP 2 share (10%); then the $4.99 pack (55,000), its VIP 2 share and the sale's 30%.
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (10000m + 1800m * 1.1m + 55000m * (1m + 0.1m + 0.3m)).ToString("#,0") + "\"", shows[2]);
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[2]);
 		// Once the sale that follows is closed, the perks window lists the one running perk (the ended one is gone).
 		const string row = "label Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
@@ -577,7 +578,7 @@ public class A5Tests
 		const string vault = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/";
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[1]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"55,600\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"65,000\"", shows[3]);
 		Assert.Contains(vault + "Prize = \"132,000\"", shows[3]);
 		Assert.Contains(vault + "Open/Price = \"$9.99\"", shows[3]);
 	}
@@ -632,10 +633,10 @@ public class A5Tests
 		{
 			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
 				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2" }) GameHost.Execute(c, output);
-			Assert.Equal(2800m, App.Player.credits);
+			Assert.Equal(11800m, App.Player.credits);
 			Paid(() => { foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
 				GameHost.Execute(c, output); });
-			Assert.Equal(2800m + 165000m, App.Player.credits);
+			Assert.Equal(11800m + 165000m, App.Player.credits);
 			Assert.Equal(4.99f, App.Player.TotalPurchase, 0.001f);
 		}
 		finally
@@ -654,7 +655,7 @@ public class A5Tests
 		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"Thank you! Ads are now removed.\"", shows[4]);
 		Assert.Contains("tapped " + Store + "GeneralStoreMessagePopup/OK", shows[4]);
 		Assert.Contains("windows: none", shows[5]);
-		Assert.Contains("label UI Root/HUD/Credits = \"167,800\"", shows[5]);
+		Assert.Contains("label UI Root/HUD/Credits = \"176,800\"", shows[5]);
 	}
 
 	// With the scratch card on (set by the test; Classic's store config has it off), a paid credit pack (paid only in this test)
