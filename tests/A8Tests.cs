@@ -59,7 +59,7 @@ public class A8Tests
 		Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[1]);
 		Assert.Contains("windows: " + Windows + "RestoreProgressPopUp", shows[2]);
 		Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id or Link Code\"", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"600\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[2]);
 	}
 
 	[Fact]
@@ -146,7 +146,8 @@ public class A8Tests
 			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
 			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
 			Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[3]);
-			Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
+			// The saved player's 10,000 and its daily bonus of 1,800, not the other's 10,000.
+			Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
 		}
 		finally { server.Stop(); }
@@ -162,7 +163,7 @@ public class A8Tests
 		Assert.Contains("RatingsFlow/AreYouEnjoyingWindow/Question = \"Are you enjoying the game?\"", shows[1]);
 		Assert.Contains("RatingsFlow/ImprovementReceipt/Amount = \"4000\"", shows[2]);
 		Assert.DoesNotContain("RatingsFlow", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"4,600\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"14,000\"", shows[3]);
 
 		var again = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "quit");
 		Assert.DoesNotContain("RatingsFlow", again.output.Split("scene:")[1]);
@@ -229,6 +230,9 @@ public class A8Tests
 		string data = ReturningPlayer(level: 10);
 		JsonNode prefs = Prefs(data);
 		prefs["player_no_ads"] = new JsonArray("i", 0);
+		// Credits for fourteen spins at the lowest bet (50 a line on ReelsOne's 20 lines); three 09s pay 35 a line bet.
+		const int start = 20000, cost = 50 * 20, pay = 35 * 50;
+		prefs["player_credits"] = new JsonArray("s", start.ToString());
 		prefs["fixedResults_ReelsOne"] = new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]");
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
@@ -238,17 +242,17 @@ public class A8Tests
 			"tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap Spin", "wait 6", "show", "tap Spin", "wait 6", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		string credits = "UI Root/HUD/Credits = ", win = "Controls/WinValue/Win = ", spin = "Controls/Spin/spinLabel = ";
-		Assert.Contains(credits + "\"400\"", shows[1]);
+		Assert.Contains(credits + "\"" + (start - 10 * cost).ToString("n0") + "\"", shows[1]);
 		Assert.Contains("label Tutorials/Panel/MaxBetTip/Text = \"Bet more for bigger wins: try Max Bet!\"", shows[1]);
 		Assert.DoesNotContain("HelpContents", shows[1]);
 		Assert.DoesNotContain("MaxBetTip", shows[2]);
 		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[2]);
 		Assert.Contains(spin + "\"2X\"", shows[3]);
-		Assert.Contains(credits + "\"360\"", shows[3]);
-		Assert.Contains(win + "\"70\"", shows[4]);
-		Assert.Contains(credits + "\"410\"", shows[4]);
+		Assert.Contains(credits + "\"" + (start - 12 * cost).ToString("n0") + "\"", shows[3]);
+		Assert.Contains(win + "\"" + (2 * pay).ToString("n0") + "\"", shows[4]);
+		Assert.Contains(credits + "\"" + (start - 13 * cost + 2 * pay).ToString("n0") + "\"", shows[4]);
 		Assert.Contains(spin + "\"SPIN!\"", shows[4]);
-		Assert.Contains(win + "\"35\"", shows[5]);
-		Assert.Contains(credits + "\"425\"", shows[5]);
+		Assert.Contains(win + "\"" + pay.ToString("n0") + "\"", shows[5]);
+		Assert.Contains(credits + "\"" + (start - 14 * cost + 3 * pay).ToString("n0") + "\"", shows[5]);
 	}
 }

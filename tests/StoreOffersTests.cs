@@ -37,7 +37,7 @@ public class StoreOffersTests
 		Assert.Contains("label " + store + "Store/VipBonusLabel = \"+200% ON FIRST PURCHASE\"", shows[2]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
 		Assert.Contains("windows: " + store + "StorePurchaseFailedMessage", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 	}
 
 	// While the 2x XP perk runs a spin earns twice its bet in XP (ReelsOne's 20 credits: 40 of level 1's 100); while the
@@ -56,11 +56,12 @@ public class StoreOffersTests
 	}
 
 	// The rewarded video goes through the AppLovin stand-in: offered after ten losing spins (forced on a staff device), it is
-	// shown and closed, and its close arms the 2X reward on the next spin.
+	// shown and closed, and its close arms the 2X reward on the next spin. Its twelve spins at the lowest bet (50 a line on
+	// ReelsOne's 20 lines) need more than the 10,000 a player starts with.
 	[Fact]
 	public void TheRewardedVideoIsShownAndClosedByTheAdsNetworkAndItsCloseArmsTheReward()
 	{
-		string data = Player(("player_level", new JsonArray("i", 10)), ("player_no_ads", new JsonArray("i", 0)),
+		string data = Player(("player_level", new JsonArray("i", 10)), ("player_no_ads", new JsonArray("i", 0)), ("player_credits", new JsonArray("s", "20000")),
 			("fixedResults_ReelsOne", new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]")),
 			("player_last_daily_credits", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))),
 			("last_more_games", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))));
