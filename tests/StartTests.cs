@@ -14,15 +14,16 @@ public class StartTests
 		Assert.DoesNotContain("[Exception]", first.errors);
 		var screens = HostRun.Screens(first.output);
 		Assert.StartsWith("Classic_MainMenu", screens[0][0]);
-		Assert.Equal(600m, HostRun.Number(screens[0], Credits));
+		Assert.Equal(10000m, HostRun.Number(screens[0], Credits));
 		decimal credits = HostRun.Number(screens[1], Credits), toNextLevel = HostRun.Number(screens[1], NextLevel);
-		Assert.True(toNextLevel < 100m);
+		Assert.True(toNextLevel < 1600m);
 		Assert.Contains("\"player_credits\":[\"s\",\"" + credits + "\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 
-		// A new player would have 600 credits, and 100 less one bet to go to the next level after a spin.
+		// A new player would have 10,000 credits; the saved one's second spin, a bet of xp more, passes level 1's 1,600 and
+		// leaves it that much short of level 2's 3,200.
 		var second = HostRun.Screens(HostRun.Run(data, "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit").output);
 		Assert.Equal(credits, HostRun.Number(second[0], Credits));
-		Assert.Equal(toNextLevel - (100m - toNextLevel), HostRun.Number(second[1], NextLevel));
+		Assert.Equal(3200m - 2 * (1600m - toNextLevel), HostRun.Number(second[1], NextLevel));
 	}
 }
 

@@ -40,19 +40,19 @@ public class StoreOffersTests
 		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 	}
 
-	// While the 2x XP perk runs a spin earns twice its bet in XP (ReelsOne's 20 credits: 40 of level 1's 100); while the
-	// unlock-machines perk runs the machines above the player's level open.
+	// While the 2x XP perk runs a spin earns twice its bet in XP (a level 3 player at 3,200 xp bets 1,000 on ReelsOne: 5,200
+	// of level 3's 6,400); while the unlock-machines perk runs the machines above the player's level open.
 	[Fact]
 	public void RunningPerksDoubleTheSpinsXpAndUnlockTheMachines()
 	{
 		string perks = new JsonArray(new TimedSale(SaleType.TimedSale8_2xXP) { durationInMinutes = 60 }.Encode(),
 			new TimedSale(SaleType.TimedSale5_UnlockMachines) { durationInMinutes = 60 }.Encode()).ToJsonString();
-		var run = HostRun.Run(Player(("saved_time_sales", new JsonArray("s", perks))), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(Player(("saved_time_sales", new JsonArray("s", perks)), ("player_level", new JsonArray("i", 3)), ("player_experience", new JsonArray("s", "3200"))), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[1]);
 		Assert.DoesNotContain("MachineDisplayRoot_BlazingSevens/Banner/UnlockLevel", shows[1]);
-		Assert.Contains("label Machine/Controls/expLabel = \"40%\"", shows[2]);
-		Assert.Contains("label Machine/Controls/nextLevelLabel = \"60\"", shows[2]);
+		Assert.Contains("label Machine/Controls/expLabel = \"81%\"", shows[2]);
+		Assert.Contains("label Machine/Controls/nextLevelLabel = \"1,200\"", shows[2]);
 	}
 
 	// The rewarded video goes through the AppLovin stand-in: offered after ten losing spins (forced on a staff device), it is
