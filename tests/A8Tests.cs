@@ -230,6 +230,8 @@ public class A8Tests
 		string data = ReturningPlayer(level: 10);
 		JsonNode prefs = Prefs(data);
 		prefs["player_no_ads"] = new JsonArray("i", 0);
+		// Not a lucky day (rolled 1 in 16 at the first start): its lucky spins hold the video offer back.
+		prefs["lucky_day_active"] = new JsonArray("i", 0);
 		// Credits for fourteen spins at the lowest bet (50 a line on ReelsOne's 20 lines); three 09s pay 35 a line bet.
 		const int start = 20000, cost = 50 * 20, pay = 35 * 50;
 		prefs["player_credits"] = new JsonArray("s", start.ToString());

@@ -57,11 +57,12 @@ public class StoreOffersTests
 
 	// The rewarded video goes through the AppLovin stand-in: offered after ten losing spins (forced on a staff device), it is
 	// shown and closed, and its close arms the 2X reward on the next spin. Its twelve spins at the lowest bet (50 a line on
-	// ReelsOne's 20 lines) need more than the 10,000 a player starts with.
+	// ReelsOne's 20 lines) need more than the 10,000 a player starts with; it is no lucky day, whose spins hold the offer back.
 	[Fact]
 	public void TheRewardedVideoIsShownAndClosedByTheAdsNetworkAndItsCloseArmsTheReward()
 	{
 		string data = Player(("player_level", new JsonArray("i", 10)), ("player_no_ads", new JsonArray("i", 0)), ("player_credits", new JsonArray("s", "20000")),
+			("lucky_day_active", new JsonArray("i", 0)),
 			("fixedResults_ReelsOne", new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]")),
 			("player_last_daily_credits", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))),
 			("last_more_games", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))));
