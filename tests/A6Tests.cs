@@ -98,7 +98,8 @@ public class A6Tests
 		Assert.Contains(popup + "Trophy2/Ordinal/ordinalLabel = \"2nd\"", shows[1]);
 		Assert.Contains(popup + "Winnings = \"5,500\"", shows[1]);
 		Assert.Contains(popup + "TournamentJackpot = \"11,000\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"11,600\"", shows[2]);
+		// The jackpot is paid on the 10,000 credits a new player starts with.
+		Assert.Contains("label UI Root/HUD/Credits = \"21,000\"", shows[2]);
 	}
 
 	[Fact]
@@ -204,7 +205,8 @@ public class A6Tests
 	}
 
 	/// Runs the host on a Resources copy whose Data/GameEvents holds the given event of the level's machine, as a staff test
-	/// device, whose debug panel forces reel results; the player, who took today's login bonus in an earlier start, has saved
+	/// device, whose debug panel forces reel results; the player, who took today's login bonus in an earlier start (11,800 credits:
+	/// the 10,000 a new player starts with and the 1,800 login bonus of level 1), has saved
 	/// picks of five 09s on that machine, whose middle line alone wins 500 at the event's bet.
 	static (string output, string errors) RunWithEvent(string level, string gameEvent, params string[] commands)
 	{
@@ -239,11 +241,11 @@ public class A6Tests
 		string win = shows[2].Split('\n').First(l => l.StartsWith(hud + "lastWinLabel")).Split("WIN: ")[1];
 		Assert.Contains(hud + "scoreLabel = \"SCORE: " + win, shows[2]);
 		Assert.Contains(hud + "totalNumberOfSpinsLabel = \"9\n", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[2]);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[2]);
 		Assert.Contains(windows + "EventsVictoryPopup/Prize = \"5,000\"", shows[2]);
 		// The next tier, Silver, is played on.
 		Assert.Contains(hud + "targetLabel = \"TARGET: 500,000\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[3]);
+		Assert.Contains("label UI Root/HUD/Credits = \"16,800\"", shows[3]);
 	}
 
 	[Fact]
@@ -314,7 +316,7 @@ public class A6Tests
 		string[] shows = HostRun.Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
 		Assert.Contains("label EventsUI/Panel/CasinoRoyale/totalNumberOfTicketsLabel = \"50\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"2,800\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[1]);
 	}
 
 	[Fact]
@@ -342,6 +344,6 @@ public class A6Tests
 		Assert.Contains(hud + "Bronze = \"1/1\"", shows[0]);
 		Assert.Contains(hud + "Silver = \"0/1\"", shows[0]);
 		Assert.Contains("EventsVictoryPopup/Prize = \"5,000\"", shows[0]);
-		Assert.Contains("label UI Root/HUD/Credits = \"7,800\"", shows[1]);
+		Assert.Contains("label UI Root/HUD/Credits = \"16,800\"", shows[1]);
 	}
 }

@@ -73,7 +73,7 @@ public class A7Tests
 		Assert.Contains("Root/ProfilePage/DonationReceivedLabel = \"500\"", after);
 	}
 
-	/// That player with saved values added, whose ReelsOne reels are forced (on a staff device) onto four 09s on the middle line, a win at the bet of 20.
+	/// That player with saved values added, whose ReelsOne reels are forced (on a staff device) onto four 09s on the middle line, a win at the first bet (Bet).
 	static (string output, string errors) WinWhileGiving(string[] before, params (string key, string value)[] saved)
 	{
 		string data = PlayerWithOthersOnline();
@@ -81,6 +81,9 @@ public class A7Tests
 		return HostRun.RunOnStaffDevice(data, before.Concat(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Back", "wait 8", "show", "quit" }).ToArray());
 	}
+
+	/// The first bet, 50 a line on ReelsOne's 20 lines: all the 1,000 credits the player has.
+	const decimal Bet = 50 * 20;
 
 	/// The spin's win, as the machine shows it.
 	static decimal Won(string screen)
@@ -95,16 +98,16 @@ public class A7Tests
 		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
 		decimal win = Won(shows[0]), share = System.Math.Round(win / 4);
 		Assert.True(share > 0);
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (980 + win - share).ToString("#,##0") + "\"", shows[0]);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 - Bet + win - share).ToString("#,##0") + "\"", shows[0]);
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/donations/ann \\{\"to\":\"ann\",\"amount\":\"" + share + "\""));
-		Assert.Contains("Root/ProfilePage/Lifetime/First/AmountLabel = \"" + share + "\"", shows[1]);
+		Assert.Contains("Root/ProfilePage/Lifetime/First/AmountLabel = \"" + share.ToString("#,##0") + "\"", shows[1]);
 	}
 
 	[Fact]
 	public void AGiverWhoseMonthlyCapIsReachedKeepsTheWholeWin()
 	{
 		var run = WinWhileGiving(new[] { "wait 1" }, ("current_donation", "{\"pendingDonation\":\"0\",\"monthlyDonation\":\"1000000000\",\"playerMember\":{\"m_id\":\"ann\",\"name\":\"Ann\"}}"));
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (980 + Won(run.output)).ToString("#,##0") + "\"", run.output);
+		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 - Bet + Won(run.output)).ToString("#,##0") + "\"", run.output);
 		Assert.DoesNotContain("/social/donations/ann", run.errors);
 	}
 
