@@ -13,6 +13,16 @@ public class A2Tests
 	const string TotalBet = "label Machine/Controls/TotalBet/betLabel";
 	const string NextLevel = "label Machine/Controls/nextLevelLabel";
 	const string JackpotShown = "label Machine/Jackpot/Total";
+	// A new player's credits, the lowest bet a line, and ReelsOne's lowest bet (20 lines), under the game's economy (Classic).
+	const decimal Start = 10000m, LowestLineBet = 50m, ReelsOneBet = 20 * LowestLineBet;
+
+	// A label the game may shorten ("1 K", "2.5 K", "5 B") as a number: exact for the bets, whose digits fit.
+	static decimal Shown(string[] screen, string label)
+	{
+		string v = HostRun.Value(screen, label);
+		int tier = v.Length == 0 ? 0 : "KMBT".IndexOf(v[^1]) + 1;
+		return tier == 0 ? HostRun.Number(screen, label) : decimal.Parse(v[..^1]) * (decimal)Math.Pow(1000, tier);
+	}
 
 	[Fact]
 	public void SpinTakesTheBetPaysTheWinAndGivesExperience()
@@ -21,10 +31,11 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.StartsWith("Classic_Game", screens[0][0]);
-		decimal bet = HostRun.Number(screens[0], TotalBet);
-		Assert.Equal(600m, HostRun.Number(screens[0], Credits));
-		Assert.Equal(600m - bet + HostRun.Number(screens[1], Win), HostRun.Number(screens[1], Credits));
-		Assert.Equal(100m - bet, HostRun.Number(screens[1], NextLevel));
+		decimal bet = Shown(screens[0], TotalBet);
+		Assert.Equal(Start, HostRun.Number(screens[0], Credits));
+		Assert.Equal(Start - bet + HostRun.Number(screens[1], Win), HostRun.Number(screens[1], Credits));
+		// Level 1 ends at 1,600 experience; a spin gives its bet.
+		Assert.Equal(1600m - bet, HostRun.Number(screens[1], NextLevel));
 		// A machine without a progressive jackpot shows none.
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(JackpotShown));
 		Assert.DoesNotContain("at SlotsEngine.", run.errors);
@@ -44,15 +55,16 @@ public class A2Tests
 	[Fact]
 	public void EverySpinPaysItsWinAndShowsIt()
 	{
-		// Four spins stay below the first level-up, whose reward would also add credits.
+		// From level 5's start (12,800 experience; it ends at 20,800), four spins stay below the level-up, whose reward would
+		// also add credits.
 		var commands = new List<string> { "tap MachineDisplayRoot_Stacked", "wait 5", "show" };
 		for (int i = 0; i < 4; i++) commands.AddRange(new[] { "tap Spin", "wait 12", "show" });
 		commands.Add("quit");
-		var run = HostRun.Run(HostRun.NewDataDir(), commands.ToArray());
+		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 5), ("player_experience", "s", "12800")), commands.ToArray());
 		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		Assert.Equal(5, screens.Count);
-		decimal bet = HostRun.Number(screens[0], TotalBet);
+		decimal bet = Shown(screens[0], TotalBet);
 		// A free spins trigger hands the reels to the free spins round: the check ends there.
 		for (int i = 1; i < screens.Count && !screens[i - 1].Any(l => l.Contains("/FreeSpinStartBar/")); i++)
 		{
@@ -69,28 +81,28 @@ public class A2Tests
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = HostRun.Screens(run.output);
-		decimal before = HostRun.Number(screens[0], TotalBet), after = HostRun.Number(screens[1], TotalBet);
+		decimal before = Shown(screens[0], TotalBet), after = Shown(screens[1], TotalBet);
 		Assert.True(after > before);
-		Assert.Equal(600m - after + HostRun.Number(screens[2], Win), HostRun.Number(screens[2], Credits));
+		Assert.Equal(Start - after + HostRun.Number(screens[2], Win), HostRun.Number(screens[2], Credits));
 	}
 
 	[Fact]
 	public void SpinWithCreditsBelowTheBetLowersItOrIsRefusedAndAsksForCredits()
 	{
 		// Below the chosen bet but above the lowest: the spin is played at the highest bet the credits allow.
-		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "30")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "1500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
-		Assert.True(HostRun.Number(screens[0], TotalBet) > 30m);
-		Assert.Equal(HostRun.Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
-		Assert.True(HostRun.Number(screens[1], TotalBet) <= 30m);
-		Assert.Equal(30m - HostRun.Number(screens[1], TotalBet) + Won(spin), HostRun.Number(screens[1], Credits));
+		Assert.True(Shown(screens[0], TotalBet) > 1500m);
+		Assert.Equal(Shown(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
+		Assert.True(Shown(screens[1], TotalBet) <= 1500m);
+		Assert.Equal(1500m - Shown(screens[1], TotalBet) + Won(spin), HostRun.Number(screens[1], Credits));
 
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
-		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
+		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
 		var screen = HostRun.Screens(run.output).Single();
 		Assert.Empty(SpinsTracked(run.errors));
-		Assert.Equal(3m, HostRun.Number(screen, Credits));
+		Assert.Equal(500m, HostRun.Number(screen, Credits));
 		Assert.Contains("OutOfCreditsMessage", run.output + run.errors);
 	}
 
@@ -101,21 +113,21 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
-		decimal bet = HostRun.Number(screens[0], TotalBet);
+		decimal bet = Shown(screens[0], TotalBet);
 		Assert.Equal(bet, spin.GetProperty("bet").GetDecimal());
-		Assert.Equal(600m - bet + Won(spin), HostRun.Number(screens[1], Credits));
+		Assert.Equal(Start - bet + Won(spin), HostRun.Number(screens[1], Credits));
 	}
 
 	[Fact]
 	public void ASpinPaidBeforeTheGameClosedIsPlayedOnReturnWithoutChargingAgain()
 	{
-		string data = HostRun.PlayerWith(("Stacked_betLevel", "s", "1"), ("Stacked_lineLevel", "s", "20"));
+		string data = HostRun.PlayerWith(("Stacked_betLevel", "s", LowestLineBet.ToString()), ("Stacked_lineLevel", "s", "20"));
 		// The spin starts ~4.5 s after the tap; two bonus symbols slow the last reels (up to ~10 s) and a big win's credits
 		// then count for ~3 s more: 16 s covers every result (it plays before the debug panel could force one).
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 16", "show", "quit");
 		var spin = SpinsTracked(run.errors).Single();
-		Assert.Equal(600m, spin.GetProperty("balance_before_spin").GetDecimal());
-		Assert.Equal(600m + Won(spin), HostRun.Number(HostRun.Screens(run.output).Single(), Credits));
+		Assert.Equal(Start, spin.GetProperty("balance_before_spin").GetDecimal());
+		Assert.Equal(Start + Won(spin), HostRun.Number(HostRun.Screens(run.output).Single(), Credits));
 		Assert.Contains("\"Stacked_betLevel\":[\"s\",\"\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
 
@@ -137,18 +149,20 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		decimal won = Won(spin);
-		// Five 09s on the middle line pay 500 a line bet of 1.
-		Assert.True(won >= 500m);
+		// Five 09s on the middle line pay 500 line bets.
+		Assert.True(won >= 500m * LowestLineBet);
 		Assert.True(spin.GetProperty("big_win").GetBoolean());
 		Assert.Equal(won, HostRun.Number(screens[0], Windows + "BigWinEffect/Amount"));
-		Assert.Equal(600m - 20m + won, HostRun.Number(screens[1], Credits));
+		Assert.Equal(Start - ReelsOneBet + won, HostRun.Number(screens[1], Credits));
 		Assert.Equal(won, HostRun.Number(screens[1], Win));
 	}
 
 	[Fact]
 	public void AutoSpinRunsUntilSpinIsTappedAndStopsWhenCreditsRunOut()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", "130")),
+		// Six lowest bets and 500: from level 5's start (12,800 experience; it ends at 20,800) no level-up comes in between.
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", (6 * ReelsOneBet + 500).ToString()),
+			("player_level", "i", 5), ("player_experience", "s", "12800")),
 			Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
 		var screens = HostRun.Screens(run.output);
 		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
@@ -157,7 +171,7 @@ public class A2Tests
 		Assert.DoesNotContain(screens[1], l => l.StartsWith(on));
 		Assert.Equal(HostRun.Number(screens[1], Credits), HostRun.Number(screens[2], Credits));
 		// Held again, it spins until the credits are below every bet, then stops; no credits are asked for.
-		Assert.Equal(10m, HostRun.Number(screens[3], Credits));
+		Assert.Equal(500m, HostRun.Number(screens[3], Credits));
 		Assert.DoesNotContain(screens[3], l => l.StartsWith(on));
 		var spins = SpinsTracked(run.errors);
 		Assert.Equal(6, spins.Count);
@@ -174,11 +188,11 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		Assert.Contains(screens[0], l => l.StartsWith(FreeSpins + "FreeSpinStartBar/Spins"));
-		decimal triggered = 600m - 20m + Won(spins[0]);
+		decimal triggered = Start - ReelsOneBet + Won(spins[0]);
 		Assert.Equal(triggered, HostRun.Number(screens[0], Credits));
 		Assert.Equal(11, spins.Count);
 		decimal total = spins.Skip(1).Sum(Won);
-		Assert.True(total >= 50m);
+		Assert.True(total >= 50m * LowestLineBet);
 		Assert.Equal(total, HostRun.Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
 		Assert.Equal(triggered, HostRun.Number(screens[1], Credits));
 		Assert.Equal(triggered + total, HostRun.Number(screens[2], Credits));
@@ -193,11 +207,11 @@ public class A2Tests
 		decimal won = Won(SpinsTracked(run.errors).Single());
 		string wheel = Windows + "MultiplierWheelWindow/Amount";
 		Assert.Equal(won, HostRun.Number(screens[0], wheel));
-		Assert.Equal(580m, HostRun.Number(screens[0], Credits));
+		Assert.Equal(Start - ReelsOneBet, HostRun.Number(screens[0], Credits));
 		// A spin of the wheel is sold in the store: the purchase ends unpaid.
 		Assert.Contains("The purchase could not be completed.", screens[1].Single(l => l.Contains("StorePurchaseFailedMessage/Message")));
 		Assert.Equal(won, HostRun.Number(screens[1], wheel));
-		Assert.Equal(580m + won, HostRun.Number(screens[2], Credits));
+		Assert.Equal(Start - ReelsOneBet + won, HostRun.Number(screens[2], Credits));
 		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));
 	}
 
@@ -211,16 +225,16 @@ public class A2Tests
 		decimal won = Won(SpinsTracked(run.errors).Single());
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(button));
 		Assert.Contains(screens[1], l => l.StartsWith(button));
-		Assert.Equal(580m + won, HostRun.Number(screens[1], Credits));
+		Assert.Equal(Start - ReelsOneBet + won, HostRun.Number(screens[1], Credits));
 		// The win is staked, out of the credits: red pays x2, a suit x4.
 		Assert.Equal(won, HostRun.Number(screens[2], window + "Win"));
 		Assert.Equal(2 * won, HostRun.Number(screens[2], window + "Red/Pays"));
 		Assert.Equal(4 * won, HostRun.Number(screens[2], window + "Heart/Pays"));
-		Assert.Equal(580m, HostRun.Number(screens[2], Credits));
+		Assert.Equal(Start - ReelsOneBet, HostRun.Number(screens[2], Credits));
 		// Red doubles or loses it, as the card says; Take pays what is left.
 		decimal left = HostRun.Number(screens[3], window + "Win");
 		Assert.Contains(left, new[] { 0m, 2 * won });
-		Assert.Equal(580m + left, HostRun.Number(screens[4], Credits));
+		Assert.Equal(Start - ReelsOneBet + left, HostRun.Number(screens[4], Credits));
 		Assert.DoesNotContain(screens[4], l => l.StartsWith(window));
 	}
 
@@ -233,12 +247,12 @@ public class A2Tests
 		decimal earlier = HostRun.Number(HostRun.Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
 		System.Threading.Thread.Sleep(1100);
 		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap DebugTrigger", "tap debugForceJackpot",
-			"tap Spin", "wait 12", "tap MaxBet", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
+			"tap Spin", "wait 12", "tap BetPlus", "tap BetPlus", "tap BetPlus", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
 		var screens = HostRun.Screens(run.output).Skip(1).ToList();
 		Assert.True(HostRun.Number(HostRun.Screens(run.output)[0], JackpotShown) > earlier);
 		var spins = SpinsTracked(run.errors);
 		Assert.False(Jackpot(spins[0]));
-		decimal before = HostRun.Number(screens[0], Credits), bet = HostRun.Number(screens[0], TotalBet);
+		decimal before = HostRun.Number(screens[0], Credits), bet = Shown(screens[0], TotalBet);
 		decimal jackpot = Won(spins[1]);
 		Assert.True(Jackpot(spins[1]));
 		// The machine shows the jackpot at the bet; the hit pays it, grown by the seconds since.
@@ -257,10 +271,10 @@ public class A2Tests
 	public void BlazingSevensMultiplierWildStandsForTheSevensAndDoublesTheirLine()
 	{
 		// Each Blazing symbol stands between blanks: the middle row shows r7 2x r7, the top and bottom rows three blanks
-		// (1 each, not multiplied), the diagonals pay nothing. No jackpot symbol lands at the lowest bet.
+		// (1 line bet each, not multiplied), the diagonals pay nothing. No jackpot symbol lands at the lowest bet.
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("BlazingSevens", "r7", "2x", "r7"), ("player_level", "i", 5)),
 			Forced("BlazingSevens", "tap Spin", "wait 12"));
-		Assert.Equal(2 * 200m + 2, Won(SpinsTracked(run.errors).Single()));
+		Assert.Equal((2 * 200m + 2) * LowestLineBet, Won(SpinsTracked(run.errors).Single()));
 	}
 
 	// The pick bonus of Knight's colosseum, which its level data (a Resources copy, GAME_RESOURCES) releases as a later release
@@ -289,7 +303,7 @@ public class A2Tests
 		decimal total = spins.Skip(1).Sum(Won);
 		Assert.All(spins.Skip(1), s => Assert.Equal(0m, Won(s) % mult));
 		Assert.Equal(total, HostRun.Number(screens[1], FreeSpins + "FreeSpinResults/Amount"));
-		Assert.Equal(580m + Won(spins[0]) + total, HostRun.Number(screens[2], Credits));
+		Assert.Equal(Start - spins[0].GetProperty("bet").GetDecimal() + Won(spins[0]) + total, HostRun.Number(screens[2], Credits));
 	}
 
 	[Fact]
@@ -327,7 +341,7 @@ public class A2Tests
 		Assert.Contains("not tappable Machine/FreeSpins/ChooseABonus/Pick3/Button", run.output);
 		Assert.Equal(3 * total, HostRun.Number(screens[2], FreeSpins + "FreeSpinResults/Amount"));
 		Assert.Equal(3 * total, spins.Skip(1).Sum(Won));
-		Assert.Equal(580m + Won(spins[0]) + 3 * total, HostRun.Number(screens[3], Credits));
+		Assert.Equal(Start - spins[0].GetProperty("bet").GetDecimal() + Won(spins[0]) + 3 * total, HostRun.Number(screens[3], Credits));
 		Assert.DoesNotContain("[Exception]", run.errors);
 	}
 }
