@@ -218,8 +218,9 @@ public class A2Tests
 	[Fact]
 	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
 	{
+		// The credits shown tick to a change of 100 or more in 2 s: each screen comes 3 s after its tap.
 		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
-			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 2", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
+			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 3", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
 		var screens = HostRun.Screens(run.output);
 		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
 		decimal won = Won(SpinsTracked(run.errors).Single());
