@@ -242,7 +242,9 @@ public class A2Tests
 	[Fact]
 	public void AForcedJackpotNeedsTheJackpotBetThenPaysTheProgressiveAndRestarts()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 5));
+		// The jackpot's level rises with the balance, measured in first credit packs (20,000), up to ten packs below VIP 5
+		// (Game.jackpotLevels): from 1,000,000, no bet or win here moves it between the screen and the hit.
+		string data = HostRun.PlayerWith(("player_level", "i", 5), ("player_credits", "s", "1000000"));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"knobs\":{\"progressive_jackpot\":{\"enabled\":true,\"rate\":[1,3],\"reset\":[604800,1209600]}}}");
 		// Shared by every player, it grows with the clock's seconds: a start a second later shows more.
 		decimal earlier = HostRun.Number(HostRun.Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
