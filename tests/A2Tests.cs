@@ -249,6 +249,7 @@ public class A2Tests
 		// Shared by every player, it grows with the clock's seconds: a start a second later shows more.
 		decimal earlier = HostRun.Number(HostRun.Screens(HostRun.Run(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "quit").output).Single(), JackpotShown);
 		System.Threading.Thread.Sleep(1100);
+		// The first spin is at the lowest bet; three BetPlus reach the jackpot's lowest bet, the ladder's fourth.
 		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap DebugTrigger", "tap debugForceJackpot",
 			"tap Spin", "wait 12", "tap BetPlus", "tap BetPlus", "tap BetPlus", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
 		var screens = HostRun.Screens(run.output).Skip(1).ToList();
@@ -282,7 +283,8 @@ public class A2Tests
 
 	// The pick bonus of Knight's colosseum, which its level data (a Resources copy, GAME_RESOURCES) releases as a later release
 	// would: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show no wild or
-	// bonus symbol: the round cannot add spins.
+	// bonus symbol: the round cannot add spins. At House Prize level 4 the prize's meter fills at 400,000 winnings, beyond
+	// any round here: no House Prize joins the collect.
 	[Fact]
 	public void KnightReleasedByItsDataOpensItsColosseumChestWhoseFreeSpinsItsMultiplierScales()
 	{
@@ -293,7 +295,7 @@ public class A2Tests
 		(string output, string errors) run;
 		try
 		{
-			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08")), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
+			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
 				"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
