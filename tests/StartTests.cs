@@ -19,11 +19,12 @@ public class StartTests
 		Assert.True(toNextLevel < 1600m);
 		Assert.Contains("\"player_credits\":[\"s\",\"" + credits + "\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 
-		// A new player would have 10,000 credits; the saved one's second spin, a bet of xp more, passes level 1's 1,600 and
-		// leaves it that much short of level 2's 3,200.
-		var second = HostRun.Screens(HostRun.Run(data, "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit").output);
+		// A new player would have 10,000 credits and no xp; the saved one comes back with the credits and the xp it left with.
+		var second = HostRun.Screens(HostRun.Run(data, "show", "quit").output);
 		Assert.Equal(credits, HostRun.Number(second[0], Credits));
-		Assert.Equal(3200m - 2 * (1600m - toNextLevel), HostRun.Number(second[1], NextLevel));
+		string progress = HostRun.Value(screens[1], "label Machine/Controls/expLabel");
+		Assert.NotEqual("0%", progress);
+		Assert.Equal(progress, HostRun.Value(second[0], "label GameControl/expLabel"));
 	}
 }
 
