@@ -238,7 +238,7 @@ public class A8Tests
 		prefs["fixedResults_ReelsOne"] = new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]");
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
-			"wait 40", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
+			"wait 60", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
 			// Three 09s from the left: the picks' first five changes only count the pickers.
 			"tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1", "tap ReelOverride/reel1",
 			"tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap ReelOverride/reel2", "tap Spin", "wait 6", "show", "tap Spin", "wait 6", "show", "quit");

@@ -67,7 +67,7 @@ public class StoreOffersTests
 			("player_last_daily_credits", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))),
 			("last_more_games", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))));
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3",
-			"wait 40", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show", "quit");
+			"wait 60", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show", "quit");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[1]);
 		string[] log = run.errors.Split('\n').Where(l => l.StartsWith("[Log] AppLovin: ") || l.StartsWith("[Log] Ads: rewarded")).ToArray();
