@@ -249,6 +249,9 @@ public class A8Tests
 		Assert.DoesNotContain("HelpContents", shows[1]);
 		Assert.DoesNotContain("MaxBetTip", shows[2]);
 		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[2]);
+		// Watch shows the video through the AppLovin stand-in, whose close grants the reward: 2X is armed.
+		foreach (string line in new[] { "[Log] AppLovin: rewarded video shown", "[Log] AppLovin: rewarded video closed", "[Log] Ads: rewarded video watched" })
+			Assert.Contains(line, run.errors);
 		Assert.Contains(spin + "\"2X\"", shows[3]);
 		Assert.Contains(credits + "\"" + (start - 12 * cost).ToString("n0") + "\"", shows[3]);
 		Assert.Contains(win + "\"" + (2 * pay).ToString("n0") + "\"", shows[4]);

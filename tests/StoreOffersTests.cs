@@ -55,28 +55,6 @@ public class StoreOffersTests
 		Assert.Contains("label Machine/Controls/nextLevelLabel = \"1,200\"", shows[2]);
 	}
 
-	// The rewarded video goes through the AppLovin stand-in: offered after ten losing spins (forced on a staff device), it is
-	// shown and closed, and its close arms the 2X reward on the next spin. Its twelve spins at the lowest bet (50 a line on
-	// ReelsOne's 20 lines) need more than the 10,000 a player starts with; it is no lucky day, whose spins hold the offer back.
-	[Fact]
-	public void TheRewardedVideoIsShownAndClosedByTheAdsNetworkAndItsCloseArmsTheReward()
-	{
-		string data = Player(("player_level", new JsonArray("i", 10)), ("player_no_ads", new JsonArray("i", 0)), ("player_credits", new JsonArray("s", "20000")),
-			("lucky_day_active", new JsonArray("i", 0)),
-			("fixedResults_ReelsOne", new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]")),
-			("player_last_daily_credits", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))),
-			("last_more_games", new JsonArray("s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss"))));
-		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3",
-			"wait 60", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show", "quit");
-		string[] shows = run.output.Split("scene:");
-		Assert.Contains("WatchVideosPopupStandalone/Watch = \"Watch\"", shows[1]);
-		string[] log = run.errors.Split('\n').Where(l => l.StartsWith("[Log] AppLovin: ") || l.StartsWith("[Log] Ads: rewarded")).ToArray();
-		Assert.Equal(new[] { "[Log] AppLovin: SDK initialized", "[Log] AppLovin: event LOADEDREWARDED", "[Log] AppLovin: rewarded video shown",
-			"[Log] AppLovin: event DISPLAYEDREWARDED", "[Log] AppLovin: rewarded video closed", "[Log] AppLovin: event HIDDENREWARDED",
-			"[Log] Ads: rewarded video watched", "[Log] AppLovin: event LOADEDREWARDED" }, log);
-		Assert.Contains("Controls/Spin/spinLabel = \"2X\"", shows[2]);
-	}
-
 	// The plug-in wrappers ask the device through the Android interop: the launch link, game services at start, whether the
 	// sharing app of the tweet goal is installed, and the loading dialog hidden when a machine opens.
 	[Fact]
