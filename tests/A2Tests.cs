@@ -16,14 +16,6 @@ public class A2Tests
 	// A new player's credits, the lowest bet a line, and ReelsOne's lowest bet (20 lines), under the game's economy (Classic).
 	const decimal Start = 10000m, LowestLineBet = 50m, ReelsOneBet = 20 * LowestLineBet;
 
-	// A label the game may shorten ("1 K", "2.5 K", "5 B") as a number: exact for the bets, whose digits fit.
-	static decimal Shown(string[] screen, string label)
-	{
-		string v = HostRun.Value(screen, label);
-		int tier = v.Length == 0 ? 0 : "KMBT".IndexOf(v[^1]) + 1;
-		return tier == 0 ? HostRun.Number(screen, label) : decimal.Parse(v[..^1]) * (decimal)Math.Pow(1000, tier);
-	}
-
 	[Fact]
 	public void SpinTakesTheBetPaysTheWinAndGivesExperience()
 	{
@@ -31,7 +23,7 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.StartsWith("Classic_Game", screens[0][0]);
-		decimal bet = Shown(screens[0], TotalBet);
+		decimal bet = HostRun.Number(screens[0], TotalBet);
 		Assert.Equal(Start, HostRun.Number(screens[0], Credits));
 		Assert.Equal(Start - bet + HostRun.Number(screens[1], Win), HostRun.Number(screens[1], Credits));
 		// Level 1 ends at 1,600 experience; a spin gives its bet.
@@ -64,7 +56,7 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		Assert.Equal(5, screens.Count);
-		decimal bet = Shown(screens[0], TotalBet);
+		decimal bet = HostRun.Number(screens[0], TotalBet);
 		// A free spins trigger hands the reels to the free spins round: the check ends there.
 		for (int i = 1; i < screens.Count && !screens[i - 1].Any(l => l.Contains("/FreeSpinStartBar/")); i++)
 		{
@@ -81,7 +73,7 @@ public class A2Tests
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = HostRun.Screens(run.output);
-		decimal before = Shown(screens[0], TotalBet), after = Shown(screens[1], TotalBet);
+		decimal before = HostRun.Number(screens[0], TotalBet), after = HostRun.Number(screens[1], TotalBet);
 		Assert.True(after > before);
 		Assert.Equal(Start - after + HostRun.Number(screens[2], Win), HostRun.Number(screens[2], Credits));
 	}
@@ -93,10 +85,10 @@ public class A2Tests
 		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "1500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
-		Assert.True(Shown(screens[0], TotalBet) > 1500m);
-		Assert.Equal(Shown(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
-		Assert.True(Shown(screens[1], TotalBet) <= 1500m);
-		Assert.Equal(1500m - Shown(screens[1], TotalBet) + Won(spin), HostRun.Number(screens[1], Credits));
+		Assert.True(HostRun.Number(screens[0], TotalBet) > 1500m);
+		Assert.Equal(HostRun.Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
+		Assert.True(HostRun.Number(screens[1], TotalBet) <= 1500m);
+		Assert.Equal(1500m - HostRun.Number(screens[1], TotalBet) + Won(spin), HostRun.Number(screens[1], Credits));
 
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
 		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
@@ -113,7 +105,7 @@ public class A2Tests
 		var screens = HostRun.Screens(run.output);
 		var spin = SpinsTracked(run.errors).Single();
 		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
-		decimal bet = Shown(screens[0], TotalBet);
+		decimal bet = HostRun.Number(screens[0], TotalBet);
 		Assert.Equal(bet, spin.GetProperty("bet").GetDecimal());
 		Assert.Equal(Start - bet + Won(spin), HostRun.Number(screens[1], Credits));
 	}
@@ -256,7 +248,7 @@ public class A2Tests
 		Assert.True(HostRun.Number(HostRun.Screens(run.output)[0], JackpotShown) > earlier);
 		var spins = SpinsTracked(run.errors);
 		Assert.False(Jackpot(spins[0]));
-		decimal before = HostRun.Number(screens[0], Credits), bet = Shown(screens[0], TotalBet);
+		decimal before = HostRun.Number(screens[0], Credits), bet = HostRun.Number(screens[0], TotalBet);
 		decimal jackpot = Won(spins[1]);
 		Assert.True(Jackpot(spins[1]));
 		// The machine shows the jackpot at the bet; the hit pays it, grown by the seconds since.

@@ -83,9 +83,12 @@ static class HostRun
 		return line.Substring(label.Length + 3).Trim('"').Replace(",", "");
 	}
 
+	/// A label's number; one the game shortens ("1 K", "7.2 K", "5 B") is read back to its whole value.
 	public static decimal Number(string[] screen, string label)
 	{
 		string v = Value(screen, label);
+		int tier = v.Length == 0 ? 0 : "KMBT".IndexOf(v[^1]) + 1;
+		if (tier > 0) return decimal.Parse(v[..^1]) * (decimal)Math.Pow(1000, tier);
 		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
