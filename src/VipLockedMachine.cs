@@ -34,6 +34,7 @@ public class VipLockedMachine : ConnectionlessPopupSingleton<VipLockedMachine>
         anchorScript.Anchor();
 
         vipLevelLabel.text = LevelManager.Instance.GetLevelDefinition(machineName).vipReqLevel.ToString();
+        unlockButton.GetComponent<UILabel>().text = string.Format(Localization.Localize("unlock_w_purchase", "UNLOCK W/{0} PURCHASE", false), VIP_MACHINE_PRICE.ToString("#,##0.00"));
     }
     
     private void ShowBuyLimitedOffer(GameObject sender = null)
