@@ -202,7 +202,7 @@ public class A8Tests
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus Credits\"", shows[1]);
 		Assert.DoesNotContain("ClubPointsToast", shows[1]);
-		Assert.Contains("Toasts/ClubPointsToast/Type = \"Login_Bonus\"", shows[2]);
+		Assert.Contains("Toasts/ClubPointsToast/Type = \"Daily Bonus\"", shows[2]);
 	}
 
 	[Fact]
