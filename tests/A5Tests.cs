@@ -524,7 +524,8 @@ public class A5Tests
 			HostRun.ShutdownInProcess();
 			Assert.Equal(2, server.Requests.ToArray().Count(r => r == "PUT /api/subscriptions/" + player));
 
-			server.AgeSubscription(player, TimeSpan.FromDays(15));
+			long aged = DateTimeOffset.UtcNow.AddDays(-15).ToUnixTimeSeconds();
+			server.LoadContent("{\"subscriptions\":{\"" + player + "\":{\"start\":" + aged + ",\"last_collected\":" + aged + "}}}");
 			string file = Path.Combine(data, "PlayerPrefs.json");
 			var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
 			var saved = new SubscriptionModel();

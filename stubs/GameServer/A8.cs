@@ -1,5 +1,6 @@
 // Area A8's part of the server stand-in: server-side content read at start from a JSON file (the setting GAME_SERVER_CONTENT, or
-// Server.json in GAME_DATA_DIR): "knobs" (such as update_prompt and news_flash) sent with every reply, and "messages" told once to each player.
+// Server.json in GAME_DATA_DIR): "knobs" (such as update_prompt and news_flash) sent with every reply, "messages" told once to each player,
+// and "subscriptions" {player id: {start, last_collected}} (Unix seconds) the server holds as bought.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,8 @@ namespace GameServer
 				if (content.TryGetValue("messages", out object m) && m is List<object> list)
 					foreach (object message in list)
 						if (message is Dictionary<string, object> d) broadcasts.Add(d);
+				if (content.TryGetValue("subscriptions", out object s) && s is Dictionary<string, object> subs)
+					foreach (KeyValuePair<string, object> sub in subs) subscriptions[sub.Key] = (Dictionary<string, object>)sub.Value;
 			}
 		}
 

@@ -172,14 +172,6 @@ namespace GameServer
 			return new Dictionary<string, object> { { "validated", true }, { "subscription", subscription } };
 		}
 
-		// Moves a player's subscription back in time, as if that long had passed since it was bought and last collected.
-		public void AgeSubscription(string playerId, TimeSpan by)
-		{
-			lock (gate)
-				foreach (string date in new[] { "start", "last_collected" })
-					subscriptions[playerId][date] = Convert.ToInt64(subscriptions[playerId][date]) - (long)by.TotalSeconds;
-		}
-
 		// A collect is due a week after the last one, or at once when the client asks with force_valid (the signup's first week).
 		object CollectSubscription(string playerId, Dictionary<string, object> sent)
 		{

@@ -141,7 +141,6 @@ public class UIButtonTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
 	public int tweenGroup;
-	public bool resetOnPlay;
 	public bool includeChildren;
 
 	void OnClick() { if (enabled) Play(true); }
@@ -156,7 +155,6 @@ public class UIButtonTween : MonoBehaviour
 		{
 			if (tw.tweenGroup != tweenGroup) continue;
 			tw.Play(forward);
-			if (resetOnPlay) tw.Reset();
 		}
 	}
 }
@@ -166,7 +164,6 @@ public class UICheckbox : MonoBehaviour
 	public UISprite checkSprite;
 	public bool startsChecked = true;
 	public Transform radioButtonRoot;
-	public bool optionCanBeNone;
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 
@@ -176,7 +173,7 @@ public class UICheckbox : MonoBehaviour
 	public bool isChecked
 	{
 		get { return mChecked; }
-		set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) Set(value); }
+		set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
 	}
 
 	void Awake() { mChecked = startsChecked; if (checkSprite != null) checkSprite.alpha = mChecked ? 1f : 0f; }

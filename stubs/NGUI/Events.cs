@@ -65,17 +65,10 @@ public class UICamera : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onHover;
-	public BoolDelegate onPress;
-	public BoolDelegate onSelect;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
 
 	public static UIEventListener Get(GameObject go)
 	{
