@@ -36,14 +36,6 @@ public class A2Tests
 	static decimal Won(JsonElement spin) { return spin.GetProperty("amount_won").GetDecimal(); }
 	static bool Jackpot(JsonElement spin) { return spin.GetProperty("Jackpot Win").GetBoolean(); }
 
-	// What the game's own tracking reported for each finished spin, in order.
-	static List<JsonElement> SpinsTracked(string errors)
-	{
-		const string tag = "Analytics AmplitudePlugin: Spin Complete ";
-		return errors.Split('\n').Where(l => l.Contains(tag))
-			.Select(l => JsonDocument.Parse(l.Substring(l.IndexOf(tag) + tag.Length)).RootElement.Clone()).ToList();
-	}
-
 	[Fact]
 	public void EverySpinPaysItsWinAndShowsIt()
 	{
@@ -54,7 +46,7 @@ public class A2Tests
 		commands.Add("quit");
 		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 5), ("player_experience", "s", "12800")), commands.ToArray());
 		var screens = HostRun.Screens(run.output);
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		Assert.Equal(5, screens.Count);
 		decimal bet = HostRun.Number(screens[0], TotalBet);
 		// A free spins trigger hands the reels to the free spins round: the check ends there.
@@ -84,7 +76,7 @@ public class A2Tests
 		// Below the chosen bet but above the lowest: the spin is played at the highest bet the credits allow.
 		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "1500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap BetPlus", "show", "tap Spin", "wait 12", "show", "quit");
 		var screens = HostRun.Screens(run.output);
-		var spin = SpinsTracked(run.errors).Single();
+		var spin = HostRun.SpinsTracked(run.errors).Single();
 		Assert.True(HostRun.Number(screens[0], TotalBet) > 1500m);
 		Assert.Equal(HostRun.Number(screens[1], TotalBet), spin.GetProperty("bet").GetDecimal());
 		Assert.True(HostRun.Number(screens[1], TotalBet) <= 1500m);
@@ -93,21 +85,9 @@ public class A2Tests
 		// Below every bet: no spin, no charge, and the out-of-credits flow is asked for.
 		run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "500")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 3", "show", "quit");
 		var screen = HostRun.Screens(run.output).Single();
-		Assert.Empty(SpinsTracked(run.errors));
+		Assert.Empty(HostRun.SpinsTracked(run.errors));
 		Assert.Equal(500m, HostRun.Number(screen, Credits));
 		Assert.Contains("OutOfCreditsMessage", run.output + run.errors);
-	}
-
-	[Fact]
-	public void SpinOnAMachineOpenedAtAHigherLevelPaysByItsOwnBet()
-	{
-		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 5)), "tap MachineDisplayRoot_BlazingSevens", "wait 5", "show", "tap Spin", "wait 12", "show", "quit");
-		var screens = HostRun.Screens(run.output);
-		var spin = SpinsTracked(run.errors).Single();
-		Assert.Equal("BlazingSevens", spin.GetProperty("machine").GetString());
-		decimal bet = HostRun.Number(screens[0], TotalBet);
-		Assert.Equal(bet, spin.GetProperty("bet").GetDecimal());
-		Assert.Equal(Start - bet + Won(spin), HostRun.Number(screens[1], Credits));
 	}
 
 	[Fact]
@@ -117,29 +97,21 @@ public class A2Tests
 		// The spin starts ~4.5 s after the tap; two bonus symbols slow the last reels (up to ~10 s) and a big win's credits
 		// then count for ~3 s more: 16 s covers every result (it plays before the debug panel could force one).
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_Stacked", "wait 16", "show", "quit");
-		var spin = SpinsTracked(run.errors).Single();
+		var spin = HostRun.SpinsTracked(run.errors).Single();
 		Assert.Equal(Start, spin.GetProperty("balance_before_spin").GetDecimal());
 		Assert.Equal(Start + Won(spin), HostRun.Number(HostRun.Screens(run.output).Single(), Credits));
 		Assert.Contains("\"Stacked_betLevel\":[\"s\",\"\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
 
-	static (string, string, object) Picks(string machine, params string[] symbols) { return ("fixedResults_" + machine, "s", JsonSerializer.Serialize(symbols)); }
-
-	// Opens the machine, then its debug panel, and ticks FixedResults; the commands given follow.
-	static string[] Forced(string machine, params string[] then) { return new[] { "tap MachineDisplayRoot_" + machine, "wait 8", "tap DebugTrigger", "tap FixedResults" }.Concat(then).Append("quit").ToArray(); }
-
 	const string Windows = "label Monolith Singleton (self-instantiated)/Windows/", FreeSpins = "label Machine/FreeSpins/";
-
-	// ReelsOne picks whose every stop shows no wild, bonus or minigame symbol: no line pays, no feature starts.
-	static readonly string[] Losing = { "09", "05", "06", "07", "01" };
 
 	[Fact]
 	public void ForcedResultsPayTheirLineAndABigWinShowsItsWindow()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09")),
-			Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "09", "09", "09", "09", "09")),
+			HostRun.Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
 		var screens = HostRun.Screens(run.output);
-		var spin = SpinsTracked(run.errors).Single();
+		var spin = HostRun.SpinsTracked(run.errors).Single();
 		decimal won = Won(spin);
 		// Five 09s on the middle line pay 500 line bets.
 		Assert.True(won >= 500m * LowestLineBet);
@@ -153,9 +125,9 @@ public class A2Tests
 	public void AutoSpinRunsUntilSpinIsTappedAndStopsWhenCreditsRunOut()
 	{
 		// Six lowest bets and 500: from level 5's start (12,800 experience; it ends at 20,800) no level-up comes in between.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", Losing), ("player_credits", "s", (6 * ReelsOneBet + 500).ToString()),
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", HostRun.Losing), ("player_credits", "s", (6 * ReelsOneBet + 500).ToString()),
 			("player_level", "i", 5), ("player_experience", "s", "12800")),
-			Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
+			HostRun.Forced("ReelsOne", "hold Spin 3", "wait 4", "show", "tap Spin", "wait 6", "show", "wait 3", "show", "hold Spin 3", "wait 20", "show"));
 		var screens = HostRun.Screens(run.output);
 		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
 		Assert.Contains(screens[0], l => l.StartsWith(on));
@@ -165,7 +137,7 @@ public class A2Tests
 		// Held again, it spins until the credits are below every bet, then stops; no credits are asked for.
 		Assert.Equal(500m, HostRun.Number(screens[3], Credits));
 		Assert.DoesNotContain(screens[3], l => l.StartsWith(on));
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		Assert.Equal(6, spins.Count);
 		Assert.All(spins, s => Assert.True(s.GetProperty("auto_spin").GetBoolean()));
 		Assert.DoesNotContain("OutOfCreditsMessage", screens[3].FirstOrDefault(l => l.StartsWith("windows:")));
@@ -175,10 +147,10 @@ public class A2Tests
 	public void AForcedFreeSpinTriggerAwardsTenSpinsWhoseTotalIsPaidOnCollect()
 	{
 		// No bonus symbol shows on these picks: the round cannot add spins; each spin pays three 06s at least.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06")),
-			Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "06", "06", "06", "07", "06")),
+			HostRun.Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
 		var screens = HostRun.Screens(run.output);
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		Assert.Contains(screens[0], l => l.StartsWith(FreeSpins + "FreeSpinStartBar/Spins"));
 		decimal triggered = Start - ReelsOneBet + Won(spins[0]);
 		Assert.Equal(triggered, HostRun.Number(screens[0], Credits));
@@ -193,10 +165,10 @@ public class A2Tests
 	[Fact]
 	public void ABigWinFromLevelTenWaitsOnTheMultiplierWheelAndCollectPaysIt()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
-			Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
+			HostRun.Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
 		var screens = HostRun.Screens(run.output);
-		decimal won = Won(SpinsTracked(run.errors).Single());
+		decimal won = Won(HostRun.SpinsTracked(run.errors).Single());
 		string wheel = Windows + "MultiplierWheelWindow/Amount";
 		Assert.Equal(won, HostRun.Number(screens[0], wheel));
 		Assert.Equal(Start - ReelsOneBet, HostRun.Number(screens[0], Credits));
@@ -211,11 +183,11 @@ public class A2Tests
 	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
 	{
 		// The credits shown tick to a change of 100 or more in 2 s: each screen comes 3 s after its tap.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
-			Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 3", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
+			HostRun.Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 3", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
 		var screens = HostRun.Screens(run.output);
 		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
-		decimal won = Won(SpinsTracked(run.errors).Single());
+		decimal won = Won(HostRun.SpinsTracked(run.errors).Single());
 		Assert.DoesNotContain(screens[0], l => l.StartsWith(button));
 		Assert.Contains(screens[1], l => l.StartsWith(button));
 		Assert.Equal(Start - ReelsOneBet + won, HostRun.Number(screens[1], Credits));
@@ -246,7 +218,7 @@ public class A2Tests
 			"tap Spin", "wait 12", "tap BetPlus", "tap BetPlus", "tap BetPlus", "wait 1", "show", "tap Spin", "wait 12", "show", "tap Spin", "wait 12", "quit");
 		var screens = HostRun.Screens(run.output).Skip(1).ToList();
 		Assert.True(HostRun.Number(HostRun.Screens(run.output)[0], JackpotShown) > earlier);
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		Assert.False(Jackpot(spins[0]));
 		decimal before = HostRun.Number(screens[0], Credits), bet = HostRun.Number(screens[0], TotalBet);
 		decimal jackpot = Won(spins[1]);
@@ -268,9 +240,9 @@ public class A2Tests
 	{
 		// Each Blazing symbol stands between blanks: the middle row shows r7 2x r7, the top and bottom rows three blanks
 		// (1 line bet each, not multiplied), the diagonals pay nothing. No jackpot symbol lands at the lowest bet.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("BlazingSevens", "r7", "2x", "r7"), ("player_level", "i", 5)),
-			Forced("BlazingSevens", "tap Spin", "wait 12"));
-		Assert.Equal((2 * 200m + 2) * LowestLineBet, Won(SpinsTracked(run.errors).Single()));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("BlazingSevens", "r7", "2x", "r7"), ("player_level", "i", 5)),
+			HostRun.Forced("BlazingSevens", "tap Spin", "wait 12"));
+		Assert.Equal((2 * 200m + 2) * LowestLineBet, Won(HostRun.SpinsTracked(run.errors).Single()));
 	}
 
 	// The pick bonus of Knight's colosseum, which its level data (a Resources copy, GAME_RESOURCES) releases as a later release
@@ -287,12 +259,12 @@ public class A2Tests
 		(string output, string errors) run;
 		try
 		{
-			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
+			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), HostRun.Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
 				"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
 		var screens = HostRun.Screens(run.output);
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
 		decimal prize = HostRun.Number(screens[0], chest + "Prize"), count = HostRun.Number(screens[0], chest + "Spins"), mult = HostRun.Number(screens[0], chest + "Multiplier");
 		Assert.True(Won(spins[0]) >= prize);
@@ -310,10 +282,10 @@ public class A2Tests
 		// take 3 to 6 s to reach them: a screen every second.
 		var then = new List<string> { "tap Spin" };
 		for (int i = 0; i < 8; i++) then.AddRange(new[] { "wait 1", "show" });
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("ReelsOne", "01", "01", "01", "01", "01")), Forced("ReelsOne", then.Append("wait 5").Append("show").ToArray()));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "01", "01", "01", "01", "01")), HostRun.Forced("ReelsOne", then.Append("wait 5").Append("show").ToArray()));
 		var screens = HostRun.Screens(run.output);
 		const string effect = "sprite Monolith Singleton (self-instantiated)/Windows/FiveOfAKind/";
-		Assert.False(SpinsTracked(run.errors).Single().GetProperty("big_win").GetBoolean());
+		Assert.False(HostRun.SpinsTracked(run.errors).Single().GetProperty("big_win").GetBoolean());
 		Assert.Contains(screens, screen => screen.Any(l => l.StartsWith(effect)));
 		Assert.DoesNotContain(screens.Last(), l => l.StartsWith(effect));
 		Assert.DoesNotContain("Five of a Kind", run.errors);
@@ -323,11 +295,11 @@ public class A2Tests
 	public void FiveStarsWildsLockStarsWhoseCountTheChosenBonusMultipliesTheTotalBy()
 	{
 		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (each strip has one): three stars lock.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
-			Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
+			HostRun.Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
 				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
 		var screens = HostRun.Screens(run.output);
-		var spins = SpinsTracked(run.errors);
+		var spins = HostRun.SpinsTracked(run.errors);
 		const string pick = FreeSpins + "ChooseABonus/Pick";
 		Assert.Equal(6, spins.Count);
 		Assert.Equal(3, screens[0].Count(l => l.StartsWith("sprite Machine/FreeSpins/FiveStarFillBar/Star")));

@@ -75,28 +75,6 @@ public class A3Tests
 		Assert.Equal(1805m, HostRun.Number(HostRun.Screens(again.output).Single(), BonusPopup + "Total"));
 	}
 
-	// Restoring another player's progress brings back that player's machine levels above the ones held: a saved player with
-	// ReelsOne at level 3 sends it at its start; a returning player on the same server restores it, and the lobby's bonus
-	// (made due by its reset button, on an editor) pays 1,810: 50 for ReelsOne at level 3 and 40 for each of the 44 others.
-	[Fact]
-	public void RestoringAnotherPlayersProgressBringsBackItsMachineLevels()
-	{
-		var server = HostRun.StartServer();
-		try
-		{
-			string saved = HostRun.PlayerOn(server.Url, ("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":3,\"xp\":7}}"));
-			JsonNode codes = JsonNode.Parse(File.ReadAllText(Path.Combine(saved, "PlayerPrefs.json")));
-			HostRun.RunWith(saved, server.Url, "quit");
-			string other = HostRun.PlayerOn(server.Url, ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
-			Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
-			var run = HostRun.RunWith(other, server.Url, "wait 3", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
-				"type SupportId " + codes["player_support"][1], "type LinkCode " + codes["player_link_code"][1], "tap Send", "wait 2", "tap SuccessProgressPopup/OK",
-				"wait 3", "tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
-			Assert.Equal(1810m, HostRun.Number(HostRun.Screens(run.output).Single(), BonusPopup + "Total"));
-		}
-		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
-	}
-
 	// The rules of a machine level-up, in this process after the start: a spin adds its bet, at most 8.7% of the level's need
 	// (a new player's 1,000 bet at level 1, need 500: 43; a second tap on Spin while the reels turn, a harmless slip, adds
 	// nothing); the level rises at the end of the spin that passes the need (1,000 at level 2), carrying the rest over; and the

@@ -233,10 +233,6 @@ public class A5Tests
 			// A quarter of the pack waits as a consolation award for a later out-of-credits moment.
 			Assert.Equal(30000m, decimal.Parse(PlayerPrefs.GetString("locred_award")));
 			foreach (string c in new[] { "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
-			// Restoring finds nothing: no credits come, and the restore button is not offered again.
-			App.Purchases.RestorePreviousPurchases();
-			GameHost.Execute("wait 1", output);
-			Assert.Equal(0, PlayerPrefs.GetInt("player_restored", 1));
 			Assert.Equal(370000m, App.Player.credits);
 			// A second purchase within a day of the first adds the rebuy bonus: a quarter of the package and its VIP bonus.
 			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output); });

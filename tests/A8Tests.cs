@@ -128,6 +128,8 @@ public class A8Tests
 		Assert.DoesNotContain("Local notification", again.errors);
 	}
 
+	// Restoring brings back the other player's progress with its machine levels: its ReelsOne at level 3 makes the lobby's bonus
+	// (made due by its reset button, on an editor) 1,810, 50 for ReelsOne and 40 for each of the 44 others.
 	[Fact]
 	public void RestoringWithAnotherPlayersSupportIdAndLinkCodeBringsThatPlayerBackAfterAMissingDashIsRefused()
 	{
@@ -135,22 +137,25 @@ public class A8Tests
 		var server = HostRun.StartServer();
 		try
 		{
-			string saved = HostRun.NewDataDir(), other = ReturningPlayer(null, server.Url);
+			string saved = HostRun.PlayerOn(server.Url, ("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":3,\"xp\":7}}")), other = ReturningPlayer(null, server.Url);
 			var first = HostRun.RunWith(saved, server.Url, "wait 2", "tap Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SaveProgress", "wait 1", "show", "quit");
 			var codes = System.Text.RegularExpressions.Regex.Match(first.output, "Support ID: (\\S+)\nLink Code: (\\d+)");
 			string support = codes.Groups[1].Value, link = codes.Groups[2].Value;
+			Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
 			var run = HostRun.RunWith(other, server.Url, "wait 2", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1",
 				"type SupportId " + support.Substring(0, 4), "type LinkCode " + link, "tap Send", "show",
-				"type SupportId " + support.Substring(4), "tap Send", "wait 2", "show", "tap SuccessProgressPopup/OK", "wait 3", "show", "quit");
+				"type SupportId " + support.Substring(4), "tap Send", "wait 2", "show", "tap SuccessProgressPopup/OK", "wait 3", "show",
+				"tap SaveProgressPopUp/Close", "tap BonusCollectCheat", "tap DailyBonus", "wait 2", "show", "quit");
 			string[] shows = run.output.Split("scene:");
 			Assert.Contains("RestoreProgressPopUp/Error = \"Invalid Support Id, add dashes eg. 1234-5678-9100\"", shows[1]);
 			Assert.Contains("windows: " + Windows + "SuccessProgressPopup", shows[2]);
 			Assert.Contains("SaveProgressPopUp/Info = \"Support ID: " + support + "\nLink Code: " + link + "\"", shows[3]);
-			// The saved player's 10,000 and its daily bonus of 1,800, not the other's 10,000.
-			Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
+			// The saved player's 10,000 and its daily bonus of 1,810, not the other's 10,000.
+			Assert.Contains("label UI Root/HUD/Credits = \"11,810\"", shows[3]);
 			Assert.Equal(support, (string)Prefs(other)["player_support"][1]);
+			Assert.Contains("label " + Windows + "LoginBonusPopup/Total = \"1,810\"", shows[4]);
 		}
-		finally { server.Stop(); }
+		finally { server.Stop(); Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 	}
 
 	[Fact]

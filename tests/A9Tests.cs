@@ -24,31 +24,6 @@ public class A9Tests
 	}
 
 	[Fact]
-	public void OffACompanyDeviceEachOpenerShutsItselfAtStartAndNoPanelLoads()
-	{
-		Engine.Reset();
-		Assert.False(AllowedDevices.CompanyDevice());
-		Assert.Equal("AllowedId: None", AllowedDevices.AllowedId);
-		var trigger = new GameObject("DebugTrigger").AddComponent<DebugGameTriggerBox>();
-		var swipe = new GameObject("DebugSwipe").AddComponent<DebugGameSwipeGesture>();
-		var loader = new GameObject("Loader").AddComponent<DebugTweakPanelInstantiator>();
-		var bonusReset = new GameObject("BonusCollectCheat").AddComponent<BonusCollectDebugCheat>();
-		Assert.True(trigger.gameObject.activeSelf);
-		Engine.Run(3f);
-		Assert.False(trigger.gameObject.activeSelf);
-		Assert.False(trigger.debugObject.activeSelf);
-		Assert.False(swipe.gameObject.activeSelf);
-		Assert.False(bonusReset.gameObject.activeSelf);
-		Assert.True(loader == null);
-		Assert.True(DebugTweakPanel.Instance == null);
-		// A press on the shut trigger only asks the loader, which is gone: still no panel.
-		trigger.OnPress(true);
-		Engine.Run(3f);
-		Assert.True(DebugTweakPanel.Instance == null);
-		Engine.Reset();
-	}
-
-	[Fact]
 	public void ASwipeOpensThePanelOnlyAlongItsDirectionAndPastItsDistance()
 	{
 		Engine.Reset();

@@ -92,6 +92,22 @@ static class HostRun
 		return v.Length == 0 ? 0 : decimal.Parse(v);
 	}
 
+	/// What the game's own tracking reported for each finished spin, in order.
+	public static List<JsonElement> SpinsTracked(string log)
+	{
+		const string tag = "Analytics AmplitudePlugin: Spin Complete ";
+		return log.Split('\n').Where(l => l.Contains(tag)).Select(l => JsonDocument.Parse(l.Substring(l.IndexOf(tag) + tag.Length)).RootElement.Clone()).ToList();
+	}
+
+	/// The saved picks (a symbol a reel) a machine's reel override forces once FixedResults is ticked.
+	public static (string, string, object) Picks(string machine, params string[] symbols) { return ("fixedResults_" + machine, "s", JsonSerializer.Serialize(symbols)); }
+
+	/// Opens the machine, then its debug panel, and ticks FixedResults; the commands given follow.
+	public static string[] Forced(string machine, params string[] then) { return new[] { "tap MachineDisplayRoot_" + machine, "wait 8", "tap DebugTrigger", "tap FixedResults" }.Concat(then).Append("quit").ToArray(); }
+
+	/// ReelsOne picks whose every stop shows no wild, bonus or minigame symbol: no line pays, no feature starts.
+	public static readonly string[] Losing = { "09", "05", "06", "07", "01" };
+
 	/// Starts the game in this test process on the saved-data folder given; GameHost.Execute plays it, ShutdownInProcess ends it.
 	/// What the game works out once a process (whether it runs on a staff device, the sales', the Vault's, high-roller
 	/// mode's and the daily goals' set-up) is forgotten before and after, as a new process would.

@@ -9,13 +9,6 @@ using Xunit;
 // Every machine type from the lobby (issue 18): each type opens from its tile and its spins take the bet and pay the win.
 public class MachinesTests
 {
-	// What the game's own tracking reported for each finished spin, in order.
-	static List<JsonElement> SpinsTracked(string log)
-	{
-		const string tag = "Analytics AmplitudePlugin: Spin Complete ";
-		return log.Split('\n').Where(l => l.Contains(tag)).Select(l => JsonDocument.Parse(l.Substring(l.IndexOf(tag) + tag.Length)).RootElement.Clone()).ToList();
-	}
-
 	// Picks for the engine's fixed results (a symbol a reel, on the first line), with each reel's stop set where its pick
 	// shows, whose reels show line symbols only, none of the first reel's on the second and no symbol three times: no line
 	// or way pays, no feature symbol shows, no count of symbols starts a feature (as Plato's top symbol does).
@@ -112,11 +105,11 @@ public class MachinesTests
 				for (int spin = 0; spin < 3; spin++)
 				{
 					decimal before = App.Player.credits;
-					int done = SpinsTracked(log.ToString()).Count;
+					int done = HostRun.SpinsTracked(log.ToString()).Count;
 					GameHost.Execute("tap Spin", output);
-					WaitUntil(() => SpinsTracked(log.ToString()).Count > done && engine.IsIdle() && App.Player.credits == Paid(before, SpinsTracked(log.ToString()).Last()), output);
-					JsonElement tracked = SpinsTracked(log.ToString()).Last();
-					Assert.True(SpinsTracked(log.ToString()).Count == done + 1, type + " spin " + spin + " did not finish alone");
+					WaitUntil(() => HostRun.SpinsTracked(log.ToString()).Count > done && engine.IsIdle() && App.Player.credits == Paid(before, HostRun.SpinsTracked(log.ToString()).Last()), output);
+					JsonElement tracked = HostRun.SpinsTracked(log.ToString()).Last();
+					Assert.True(HostRun.SpinsTracked(log.ToString()).Count == done + 1, type + " spin " + spin + " did not finish alone");
 					Assert.True(before == tracked.GetProperty("balance_before_spin").GetDecimal(), type + " spin " + spin + ": " + before + " " + tracked);
 					Assert.True(Paid(before, tracked) == App.Player.credits, type + " spin " + spin + ": " + App.Player.credits + " " + tracked);
 				}
@@ -134,20 +127,13 @@ public class MachinesTests
 	}
 
 	// ReelsOne on a staff device with the reels forced (its debug panel): the picks given, then the commands given.
-	static (string output, string errors) ForcedReelsOne(string[] picks, params string[] then)
-	{
-		string data = HostRun.PlayerWith(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(picks)));
-		return HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" }.Concat(then).Append("quit").ToArray());
-	}
-
-	// ReelsOne picks whose every stop shows no wild, bonus or minigame symbol: no line pays, no feature starts.
-	static readonly string[] Losing = { "09", "05", "06", "07", "01" };
+	static (string output, string errors) ForcedReelsOne(string[] picks, params string[] then) { return HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", picks)), HostRun.Forced("ReelsOne", then)); }
 
 	// After a spin with nothing to follow (no spin queued next), the store button is back: the store opens from the machine.
 	[Fact]
 	public void TheStoreOpensFromAMachineAfterASpin()
 	{
-		var run = ForcedReelsOne(Losing, "tap Spin", "wait 12", "tap StoreButton", "wait 1", "show");
+		var run = ForcedReelsOne(HostRun.Losing, "tap Spin", "wait 12", "tap StoreButton", "wait 1", "show");
 		Assert.Contains("tapped StoreButton", run.output);
 		Assert.Contains("windows: StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/Store", run.output);
 	}
@@ -158,10 +144,10 @@ public class MachinesTests
 	public void HoldingSpinForTwoSecondsStartsAutoSpinAndAShorterHoldSpinsOnce()
 	{
 		const string on = "sprite Machine/Controls/Spin/AutoSpinOn";
-		var run = ForcedReelsOne(Losing, "hold Spin 1.9", "wait 10", "show", "hold Spin 2", "wait 1", "show");
+		var run = ForcedReelsOne(HostRun.Losing, "hold Spin 1.9", "wait 10", "show", "hold Spin 2", "wait 1", "show");
 		string[] shows = run.output.Split("scene: ");
 		Assert.DoesNotContain(on, shows[1]);
-		Assert.Single(SpinsTracked(run.errors.Substring(0, run.errors.IndexOf("auto_spin\":true") < 0 ? run.errors.Length : run.errors.IndexOf("auto_spin\":true"))));
+		Assert.Single(HostRun.SpinsTracked(run.errors.Substring(0, run.errors.IndexOf("auto_spin\":true") < 0 ? run.errors.Length : run.errors.IndexOf("auto_spin\":true"))));
 		Assert.Contains(on, shows[2]);
 	}
 

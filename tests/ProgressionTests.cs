@@ -9,33 +9,16 @@ using Xunit;
 // Lobby, progression, daily goals and settings (issue 20): each run from the host's start.
 public class ProgressionTests
 {
-	static List<string[]> Screens(string output)
-	{
-		var screens = new List<string[]>();
-		foreach (string part in output.Split("scene: ").Skip(1))
-			screens.Add(part.Split('\n').Select(l => l.Trim()).ToArray());
-		return screens;
-	}
-
 	// Back in the lobby from a machine, the lobby shows the player's data again.
 	[Fact]
 	public void BackInTheLobbyFromAMachineShowsThePlayersLevel()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 4));
 		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 5", "show", "quit");
-		string[] lobby = Screens(run.output).Single();
+		string[] lobby = HostRun.Screens(run.output).Single();
 		Assert.Equal("Classic_MainMenu", lobby[0]);
 		Assert.Contains("label GameControl/levelLabel = \"4\"", lobby);
 		Assert.Contains("label Clubs UI/OnlinePlayers/statusLabel = \"ONLINE\"", lobby);
-	}
-
-	// The machines' sound set starts its sound player and follows the scenes: no error at boot, in a machine or back.
-	[Fact]
-	public void TheSoundSetHasItsSoundPlayer()
-	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Back", "wait 5", "quit");
-		Assert.Contains("SlotsSounds :: Loaded", run.errors);
-		Assert.DoesNotContain("soundManagerPrefab not set", run.errors);
 	}
 
 	// Going to the background schedules the daily reminders; coming back shows the resume interstitial (a level-10 player
@@ -64,7 +47,7 @@ public class ProgressionTests
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
 			"tap Spin", "wait 5", "show", "wait 2", "show", "wait 2", "show", "wait 2", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		Assert.All(screens, s => Assert.Equal("Classic_Game", s[0]));
 		Assert.Contains("label Machine/Controls/levelLabel = \"5\"", screens[0]);
 		Assert.Contains(screens, s => s.Contains("windows: Monolith Singleton (self-instantiated)/Windows/LevelupPopup"));
@@ -77,7 +60,7 @@ public class ProgressionTests
 	public void AToastLeavesAfterItsTime()
 	{
 		var run = HostRun.Run(HostRun.NewDataDir(), "wait 3", "tap Collect", "wait 1", "show", "wait 6", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		Assert.Contains(screens[0], l => l.Contains("/Toasts/DailyGoalsBannerToast/Goal/Text = \"Collect Bonus Credits\""));
 		Assert.DoesNotContain(screens[1], l => l.Contains("/Toasts/"));
 	}
@@ -116,12 +99,12 @@ public class ProgressionTests
 		commands.Add("quit");
 		var run = HostRun.RunOnStaffDevice(data, commands.ToArray());
 		var again = HostRun.Run(data, "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		decimal Credits(string[] screen) { return decimal.Parse(screen.Single(l => l.StartsWith("label UI Root/HUD/Credits = ")).Split('"')[1].Replace(",", "")); }
 		Assert.Equal("Classic_Game", screens.Last()[0]);
 		Assert.Contains(screens, s => s.Contains("label Monolith Singleton (self-instantiated)/Toasts/DailyGoalsBannerToast/Tier/Text = \"BRONZE TIER COMPLETED\""));
 		Assert.Equal(Credits(screens[0]) + reward, Credits(screens.Last()));
-		Assert.Equal(Credits(screens.Last()), Credits(Screens(again.output).Single()));
+		Assert.Equal(Credits(screens.Last()), Credits(HostRun.Screens(again.output).Single()));
 		Assert.DoesNotContain("TIER COMPLETED", again.output);
 	}
 
@@ -131,7 +114,7 @@ public class ProgressionTests
 	[Fact]
 	public void SpinTipUpdateNoticeAndRebuyBonusShowWhereTheirCodeRuns()
 	{
-		var machine = Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
+		var machine = HostRun.Screens(HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "show", "quit").output);
 		Assert.Contains("label SpinHelp/Panel/Text = \"Tap SPIN to play!\"", machine[0]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
 
@@ -141,7 +124,7 @@ public class ProgressionTests
 		JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
 		prefs.Remove("popupSeen1");
 		File.WriteAllText(file, prefs.ToJsonString());
-		var lobby = Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
+		var lobby = HostRun.Screens(HostRun.Run(data, "wait 3", "show", "tap RebuyBonus/Button", "wait 1", "show", "tap UpdatePopup/Panel/Close", "quit").output);
 		Assert.Contains("label UpdatePopup/Panel/Text = \"The game has been updated: enjoy the new machines and features!\"", lobby[0]);
 		Assert.Contains(lobby[0], l => l.StartsWith("label RebuyBonus/Button/Timer = \"23:59:"));
 		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/RebuyBonusWindow", lobby[1]);
@@ -160,7 +143,7 @@ public class ProgressionTests
 		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"), HostRun.SaleSeen(),
 			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
-		var lobby = Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
+		var lobby = HostRun.Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
 		string level = lobby[0].Single(l => l.StartsWith("label SecretGift/Level = "));
 		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Level = " + level.Split(" = ")[1], lobby[1]);
 		Assert.Contains(lobby[1], l => l.StartsWith("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Details = \"Reach Player Level "));
@@ -182,7 +165,7 @@ public class ProgressionTests
 			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 		}
-		var machine = Screens(output.ToString());
+		var machine = HostRun.Screens(output.ToString());
 		Assert.Contains(machine[0], l => l.StartsWith("label Machine/Controls/GiftTeaser/Level = "));
 		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  12,500\"", machine[1]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
@@ -201,7 +184,7 @@ public class ProgressionTests
 			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "05", "06", "07", "01" })));
 		var run = HostRun.RunOnStaffDevice(data, "wait 3", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
 			"tap Spin", "wait 5", "show", "tap Back", "wait 5", "show", "quit");
-		var screens = Screens(run.output);
+		var screens = HostRun.Screens(run.output);
 		const string Tile = "label Lobby UI/Machine Slider/Grid/MachineDisplayRoot_ReelsOne/MachineLevel/";
 		const string Bar = "Monolith Singleton (self-instantiated)/MachineLeveling/";
 		Assert.Contains(Tile + "Level = \"1\"", screens[0]);

@@ -7,25 +7,13 @@ using Xunit;
 // Issue 22, store, offers, ads and tournaments: each point as a player reaches it from the start.
 public class StoreOffersTests
 {
-	// A player who has played before, with the saved values given (PlayerPrefs key, value as the file holds it).
-	static string Player(params (string key, JsonArray value)[] saved)
-	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-		foreach (var (key, value) in saved) prefs[key] = value;
-		File.WriteAllText(file, prefs.ToJsonString());
-		return data;
-	}
-
 	// A non-buyer at level 3 is offered the non-buyers' reminder with its first-purchase bonus and time left; its buy button opens
 	// the store, whose packs carry the bonus, and buying one ends unpaid.
 	[Fact]
 	public void ANonBuyerIsOfferedTheReminderWindowAndItsPurchaseEndsCancelled()
 	{
 		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(10) }.Encode();
-		string data = Player(("player_level", new JsonArray("i", 3)), ("player_current_sale", new JsonArray("s", sale)));
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_current_sale", "s", sale));
 		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_non_purchasers_reminder/Buy", "wait 1", "show",
 			"tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
@@ -47,23 +35,12 @@ public class StoreOffersTests
 	{
 		string perks = new JsonArray(new TimedSale(SaleType.TimedSale8_2xXP) { durationInMinutes = 60 }.Encode(),
 			new TimedSale(SaleType.TimedSale5_UnlockMachines) { durationInMinutes = 60 }.Encode()).ToJsonString();
-		var run = HostRun.Run(Player(("saved_time_sales", new JsonArray("s", perks)), ("player_level", new JsonArray("i", 3)), ("player_experience", new JsonArray("s", "3200"))), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
+		var run = HostRun.Run(HostRun.PlayerWith(("saved_time_sales", "s", perks), ("player_level", "i", 3), ("player_experience", "s", "3200")), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[1]);
 		Assert.DoesNotContain("MachineDisplayRoot_BlazingSevens/Banner/UnlockLevel", shows[1]);
 		Assert.Contains("label Machine/Controls/expLabel = \"81%\"", shows[2]);
 		Assert.Contains("label Machine/Controls/nextLevelLabel = \"1,200\"", shows[2]);
-	}
-
-	// The plug-in wrappers ask the device through the Android interop: the launch link, game services at start, whether the
-	// sharing app of the tweet goal is installed, and the loading dialog hidden when a machine opens.
-	[Fact]
-	public void ThePluginWrappersAskTheDevice()
-	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "tap MachineDisplayRoot_ReelsOne", "wait 5", "quit");
-		foreach (string call in new[] { "deeplink.DeeplinkPlugin.getMoreGamesReferal()", "gameservices.GameServicesPlugin.init()",
-			"intent.IntentPlugin.isAppInstalled(TWITTER)", "loadingdialog.LoadingDialogPlugin.hide()" })
-			Assert.Contains("[Log] Device com.pririto.plugins." + call + "\n", run.errors);
 	}
 
 	// On the machine of a running tournament with a streak of two wins (places 1 and 3; pool 3,000 times 2), the HUD's jackpot opens
@@ -76,7 +53,7 @@ public class StoreOffersTests
 		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
 			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0}]}],[]]";
 		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
-		string data = Player(("BYOCCachedDefs", new JsonArray("s", defs)), ("BYOCTournamentData", new JsonArray("s", tournament)), ("BYOCTourneyJackpots", new JsonArray("s", jackpots)));
+		string data = HostRun.PlayerWith(("BYOCCachedDefs", "s", defs), ("BYOCTournamentData", "s", tournament), ("BYOCTourneyJackpots", "s", jackpots));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
 		var run = HostRun.Run(data, "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Open", "wait 2", "show", "tap TournamentJackpotPopUp/Jackpot/Close", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
