@@ -82,14 +82,7 @@ public class BonusWheelManager : MonoSingleton<BonusWheelManager>
 
 	void Awake()
 	{
-		if (_Instance != null && _Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		_Instance = this;
-		DontDestroyOnLoad(gameObject);
-		if (wedgeGrades.Count == 0)
+		if (PersistentGameObject.KeepFirst(ref _Instance, this, false) && wedgeGrades.Count == 0)
 		{
 			BuildGrades();
 		}

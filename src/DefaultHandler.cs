@@ -19,15 +19,7 @@ public class DefaultHandler<T> : MonoSingletonSelfGenerating<T> where T : Defaul
 	private void Awake()
 	{
 		// A second copy (e.g. from a reloaded scene) removes itself so the first stays the instance.
-		if (_Instance != null && _Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		_Instance = (T)this;
-		transform.parent = null;
-		DontDestroyOnLoad(gameObject);
-		AwakeLogic();
+		if (PersistentGameObject.KeepFirst(ref _Instance, (T)this, true)) AwakeLogic();
 	}
 
 	protected virtual void AwakeLogic()

@@ -32,13 +32,7 @@ public class LevelManager : MonoSingleton<LevelManager>
 
 	void Awake()
 	{
-		if (_Instance != null && _Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		_Instance = this;
-		DontDestroyOnLoad(gameObject);
+		PersistentGameObject.KeepFirst(ref _Instance, this, false);
 	}
 
 	void OnLevelWasLoaded(int level)

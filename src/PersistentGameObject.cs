@@ -11,13 +11,22 @@ public class PersistentGameObject : MonoBehaviour
 	protected virtual void Awake()
 	{
 		PersistentGameObject first;
-		if (kept.TryGetValue(GetType(), out first) && first != null && first != this)
+		kept.TryGetValue(GetType(), out first);
+		if (KeepFirst(ref first, this, true)) kept[GetType()] = this;
+	}
+
+	/// Keeps self across scene loads as the first of its kind, a root of its own when unparent is set (else with the root it
+	/// stands under); when first is another, self removes itself instead: false.
+	public static bool KeepFirst<T>(ref T first, T self, bool unparent) where T : MonoBehaviour
+	{
+		if (first != null && first != self)
 		{
-			Destroy(gameObject);
-			return;
+			Destroy(self.gameObject);
+			return false;
 		}
-		kept[GetType()] = this;
-		transform.parent = null;
-		DontDestroyOnLoad(gameObject);
+		first = self;
+		if (unparent) self.transform.parent = null;
+		DontDestroyOnLoad(self.gameObject);
+		return true;
 	}
 }

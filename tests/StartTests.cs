@@ -33,11 +33,9 @@ public class StartOfflineTests
 	[Fact]
 	public void WithTheServerUnreachableTheGameStillReachesItsLobby()
 	{
-		var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		var run = HostRun.RunWith(HostRun.NewDataDir(), "http://127.0.0.1:" + port, "show", "quit");
+		var server = HostRun.StartServer();
+		server.Stop();
+		var run = HostRun.RunWith(HostRun.NewDataDir(), server.Url, "show", "quit");
 		Assert.Contains("scene: Classic_MainMenu", run.output);
 		Assert.Contains("unreachable", run.errors);
 		Assert.DoesNotContain("[Exception]", run.errors);
