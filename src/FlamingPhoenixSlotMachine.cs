@@ -69,7 +69,7 @@ public class FlamingPhoenixSlotMachine : SlotMachine
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
-		if (spinType != SpinType.NORMAL && spinType != SpinType.RESPIN)
+		if ((spinType != SpinType.NORMAL && spinType != SpinType.RESPIN) || freespinFeatureTriggered)
 		{
 			return;
 		}

@@ -74,7 +74,7 @@ public class PlatoSlotMachine : SlotMachine
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
-		if (spinType == SpinType.TOURNAMENT)
+		if (spinType == SpinType.TOURNAMENT || spinType == SpinType.FREESPIN)
 		{
 			return;
 		}
@@ -103,7 +103,7 @@ public class PlatoSlotMachine : SlotMachine
 		{
 			respinFeatureSpins--;
 		}
-		if (respinFeatureSpins > 0 && !AllLocked())
+		if (respinFeatureSpins > 0 && !AllLocked() && !freespinFeatureTriggered)
 		{
 			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
 		}

@@ -86,11 +86,12 @@ public class StarburstSlotMachine : SlotMachine
 		}
 	}
 
-	// A new expanded reel holds and the others respin once more.
+	// A new expanded reel holds and the others respin once more, outside free spins and their trigger (the engine chains
+	// no free spin after a respin).
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
-		if (isAnyReelExpanding && spinType != SpinType.TOURNAMENT)
+		if (isAnyReelExpanding && spinType != SpinType.TOURNAMENT && spinType != SpinType.FREESPIN && !freespinFeatureTriggered)
 		{
 			for (int reel = 1; reel < numberOfReels - 1; reel++)
 			{

@@ -56,11 +56,12 @@ public class SuperWomanSlotMachine : SlotMachine
 		}
 	}
 
-	// A wild stack that shows only in part is nudged to fill its reel; the other reels hold for one respin.
+	// A wild stack that shows only in part is nudged to fill its reel; the other reels hold for one respin. Only a base-game
+	// spin that starts no free spins respins, as Sharknado's: the engine chains no free spin after a respin.
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
-		if (spinType == SpinType.RESPIN || spinType == SpinType.TOURNAMENT)
+		if ((spinType != SpinType.NORMAL && spinType != SpinType.BONUS) || freespinFeatureTriggered)
 		{
 			ClearNudge();
 			return;
