@@ -79,15 +79,17 @@ public class DoubleDiamondSlotMachine : SlotMachine
 		return total;
 	}
 
-	protected override void SetSlotResults(string[] debugResults = null)
+	// As SuperWoman's nudge: the nudge is a respin that moves one reel by its steps while the other reels hold.
+	protected override void ActuateResults()
 	{
+		base.ActuateResults();
 		for (int c = 0; c < numberOfReels; c++)
 		{
 			reelNudgeSteps[c] = 0;
+			reelsLocked[c] = false;
 		}
 		nudging = false;
-		base.SetSlotResults(debugResults);
-		if (spinType != SpinType.NORMAL || debugResults != null || CalcLineTotal() > 0 || RandomSet.singleInRange(0, 99) >= NUDGE_CHANCE)
+		if (spinType != SpinType.NORMAL || CalcLineTotal() > 0 || RandomSet.singleInRange(0, 99) >= NUDGE_CHANCE)
 		{
 			return;
 		}
@@ -95,14 +97,10 @@ public class DoubleDiamondSlotMachine : SlotMachine
 		int reel = RandomSet.singleInRange(0, numberOfReels - 1);
 		reelNudgeSteps[reel] = RandomSet.singleInRange(0, 1) == 0 ? -1 : 1;
 		nudging = true;
-		// The other reels keep what they show while the nudged one is read again.
-		bool[] wasLocked = (bool[])reelsLocked.Clone();
 		for (int c = 0; c < numberOfReels; c++)
 		{
 			reelsLocked[c] = c != reel;
 		}
-		base.SetSlotResults();
-		Array.Copy(wasLocked, reelsLocked, numberOfReels);
-		reelNudgeSteps[reel] = 0;
+		InsertToken(SpinType.RESPIN, spinBetLevel, 1);
 	}
 }
