@@ -89,7 +89,7 @@ public class DoubleDiamondSlotMachine : SlotMachine
 			reelsLocked[c] = false;
 		}
 		nudging = false;
-		if (spinType != SpinType.NORMAL || CalcLineTotal() > 0 || RandomSet.singleInRange(0, 99) >= NUDGE_CHANCE)
+		if (spinType != SpinType.NORMAL || SlotsEngine.Instance.debugForceFixed || CalcLineTotal() > 0 || RandomSet.singleInRange(0, 99) >= NUDGE_CHANCE)
 		{
 			return;
 		}
