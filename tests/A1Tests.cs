@@ -19,7 +19,7 @@ public class A1Tests
 		Assert.Contains("label " + Tile + "BlazingSevens/Banner/UnlockLevel = \"5\"", lobby);
 		Assert.Contains("sprite " + Tile + "BlazingSevens/LockSquare/Locked", lobby);
 		Assert.Contains("sprite " + Tile + "FiveStar/VipLockSquare", lobby);
-		Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate = \"2099-01-01\"", lobby);
+		Assert.DoesNotContain(Tile + "Knight/Banner", lobby);
 		Assert.DoesNotContain("   at Machine", run.errors);
 	}
 
@@ -39,8 +39,7 @@ public class A1Tests
 	[Fact]
 	public void TappingLockedTilesShowsWhatTheLockAsksAndLoadsNothing()
 	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_BlazingSevens", "wait 2", "tap MachineDisplayRoot_Knight", "wait 2",
-			"show", "tap MachineDisplayRoot_FiveStar", "wait 1", "show", "quit");
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_BlazingSevens", "wait 2", "show", "tap MachineDisplayRoot_FiveStar", "wait 1", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
 		Assert.StartsWith("Classic_MainMenu", shows[0]);
 		Assert.Contains("label " + Tile + "BlazingSevens/Banner/UnlockLevel = \"5\"", shows[0]);
@@ -72,7 +71,6 @@ public class A1Tests
 		Assert.Contains("sprite " + Tile + "BlazingSevens/Logo = BlazingSevens", shows[0]);
 		Assert.DoesNotContain(Tile + "BlazingSevens/Banner", shows[0]);
 		Assert.DoesNotContain(Tile + "FiveStar/VipLockSquare", shows[0]);
-		Assert.Contains("label " + Tile + "Knight/Banner/ReleaseDate = \"2099-01-01\"", shows[0]);
 		Assert.StartsWith("Classic_Game", shows[1]);
 		Assert.Contains("sprite UI Root/Logo/machineSprite = BlazingSevens", shows[1]);
 		Assert.StartsWith("Classic_Game", shows[2]);
@@ -100,7 +98,7 @@ public class A1Tests
 	{
 		string resources = HostRun.CopyOfResources();
 		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
-		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", System.DateTime.Now.AddDays(5).ToString("yyyy-MM-dd")));
+		File.WriteAllText(knight, File.ReadAllText(knight).Replace("\"unlockLevel\": 1", "\"unlockLevel\": 1, \"releaseDate\": \"" + System.DateTime.Now.AddDays(5).ToString("yyyy-MM-dd") + "\""));
 		string vip = HostRun.PlayerWith(("player_vip_points", "i", 100000));
 		System.Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
 		try

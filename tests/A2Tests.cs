@@ -273,24 +273,14 @@ public class A2Tests
 		Assert.Equal((2 * 200m + 2) * LowestLineBet, Won(SpinsTracked(run.errors).Single()));
 	}
 
-	// The pick bonus of Knight's colosseum, which its level data (a Resources copy, GAME_RESOURCES) releases as a later release
-	// would: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show no wild or
+	// The pick bonus of Knight's colosseum: a forced trigger, then the chest shows the prize, the free spins and their multiplier. The picks show no wild or
 	// bonus symbol: the round cannot add spins. At House Prize level 4 the prize's meter fills at 400,000 winnings, beyond
 	// any round here: no House Prize joins the collect.
 	[Fact]
-	public void KnightReleasedByItsDataOpensItsColosseumChestWhoseFreeSpinsItsMultiplierScales()
+	public void KnightOpensItsColosseumChestWhoseFreeSpinsItsMultiplierScales()
 	{
-		string resources = HostRun.CopyOfResources();
-		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
-		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", "2020-01-01"));
-		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
-		(string output, string errors) run;
-		try
-		{
-			run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
-				"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
-		}
-		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
+			"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
 		var screens = HostRun.Screens(run.output);
 		var spins = SpinsTracked(run.errors);
 		const string chest = FreeSpins + "ChestPickerUI/Treasures/";

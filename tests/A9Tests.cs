@@ -180,8 +180,8 @@ public class A9Tests
 		Assert.True(chosen.Success);
 		string machine = chosen.Groups[1].Value.Replace("MachineDisplayRoot_", "");
 		string after = log.Substring(back + chosen.Index);
-		// Locked for a new player: BlazingSevens (level 5), FiveStar (VIP), Knight (not released), the two event levels.
-		if (!new[] { "BlazingSevens", "FiveStar", "Knight", "CasinoRoyale", "DollaBillz" }.Contains(machine))
+		// Locked for a new player: BlazingSevens (level 5), FiveStar (VIP), the two event levels.
+		if (!new[] { "BlazingSevens", "FiveStar", "CasinoRoyale", "DollaBillz" }.Contains(machine))
 		{
 			Assert.Contains("LoadTimer: Classic_MainMenu -> Classic_Game", after);
 			Assert.Contains("Spin Spend " + machine + " ", after);

@@ -74,8 +74,7 @@ public class MachinesTests
 		}
 	}
 
-	// In this process, from the start: a player past every lock (level, VIP; Knight's release date is cleared in a copy of
-	// the data) and no tournament opens each type's tile in turn and spins three times. The bets the game picks grow from
+	// In this process, from the start: a player past every lock (level, VIP) and no tournament opens each type's tile in turn and spins three times. The bets the game picks grow from
 	// type to type, to some 15 million in all: the player has the credits for them, and is far from a level-up (level 500
 	// needs 35 million) and from the House Prize, which pays on top of a spin once the wins reach its goal (100,000 a level:
 	// its level 1,000). The reels are forced (the engine's fixed results) where line symbols allow a losing stop, so no
@@ -84,16 +83,12 @@ public class MachinesTests
 	[Fact]
 	public void EveryTypeOpensFromItsTileAndEachSpinTakesTheBetAndPaysTheWin()
 	{
-		string resources = HostRun.CopyOfResources();
-		string knight = Path.Combine(resources, "config/Classic/Levels/Knight.asset");
-		File.WriteAllText(knight, File.ReadAllText(knight).Replace("2099-01-01", ""));
 		string data = HostRun.PlayerWith(("player_level", "i", 500), ("player_vip_points", "i", 100000), ("player_credits", "s", "100000000"),
 			("queensFavorLevel", "i", 1000), ("BYOCCachedDefs", "s", "[]"), HostRun.SaleSeen());
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[]}");
 		var log = new StringWriter();
 		TextWriter stderr = Console.Error;
 		var output = new StringWriter();
-		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
 		Console.SetError(log);
 		try
 		{
@@ -128,7 +123,6 @@ public class MachinesTests
 		{
 			HostRun.ShutdownInProcess();
 			Console.SetError(stderr);
-			Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
 		}
 		Assert.DoesNotContain("[Exception]", log.ToString());
 	}
