@@ -195,11 +195,11 @@ public abstract class App : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Every lobby load starts the game again, which tells the lobby's observers that the data is ready.
+	/// Every lobby or machine load starts the game again, which tells the scene's observers that the data is ready.
 	/// </summary>
 	protected virtual void OnLevelWasLoaded(int level)
 	{
-		if (instance == this && Application.loadedLevelName == Config.gamePathName + "_MainMenu")
+		if (instance == this && (Application.loadedLevelName == Config.gamePathName + "_MainMenu" || Application.loadedLevelName == Config.gamePathName + "_Game"))
 		{
 			startApp();
 		}

@@ -120,12 +120,11 @@ public class PlayerScore : MonoSingleton<PlayerScore>
 		return Math.Min(Math.Max(bet, minBet), maxBet);
 	}
 
+	// Waits at least a frame, as Unity's WaitForSeconds(0) does, so it writes after its caller: GameControlUI.OnDataReady sets
+	// nextLevelLabel to the level's whole need after starting it.
 	public IEnumerator UpdateExperienceUI(float delay)
 	{
-		if (delay > 0f)
-		{
-			yield return new WaitForSeconds(delay);
-		}
+		yield return new WaitForSeconds(delay);
 		GameControlUI ui = MonoSingleton<GameControlUI>.Instance;
 		if (ui == null || App.Player == null)
 		{

@@ -214,4 +214,19 @@ public class ProgressionTests
 		Assert.Contains(Tile + "Exp = \"3.80%\"", screens[2]);
 		Assert.DoesNotContain("Exception", run.errors);
 	}
+
+	// On entering a machine, before any spin, its controls show the player's level and xp and the level bar shows that
+	// machine's own level: ReelsOne's 3, then Stacked's 6 (a level-7 player at 20,000 of 36,800 xp).
+	[Fact]
+	public void EnteringAMachineShowsThePlayersAndThatMachinesLevelsBeforeAnySpin()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 7), ("player_experience", "s", "20000"),
+			("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":3,\"xp\":100},\"Stacked\":{\"level\":6,\"xp\":200}}"));
+		var screens = HostRun.Screens(HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Back", "wait 5",
+			"tap MachineDisplayRoot_Stacked", "wait 5", "show", "quit").output);
+		Assert.Equal(new[] { "3", "6" }, screens.Select(s => HostRun.Value(s, "label Monolith Singleton (self-instantiated)/MachineLeveling/Level")));
+		Assert.All(screens, s => Assert.Equal(("7", "54%", "16800"), (HostRun.Value(s, "label Machine/Controls/levelLabel"),
+			HostRun.Value(s, "label Machine/Controls/expLabel"), HostRun.Value(s, "label Machine/Controls/nextLevelLabel"))));
+	}
+
 }
