@@ -1,4 +1,4 @@
-// Free bonus perks granted at player levels: the first at level FIRST_LEVEL, then one every INTERVAL levels; the last granted level is kept in PlayerPrefs.
+// Free bonus perks granted at player levels: the first at level FIRST_LEVEL, then one every INTERVAL levels; the player's level at the last grant is kept in PlayerPrefs.
 using System;
 using UnityEngine;
 
@@ -11,10 +11,10 @@ public static class BonusPerk
 	/// <summary>Raised with the new next perk level after a perk is granted.</summary>
 	public static event Action<int> OnNextBonusPerkLevelChanged;
 
-	/// <summary>The level of the next perk not yet granted.</summary>
+	/// <summary>The level of the next perk: one above both the player's level and the last grant.</summary>
 	public static int GetNextBonusPerkLevel()
 	{
-		int lastGranted = PlayerPrefs.GetInt(LAST_GRANTED_KEY, 0);
+		int lastGranted = Math.Max(PlayerPrefs.GetInt(LAST_GRANTED_KEY, 0), App.Player.level);
 		if (lastGranted < FIRST_LEVEL)
 		{
 			return FIRST_LEVEL;
@@ -22,10 +22,10 @@ public static class BonusPerk
 		return FIRST_LEVEL + ((lastGranted - FIRST_LEVEL) / INTERVAL + 1) * INTERVAL;
 	}
 
-	/// <summary>Marks the pending perk as granted.</summary>
+	/// <summary>Marks the perks up to the player's level as granted.</summary>
 	public static void ConfirmGranted()
 	{
-		PlayerPrefs.SetInt(LAST_GRANTED_KEY, GetNextBonusPerkLevel());
+		PlayerPrefs.SetInt(LAST_GRANTED_KEY, App.Player.level);
 		PlayerPrefs.Save();
 		if (OnNextBonusPerkLevelChanged != null)
 		{

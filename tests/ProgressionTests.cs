@@ -229,4 +229,14 @@ public class ProgressionTests
 			HostRun.Value(s, "label Machine/Controls/expLabel"), HostRun.Value(s, "label Machine/Controls/nextLevelLabel"))));
 	}
 
+	// Past the first bonus-perk level the secret-gift indicator counts to a level ahead: a level-7 player's shows 10, as its window does.
+	[Fact]
+	public void ALevel7PlayersSecretGiftShowsALevelAhead()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 7), HostRun.SaleSeen(), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")));
+		string[] lobby = HostRun.Screens(HostRun.Run(data, "wait 3", "tap LoginBonusPopup/Continue", "tap SecretGift", "wait 1", "show", "quit").output).Single();
+		Assert.Equal("10", HostRun.Value(lobby, "label SecretGift/Level"));
+		Assert.Equal("10", HostRun.Value(lobby, "label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Level"));
+		Assert.Contains(lobby, l => l.StartsWith("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Details = \"Reach Player Level 10"));
+	}
 }
