@@ -113,4 +113,28 @@ public class StoreOffersTests
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
 	}
+
+	// With one of the maker's other games installed (GAME_INSTALLED_APPS), a level-7 player's login bonus counts it among the three
+	// listed and pays its 100 once: the next start the same day offers nothing. With none installed it is 0.
+	[Fact]
+	public void AnInstalledGameOfTheMakerPaysTheMoreGamesBonusOnce()
+	{
+		const string Row = "label Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup/MoreGames/", Credits = "label UI Root/HUD/Credits";
+		string[] none = HostRun.Screens(HostRun.Run(HostRun.PlayerWith(("player_level", "i", 7)), "wait 3", "show", "quit").output)[0];
+		Assert.Equal("0", HostRun.Value(none, Row + "MoreGamesGroup/Amount"));
+		string data = HostRun.PlayerWith(("player_level", "i", 7));
+		Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", "com.example.gametwo");
+		try
+		{
+			var screens = HostRun.Screens(HostRun.Run(data, "wait 3", "show", "tap LoginBonusPopup/Collect", "wait 5", "show", "quit").output);
+			string[] again = HostRun.Screens(HostRun.Run(data, "wait 3", "show", "quit").output)[0];
+			Assert.Equal("INSTALL GAMES: 1 / 3", HostRun.Value(screens[0], Row + "Installed"));
+			Assert.Equal("100", HostRun.Value(screens[0], Row + "MoreGamesGroup/Amount"));
+			Assert.Equal(HostRun.Number(screens[0], Credits) + HostRun.Number(screens[0], "label Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup/Total"),
+				HostRun.Number(screens[1], Credits));
+			Assert.Equal(HostRun.Number(screens[1], Credits), HostRun.Number(again, Credits));
+			Assert.DoesNotContain(again, l => l.Contains("LoginBonusPopup"));
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", null); }
+	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's device side: Screen (1024x768, orientation kept), Input (nothing pressed, no touches), SystemInfo, Caching, Android interop (a call is logged and answers its type's default; a static call for an object gives one of the same class).
+// Stand-in for Unity's device side: Screen (1024x768, orientation kept), Input (nothing pressed, no touches), SystemInfo, Caching, Android interop (a call is logged and answers its type's default, isAppInstalled whether GAME_INSTALLED_APPS lists the package; a static call for an object gives one of the same class).
 using System;
 
 namespace UnityEngine
@@ -80,13 +80,20 @@ namespace UnityEngine
 		public static string ExtractStackTrace() { return new System.Diagnostics.StackTrace(1, true).ToString(); }
 	}
 
-	// No Java VM: a call is logged and returns its type's default; a static call for an object gives one of the same class.
+	// No Java VM: a call is logged and returns its type's default (isAppInstalled: whether the setting GAME_INSTALLED_APPS, package ids
+	// separated by commas, lists its package); a static call for an object gives one of the same class.
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args) { Debug.Log("Device " + className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
+		public T Call<T>(string methodName, params object[] args)
+		{
+			Call(methodName, args);
+			if (methodName == "isAppInstalled" && typeof(T) == typeof(bool))
+				return (T)(object)Array.Exists((Environment.GetEnvironmentVariable("GAME_INSTALLED_APPS") ?? "").Split(','), p => p.Trim() == args[0].ToString());
+			return default(T);
+		}
 		public T CallStatic<T>(string methodName, params object[] args) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T); }
 		public void Dispose() { }
 	}

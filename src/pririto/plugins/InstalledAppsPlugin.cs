@@ -42,9 +42,14 @@ namespace pririto.plugins
 		}
 
 		/// <summary>
-		/// The games to look for; none are listed for this app (the maker's other games are not named here).
+		/// The games to look for: placeholders for the maker's other games, with blank art.
 		/// </summary>
-		public static GameApp[] PackagesToCheck = new GameApp[0];
+		public static GameApp[] PackagesToCheck = new GameApp[]
+		{
+			new GameApp("Game One", "com.example.gameone", ""),
+			new GameApp("Game Two", "com.example.gametwo", ""),
+			new GameApp("Game Three", "com.example.gamethree", "")
+		};
 
 		private static AndroidJavaObject Plugin()
 		{
