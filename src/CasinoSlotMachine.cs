@@ -77,7 +77,8 @@ public class CasinoSlotMachine : SlotMachine
 	}
 
 	// A win with a wild on the reels respins for free, the wild reels held. Each win of the streak marks one more reel from the
-	// right edge (ReelsManager turns reel numberOfReels - winningStreak wild); the streak ends once it has reached the second.
+	// right edge (ReelsManager turns reel numberOfReels - winningStreak wild); the streak ends once it has reached the second, or
+	// on a spin that starts free spins (the engine chains no free spin after a respin).
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
@@ -92,7 +93,7 @@ public class CasinoSlotMachine : SlotMachine
 			reelsLocked[c] = wildReel;
 			wildShown |= wildReel;
 		}
-		if (CalcPayout() > 0 && wildShown && winningStreak < numberOfReels - 1)
+		if (CalcPayout() > 0 && wildShown && winningStreak < numberOfReels - 1 && !freespinFeatureTriggered)
 		{
 			winningStreak++;
 			InsertToken(SpinType.RESPIN, spinBetLevel, 1);

@@ -83,7 +83,7 @@ public class PitsSlotMachine : SlotMachine
 				return;
 			}
 		}
-		if (CalcPayout() > 0)
+		if (CalcPayout() > 0 && !freespinFeatureTriggered)
 		{
 			InsertToken(SpinType.RESPIN, spinBetLevel, 1);
 		}

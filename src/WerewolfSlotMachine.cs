@@ -57,7 +57,8 @@ public class WerewolfSlotMachine : SlotMachine
 		minigameSymbolInfo = "";
 	}
 
-	// A win keeps the bet locked and grows the streak; a loss ends it.
+	// A win keeps the bet locked and grows the streak; a loss ends it. A spin that starts free spins does not respin: the engine
+	// chains no free spin after a respin.
 	protected override void ActuateResults()
 	{
 		base.ActuateResults();
@@ -69,7 +70,7 @@ public class WerewolfSlotMachine : SlotMachine
 		{
 			winStreak++;
 			SlotsEngine.Instance.LockBetSelection();
-			if (hotStreak)
+			if (hotStreak && !freespinFeatureTriggered)
 			{
 				InsertToken(SpinType.RESPIN, spinBetLevel, 1);
 			}
