@@ -18,7 +18,7 @@ public class A6Tests
 		Assert.Contains("label " + Panel + "Name = \"Reel Masters Tournament\"", lobby);
 		Assert.Contains("label " + Panel + "Name = \"High Stakes Tournament\"", lobby);
 		Assert.Contains("sprite " + Panel + "Games/Game1/Logo = Stacked", lobby);
-		Assert.Contains("sprite " + Panel + "Games/Game1/Logo = Pyramid", lobby);
+		Assert.Contains("sprite " + Panel + "Games/Game2/Logo = Pyramid", lobby);
 		Assert.Contains("GET http://127.0.0.1", run.errors.Split('\n').First(l => l.Contains("/api/byoc_tournaments")));
 	}
 
