@@ -77,7 +77,6 @@ namespace UnityEngine
 		public Component GetComponent(string type) { return Live.FirstOrDefault(c => c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return Live.Where(type.IsInstanceOfType).ToArray(); }
 		public T[] GetComponents<T>() { return Live.OfType<T>().ToArray(); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(Live.OfType<T>()); }
 
 		internal IEnumerable<GameObject> Tree()
 		{
@@ -92,23 +91,18 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			return Tree().Where(g => includeInactive || g.activeInHierarchy || g.isAsset).SelectMany(g => g.GetComponents(type)).ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		IEnumerable<GameObject> Upwards()
 		{
 			for (Transform t = transform; t != null; t = t.parentInternal) yield return t.gameObject;
 		}
 		public Component GetComponentInParent(Type type) { return Upwards().Where(g => g.activeInHierarchy || g.isAsset).SelectMany(g => g.GetComponents(type)).FirstOrDefault(); }
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return Upwards().Where(g => includeInactive || g.activeInHierarchy || g.isAsset).SelectMany(g => g.GetComponents(type)).ToArray(); }
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
