@@ -59,13 +59,11 @@ namespace UnityEngine
 			Engine.Call(so, "OnEnable");
 			return so;
 		}
-		public static ScriptableObject CreateInstance(string className) { return CreateInstance(Engine.FindType(className)); }
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 	}
 
 	public class YieldInstruction { }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
