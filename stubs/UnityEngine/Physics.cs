@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics components (colliders, rigidbody, hinge joint) and hit record: values kept, nothing simulated.
+// Stand-in for Unity's physics components (colliders, hinge joint) and hit record: values kept, nothing simulated.
 using System;
 
 namespace UnityEngine
@@ -27,11 +27,6 @@ namespace UnityEngine
 	}
 
 	public class MeshCollider : Collider { }
-
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity;
-	}
 
 	public struct JointSpring
 	{
