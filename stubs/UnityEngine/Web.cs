@@ -30,7 +30,6 @@ namespace UnityEngine
 			}
 		}
 
-		public WWW(string url) : this(url, false) { }
 		WWW(string url, bool bundle)
 		{
 			this.url = url;
