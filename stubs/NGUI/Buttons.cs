@@ -91,14 +91,6 @@ public class UIButtonScale : MonoBehaviour
 		if (!mStarted) Init();
 		TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(mScale, pressed) : mHighlighted ? Vector3.Scale(mScale, hover) : mScale).method = UITweener.Method.EaseInOut;
 	}
-
-	void OnHover(bool isOver)
-	{
-		if (!enabled) return;
-		if (!mStarted) Init();
-		mHighlighted = isOver;
-		TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(mScale, hover) : mScale).method = UITweener.Method.EaseInOut;
-	}
 }
 
 public class UIButtonMessage : MonoBehaviour
@@ -112,7 +104,6 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
 	void OnDoubleClick() { if (enabled && trigger == Trigger.OnDoubleClick) Send(); }
-	void OnHover(bool isOver) { if (enabled && (isOver ? trigger == Trigger.OnMouseOver : trigger == Trigger.OnMouseOut)) Send(); }
 	void OnPress(bool isPressed) { if (enabled && (isPressed ? trigger == Trigger.OnPress : trigger == Trigger.OnRelease)) Send(); }
 
 	/// Sends functionName, with this object as argument, to target (this object when unset) and, with includeChildren, to all under it.
