@@ -247,11 +247,6 @@ public class UIDragObject : MonoBehaviour
 {
 	public Transform target;
 	public Vector3 scale = Vector3.one;
-
-	void OnDrag(Vector2 delta)
-	{
-		if (enabled && target != null) target.localPosition += Vector3.Scale(new Vector3(delta.x, delta.y, 0f), scale);
-	}
 }
 
 public class UIDraggableCamera : MonoBehaviour { }
