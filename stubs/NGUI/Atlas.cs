@@ -68,7 +68,6 @@ public class BetterList<T> : IEnumerable<T>
 	public T[] buffer = new T[0];
 	public int size;
 
-	public T this[int i] { get { return buffer[i]; } set { buffer[i] = value; } }
 	public void Add(T item)
 	{
 		if (size == buffer.Length) Array.Resize(ref buffer, Math.Max(8, size * 2));
