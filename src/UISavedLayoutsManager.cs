@@ -9,7 +9,6 @@ public class UISavedLayoutsManager : MonoSingleton<UISavedLayoutsManager>
 	public static class UIMasterLayoutList
 	{
 		public const UISavedLayoutType LANDSCAPE = UISavedLayoutType.Landscape;
-		public const UISavedLayoutType PORTRAIT = UISavedLayoutType.Portrait;
 	}
 
 	public static UISavedLayoutType currentLayoutType = UISavedLayoutType.Landscape;
