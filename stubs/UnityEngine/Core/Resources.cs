@@ -15,7 +15,6 @@ namespace UnityEngine
 		public TextAsset() { }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString() { return text; }
 	}
 
