@@ -14,7 +14,6 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	// Plays on the stand-in's unscaled clock: a clip "sounds" for its length divided by pitch, a looping one until stopped.
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, panStereo;
 		public bool loop, mute, playOnAwake = true;
-		public int priority = 128;
 		bool playing, paused;
 		float startedAt, pausedAt;
 
