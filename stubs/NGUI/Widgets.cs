@@ -43,7 +43,6 @@ public class UILabel : UIWidget
 	public enum Effect { None, Shadow, Outline }
 
 	[SerializeField] string mText = "";
-	public UIFont font;
 	public Effect effectStyle = Effect.None;
 	public Color effectColor = Color.black;
 	public int lineWidth;
