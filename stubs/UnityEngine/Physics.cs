@@ -30,7 +30,7 @@ namespace UnityEngine
 
 	public struct JointSpring
 	{
-		public float spring, damper, targetPosition;
+		public float spring, targetPosition;
 	}
 
 	public class HingeJoint : Component
@@ -41,9 +41,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public Vector2 textureCoord;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
