@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics components (colliders, rigidbody, hinge joint) and hit record: values kept, nothing simulated.
+// Stand-in for Unity's physics components (colliders, hinge joint) and hit record: values kept, nothing simulated.
 using System;
 
 namespace UnityEngine
@@ -28,14 +28,9 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider { }
 
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity;
-	}
-
 	public struct JointSpring
 	{
-		public float spring, damper, targetPosition;
+		public float spring, targetPosition;
 	}
 
 	public class HingeJoint : Component
@@ -46,9 +41,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public Vector2 textureCoord;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
