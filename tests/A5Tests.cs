@@ -10,7 +10,9 @@ using Xunit;
 // Area A5, store and offers: each job as a player reaches it from the lobby.
 public class A5Tests
 {
-	const string Store = "StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/";
+	const string Store = "StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/", Windows = "Monolith Singleton (self-instantiated)/Windows/";
+
+	const string Credits = "label UI Root/HUD/Credits = \"", Failed = "StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"";
 
 	static string[] Lines(string output, string prefix)
 	{
@@ -36,6 +38,12 @@ public class A5Tests
 		Assert.DoesNotContain("   at Purchase", errors);
 	}
 
+	/// A buyer at level 3 and VIP 2 (915 points) whose one purchase cost $9.99, with the saved values given.
+	static string Buyer(params (string, string, object)[] saved)
+	{
+		return HostRun.PlayerWith(new (string, string, object)[] { ("player_level", "i", 3), ("player_vip_points", "i", 915), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99) }.Concat(saved).ToArray());
+	}
+
 	[Fact]
 	public void StoreOpensFromTheLobbyWithThePackagesAndABuyEndsUnpaidGrantingNothing()
 	{
@@ -51,14 +59,14 @@ public class A5Tests
 		Assert.Contains("Most\nPopular", store);
 
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
-		Assert.Contains("label " + Store + "StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
+		Assert.Contains("label " + Store + Failed, shows[2]);
 		Assert.DoesNotContain("/Store/Tabs/", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[2]);
+		Assert.Contains(Credits + "10,000\"", shows[2]);
 
 		Assert.DoesNotContain("StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains(Store + "Store/Tabs/", shows[3]);
 		Assert.DoesNotContain("StoreRootOnDemand", shows[4]);
-		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[4]);
+		Assert.Contains(Credits + "10,000\"", shows[4]);
 		NoStoreFault(run.errors);
 		Assert.Contains("\"player_credits\":[\"s\",\"10000\"]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
@@ -82,15 +90,15 @@ public class A5Tests
 		string data = HostRun.NewDataDir();
 		var run = HostRun.Run(data, "tap VaultButton", "wait 1", "show", "tap TheVaultWindow/Open", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
-		const string vault = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/";
+		const string vault = "label " + Windows + "TheVaultWindow/";
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[1]);
 		Assert.Contains(vault + "Open/Price = \"$4.99\"", shows[1]);
 		Assert.Contains(vault + "DaysRemaining/Days = \"7 DAYS REMAINING\"", shows[1]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_vault2 cancelled", run.errors);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
+		Assert.Contains(Failed, shows[2]);
 		Assert.DoesNotContain("StorePurchaseFailedMessage", shows[3]);
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[3]);
+		Assert.Contains(Credits + "10,000\"", shows[3]);
 		NoStoreFault(run.errors);
 	}
 
@@ -101,7 +109,7 @@ public class A5Tests
 		var run = HostRun.Run(HostRun.NewDataDir(), "tap VaultButton", "wait 1", "show", "tap TheVaultWindow/Close", "tap MachineDisplayRoot_ReelsOne", "wait 4",
 			"tap Spin", "wait 12", "tap Spin", "wait 12", "tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
-		const string prize = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/Prize = \"";
+		const string prize = "label " + Windows + "TheVaultWindow/Prize = \"";
 		Assert.Contains(prize + "55,000\"", shows[1]);
 		int grown = int.Parse(shows[2].Split('\n').First(l => l.StartsWith(prize)).Substring(prize.Length).TrimEnd('"').Replace(",", ""));
 		const int bet = 1000;
@@ -112,21 +120,17 @@ public class A5Tests
 	[Fact]
 	public void OutOfCreditsInAMachineShowsTheMessageThenTheStore()
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"10000\"]", "\"player_credits\":[\"s\",\"3\"]"));
 		// A spin with too few credits for the bet starts the flow.
-		var run = HostRun.Run(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show",
+		var run = HostRun.Run(HostRun.PlayerWith(("player_credits", "s", "3")), "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 1", "show", "wait 5", "show", "tap Store/Close", "wait 3", "show",
 			"tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
-		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/OutOfCreditsMessage/Header = \"You are out of credits!\"", shows[1]);
+		Assert.Contains("label " + Windows + "OutOfCreditsMessage/Header = \"You are out of credits!\"", shows[1]);
 		Assert.DoesNotContain(Store + "Store/Tabs/", shows[1]);
 		Assert.DoesNotContain("OutOfCreditsMessage", shows[2]);
 		Assert.Contains("windows: " + Store + "Store", shows[2]);
 		Assert.Contains("priceLabel = \"$9.99\"", shows[2]);
 		Assert.Contains("windows: none", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"3\"", shows[3]);
+		Assert.Contains(Credits + "3\"", shows[3]);
 		// The refused spin added nothing to the Vault.
 		Assert.Contains("Windows/TheVaultWindow/Prize = \"55,000\"", shows[4]);
 		NoStoreFault(run.errors);
@@ -141,12 +145,11 @@ public class A5Tests
 		string[] outOfCredits = { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 7", "show" };
 		var run = HostRun.Run(data, outOfCredits.Concat(new[] { "tap ConsolationAwardPopup/Collect", "wait 2", "show", "quit" }).ToArray());
 		string[] shows = run.output.Split("scene: ");
-		const string popup = "Monolith Singleton (self-instantiated)/Windows/ConsolationAwardPopup";
+		const string popup = Windows + "ConsolationAwardPopup";
 		Assert.Contains("windows: " + popup, shows[1]);
 		Assert.Contains("label " + popup + "/Credits = \"30,000\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"30,003\"", shows[2]);
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"30003\"]", "\"player_credits\":[\"s\",\"3\"]"));
+		Assert.Contains(Credits + "30,003\"", shows[2]);
+		HostRun.Save(data, ("player_credits", "s", "3"));
 		run = HostRun.Run(data, outOfCredits.Append("quit").ToArray());
 		Assert.DoesNotContain("ConsolationAwardPopup", run.output);
 		Assert.Contains("windows: " + Store + "Store", run.output);
@@ -171,16 +174,7 @@ public class A5Tests
 	public void TheSaleWindowOffersABuyerTheVipReminderWithItsExpiryAndItsPurchaseEndsUnpaid()
 	{
 		string expired = new Sale { saleType = SaleType.vip_reminder, expirationTime = DateTime.UtcNow.AddMinutes(-1), seen = true }.Encode();
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string file = Path.Combine(data, "PlayerPrefs.json");
-		var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-		prefs["player_level"] = new JsonArray("i", 3);
-		prefs["player_vip_points"] = new JsonArray("i", 915);
-		foreach (string key in new[] { "player_total_purchased", "player_last_purchase_price" }) prefs[key] = new JsonArray("f", 9.99);
-		prefs["player_current_sale"] = new JsonArray("s", expired);
-		File.WriteAllText(file, prefs.ToJsonString());
-		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_vip_reminder/Buy", "wait 1", "show",
+		var run = HostRun.Run(Buyer(("player_current_sale", "s", expired)), "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_vip_reminder/Buy", "wait 1", "show",
 			"tap StorePurchaseFailedMessage/OK", "tap ReminderWindow_vip_reminder/Close", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		const string sale = "label SaleWindowManager/salesCamera/ReminderWindow_vip_reminder/";
@@ -189,7 +183,7 @@ public class A5Tests
 		Assert.Contains(sale + "Credits = \"132,000\"", shows[1]);
 		Assert.Contains(sale + "CountDown = \"14:", shows[1]);
 		Assert.Contains("[Log] StoreKit: purchase of slots_classic_credits3 cancelled", run.errors);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
+		Assert.Contains(Failed, shows[2]);
 		Assert.DoesNotContain("132,", shows[2].Split('\n').First(l => l.StartsWith("label UI Root/HUD/Credits")));
 		Assert.DoesNotContain("ReminderWindow_vip_reminder", shows[3]);
 		NoStoreFault(run.errors);
@@ -220,105 +214,50 @@ public class A5Tests
 	[Fact]
 	public void APaidPurchaseGrantsThePackageWithItsVipBonusAndPointsThroughTheReceipts()
 	{
-		string data = HostRun.NewDataDir();
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
-		try
+		string[] shows = HostRun.InProcess(HostRun.NewDataDir(), run =>
 		{
-			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show" }) GameHost.Execute(c, output); });
+			run("tap StoreButton", "wait 1");
+			Paid(() => run("tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "wait 8", "show"));
 			Assert.Equal(120000m + 240000m + 10000m, App.Player.credits);
 			Assert.Equal(915, App.Player.VipPonts);
 			Assert.Equal("slots_classic_credits3", App.Player.LastItemPurchased);
 			// A quarter of the pack waits as a consolation award for a later out-of-credits moment.
 			Assert.Equal(30000m, decimal.Parse(PlayerPrefs.GetString("locred_award")));
-			foreach (string c in new[] { "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
+			run("tap StoreReceiptConsolidated/Collect", "wait 11", "show");
 			Assert.Equal(370000m, App.Player.credits);
 			// A second purchase within a day of the first adds the rebuy bonus: a quarter of the package and its VIP bonus.
-			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show" }) GameHost.Execute(c, output); });
-			string second = output.ToString().Substring(output.ToString().LastIndexOf("scene: "));
-			Assert.Contains("label " + Store + "StoreReceiptConsolidated/Values/Rebuy/Row/Bonus = \"+", second);
+			Paid(() => run("tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show"));
 			// The 120,000 package again, with the VIP level 2 bonus (10%), and a quarter of both on top.
 			Assert.Equal(120000m + 12000m + 33000m, App.Player.credits - 370000m);
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
+		}).Split("scene: ");
 		string receipt = Store + "StoreReceiptConsolidated/";
+		Assert.Contains("label " + receipt + "Values/Rebuy/Row/Bonus = \"+", shows[4]);
 		Assert.Contains("label " + receipt + "Receipt/Item/Amount = \"120,000\"", shows[1]);
 		Assert.Contains("label " + Store.Replace("Windows/", "") + "Stats/Credits = \"370,000\"", shows[1]);
 		Assert.DoesNotContain(receipt + "Values/Rebuy", shows[1]);
 		Assert.Contains("label " + receipt + "VipTotal = \"915\"", shows[2]);
 		Assert.Contains("label " + receipt + "VipBar/levelLabel = \"2\"", shows[2]);
 		Assert.DoesNotContain(receipt, shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"370,000\"", shows[3]);
+		Assert.Contains(Credits + "370,000\"", shows[3]);
 	}
 
 	// A player who spent over $90 is asked for feedback after a paid purchase, not an unpaid one, and not again once answered.
 	[Fact]
 	public void AWhaleIsAskedForFeedbackAfterAPaidPurchaseOnlyOnce()
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_total_purchased\":[\"f\",0]", "\"player_total_purchased\":[\"f\",95]"));
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
-		try
+		string[] buy = { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show" };
+		string[] shows = HostRun.InProcess(HostRun.PlayerWith(("player_total_purchased", "f", 95)), run =>
 		{
-			foreach (string c in new[] { "wait 1", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1",
-				"tap StorePurchaseFailedMessage/OK", "tap Store/Close", "wait 2", "show" })
-				GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show",
-				"tap VipFeedbackPopup/Prompt/Yes", "wait 1", "show", "tap VipFeedbackPopup/ThankYou/Close", "wait 1",
-				"tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap Store/Close", "wait 2", "show" })
-				GameHost.Execute(c, output); });
+			run("wait 1", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap StoreTabContentsRadio(Clone)/Buy", "wait 1",
+				"tap StorePurchaseFailedMessage/OK", "tap Store/Close", "wait 2", "show");
+			Paid(() => { run(buy); run("tap VipFeedbackPopup/Prompt/Yes", "wait 1", "show", "tap VipFeedbackPopup/ThankYou/Close", "wait 1"); run(buy); });
 			Assert.Equal(2, App.Player.NumPurchase);
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string popup = "Monolith Singleton (self-instantiated)/Windows/VipFeedbackPopup";
+		}).Split("scene: ");
+		const string popup = Windows + "VipFeedbackPopup";
 		Assert.Contains("windows: none", shows[1]);
 		Assert.Contains("label " + popup + "/Prompt/Question = \"Would you like to tell us what you think of the game?\"", shows[2]);
 		Assert.Contains("label " + popup + "/ThankYou/Thanks = \"Thank you! We look forward to hearing from you.\"", shows[3]);
 		Assert.DoesNotContain(popup, shows[4]);
-	}
-
-	// With subscriptions on (set by the test; Classic's config has them off), the store's button opens the offer; subscribing ends unpaid and grants nothing.
-	// The collect rule: a week's amount (75,000, and the first-purchase 200% VIP share) for each 7 days since the last collect, one for less.
-	[Fact]
-	public void TheSubscriptionOfferShowsItsStatusAndAnUnpaidSubscriptionGrantsNothing()
-	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.NewDataDir());
-		App.Configuration.storeConfig.SubscriptionsEnabled = true;
-		try
-		{
-			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "show",
-				"tap Store/Subscription", "wait 1", "show", "tap SubscriptionWindow/Subscribe", "wait 1", "show" }) GameHost.Execute(c, output);
-			Assert.Null(SubscriptionHandler.Instance.CurrentSubscription);
-			DateTime last = DateTime.UtcNow;
-			Assert.Equal(225000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(3), last));
-			Assert.Equal(450000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(20), last));
-		}
-		finally
-		{
-			App.Configuration.storeConfig.SubscriptionsEnabled = false;
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string offer = "label Monolith Singleton (self-instantiated)/Windows/SubscriptionWindow/";
-		Assert.Contains("Store/Subscription/Label = \"SUBSCRIBE\nAND SAVE!\"", shows[1]);
-		Assert.Contains(offer + "Price = \"$19.99\"", shows[2]);
-		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
-		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 	}
 
 	// High-roller mode from the lobby: the lowest bet is 2% of the balance (40 M a spin on 100 M), tracked as a high roller's spin;
@@ -326,12 +265,8 @@ public class A5Tests
 	[Fact]
 	public void HighRollerModeBetsAPercentageOfTheBalanceAboveItsFloor()
 	{
-		string data = HostRun.NewDataDir();
-		HostRun.Run(data, "quit");
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
 		// The spin's picks (staff device) show no wild, bonus or minigame symbol and pay no line, so the bet alone leaves the balance.
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_credits\":[\"s\",\"10000\"]", "\"player_credits\":[\"s\",\"100000000\"],"
-			+ "\"fixedResults_ReelsOne\":[\"s\",\"[\\\"09\\\",\\\"05\\\",\\\"06\\\",\\\"07\\\",\\\"01\\\"]\"]"));
+		string data = HostRun.PlayerWith(("player_credits", "s", "100000000"), HostRun.Picks("ReelsOne", HostRun.Losing));
 		string[] play = { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "show", "tap Spin", "wait 12", "show", "quit" };
 		var run = HostRun.RunOnStaffDevice(data, play.Take(5).Concat(new[] { "tap DebugTrigger", "tap FixedResults" }).Concat(play.Skip(5)).ToArray());
 		string[] shows = run.output.Split("scene: ");
@@ -340,13 +275,13 @@ public class A5Tests
 		Assert.Contains("\"bet\":40000000,", spin);
 		Assert.Contains("\"High Roller\":true", spin);
 		Assert.Contains("\"amount_won\":0,", spin);
-		Assert.Contains("label UI Root/HUD/Credits = \"60,000,000\"", shows[2]);
+		Assert.Contains(Credits + "60,000,000\"", shows[2]);
 
 		run = HostRun.Run(HostRun.NewDataDir(), play);
 		shows = run.output.Split("scene: ");
 		Assert.Contains("label Machine/Controls/TotalBet/betLabel = \"2 M\"", shows[1]);
 		Assert.Contains("windows: " + Store + "Store", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"10,000\"", shows[2]);
+		Assert.Contains(Credits + "10,000\"", shows[2]);
 		Assert.DoesNotContain("Spin Complete", run.errors);
 	}
 
@@ -362,25 +297,24 @@ public class A5Tests
 		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "show", "tap VipFridayGiftButton/Info", "quit");
 		Assert.DoesNotContain("VIPGiftPopup", run.output);
 		Assert.Contains("no active object VipFridayGiftButton/Info", run.output);
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\"player_total_purchased\":[\"f\",90]", "\"player_total_purchased\":[\"f\",95]"));
+		HostRun.Save(data, ("player_total_purchased", "f", 95));
 		run = HostRun.Run(data, "wait 4", "show", "tap VIPGiftPopup/Collect", "wait 5", "show", "tap VipFridayGiftButton/Info", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains((weekday ? "tapped" : "no active object") + " VipFridayGiftButton/Info", run.output);
-		const string gift = "label Monolith Singleton (self-instantiated)/Windows/VIPGiftPopup/Contents/";
+		const string gift = "label " + Windows + "VIPGiftPopup/Contents/";
 		if (friday)
 		{
-			Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/VIPGiftPopup", shows[1]);
+			Assert.Contains("windows: " + Windows + "VIPGiftPopup", shows[1]);
 			Assert.Contains(gift + "Gift = \"10,000\"", shows[1]);
 			Assert.Contains(gift + "Total = \"10,000\"", shows[1]);
 			Assert.Contains("\"Amount Collected\":10000,", Lines(run.errors, "[Log] Analytics AmplitudePlugin: Free Credits").Single(l => l.Contains("FridayGift")));
 			Assert.DoesNotContain("VIPGiftPopup", shows[2]);
-			Assert.Contains("label UI Root/HUD/Credits = \"21,800\"", shows[2]);
+			Assert.Contains(Credits + "21,800\"", shows[2]);
 		}
 		else
 		{
 			Assert.DoesNotContain("VIPGiftPopup", run.output.Replace("no active object VIPGiftPopup", ""));
-			Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[2]);
+			Assert.Contains(Credits + "11,800\"", shows[2]);
 		}
 		// Collected today: not offered again.
 		run = HostRun.Run(data, "wait 4", "show", "quit");
@@ -395,34 +329,24 @@ public class A5Tests
 	[Fact]
 	public void ASavedTimedSaleShowsWithItsExpiryAndClosesWhenItExpires()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_vip_points", "i", 915), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99));
+		string data = Buyer();
 		DateTime expiry = DateTime.UtcNow.AddSeconds(15);
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		var saved = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
-		saved["player_current_sale"] = new JsonArray("s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = expiry, pricePoint = 4.99f, packageIndex = 1 }.Encode());
-		File.WriteAllText(prefs, saved.ToJsonString());
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
-		try
+		HostRun.Save(data, ("player_current_sale", "s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = expiry, pricePoint = 4.99f, packageIndex = 1 }.Encode()));
+		string[] shows = HostRun.InProcess(data, run =>
 		{
-			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap SaleWindow_LimitedTimeOffers/Up", "tap SaleWindow_LimitedTimeOffers/Buy", "wait 1", "show",
-				"tap StorePurchaseFailedMessage/OK", "wait 1" }) GameHost.Execute(c, output);
+			run("wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap SaleWindow_LimitedTimeOffers/Up", "tap SaleWindow_LimitedTimeOffers/Buy", "wait 1", "show",
+				"tap StorePurchaseFailedMessage/OK", "wait 1");
 			Assert.True(DateTime.UtcNow < expiry, "the host started too slowly");
 			System.Threading.Thread.Sleep(expiry - DateTime.UtcNow + TimeSpan.FromSeconds(1));
-			foreach (string c in new[] { "wait 3", "show" }) GameHost.Execute(c, output);
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
+			run("wait 3", "show");
+		}).Split("scene: ");
 		const string offer = "SaleWindowManager/salesCamera/SaleWindow_LimitedTimeOffers";
 		Assert.Contains("windows: " + offer, shows[1]);
 		Assert.Contains("label " + offer + "/Description = \"Make any $4.99+ purchase to unlock\n2x XP for 1 hour.", shows[1]);
 		Assert.Contains("label " + offer + "/Credits = \"78,650\"", shows[1]);
 		Assert.Contains("label " + offer + "/CountDown = \"LIMITED TIME OFFER! 00:1", shows[1]);
 		Assert.Contains("label " + offer + "/Credits = \"171,600\"", shows[2]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
+		Assert.Contains(Failed, shows[2]);
 		Assert.DoesNotContain(offer, shows[3]);
 		Assert.Contains("windows: SaleWindowManager/salesCamera/ReminderWindow_vip_reminder", shows[3]);
 	}
@@ -432,32 +356,21 @@ public class A5Tests
 	[Fact]
 	public void APaidTimedSaleStartsItsPerkForAnHourAndAnEndedPerkIsNotShown()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_vip_points", "i", 915), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99));
-		string prefs = Path.Combine(data, "PlayerPrefs.json");
-		var saved = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
-		saved["player_current_sale"] = new JsonArray("s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = DateTime.UtcNow.AddMinutes(10), pricePoint = 4.99f, packageIndex = 1 }.Encode());
 		var ended = new TimedSale(SaleType.TimedSale8_2xXP) { startDate = DateTime.UtcNow.AddHours(-2), durationInMinutes = 60 };
-		saved["saved_time_sales"] = new JsonArray("s", new JsonArray(ended.Encode()).ToJsonString());
-		File.WriteAllText(prefs, saved.ToJsonString());
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
-		try
+		string data = Buyer(("player_current_sale", "s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = DateTime.UtcNow.AddMinutes(10), pricePoint = 4.99f, packageIndex = 1 }.Encode()),
+			("saved_time_sales", "s", new JsonArray(ended.Encode()).ToJsonString()));
+		string[] shows = HostRun.InProcess(data, run =>
 		{
-			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "tap LimitedTimePerks/Perks" }) GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap ReminderWindow_vip_reminder/Close", "wait 2", "show" }) GameHost.Execute(c, output); });
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
+			run("wait 4", "tap LoginBonusPopup/Collect", "wait 4", "tap LimitedTimePerks/Perks");
+			Paid(() => run("tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap ReminderWindow_vip_reminder/Close", "wait 2", "show"));
+		}).Split("scene: ");
 		Assert.Contains("no active object LimitedTimePerks/Perks", shows[0]);
 		// The start's 10,000 and the login bonus (1,800) with its VIP 2 share (10%); then the $4.99 pack (55,000), its VIP 2 share and the sale's 30%.
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (10000m + 1800m * 1.1m + 55000m * (1m + 0.1m + 0.3m)).ToString("#,0") + "\"", shows[2]);
+		Assert.Contains(Credits + (10000m + 1800m * 1.1m + 55000m * (1m + 0.1m + 0.3m)).ToString("#,0") + "\"", shows[2]);
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[2]);
 		// Once the sale that follows is closed, the perks window lists the one running perk (the ended one is gone).
-		const string row = "label Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
-		Assert.Contains("windows: Monolith Singleton (self-instantiated)/Windows/LimitedTimePerksWindow", shows[2]);
+		const string row = "label " + Windows + "LimitedTimePerksWindow/Grid/LimitedTimePerksDisplay(Clone)/";
+		Assert.Contains("windows: " + Windows + "LimitedTimePerksWindow", shows[2]);
 		Assert.Single(Lines(shows[2], row + "Title = "));
 		Assert.Contains(row + "Title = \"2X XP\"", shows[2]);
 		Assert.Contains(row + "Time/Left = \"00:59:", shows[2]);
@@ -481,77 +394,87 @@ public class A5Tests
 		NoStoreFault(run.errors);
 	}
 
-	// Subscriptions on (a Resources copy; Classic's config has them off) and paid only in this test: the server validates the store's
+	// With subscriptions on (a Resources copy; Classic's config has them off), the store's button opens the offer; subscribing unpaid grants nothing.
+	// The collect rule: a week's amount (75,000, and the first-purchase 200% VIP share) for each 7 days since the last collect, one for less.
+	// Paid (only in this test), the server validates the store's
 	// receipt, the signup pays three weeks (225,000) and the first week's collect (with the new VIP 2 share, 82,500), its receipt and
 	// banner showing 300,000 (both without the VIP share). At each start the game collects with the server: within the week nothing
 	// is due; once 15 days have passed (the server's and the saved dates moved back) two weeks are paid by the collect rule, with the banner.
 	[Fact]
-	public void APaidSubscriptionIsValidatedAndCollectedAtStartOnlyWhenAWeekHasPassed()
+	public void TheSubscriptionOfferShowsItsStatusAndAnUnpaidSubscriptionGrantsNothingAndAPaidSubscriptionIsValidatedAndCollectedAtStartOnlyWhenAWeekHasPassed()
 	{
 		var server = HostRun.StartServer();
-		string resources = HostRun.CopyOfResources(), data = HostRun.NewDataDir();
+		string resources = HostRun.CopyOfResources(), data = HostRun.NewDataDir(), output = null, player = null;
 		string config = Path.Combine(resources, "config", "Classic", "StoreConfig.asset");
 		File.WriteAllText(config, File.ReadAllText(config).Replace("\"SubscriptionsEnabled\": false", "\"SubscriptionsEnabled\": true"));
 		Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		var output = new StringWriter();
 		decimal before = 0;
 		// The store tells the server of the receipt it issued.
 		Action<StoreKitTransaction> issued = t => server.ValidStoreTokens.Add(t.transactionIdentifier);
 		// The server's reply comes on its own thread: frames run until it has been handled.
-		Action<Func<bool>> until = done => { for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(100); GameHost.Execute("wait 0.1", output); } };
+		Action<HostRun.Commands, Func<bool>> until = (run, done) => { for (int i = 0; i < 100 && !done(); i++) { System.Threading.Thread.Sleep(100); run("wait 0.1"); } };
 		try
 		{
-			HostRun.BootInProcess(data);
-			StoreKitManager.purchaseSuccessfulEvent = issued + StoreKitManager.purchaseSuccessfulEvent;
-			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "tap Store/Subscription", "wait 1" })
-				GameHost.Execute(c, output);
-			before = App.Player.credits;
-			Paid(() => { foreach (string c in new[] { "tap SubscriptionWindow/Subscribe", "wait 2", "tap SubscriptionWindow/Close", "wait 1", "show", "tap SubscriptionReceipt/Continue", "wait 1", "show", "wait 3", "show" })
-				GameHost.Execute(c, output); });
-			string player = App.Player.id;
-			HostRun.ShutdownInProcess();
+			output = HostRun.InProcess(data, run =>
+			{
+				StoreKitManager.purchaseSuccessfulEvent = issued + StoreKitManager.purchaseSuccessfulEvent;
+				run("wait 4", "tap LoginBonusPopup/Collect", "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 4", "tap StoreButton", "wait 1", "show",
+					"tap Store/Subscription", "wait 1", "show", "tap SubscriptionWindow/Subscribe", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1");
+				Assert.Null(SubscriptionHandler.Instance.CurrentSubscription);
+				DateTime last = DateTime.UtcNow;
+				Assert.Equal(225000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(3), last));
+				Assert.Equal(450000m, SubscriptionHandler.Instance.AmountToCollect(last.AddDays(20), last));
+				before = App.Player.credits;
+				Paid(() => run("tap SubscriptionWindow/Subscribe", "wait 2", "tap SubscriptionWindow/Close", "wait 1", "show", "tap SubscriptionReceipt/Continue", "wait 1", "show", "wait 3", "show"));
+				player = App.Player.id;
+			});
 
 			// Within the week: the game asks (its second collect request, after the signup's) and nothing is paid.
-			HostRun.BootInProcess(data);
-			DateTime started = DateTime.UtcNow;
-			until(() => DateTime.UtcNow - started > TimeSpan.FromSeconds(1));
-			Assert.Equal(before + 307500m, App.Player.credits);
-			HostRun.ShutdownInProcess();
+			HostRun.InProcess(data, run =>
+			{
+				DateTime started = DateTime.UtcNow;
+				until(run, () => DateTime.UtcNow - started > TimeSpan.FromSeconds(1));
+				Assert.Equal(before + 307500m, App.Player.credits);
+			});
 			Assert.Equal(2, server.Requests.ToArray().Count(r => r == "PUT /api/subscriptions/" + player));
 
 			long aged = DateTimeOffset.UtcNow.AddDays(-15).ToUnixTimeSeconds();
 			server.LoadContent("{\"subscriptions\":{\"" + player + "\":{\"start\":" + aged + ",\"last_collected\":" + aged + "}}}");
-			string file = Path.Combine(data, "PlayerPrefs.json");
-			var prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
 			var saved = new SubscriptionModel();
-			saved.Decode(prefs["player_subscribed_gift"][1].ToString());
+			saved.Decode(JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")))["player_subscribed_gift"][1].ToString());
 			saved.FirstSubscribed = saved.FirstSubscribed.AddDays(-15);
 			saved.LastCollected = saved.LastCollected.AddDays(-15);
-			prefs["player_subscribed_gift"] = new JsonArray("s", saved.Encode());
-			File.WriteAllText(file, prefs.ToJsonString());
-			HostRun.BootInProcess(data);
-			until(() => App.Player.credits > before + 307500m);
-			Assert.Equal(before + 307500m + 2 * 82500m, App.Player.credits);
-			var banner = UnityEngine.Object.FindObjectOfType<SubscriptionsManager>().GetComponentsInChildren<UILabel>(true).Single();
-			Assert.Equal("SUBSCRIPTION!\n+165,000 Credits", banner.text);
+			HostRun.Save(data, ("player_subscribed_gift", "s", saved.Encode()));
+			HostRun.InProcess(data, run =>
+			{
+				until(run, () => App.Player.credits > before + 307500m);
+				Assert.Equal(before + 307500m + 2 * 82500m, App.Player.credits);
+				var banner = UnityEngine.Object.FindObjectOfType<SubscriptionsManager>().GetComponentsInChildren<UILabel>(true).Single();
+				Assert.Equal("SUBSCRIPTION!\n+165,000 Credits", banner.text);
+			});
 		}
 		finally
 		{
 			StoreKitManager.purchaseSuccessfulEvent -= issued;
-			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 			Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
 			server.Stop();
 		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string receipt = "label Monolith Singleton (self-instantiated)/Windows/SubscriptionReceipt/";
-		Assert.Contains(receipt + "Quantity = \"300,000\"", shows[1]);
-		Assert.Contains(receipt + "Description = \"Your Credits will be available\nnext " + DateTime.Now.AddDays(7).DayOfWeek, shows[1]);
-		Assert.Contains("label Monolith Singleton (self-instantiated)/Subscriptions/Banner/Quantity = \"SUBSCRIPTION!\n+300,000 Credits\"", shows[2]);
-		Assert.DoesNotContain("SubscriptionReceipt", shows[2]);
-		Assert.DoesNotContain("Subscriptions/Banner", shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (before + 307500m).ToString("#,0") + "\"", shows[3]);
+		string[] shows = output.Split("scene: ");
+		const string offer = "label " + Windows + "SubscriptionWindow/", receipt = "label " + Windows + "SubscriptionReceipt/";
+		Assert.Contains("Store/Subscription/Label = \"SUBSCRIBE\nAND SAVE!\"", shows[1]);
+		Assert.Contains(offer + "Price = \"$19.99\"", shows[2]);
+		Assert.Contains(offer + "EachWeek = \"225,000\"", shows[2]);
+		Assert.Contains(offer + "Subscribe/Label = \"START FREE TRIAL\"", shows[2]);
+		Assert.Contains(Failed, shows[3]);
+		Assert.Contains(Credits + "11,800\"", shows[3]);
+		Assert.Contains(receipt + "Quantity = \"300,000\"", shows[4]);
+		Assert.Contains(receipt + "Description = \"Your Credits will be available\nnext " + DateTime.Now.AddDays(7).DayOfWeek, shows[4]);
+		Assert.Contains("label Monolith Singleton (self-instantiated)/Subscriptions/Banner/Quantity = \"SUBSCRIPTION!\n+300,000 Credits\"", shows[5]);
+		Assert.DoesNotContain("SubscriptionReceipt", shows[5]);
+		Assert.DoesNotContain("Subscriptions/Banner", shows[6]);
+		Assert.Contains(Credits + (before + 307500m).ToString("#,0") + "\"", shows[6]);
 	}
 
 	// A paid opening of the Vault (paid only in this test) pays the prize shown and no more: no VIP share on top for this VIP 2 player,
@@ -559,23 +482,15 @@ public class A5Tests
 	[Fact]
 	public void APaidVaultOpeningPaysThePrizeShownAndTheVaultStartsAgainOnePackUp()
 	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.PlayerWith(("player_vip_points", "i", 915)));
-		try
+		string[] shows = HostRun.InProcess(HostRun.PlayerWith(("player_vip_points", "i", 915)), run =>
 		{
-			foreach (string c in new[] { "tap VaultButton", "wait 1", "show" }) GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap TheVaultWindow/Open", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap TheVaultWindow/Close", "tap VaultButton", "wait 1", "show" })
-				GameHost.Execute(c, output); });
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string vault = "label Monolith Singleton (self-instantiated)/Windows/TheVaultWindow/";
+			run("tap VaultButton", "wait 1", "show");
+			Paid(() => run("tap TheVaultWindow/Open", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "tap TheVaultWindow/Close", "tap VaultButton", "wait 1", "show"));
+		}).Split("scene: ");
+		const string vault = "label " + Windows + "TheVaultWindow/";
 		Assert.Contains(vault + "Prize = \"55,000\"", shows[1]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"65,000\"", shows[3]);
+		Assert.Contains(Credits + "65,000\"", shows[3]);
 		Assert.Contains(vault + "Prize = \"132,000\"", shows[3]);
 		Assert.Contains(vault + "Open/Price = \"$9.99\"", shows[3]);
 	}
@@ -587,34 +502,34 @@ public class A5Tests
 	[Fact]
 	public void LeavingAMachineAfterABigLossOffersToRecoupItAndAPaidRecoupReturnsTheLossAlone()
 	{
-		string data = HostRun.PlayerWith(("player_credits", "s", "3000000"), ("player_vip_points", "i", 915), ("fixedResults_ReelsOne", "s", "[\"08\",\"07\",\"06\",\"07\",\"05\"]"));
-		var output = new StringWriter();
+		string data = HostRun.PlayerWith(("player_credits", "s", "3000000"), ("player_vip_points", "i", 915), HostRun.Picks("ReelsOne", "08", "07", "06", "07", "05"));
+		string[] shows;
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		HostRun.BootInProcess(data);
 		try
 		{
-			foreach (string c in new[] { "tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12",
-				"tap Back", "wait 2", "show", "tap RecoupYourLossesPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1" }) GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap RecoupYourLossesPopup/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show" }) GameHost.Execute(c, output); });
-			Assert.Equal(3000000m, App.Player.credits);
+			shows = HostRun.InProcess(data, run =>
+			{
+				run("tap HighRollerButton", "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12",
+					"tap Back", "wait 2", "show", "tap RecoupYourLossesPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 1");
+				Paid(() => run("tap RecoupYourLossesPopup/Buy", "wait 9", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show"));
+				Assert.Equal(3000000m, App.Player.credits);
+			}).Split("scene: ");
 		}
 		finally
 		{
-			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 			HighRollerManager.isEnabled = Economy.usingPercentageBets = false;
 		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string popup = "Monolith Singleton (self-instantiated)/Windows/RecoupYourLossesPopup";
+		const string popup = Windows + "RecoupYourLossesPopup";
 		Assert.Contains(popup, shows[1].Split('\n').First(l => l.StartsWith("windows: ")));
 		Assert.Contains("label " + popup + "/Losses = \"2,000,000\"", shows[1]);
 		Assert.Contains("label " + popup + "/Buy/Price = \"for $99.99\"", shows[1]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[1]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
-		Assert.Contains("label UI Root/HUD/Credits = \"1,000,000\"", shows[2]);
+		Assert.Contains(Credits + "1,000,000\"", shows[1]);
+		Assert.Contains(Failed, shows[2]);
+		Assert.Contains(Credits + "1,000,000\"", shows[2]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"2,000,000\"", shows[3]);
 		Assert.DoesNotContain(popup, shows[3]);
-		Assert.Contains("label UI Root/HUD/Credits = \"3,000,000\"", shows[4]);
+		Assert.Contains(Credits + "3,000,000\"", shows[4]);
 	}
 
 	// The settings window's Remove Ads opens the offer: the pack nearest $4.99 with the first purchase's VIP share (55,000 and 200%).
@@ -624,35 +539,27 @@ public class A5Tests
 	[Fact]
 	public void RemoveAdsFromTheSettingsWindowEndsUnpaidAndPaidGrantsItsPackWithTheThanks()
 	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.NewDataDir());
-		try
+		string[] shows = HostRun.InProcess(HostRun.NewDataDir(), run =>
 		{
-			foreach (string c in new[] { "wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
-				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2" }) GameHost.Execute(c, output);
+			run("wait 4", "tap LoginBonusPopup/Collect", "wait 2", "tap SettingsButton", "wait 1", "tap SettingsWindow/NoAds", "wait 1", "show",
+				"tap NoAdsPopup/Buy", "wait 1", "show", "tap StorePurchaseFailedMessage/OK", "wait 2");
 			Assert.Equal(11800m, App.Player.credits);
-			Paid(() => { foreach (string c in new[] { "tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show" })
-				GameHost.Execute(c, output); });
+			Paid(() => run("tap NoAdsPopup/Buy", "wait 1", "show", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap GeneralStoreMessagePopup/OK", "wait 2", "show"));
 			Assert.Equal(11800m + 165000m, App.Player.credits);
 			Assert.Equal(4.99f, App.Player.TotalPurchase, 0.001f);
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
-		const string offer = "Monolith Singleton (self-instantiated)/Windows/NoAdsPopup";
+		}).Split("scene: ");
+		const string offer = Windows + "NoAdsPopup";
 		Assert.Contains("windows: " + offer + "\n", shows[1]);
 		Assert.Contains("label " + offer + "/Description = \"Remove all ads for $4.99\nand get 165,000 FREE CHIPS\"", shows[1]);
 		Assert.Contains("label " + offer + "/Buy/Label = \"REMOVE ADS\n$4.99\"", shows[1]);
-		Assert.Contains("StorePurchaseFailedMessage/Message = \"The purchase could not be completed.\"", shows[2]);
+		Assert.Contains(Failed, shows[2]);
 		Assert.Contains("label " + Store + "StoreReceiptConsolidated/Receipt/Item/Amount = \"55,000\"", shows[3]);
 		Assert.DoesNotContain(offer, shows[3]);
 		Assert.Contains("windows: " + Store + "GeneralStoreMessagePopup", shows[4]);
 		Assert.Contains("label " + Store + "GeneralStoreMessagePopup/Message = \"Thank you! Ads are now removed.\"", shows[4]);
 		Assert.Contains("tapped " + Store + "GeneralStoreMessagePopup/OK", shows[4]);
 		Assert.Contains("windows: none", shows[5]);
-		Assert.Contains("label UI Root/HUD/Credits = \"176,800\"", shows[5]);
+		Assert.Contains(Credits + "176,800\"", shows[5]);
 	}
 
 	// With the scratch card on (set by the test; Classic's store config has it off), a paid credit pack (paid only in this test)
@@ -661,30 +568,25 @@ public class A5Tests
 	[Fact]
 	public void WithTheScratchCardOnAPaidPackBringsACardWhoseCollectPaysItsReward()
 	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.NewDataDir());
-		App.Configuration.storeConfig.scratchCardEnabled = true;
-		decimal before;
-		try
+		decimal before = 0;
+		string[] shows = HostRun.InProcess(HostRun.NewDataDir(), run =>
 		{
-			foreach (string c in new[] { "tap StoreButton", "wait 1" }) GameHost.Execute(c, output);
-			Paid(() => { foreach (string c in new[] { "tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap SimpleScratchCard/Scratch", "wait 1", "show" })
-				GameHost.Execute(c, output); });
-			before = App.Player.credits;
-			foreach (string c in new[] { "tap SimpleScratchCard/Collect", "wait 11", "show" }) GameHost.Execute(c, output);
-		}
-		finally
-		{
-			App.Configuration.storeConfig.scratchCardEnabled = false;
-			HostRun.ShutdownInProcess();
-		}
-		string[] shows = output.ToString().Split("scene: ");
+			App.Configuration.storeConfig.scratchCardEnabled = true;
+			try
+			{
+				run("tap StoreButton", "wait 1");
+				Paid(() => run("tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap SimpleScratchCard/Scratch", "wait 1", "show"));
+				before = App.Player.credits;
+				run("tap SimpleScratchCard/Collect", "wait 11", "show");
+			}
+			finally { App.Configuration.storeConfig.scratchCardEnabled = false; }
+		}).Split("scene: ");
 		const string card = Store + "SimpleScratchCard";
 		Assert.Contains(card, shows[1].Split('\n').First(l => l.StartsWith("windows: ")));
 		Assert.DoesNotContain(card + "/Scratched/Reward", shows[1]);
 		string reward = Lines(shows[2], "label " + card + "/Scratched/Reward = ").Single().Split('"')[1];
 		Assert.Contains(decimal.Parse(reward.Replace(",", "")) / 360000m, new[] { 0.025m, 0.05m, 0.075m, 0.1m, 0.125m, 0.15m, 0.25m, 0.5m });
-		Assert.Contains("label UI Root/HUD/Credits = \"" + (before + decimal.Parse(reward.Replace(",", ""))).ToString("#,0") + "\"", shows[3]);
+		Assert.Contains(Credits + (before + decimal.Parse(reward.Replace(",", ""))).ToString("#,0") + "\"", shows[3]);
 		Assert.DoesNotContain(card, shows[3]);
 	}
 }

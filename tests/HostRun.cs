@@ -119,6 +119,19 @@ static class HostRun
 		GameHost.Boot();
 	}
 
+	/// Commands typed, in order, into a game started in this process.
+	public delegate void Commands(params string[] commands);
+
+	/// Starts the game in this process on the data given; play types its commands. Returns what was printed.
+	public static string InProcess(string dataDir, Action<Commands> play)
+	{
+		var output = new StringWriter();
+		BootInProcess(dataDir);
+		try { play(commands => { foreach (string c in commands) GameHost.Execute(c, output); }); }
+		finally { ShutdownInProcess(); }
+		return output.ToString();
+	}
+
 	public static void ShutdownInProcess()
 	{
 		GameHost.Shutdown();
