@@ -10,23 +10,16 @@ public class A6Tests
 	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
 
 	[Fact]
-	public void LobbyTournamentListComesFromTheServersDefinitions()
+	public void LobbyTournamentListComesFromTheServersDefinitionsAndTappingATournamentMachineLaunchesItWithTheTournamentHud()
 	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap TournamentsButton", "wait 2", "show", "quit");
-		string lobby = HostRun.Shows(run.output).Last();
+		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap TournamentsButton", "wait 2", "show", "tap " + Panel + "Games/Game1", "wait 3", "show", "quit");
+		string lobby = HostRun.Shows(run.output)[0], game = HostRun.Shows(run.output)[1];
 		Assert.StartsWith("Classic_MainMenu", lobby);
 		Assert.Contains("label " + Panel + "Name = \"Reel Masters Tournament\"", lobby);
 		Assert.Contains("label " + Panel + "Name = \"High Stakes Tournament\"", lobby);
 		Assert.Contains("sprite " + Panel + "Games/Game1/Logo = Stacked", lobby);
 		Assert.Contains("sprite " + Panel + "Games/Game2/Logo = Pyramid", lobby);
 		Assert.Contains("GET http://127.0.0.1", run.errors.Split('\n').First(l => l.Contains("/api/byoc_tournaments")));
-	}
-
-	[Fact]
-	public void TappingATournamentMachineLaunchesItWithTheTournamentHud()
-	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "wait 2", "tap TournamentsButton", "wait 2", "tap " + Panel + "Games/Game1", "wait 3", "show", "quit");
-		string game = HostRun.Shows(run.output).Last();
 		Assert.StartsWith("Classic_Game", game);
 		Assert.Contains("sprite UI Root/Logo/machineSprite = Stacked", game);
 		Assert.Contains("label TournamentHUD/Name = \"Reel Masters Tournament\"", game);
@@ -37,10 +30,8 @@ public class A6Tests
 	/// one never played.
 	static string PlayerWithEndedTournament()
 	{
-		string end = System.DateTime.Now.AddMinutes(-5).ToString("o");
-		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\"" + end
-			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]},"
-			+ "{\"name\":\"Noon Tournament\",\"machines\":[\"Stacked\"],\"prize\":\"10000\",\"playerScore\":\"0\",\"timeEnd\":\"" + end + "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"100\",\"behavior\":0}]}],[]]";
+		System.DateTime end = System.DateTime.Now.AddMinutes(-5);
+		string tournament = "[[" + HostRun.Tournament("Evening Tournament", "ReelsOne", end, "5000", "9000", "100") + "," + HostRun.Tournament("Noon Tournament", "Stacked", end, "0", "100") + "],[]]";
 		return HostRun.PlayerWith(("BYOCTournamentData", "s", tournament));
 	}
 
@@ -51,9 +42,7 @@ public class A6Tests
 	{
 		string data = HostRun.PlayerWith();
 		string defs = "[[\"Evening Tournament\",86400,0,[\"ReelsOne\"],10000,1,1,100000,0,100000,1,1,0,[],2500]]";
-		string end = System.DateTime.Now.AddSeconds(-endedSecondsAgo).ToString("o");
-		string tournament = "[[{\"name\":\"Evening Tournament\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"" + score + "\",\"timeEnd\":\"" + end
-			+ "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]";
+		string tournament = "[[" + HostRun.Tournament("Evening Tournament", "ReelsOne", System.DateTime.Now.AddSeconds(-endedSecondsAgo), score, "9000", "100") + "],[]]";
 		string jackpots = "[[\"Evening Tournament\",2,\"3000\",2,\"" + System.DateTime.Now.AddMinutes(-20).ToString("o") + "\",[1,3],\"False\",\"False\"]]";
 		HostRun.Save(data, ("BYOCCachedDefs", "s", defs), ("BYOCTournamentData", "s", tournament), ("BYOCTourneyJackpots", "s", jackpots));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":" + defs + "}");
@@ -65,25 +54,12 @@ public class A6Tests
 	static string RunUntilTheEnd(string data, int seconds, string[] before, params string[] after)
 	{
 		System.DateTime end = File.GetLastWriteTime(Path.Combine(data, "PlayerPrefs.json")).AddSeconds(seconds);
-		return InProcess(data, run =>
+		return HostRun.InProcess(data, run =>
 		{
-			foreach (string c in before) run(c);
+			run(before);
 			while (System.DateTime.Now < end) { run("wait 0.1"); System.Threading.Thread.Sleep(100); }
-			foreach (string c in after) run(c);
+			run(after);
 		});
-	}
-
-	/// Starts the game in this process on the data given; play types its commands. Returns what was printed.
-	static string InProcess(string data, System.Action<System.Action<string>> play)
-	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
-		try { play(c => GameHost.Execute(c, output)); }
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
-		return output.ToString();
 	}
 
 	[Fact]
@@ -197,10 +173,10 @@ public class A6Tests
 		Assert.Contains("label " + Panel + "Name = \"Typo Tournament\"", HostRun.Shows(run.output).Last());
 	}
 
-	/// CasinoRoyale's winnings event: 10 spins, 2 tickets (a ticket buys 5 spins), one tier (Bronze: a score of 500 pays 5,000), unless told otherwise.
-	static string Winnings(System.DateTime end, int spins = 10, int tickets = 2, long target = 500)
+	/// CasinoRoyale's winnings event: a day left, 10 spins, 2 tickets (a ticket buys 5 spins), one tier (Bronze: a score of 500 pays 5,000), unless told otherwise.
+	static string Winnings(int hoursLeft = 24, int spins = 10, int tickets = 2, long target = 500)
 	{
-		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + end.ToString("s") + "\",\"tickets\":" + tickets + ",\"betFactor\":20,\"startingCurrencies\":"
+		return "{\"type\":\"WinningsTarget\",\"timeEnd\":\"" + System.DateTime.Now.AddHours(hoursLeft).ToString("s") + "\",\"tickets\":" + tickets + ",\"betFactor\":20,\"startingCurrencies\":"
 			+ "{\"Play Credits\":" + spins + ",\"Winnings\":0},\"hardsoftExchange\":{\"Play Credits\":5},\"rewards\":[{\"name\":\"Bronze\",\"amount\":5000,\"target\":" + target + "},{\"name\":\"Silver\",\"amount\":20000,\"target\":" + target * 1000 + "}]}";
 	}
 
@@ -229,7 +205,7 @@ public class A6Tests
 	[Fact]
 	public void ARunningEventIsAnnouncedItsSpinsCountTowardItsTierAndTheTiersPrizeIsPaid()
 	{
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
+		var run = RunWithEvent("CasinoRoyale", Winnings(), "wait 5", "show", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"show", "tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Next", "wait 3", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
 		string windows = Windows, home = windows + "EventsLobbyPopup/CasinoRoyale/Bronze/", hud = "label EventsUI/Panel/CasinoRoyale/";
@@ -251,7 +227,7 @@ public class A6Tests
 	[Fact]
 	public void OutOfEventSpinsWithNoTicketOpensTheTicketStoreWhosePacksAreBoughtThroughTheStore()
 	{
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 1, 0, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play",
+		var run = RunWithEvent("CasinoRoyale", Winnings(24, 1, 0, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play",
 			"tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Spin", "wait 6", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
 		string store = "label " + Windows + "EventsTicketStorePopup/";
@@ -268,7 +244,7 @@ public class A6Tests
 	[Fact]
 	public void ATicketBuysSpinsOrARestartFromTheRulesAndWithNoneLeftTheRestartOpensTheStore()
 	{
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 2, 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
+		var run = RunWithEvent("CasinoRoyale", Winnings(target: 1000000000), "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5",
 			"tap Play", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Exchange", "wait 1", "tap Rules", "wait 2", "show", "tap Restart", "wait 3",
 			"tap Play", "wait 2", "show", "tap Rules", "wait 2", "tap Restart", "wait 3", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
@@ -289,7 +265,7 @@ public class A6Tests
 	{
 		string tiers = "{\"name\":\"Bronze\",\"amount\":5000,\"target\":500,\"winners\":[\"Ann\",\"Bob\"]},{\"name\":\"Silver\",\"amount\":9000,\"target\":900,\"winners\":[\"Cy\"]},"
 			+ "{\"name\":\"Gold\",\"amount\":9000,\"target\":900},{\"name\":\"Platinum\",\"amount\":9000,\"target\":900}";
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1)).Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":500000}", tiers), "wait 5",
+		var run = RunWithEvent("CasinoRoyale", Winnings().Replace("{\"name\":\"Bronze\",\"amount\":5000,\"target\":500},{\"name\":\"Silver\",\"amount\":20000,\"target\":500000}", tiers), "wait 5",
 			"tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap EventsLobbyPopup/Winners", "wait 2", "show", "tap EventsWinnersPopup/Silver", "wait 1", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
 		string list = "label " + Windows + "EventsWinnersPopup/List/Grid/";
@@ -305,13 +281,9 @@ public class A6Tests
 	public void APaidTicketPackAddsItsTicketsToTheEvent()
 	{
 		// With no ticket, the HUD's exchange opens the store; the pack is paid (in this process, by the store's success event).
-		string output = WithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddDays(1), 10, 0, 1000000000), data => InProcess(data, run =>
+		string output = WithEvent("CasinoRoyale", Winnings(tickets: 0, target: 1000000000), data => HostRun.InProcess(data, run =>
 		{
-			A5Tests.Paid(() =>
-			{
-				foreach (string c in new[] { "wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show" })
-					run(c);
-			});
+			A5Tests.Paid(() => run("wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show"));
 		}));
 		string[] shows = HostRun.Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);
@@ -322,7 +294,7 @@ public class A6Tests
 	[Fact]
 	public void AnEndedEventIsNotAnnouncedAndItsMachineStaysShut()
 	{
-		var run = RunWithEvent("CasinoRoyale", Winnings(System.DateTime.Now.AddHours(-1)), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
+		var run = RunWithEvent("CasinoRoyale", Winnings(-1), "wait 5", "show", "tap MachineDisplayRoot_CasinoRoyale", "wait 3", "show", "quit");
 		string[] shows = HostRun.Shows(run.output);
 		Assert.Contains("windows: none", shows[0]);
 		Assert.StartsWith("Classic_MainMenu", shows[1]);

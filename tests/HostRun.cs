@@ -69,6 +69,14 @@ static class HostRun
 		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
 	}
 
+	/// A saved BYOC tournament (an entry of BYOCTournamentData) on the machine given, ending at the time given, prize pool 10000: the player's score, and the bots'.
+	public static string Tournament(string name, string machine, DateTime end, string score, params string[] bots)
+	{
+		string at = end.ToString("o");
+		return "{\"name\":\"" + name + "\",\"machines\":[\"" + machine + "\"],\"prize\":\"10000\",\"playerScore\":\"" + score + "\",\"timeEnd\":\"" + at + "\",\"lastTimestamp\":\"" + at
+			+ "\",\"bots\":[" + string.Join(",", bots.Select(b => "{\"score\":\"" + b + "\",\"behavior\":0}")) + "]}";
+	}
+
 	/// What each `show` printed, in order.
 	public static string[] Shows(string output) { return output.Split("scene: ").Skip(1).ToArray(); }
 
