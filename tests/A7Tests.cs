@@ -1,10 +1,14 @@
 // Area A7 (social and clubs) through the host's start: the lobby's club button, the clubs scene and the server's clubs.
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class A7Tests
 {
+	/// Ann and Bob, on the server.
+	const string AnnAndBob = "\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]";
+
 	/// A player who has played before, named Owl Fan, at the given level (clubs open at level 8, club points for the bonus at 10), who has seen the sale.
 	static string PlayerAtLevel(int level) { return HostRun.PlayerWith(("player_level", "i", level), ("player_profile_name", "s", "Owl Fan"), HostRun.SaleSeen()); }
 
@@ -14,7 +18,7 @@ public class A7Tests
 	{
 		string data = PlayerAtLevel(level);
 		string full = string.Join(",", Enumerable.Range(0, 30).Select(i => "\"m" + i + "\""));
-		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}],"
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{" + AnnAndBob + ","
 			+ "\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],\"points\":{\"ann\":40},\"previous_points\":{\"ann\":300},\"challenge_opponent\":\"club-stars\"},"
 			+ "{\"id\":\"club-stars\",\"name\":\"Lucky Stars\",\"members\":[\"bob\"],\"points\":{\"bob\":25},\"previous_points\":{\"bob\":500}},"
 			+ "{\"id\":\"club-full\",\"name\":\"Full House\",\"members\":[" + full + "],\"points\":{\"m0\":10}}]}");
@@ -27,7 +31,7 @@ public class A7Tests
 		string data = PlayerAtLevel(1);
 		HostRun.Run(data, "wait 1", "tap Collect", "wait 2", "quit");
 		HostRun.Save(data, ("player_credits", "s", "1000"));
-		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]}");
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{" + AnnAndBob + "}");
 		return data;
 	}
 
@@ -39,7 +43,7 @@ public class A7Tests
 		Assert.Contains("Root/ProfileHeader/PlayerNameLabel = \"Ann\"", run.output);
 		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallPostText = \"hi ann\"", run.output);
 		Assert.Contains("Root/ProfileSideButtons/wallPostsCountLabel = \"1\"", run.output);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/wall_post/ann"));
+		Assert.Single(Regex.Matches(run.errors, "Server POST \\S+/social/wall_post/ann"));
 	}
 
 	[Fact]
@@ -52,7 +56,7 @@ public class A7Tests
 		Assert.Contains("OnlinePlayersPopup/List/Grid/DG_0/OnlinePlayerPlate(Clone)/PlayerNameLabel = \"Bob\"", after);
 		Assert.DoesNotContain("\"Ann\"", after);
 		Assert.Contains("Clubs UI/OnlinePlayers/countOnline = \"1\"", after);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/blocked/ann"));
+		Assert.Single(Regex.Matches(run.errors, "Server POST \\S+/social/blocked/ann"));
 	}
 
 	[Fact]
@@ -88,25 +92,22 @@ public class A7Tests
 	/// The spin's win, as the machine shows it.
 	static decimal Won(string screen)
 	{
-		return decimal.Parse(System.Text.RegularExpressions.Regex.Match(screen, "WinValue/Win = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
+		return decimal.Parse(Regex.Match(screen, "WinValue/Win = \"([0-9,]+)\"").Groups[1].Value.Replace(",", ""));
 	}
 
 	[Fact]
-	public void GivingToAPlayerTakesAQuarterOfEachWinAndSendsItOnTheNextSceneLoad()
+	public void GivingToAPlayerTakesAQuarterOfEachWinAndSendsItOnTheNextSceneLoadButAGiverWhoseMonthlyCapIsReachedKeepsTheWholeWin()
 	{
 		var run = WinWhileGiving(new[] { "wait 1", "tap OnlinePlayers", "wait 2", "tap DG_0/OnlinePlayerPlate(Clone)", "wait 2", "tap DonateButton" });
 		string[] shows = run.output.Split("scene: ").Skip(1).ToArray();
 		decimal win = Won(shows[0]), share = System.Math.Round(win / 4);
 		Assert.True(share > 0);
 		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 - Bet + win - share).ToString("#,##0") + "\"", shows[0]);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/social/donations/ann \\{\"to\":\"ann\",\"amount\":\"" + share + "\""));
+		Assert.Single(Regex.Matches(run.errors, "Server POST \\S+/social/donations/ann \\{\"to\":\"ann\",\"amount\":\"" + share + "\""));
 		Assert.Contains("Root/ProfilePage/Lifetime/First/AmountLabel = \"" + share.ToString("#,##0") + "\"", shows[1]);
-	}
 
-	[Fact]
-	public void AGiverWhoseMonthlyCapIsReachedKeepsTheWholeWin()
-	{
-		var run = WinWhileGiving(new[] { "wait 1" }, ("current_donation", "{\"pendingDonation\":\"0\",\"monthlyDonation\":\"1000000000\",\"playerMember\":{\"m_id\":\"ann\",\"name\":\"Ann\"}}"));
+		// A giver whose monthly cap is reached keeps the whole win.
+		run = WinWhileGiving(new[] { "wait 1" }, ("current_donation", "{\"pendingDonation\":\"0\",\"monthlyDonation\":\"1000000000\",\"playerMember\":{\"m_id\":\"ann\",\"name\":\"Ann\"}}"));
 		Assert.Contains("label UI Root/HUD/Credits = \"" + (1000 - Bet + Won(run.output)).ToString("#,##0") + "\"", run.output);
 		Assert.DoesNotContain("/social/donations/ann", run.errors);
 	}
@@ -114,9 +115,7 @@ public class A7Tests
 	/// A player at level 10 in Night Owls, which challenges Lucky Stars (Bob has 1,000 toward it) on the given type, collects 2,500 from a tournament.
 	static (string output, string errors) CollectTournamentWinningsInAChallenge(string type)
 	{
-		string end = System.DateTime.Now.AddMinutes(-5).ToString("o");
-		string data = HostRun.PlayerWith(("player_level", "i", 10), HostRun.SaleSeen(), ("BYOCTournamentData", "s", "[[{\"name\":\"Evening\",\"machines\":[\"ReelsOne\"],\"prize\":\"10000\",\"playerScore\":\"5000\",\"timeEnd\":\""
-			+ end + "\",\"lastTimestamp\":\"" + end + "\",\"bots\":[{\"score\":\"9000\",\"behavior\":0},{\"score\":\"100\",\"behavior\":0}]}],[]]"));
+		string data = HostRun.PlayerWith(("player_level", "i", 10), HostRun.SaleSeen(), ("BYOCTournamentData", "s", "[[" + HostRun.Tournament("Evening", "ReelsOne", System.DateTime.Now.AddMinutes(-5), "5000", "9000", "100") + "],[]]"));
 		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"players\":[{\"id\":\"ann\"},{\"id\":\"bob\"}],\"clubs\":[{\"id\":\"club-owls\",\"name\":\"Night Owls\",\"members\":[\"ann\"],"
 			+ "\"challenge_opponent\":\"club-stars\",\"challenge_type\":\"" + type + "\"},{\"id\":\"club-stars\",\"name\":\"Lucky Stars\",\"members\":[\"bob\"],\"challenge_wins\":{\"bob\":1000}}]}");
 		return HostRun.Run(data, "wait 1", "tap Collect", "wait 6", "show", "tap TournamentsButton", "wait 2", "tap Tournaments/Claim", "wait 1",
@@ -136,7 +135,7 @@ public class A7Tests
 		// A bonus wheel challenge does not count them: the sync after the collect sends none.
 		run = CollectTournamentWinningsInAChallenge("bonus_wheel_winnings");
 		Assert.Contains("ClubsChallengePopup/challengeTitleLabel = \"Earn the most winnings from the Bonus Wheel\"", run.output);
-		var credits = System.Text.RegularExpressions.Regex.Matches(run.output, "HUD/Credits = \"([0-9,]+)\"");
+		var credits = Regex.Matches(run.output, "HUD/Credits = \"([0-9,]+)\"");
 		Assert.Equal(decimal.Parse(credits[0].Groups[1].Value.Replace(",", "")) + 2500, decimal.Parse(credits[credits.Count - 1].Groups[1].Value.Replace(",", "")));
 		Assert.DoesNotContain("challenge_wins", run.errors);
 	}
@@ -149,7 +148,7 @@ public class A7Tests
 		Assert.Contains("Chat/Table/DG_0/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]Owl Fan:[-] hello club\"", run.output);
 		Assert.Contains("Chat/Table/DG_2/ClubChatPlate(Clone)/chatTextLabel = \"[FFF568]Owl Fan:[-] three\"", run.output);
 		Assert.Contains("label UI Root/Club/ClubInfo/Chat/Throttle", run.output);
-		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts").Count);
+		Assert.Equal(3, Regex.Matches(run.errors, "Server POST \\S+/api/clubs/club-owls/posts").Count);
 		Assert.DoesNotContain("four", run.errors);
 	}
 
@@ -188,7 +187,7 @@ public class A7Tests
 	}
 
 	[Fact]
-	public void ClubButtonOpensThePlayersClubAndItsRankingCountsTheBonusPoints()
+	public void ClubButtonOpensThePlayersClubAndItsRankingCountsTheBonusPointsButStaysHiddenBelowTheClubsLevel()
 	{
 		var run = HostRun.Run(PlayerAtLevel(10), "wait 1", "tap Collect", "wait 6", "show", "wait 6", "tap ClubButton", "wait 3", "show", "tap PostButton", "wait 1", "tap joinRankButton", "wait 2", "show", "quit");
 		Assert.Contains("Toasts/ClubPointsToast/Amount = \"10\"", run.output);
@@ -201,12 +200,9 @@ public class A7Tests
 		// The empty chat message is not sent.
 		Assert.DoesNotContain("/posts", run.errors);
 		Assert.DoesNotContain("[Exception]", run.errors);
-	}
 
-	[Fact]
-	public void ClubButtonStaysHiddenBelowTheClubsLevel()
-	{
-		var run = HostRun.Run(PlayerAtLevel(7), "tap ClubButton", "wait 1", "show", "quit");
+		// Below the clubs' level the button stays hidden.
+		run = HostRun.Run(PlayerAtLevel(7), "tap ClubButton", "wait 1", "show", "quit");
 		Assert.Contains("no active object ClubButton", run.output);
 		Assert.Contains("scene: Classic_MainMenu", run.output);
 	}
@@ -245,7 +241,7 @@ public class A7Tests
 				"tap SetProfileImage/selectButton", "wait 2", "show", "quit");
 			string[] shows = run.output.Split("scene: ");
 			Assert.Matches("windows: [^\\n]*Popups/FacebookPhotoPopup", shows[1]);
-			Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(shows[2], "/SetProfileImage/Scroll/Grid/AvatarPlate\\(Clone\\)/").Count);
+			Assert.Equal(4, Regex.Matches(shows[2], "/SetProfileImage/Scroll/Grid/AvatarPlate\\(Clone\\)/").Count);
 			Assert.Contains("/SetProfileImage/Scroll/Grid/AvatarPlate(Clone)/avatar_4 = avatar_4", shows[2]);
 			Assert.Contains("Root/ProfileHeader/Avatar/avatar_3 = avatar_3", shows[3]);
 			Assert.Contains("sprite Clubs UI/ProfileButton/Avatar/avatar_3 = avatar_3", shows[3]);
