@@ -69,6 +69,14 @@ static class HostRun
 		File.WriteAllText(path, JsonSerializer.Serialize(prefs));
 	}
 
+	/// A saved BYOC tournament (an entry of BYOCTournamentData) on the machine given, ending at the time given, prize pool 10000: the player's score, and the bots'.
+	public static string Tournament(string name, string machine, DateTime end, string score, params string[] bots)
+	{
+		string at = end.ToString("o");
+		return "{\"name\":\"" + name + "\",\"machines\":[\"" + machine + "\"],\"prize\":\"10000\",\"playerScore\":\"" + score + "\",\"timeEnd\":\"" + at + "\",\"lastTimestamp\":\"" + at
+			+ "\",\"bots\":[" + string.Join(",", bots.Select(b => "{\"score\":\"" + b + "\",\"behavior\":0}")) + "]}";
+	}
+
 	/// What each `show` printed, in order.
 	public static string[] Shows(string output) { return output.Split("scene: ").Skip(1).ToArray(); }
 
@@ -117,6 +125,19 @@ static class HostRun
 		ForgetOnceAProcess();
 		UnityEngine.Engine.Reset();
 		GameHost.Boot();
+	}
+
+	/// Commands typed, in order, into a game started in this process.
+	public delegate void Commands(params string[] commands);
+
+	/// Starts the game in this process on the data given; play types its commands. Returns what was printed.
+	public static string InProcess(string dataDir, Action<Commands> play)
+	{
+		var output = new StringWriter();
+		BootInProcess(dataDir);
+		try { play(commands => { foreach (string c in commands) GameHost.Execute(c, output); }); }
+		finally { ShutdownInProcess(); }
+		return output.ToString();
 	}
 
 	public static void ShutdownInProcess()
