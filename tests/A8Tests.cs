@@ -1,6 +1,7 @@
 // Area A8: settings and services, run through the host as a player reaches them.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -20,11 +21,14 @@ public class A8Tests
 
 	static JsonNode Prefs(string data) { return JsonNode.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"))); }
 
+	// Opens the settings window from the lobby; the commands given follow.
+	static (string output, string errors) FromSettings(string data, params string[] then) { return HostRun.Run(data, new[] { "wait 2", "tap SettingsButton", "wait 1" }.Concat(then).Append("quit").ToArray()); }
+
 	[Fact]
 	public void SoundSwitchAndLanguageInTheSettingsWindowAreKeptAndHelpOpensOverIt()
 	{
 		string data = ReturningPlayer();
-		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "show", "tap SoundOn", "tap Languages/English", "show", "quit");
+		var run = FromSettings(data, "show", "tap SoundOn", "tap Languages/English", "show");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("windows: " + Windows + "SettingsWindow", shows[1]);
 		Assert.Contains("label " + Windows + "SettingsWindow/Sound/SoundOn = \"Sound: On\"", shows[1]);
@@ -34,8 +38,8 @@ public class A8Tests
 		Assert.Contains("label " + Windows + "SettingsWindow/Languages/English/Label = \"English\"", shows[1]);
 		Assert.Equal("English", (string)Prefs(data)["Language"][1]);
 
-		var again = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "show", "tap SoundOff", "tap Help", "wait 1", "show",
-			"tap HelpContents(Clone)/Close", "tap SettingsWindow/Close", "wait 1", "show", "quit");
+		var again = FromSettings(data, "show", "tap SoundOff", "tap Help", "wait 1", "show",
+			"tap HelpContents(Clone)/Close", "tap SettingsWindow/Close", "wait 1", "show");
 		shows = again.output.Split("scene:");
 		Assert.Contains("Sound/SoundOff = \"Sound: Off\"", shows[1]);
 		Assert.Contains("SettingsWindow/Sound/SoundOn = \"Sound: On\"", shows[2]);
@@ -49,8 +53,8 @@ public class A8Tests
 	public void SaveProgressShowsTheServersSupportIdAndLinkCodeAndRestoreRefusesEmptyCodes()
 	{
 		string data = ReturningPlayer();
-		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap SaveProgress", "wait 1", "show",
-			"tap SaveProgressPopUp/Close", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1", "tap Send", "show", "quit");
+		var run = FromSettings(data, "tap SaveProgress", "wait 1", "show",
+			"tap SaveProgressPopUp/Close", "tap SettingsButton", "wait 1", "tap RestoreProgress", "wait 1", "tap Send", "show");
 		JsonNode prefs = Prefs(data);
 		string support = (string)prefs["player_support"][1], link = (string)prefs["player_link_code"][1];
 		Assert.Matches(@"^\d{4}-\d{4}-\d{4}$", support);
@@ -101,13 +105,9 @@ public class A8Tests
 	public void TheStartInterstitialShowsOnlyToAPlayerWithAdsWhoseLevelUnlocksThem()
 	{
 		string data = ReturningPlayer();
-		string file = Path.Combine(data, "PlayerPrefs.json");
 		foreach (var (noAds, level, shown) in new[] { (2, 10, false), (0, 10, true), (0, 1, false) })
 		{
-			JsonNode prefs = Prefs(data);
-			prefs["player_no_ads"] = new JsonArray("i", noAds);
-			prefs["player_level"] = new JsonArray("i", level);
-			File.WriteAllText(file, prefs.ToJsonString());
+			HostRun.Save(data, ("player_no_ads", "i", noAds), ("player_level", "i", level));
 			var run = HostRun.Run(data, "wait 1", "quit");
 			Assert.Equal(shown, run.errors.Contains("Chartboost: interstitial shown at prestitial"));
 		}
@@ -116,12 +116,10 @@ public class A8Tests
 	public void NotificationsSwitchedOffInSettingsScheduleNothingAfterABonus()
 	{
 		string data = ReturningPlayer();
-		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap NotificationsOn", "show", "quit");
+		var run = FromSettings(data, "tap NotificationsOn", "show");
 		Assert.Contains("label " + Windows + "SettingsWindow/Notifications/NotificationsOff = \"Notifications: Off\"", run.output);
-		JsonNode prefs = Prefs(data);
-		Assert.Equal(1, (int)prefs["notifications_off_NOTIFICATION_TYPE_ALL"][1]);
-		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddHours(-5).ToString("MM/dd/yyyy HH:mm:ss"));
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+		Assert.Equal(1, (int)Prefs(data)["notifications_off_NOTIFICATION_TYPE_ALL"][1]);
+		HostRun.Save(data, ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-5).ToString("MM/dd/yyyy HH:mm:ss")));
 
 		var again = HostRun.Run(data, "wait 3", "tap Collect", "wait 3", "quit");
 		Assert.Contains("Free Credits", again.errors);
@@ -162,15 +160,15 @@ public class A8Tests
 	public void RateUsFeedbackPaysTheThankYouCreditsAndTheFlowWaitsThreeDaysBeforeAskingAgain()
 	{
 		string data = ReturningPlayer(level: 8);
-		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "tap No", "tap Submit", "show",
-			"tap Collect", "wait 3", "show", "quit");
+		var run = FromSettings(data, "tap RateUs", "wait 1", "show", "tap No", "tap Submit", "show",
+			"tap Collect", "wait 3", "show");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("RatingsFlow/AreYouEnjoyingWindow/Question = \"Are you enjoying the game?\"", shows[1]);
 		Assert.Contains("RatingsFlow/ImprovementReceipt/Amount = \"4000\"", shows[2]);
 		Assert.DoesNotContain("RatingsFlow", shows[3]);
 		Assert.Contains("label UI Root/HUD/Credits = \"14,000\"", shows[3]);
 
-		var again = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "quit");
+		var again = FromSettings(data, "tap RateUs", "wait 1", "show");
 		Assert.DoesNotContain("RatingsFlow", again.output.Split("scene:")[1]);
 	}
 
@@ -178,7 +176,7 @@ public class A8Tests
 	public void RateUsOpensTheStoreOrIsPutOffForAPlayerOfLevel8AndAsksNothingBelowIt()
 	{
 		string data = ReturningPlayer(level: 8);
-		var run = HostRun.Run(data, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "tap Yes", "show", "tap Rate", "show", "quit");
+		var run = FromSettings(data, "tap RateUs", "wait 1", "tap Yes", "show", "tap Rate", "show");
 		string[] shows = run.output.Split("scene:");
 		Assert.Contains("RatingsFlow/RateUsPrompt/Question = \"Rate Us\"", shows[1]);
 		Assert.DoesNotContain("AreYouEnjoyingWindow", shows[1]);
@@ -187,11 +185,11 @@ public class A8Tests
 		Assert.Equal(1, (int)Prefs(data)["ratings_has_rated"][1]);
 
 		string later = ReturningPlayer(level: 8);
-		var cancel = HostRun.Run(later, "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "tap Yes", "tap Later", "show", "quit");
+		var cancel = FromSettings(later, "tap RateUs", "wait 1", "tap Yes", "tap Later", "show");
 		Assert.DoesNotContain("RatingsFlow", cancel.output.Split("scene:")[1]);
 		Assert.Equal(1, (int)Prefs(later)["ratings_times_canceled"][1]);
 
-		var low = HostRun.Run(ReturningPlayer(level: 7), "wait 2", "tap SettingsButton", "wait 1", "tap RateUs", "wait 1", "show", "quit");
+		var low = FromSettings(ReturningPlayer(level: 7), "tap RateUs", "wait 1", "show");
 		Assert.DoesNotContain("RatingsFlow", low.output.Split("scene:")[1]);
 	}
 
@@ -199,9 +197,7 @@ public class A8Tests
 	public void ToastsShowOneAtATimeInTheirOrderAndATapEndsTheOneShowing()
 	{
 		string data = ReturningPlayer(level: 10);
-		JsonNode prefs = Prefs(data);
-		prefs["player_last_daily_credits"] = new JsonArray("s", DateTime.UtcNow.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss"));
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+		HostRun.Save(data, ("player_last_daily_credits", "s", DateTime.UtcNow.AddDays(-1).ToString("MM/dd/yyyy HH:mm:ss")));
 		// Collecting the bonus completes a daily goal (its toast) and, past level 10, earns club points (theirs, queued as the window closes).
 		var run = HostRun.Run(data, "wait 2", "tap Collect", "wait 3", "show", "tap DailyGoalsBannerToast", "wait 0.5", "show", "quit");
 		string[] shows = run.output.Split("scene:");
@@ -233,15 +229,10 @@ public class A8Tests
 	public void AfterTenLowBetLosingSpinsTheMaxBetTipThenTheVideoOfferShowAndTheWatchedVideoDoublesTheNextWin()
 	{
 		string data = ReturningPlayer(level: 10);
-		JsonNode prefs = Prefs(data);
-		prefs["player_no_ads"] = new JsonArray("i", 0);
-		// Not a lucky day (rolled 1 in 16 at the first start): its lucky spins hold the video offer back.
-		prefs["lucky_day_active"] = new JsonArray("i", 0);
 		// Credits for fourteen spins at the lowest bet (50 a line on ReelsOne's 20 lines); three 09s pay 35 a line bet.
 		const int start = 20000, cost = 50 * 20, pay = 35 * 50;
-		prefs["player_credits"] = new JsonArray("s", start.ToString());
-		prefs["fixedResults_ReelsOne"] = new JsonArray("s", "[\"09\",\"05\",\"06\",\"07\",\"01\"]");
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), prefs.ToJsonString());
+		// Not a lucky day (rolled 1 in 16 at the first start): its lucky spins hold the video offer back.
+		HostRun.Save(data, ("player_no_ads", "i", 0), ("lucky_day_active", "i", 0), ("player_credits", "s", start.ToString()), HostRun.Picks("ReelsOne", "09", "05", "06", "07", "01"));
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
 			"wait 60", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
 			// Three 09s from the left: the picks' first five changes only count the pickers.
