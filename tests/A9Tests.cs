@@ -80,19 +80,6 @@ public class A9Tests
 		}
 	}
 
-	/// Runs the host as the given device (GAME_DEVICE_ID) or platform (GAME_PLATFORM), then puts the settings back.
-	static (string output, string errors) RunAs(string deviceId, string platform, string data, params string[] commands)
-	{
-		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", deviceId);
-		Environment.SetEnvironmentVariable("GAME_PLATFORM", platform);
-		try { return HostRun.Run(data, commands); }
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
-			Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
-		}
-	}
-
 	// On a staff device the lobby's panel opens with its VIP cheat, and the machine's with its reel override: the picks
 	// saved for the level are what the next spin shows on the first line (the middle row), and it pays them.
 	[Fact]
@@ -100,7 +87,7 @@ public class A9Tests
 	{
 		string data = HostRun.NewDataDir();
 		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"fixedResults_ReelsOne\":[\"s\",\"[\\\"01\\\",\\\"01\\\",\\\"01\\\",\\\"01\\\",\\\"01\\\"]\"]}");
-		var run = RunAs("an-0000000000000001", null, data, "wait 3", "tap DebugTrigger", "tap VipDown", "show", "tap VipUp", "show",
+		var run = HostRun.RunOnStaffDevice(data, "wait 3", "tap DebugTrigger", "tap VipDown", "show", "tap VipUp", "show",
 			"tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show", "tap Back", "wait 3", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		const string Vip = "label DebugTweakPanelInstantiator/DebugTweakPanel(Clone)/Window/VipCheat/VipLevel = ";
@@ -131,7 +118,10 @@ public class A9Tests
 	public void InTheEditorTheBonusResetCheatMakesTheCollectedDailyBonusDueAgain()
 	{
 		string data = HostRun.NewDataDir();
-		var run = RunAs(null, "WindowsEditor", data, "wait 3", "tap Collect", "wait 6", "tap DebugTrigger", "show", "tap BonusCollectCheat", "quit");
+		Environment.SetEnvironmentVariable("GAME_PLATFORM", "WindowsEditor");
+		(string output, string errors) run;
+		try { run = HostRun.Run(data, "wait 3", "tap Collect", "wait 6", "tap DebugTrigger", "show", "tap BonusCollectCheat", "quit"); }
+		finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
 		Assert.Contains("no active object DebugTrigger", run.output);
 		Assert.Contains("label DailyBonus/Timer = \"READY IN: 3:59:", run.output);
 		Assert.Contains("tapped BonusCollectCheat", run.output);
@@ -144,7 +134,7 @@ public class A9Tests
 	[Fact]
 	public void AutoplaySpinsTwiceGoesBackToTheLobbyAndPicksTheNextMachine()
 	{
-		var run = RunAs("an-0000000000000001", null, HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 4",
+		var run = HostRun.RunOnStaffDevice(HostRun.NewDataDir(), "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 4",
 			"tap DebugTrigger", "tap AutoPlayButton", "wait 30", "quit");
 		string log = run.errors.Replace("\r", "");
 		int back = log.IndexOf("LoadTimer: Classic_Game -> Classic_MainMenu");
