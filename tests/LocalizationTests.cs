@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.Json;
 using Xunit;
 
 // The English texts: a text the game formats a value into shows that value.
@@ -8,10 +6,8 @@ public class LocalizationTests
 	[Fact]
 	public void TheFreeSpinStartBarShowsTheNumberOfSpinsEarned()
 	{
-		string data = HostRun.PlayerWith(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "06", "06", "06", "07", "06" })));
-		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults",
-			"tap debugForceFreespin", "tap Spin", "wait 12", "show", "quit");
-		Assert.Contains("label Machine/FreeSpins/FreeSpinStartBar/Spins = \"You earned 10 Bonus Spins!\"", run.output.Split('\n').Select(l => l.Trim()));
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "06", "06", "06", "07", "06")), HostRun.Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show"));
+		Assert.Contains("label Machine/FreeSpins/FreeSpinStartBar/Spins = \"You earned 10 Bonus Spins!\"", HostRun.Screens(run.output)[0]);
 	}
 
 	[Fact]
