@@ -105,11 +105,16 @@ public class A2Tests
 
 	const string Windows = "label Monolith Singleton (self-instantiated)/Windows/", FreeSpins = "label Machine/FreeSpins/";
 
+	// The machine opened on a staff device with its reels forced to the picks given (with the saved values given); the commands given follow.
+	static (string output, string errors) Forced(string machine, string[] picks, string[] then, params (string, string, object)[] saved)
+	{
+		return HostRun.RunOnStaffDevice(HostRun.PlayerWith(saved.Append(HostRun.Picks(machine, picks)).ToArray()), HostRun.Forced(machine, then));
+	}
+
 	[Fact]
 	public void ForcedResultsPayTheirLineAndABigWinShowsItsWindow()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "09", "09", "09", "09", "09")),
-			HostRun.Forced("ReelsOne", "tap Spin", "wait 4", "show", "wait 8", "show"));
+		var run = Forced("ReelsOne", new[] { "09", "09", "09", "09", "09" }, new[] { "tap Spin", "wait 4", "show", "wait 8", "show" });
 		var screens = HostRun.Screens(run.output);
 		var spin = HostRun.SpinsTracked(run.errors).Single();
 		decimal won = Won(spin);
@@ -147,8 +152,8 @@ public class A2Tests
 	public void AForcedFreeSpinTriggerAwardsTenSpinsWhoseTotalIsPaidOnCollect()
 	{
 		// No bonus symbol shows on these picks: the round cannot add spins; each spin pays three 06s at least.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "06", "06", "06", "07", "06")),
-			HostRun.Forced("ReelsOne", "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show"));
+		var run = Forced("ReelsOne", new[] { "06", "06", "06", "07", "06" },
+			new[] { "tap debugForceFreespin", "tap Spin", "wait 12", "show", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show" });
 		var screens = HostRun.Screens(run.output);
 		var spins = HostRun.SpinsTracked(run.errors);
 		Assert.Contains(screens[0], l => l.StartsWith(FreeSpins + "FreeSpinStartBar/Spins"));
@@ -165,8 +170,8 @@ public class A2Tests
 	[Fact]
 	public void ABigWinFromLevelTenWaitsOnTheMultiplierWheelAndCollectPaysIt()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "09", "09", "09", "09", "09"), ("player_level", "i", 10)),
-			HostRun.Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show"));
+		var run = Forced("ReelsOne", new[] { "09", "09", "09", "09", "09" },
+			new[] { "tap Spin", "wait 12", "show", "tap SpinWheel", "wait 3", "show", "tap Collect", "wait 4", "show" }, ("player_level", "i", 10));
 		var screens = HostRun.Screens(run.output);
 		decimal won = Won(HostRun.SpinsTracked(run.errors).Single());
 		string wheel = Windows + "MultiplierWheelWindow/Amount";
@@ -183,8 +188,8 @@ public class A2Tests
 	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
 	{
 		// The credits shown tick to a change of 100 or more in 2 s: each screen comes 3 s after its tap.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "06", "06", "06", "07", "06"), ("player_level", "i", 5)),
-			HostRun.Forced("ReelsOne", "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 3", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show"));
+		var run = Forced("ReelsOne", new[] { "06", "06", "06", "07", "06" },
+			new[] { "show", "tap Spin", "wait 12", "show", "tap DoubleUp", "wait 3", "show", "tap Red", "wait 3", "show", "tap Take", "wait 3", "show" }, ("player_level", "i", 5));
 		var screens = HostRun.Screens(run.output);
 		const string button = "sprite Machine/Controls/DoubleUpMount/DoubleUp", window = Windows + "DoubleUpManager/";
 		decimal won = Won(HostRun.SpinsTracked(run.errors).Single());
@@ -240,8 +245,7 @@ public class A2Tests
 	{
 		// Each Blazing symbol stands between blanks: the middle row shows r7 2x r7, the top and bottom rows three blanks
 		// (1 line bet each, not multiplied), the diagonals pay nothing. No jackpot symbol lands at the lowest bet.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("BlazingSevens", "r7", "2x", "r7"), ("player_level", "i", 5)),
-			HostRun.Forced("BlazingSevens", "tap Spin", "wait 12"));
+		var run = Forced("BlazingSevens", new[] { "r7", "2x", "r7" }, new[] { "tap Spin", "wait 12" }, ("player_level", "i", 5));
 		Assert.Equal((2 * 200m + 2) * LowestLineBet, Won(HostRun.SpinsTracked(run.errors).Single()));
 	}
 
@@ -251,8 +255,8 @@ public class A2Tests
 	[Fact]
 	public void KnightOpensItsColosseumChestWhoseFreeSpinsItsMultiplierScales()
 	{
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("Knight", "08", "08", "08", "04", "08"), ("queensFavorLevel", "i", 4)), HostRun.Forced("Knight", "tap debugForceFreespin", "tap Spin", "wait 8",
-			"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show"));
+		var run = Forced("Knight", new[] { "08", "08", "08", "04", "08" }, new[] { "tap debugForceFreespin", "tap Spin", "wait 8",
+			"tap Chest", "wait 3", "show", "wait 4", "tap SpinEm", "wait 90", "show", "tap Continue", "wait 3", "show" }, ("queensFavorLevel", "i", 4));
 		var screens = HostRun.Screens(run.output);
 		var spins = HostRun.SpinsTracked(run.errors);
 		const string chest = FreeSpins + "ChestPickerUI/Treasures/";
@@ -272,7 +276,7 @@ public class A2Tests
 		// take 3 to 6 s to reach them: a screen every second.
 		var then = new List<string> { "tap Spin" };
 		for (int i = 0; i < 8; i++) then.AddRange(new[] { "wait 1", "show" });
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", "01", "01", "01", "01", "01")), HostRun.Forced("ReelsOne", then.Append("wait 5").Append("show").ToArray()));
+		var run = Forced("ReelsOne", new[] { "01", "01", "01", "01", "01" }, then.Append("wait 5").Append("show").ToArray());
 		var screens = HostRun.Screens(run.output);
 		const string effect = "sprite Monolith Singleton (self-instantiated)/Windows/FiveOfAKind/";
 		Assert.False(HostRun.SpinsTracked(run.errors).Single().GetProperty("big_win").GetBoolean());
@@ -285,9 +289,9 @@ public class A2Tests
 	public void FiveStarsWildsLockStarsWhoseCountTheChosenBonusMultipliesTheTotalBy()
 	{
 		// A VIP opens FiveStar; each spin shows wilds on reels 2, 3 and 4 (each strip has one): three stars lock.
-		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("FiveStar", "06", "wi", "wi", "wi", "06"), ("player_vip_points", "i", 100000)),
-			HostRun.Forced("FiveStar", "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
-				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show"));
+		var run = Forced("FiveStar", new[] { "06", "wi", "wi", "wi", "06" },
+			new[] { "tap debugForceFreespin", "tap Spin", "wait 12", "tap SpinEm", "wait 35", "show",
+				"tap ChooseABonus/Pick2/Button", "tap ChooseABonus/Pick3/Button", "show", "wait 4", "show", "tap Continue", "wait 3", "show" }, ("player_vip_points", "i", 100000));
 		var screens = HostRun.Screens(run.output);
 		var spins = HostRun.SpinsTracked(run.errors);
 		const string pick = FreeSpins + "ChooseABonus/Pick";
