@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -44,7 +43,7 @@ public class ProgressionTests
 	public void ALevelUpInAMachineCompletesTheAchievementTaskAndItsToastShows()
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"),
-			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
+			HostRun.Picks("ReelsOne", "09", "06", "06", "07", "01"));
 		var run = HostRun.RunOnStaffDevice(data, "wait 2", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
 			"tap Spin", "wait 5", "show", "wait 2", "show", "wait 2", "show", "wait 2", "show", "quit");
 		var screens = HostRun.Screens(run.output);
@@ -91,8 +90,8 @@ public class ProgressionTests
 		challenge["extra"] = "";
 		prefs["dg_dailyGoals_data"][1] = goals.ToJsonString();
 		prefs["ChallengeTrackerData"][1] = challenges.ToJsonString();
-		prefs["fixedResults_ReelsOne"] = new JsonArray("s", JsonSerializer.Serialize(new[] { "09", "05", "06", "07", "01" }));
 		File.WriteAllText(file, prefs.ToJsonString());
+		HostRun.Save(data, HostRun.Picks("ReelsOne", HostRun.Losing));
 		var commands = new List<string> { "wait 3", "tap Collect", "wait 6", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger",
 			"tap FixedResults", "tap Spin" };
 		for (int i = 0; i < 8; i++) commands.AddRange(new[] { "wait 1.5", "show" });
@@ -132,8 +131,7 @@ public class ProgressionTests
 		Assert.DoesNotContain("label UpdatePopup/", HostRun.Run(data, "wait 3", "show", "quit").output);
 	}
 
-	// The secret gift: the lobby's indicator shows the level of the next one and opens its window with that level; the
-	// machine's teaser tells of it as the machine opens. A level-up that earns it shows the gift with the amount Economy
+	// The secret gift: the machine's teaser tells of it as the machine opens. A level-up that earns it shows the gift with the amount Economy
 	// computed and pays it when it closes after its time: here (in this process, on a staff device whose forced spin levels
 	// the player up) level 5, the first gift level of the Classic economy after the start. Its amount is 12,500: the Classic
 	// branch's 10,000 starter went to level 1 (the first level step awards), and each later gift adds 2,500 or 5,000 in turn.
@@ -142,12 +140,7 @@ public class ProgressionTests
 	{
 		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"), HostRun.SaleSeen(),
 			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
-			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
-		var lobby = HostRun.Screens(HostRun.Run(data, "wait 2", "show", "tap SecretGift", "wait 1", "show", "quit").output);
-		string level = lobby[0].Single(l => l.StartsWith("label SecretGift/Level = "));
-		Assert.Contains("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Level = " + level.Split(" = ")[1], lobby[1]);
-		Assert.Contains(lobby[1], l => l.StartsWith("label Monolith Singleton (self-instantiated)/Windows/SecretGiftWindow/Details = \"Reach Player Level "));
-
+			HostRun.Picks("ReelsOne", "09", "06", "06", "07", "01"));
 		var output = new StringWriter();
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
 		HostRun.BootInProcess(data);
@@ -181,7 +174,7 @@ public class ProgressionTests
 	public void AMachinesLevelAndXpShowOnItsTileAndInTheMachine()
 	{
 		string data = HostRun.PlayerWith(("player_machine_scores", "s", "{\"ReelsOne\":{\"level\":1,\"xp\":495}}"),
-			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "05", "06", "07", "01" })));
+			HostRun.Picks("ReelsOne", HostRun.Losing));
 		var run = HostRun.RunOnStaffDevice(data, "wait 3", "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults",
 			"tap Spin", "wait 5", "show", "tap Back", "wait 5", "show", "quit");
 		var screens = HostRun.Screens(run.output);
@@ -212,7 +205,8 @@ public class ProgressionTests
 			HostRun.Value(s, "label Machine/Controls/expLabel"), HostRun.Value(s, "label Machine/Controls/nextLevelLabel"))));
 	}
 
-	// Past the first bonus-perk level the secret-gift indicator counts to a level ahead: a level-7 player's shows 10, as its window does.
+	// The lobby's secret-gift indicator shows the level of the next gift and opens its window with that level; past the first
+	// bonus-perk level it counts to a level ahead: a level-7 player's shows 10, as its window does.
 	[Fact]
 	public void ALevel7PlayersSecretGiftShowsALevelAhead()
 	{
