@@ -141,7 +141,7 @@ public class MachinesTests
 		var run = ForcedReelsOne(HostRun.Losing, "hold Spin 1.9", "wait 10", "show", "hold Spin 2", "wait 1", "show");
 		string[] shows = run.output.Split("scene: ");
 		Assert.DoesNotContain(on, shows[1]);
-		Assert.Single(HostRun.SpinsTracked(run.errors.Substring(0, run.errors.IndexOf("auto_spin\":true") < 0 ? run.errors.Length : run.errors.IndexOf("auto_spin\":true"))));
+		Assert.Single(HostRun.SpinsTracked(run.errors.Split("auto_spin\":true")[0]));
 		Assert.Contains(on, shows[2]);
 	}
 
