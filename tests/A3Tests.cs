@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -20,10 +19,8 @@ public class A3Tests
 	[Fact]
 	public void SpinPastTheThresholdShowsTheLevelUpPopupAndCollectCreditsItsReward()
 	{
-		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "1599"),
-			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "06", "06", "07", "01" })));
-		var run = HostRun.RunOnStaffDevice(data, "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
-			"tap Collect", "wait 6", "show", "quit");
+		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "1599"), HostRun.Picks("ReelsOne", "09", "06", "06", "07", "01"));
+		var run = HostRun.RunOnStaffDevice(data, HostRun.Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap Collect", "wait 6", "show"));
 		var screens = HostRun.Screens(run.output);
 		Assert.Equal(2, screens.Count);
 		Assert.Contains("windows: " + Popup, screens[0]);
@@ -49,7 +46,7 @@ public class A3Tests
 	{
 		string data = NoTournamentOnReelsOne(("player_level", "i", 10), ("player_credits", "s", "100000"),
 			("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")),
-			("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "07", "01" })));
+			HostRun.Picks("ReelsOne", "09", "09", "09", "07", "01"));
 		var commands = new List<string> { "wait 3", "tap Continue", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults" };
 		for (int i = 0; i < 11; i++) commands.AddRange(new[] { "tap Spin", "wait 5" });
 		commands.AddRange(new[] { "show", "tap Spin", "wait 2.5", "show", "wait 0.5", "show", "wait 0.5", "show", "tap Back", "wait 5",
@@ -164,7 +161,7 @@ public class A3Tests
 	// spins once, goes back to the lobby and taps ReelsOne's collection bar; the commands given follow.
 	static (string output, string errors) BigWinRun((string, string, object)[] saved, params string[] then)
 	{
-		string data = NoTournamentOnReelsOne(saved.Append(("fixedResults_ReelsOne", "s", JsonSerializer.Serialize(new[] { "09", "09", "09", "09", "09" }))).ToArray());
+		string data = NoTournamentOnReelsOne(saved.Append(HostRun.Picks("ReelsOne", "09", "09", "09", "09", "09")).ToArray());
 		return HostRun.RunOnStaffDevice(data, new[] { "wait 2", "tap Collect", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "show",
 			"tap Back", "wait 8", "tap MachineDisplayRoot_ReelsOne/BigWinCollection", "wait 1", "show" }.Concat(then).Append("quit").ToArray());
 	}
