@@ -212,9 +212,8 @@ public class A4Tests
 	{
 		string data = FastFortuneData();
 		string[] stop = { "tap Spin", "wait 12", "tap LevelupPopup/Collect", "wait 2", "tap LevelupPopup/Collect", "wait 2" };
-		var run = HostRun.RunOnStaffDevice(data, new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults",
-			"hold Spin 3", "wait 200" }.Concat(stop).Concat(new[] { "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "hold Spin 3", "wait 400" })
-			.Concat(stop).Concat(new[] { "show", "tap Success/Collect", "wait 5", "show", "quit" }).ToArray());
+		var run = HostRun.RunOnStaffDevice(data, HostRun.Forced("ReelsOne", new[] { "hold Spin 3", "wait 200" }.Concat(stop).Concat(new[] { "tap LetsDo", "wait 2",
+			"tap FastFortune/Explain/Go", "hold Spin 3", "wait 400" }).Concat(stop).Concat(new[] { "show", "tap Success/Collect", "wait 5", "show" }).ToArray()));
 		Assert.Contains("tapped Monolith Singleton (self-instantiated)/Windows/FastFortuneChallengePrompt/LetsDo", run.output);
 		string[] shows = run.output.Split("scene: ");
 		decimal reward = Label(shows[1], "FastFortune/Success/Amount");
