@@ -5,7 +5,7 @@ using Xunit;
 // Area A1, lobby and machine choice: each job as a player reaches it from the start command.
 public class A1Tests
 {
-	const string Tile = "Lobby UI/Machine Slider/Grid/MachineDisplayRoot_";
+	const string Tile = "Lobby UI/Machine Slider/Grid/MachineDisplayRoot_", Logo = "sprite UI Root/Logo/machineSprite = ";
 
 	[Fact]
 	public void NewPlayerLobbyShowsATileForEachMachineWithItsLock()
@@ -32,7 +32,7 @@ public class A1Tests
 		Assert.StartsWith("Classic_MainMenu", shows[1]);
 		Assert.Contains("sprite TransitionUI (instanced)/MenuToGame/Logo/machineSprite = Stacked", shows[1]);
 		Assert.StartsWith("Classic_Game", shows[2]);
-		Assert.Contains("sprite UI Root/Logo/machineSprite = Stacked", shows[2]);
+		Assert.Contains(Logo + "Stacked", shows[2]);
 		Assert.Contains(credits, shows[2]);
 	}
 
@@ -72,9 +72,9 @@ public class A1Tests
 		Assert.DoesNotContain(Tile + "BlazingSevens/Banner", shows[0]);
 		Assert.DoesNotContain(Tile + "FiveStar/VipLockSquare", shows[0]);
 		Assert.StartsWith("Classic_Game", shows[1]);
-		Assert.Contains("sprite UI Root/Logo/machineSprite = BlazingSevens", shows[1]);
+		Assert.Contains(Logo + "BlazingSevens", shows[1]);
 		Assert.StartsWith("Classic_Game", shows[2]);
-		Assert.Contains("sprite UI Root/Logo/machineSprite = FiveStar", shows[2]);
+		Assert.Contains(Logo + "FiveStar", shows[2]);
 	}
 
 	[Fact]
@@ -85,7 +85,7 @@ public class A1Tests
 		string[] shows = HostRun.Shows(run.output);
 		Assert.DoesNotContain(Tile + "Pyramid/ComingSoon", shows[0]);
 		Assert.StartsWith("Classic_Game", shows[1]);
-		Assert.Contains("sprite UI Root/Logo/machineSprite = Pyramid", shows[1]);
+		Assert.Contains(Logo + "Pyramid", shows[1]);
 		Assert.DoesNotContain("content-host", run.errors);
 		Assert.DoesNotContain("dlc_error", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
 	}
@@ -114,7 +114,7 @@ public class A1Tests
 			Assert.Contains("label " + Tile + "Knight/VipBadge/PlayNow", shows[0]);
 			Assert.DoesNotContain(Tile + "Knight/Banner", shows[0]);
 			Assert.StartsWith("Classic_Game", shows[1]);
-			Assert.Contains("sprite UI Root/Logo/machineSprite = Knight", shows[1]);
+			Assert.Contains(Logo + "Knight", shows[1]);
 		}
 		finally { System.Environment.SetEnvironmentVariable("GAME_RESOURCES", null); }
 	}
