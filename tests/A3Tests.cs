@@ -80,11 +80,9 @@ public class A3Tests
 	[Fact]
 	public void MachineLevelUpCapsEachSpinCarriesTheRestAndHoldsThroughAServerReplyAndAReturn()
 	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(NoTournamentOnReelsOne());
-		try
+		HostRun.InProcess(NoTournamentOnReelsOne(), run =>
 		{
-			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12" }) GameHost.Execute(c, output);
+			run("tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "tap Spin", "wait 12");
 			var leveling = (MachineLeveling)InstantiatorManager.GetInstanceOfType(MachineLeveling.id);
 			Assert.Equal(43, leveling.levelInfos["ReelsOne"].xp);
 			for (int i = 0; i < 10; i++) leveling.addMachineXP("ReelsOne", 60);
@@ -95,17 +93,13 @@ public class A3Tests
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
 			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
 			DefaultHandler<ServerHandler>.Instance.RequestDataFlush(false);
-			foreach (string c in new[] { "wait 2", "tap Back", "wait 5" }) GameHost.Execute(c, output);
+			run("wait 2", "tap Back", "wait 5");
 			Assert.Equal("Classic_MainMenu", Application.loadedLevelName);
-			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
+			run("tap MachineDisplayRoot_ReelsOne", "wait 5");
 			Assert.Equal("Classic_Game", Application.loadedLevelName);
 			Assert.Equal(2, leveling.getMachineLevel("ReelsOne"));
 			Assert.Equal(1.6f, leveling.getMachineXPpercentage("ReelsOne"), 3);
-		}
-		finally
-		{
-			HostRun.ShutdownInProcess();
-		}
+		});
 	}
 
 	const string Flyout = "label Achievement Level/AchievementFlyout(Clone)/Content/";

@@ -240,31 +240,30 @@ public class A4Tests
 	public void FastFortuneOutOfTimeWaitsForTheSpinPaysNothingAndAddTimeGoesOnOnlyWhenPaid()
 	{
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		var output = new StringWriter();
-		HostRun.BootInProcess(FastFortuneData());
-		string reward = null;
-		Action<string[]> run = commands => { foreach (string c in commands) GameHost.Execute(c, output); };
+		string output, reward = null;
 		try
 		{
-			run(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" });
-			MonoSingletonSelfGenerating<SlotsEngine>.Instance.SetBetLevel(Economy.getBet(0));
-			var challenge = MonoSingleton<FastFortuneChallenge>.Instance;
-			challenge.OnDebugFastFortuneChallenge();
-			run(new[] { "wait 1", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "show", "tap Spin" });
-			challenge.SetTimer(0);
-			run(new[] { "wait 1", "show", "wait 12", "show" });
-			Assert.Equal(5500m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
-			run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
-			A5Tests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
-			Assert.Equal(11000m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
-			reward = challenge.WinReward.ToString(Game.numberFormatInt);
+			output = HostRun.InProcess(FastFortuneData(), run =>
+			{
+				run(new[] { "tap MachineDisplayRoot_ReelsOne", "wait 8", "tap DebugTrigger", "tap FixedResults" });
+				MonoSingletonSelfGenerating<SlotsEngine>.Instance.SetBetLevel(Economy.getBet(0));
+				var challenge = MonoSingleton<FastFortuneChallenge>.Instance;
+				challenge.OnDebugFastFortuneChallenge();
+				run(new[] { "wait 1", "tap LetsDo", "wait 2", "tap FastFortune/Explain/Go", "show", "tap Spin" });
+				challenge.SetTimer(0);
+				run(new[] { "wait 1", "show", "wait 12", "show" });
+				Assert.Equal(5500m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+				run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
+				A5Tests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
+				Assert.Equal(11000m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
+				reward = challenge.WinReward.ToString(Game.numberFormatInt);
+			});
 		}
 		finally
 		{
-			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 		}
-		string[] shows = output.ToString().Split("scene: ");
+		string[] shows = output.Split("scene: ");
 		string window = "label Monolith Singleton (self-instantiated)/Windows/", hud = "label FastFortune/HUD/Timer = ";
 		Assert.Contains(hud + "\"00:00\"", shows[2]);
 		Assert.DoesNotContain("OutOfTime", shows[2]);

@@ -55,28 +55,28 @@ public class A9Tests
 	[Fact]
 	public void FixedReelResultsAreWhatTheNextSpinShowsOnTheFirstLine()
 	{
-		var output = new StringWriter();
-		HostRun.BootInProcess(HostRun.NewDataDir());
 		SlotsEngine engine = null;
 		try
 		{
-			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 5" }) GameHost.Execute(c, output);
-			// The machine scene's debug openers are there, shut.
-			Assert.Contains(Engine.SceneObjects(), g => g.name == "DebugTrigger" && !g.activeSelf);
-			engine = MonoSingletonSelfGenerating<SlotsEngine>.Instance;
-			SlotMachine machine = engine.machine;
-			var wanted = new string[machine.numberOfReels];
-			for (int r = 0; r < wanted.Length; r++) wanted[r] = machine.reelsData[r][(3 * r + 1) % machine.reelsData[r].Length];
-			engine.debugFixedResults = wanted;
-			engine.debugForceFixed = true;
-			foreach (string c in new[] { "tap Spin", "wait 12", "show" }) GameHost.Execute(c, output);
-			Assert.Contains("scene: Classic_Game", output.ToString());
-			for (int r = 0; r < wanted.Length; r++) Assert.Equal(wanted[r], machine.GetSymbol(r, machine.lineStrings[0][r]));
+			string output = HostRun.InProcess(HostRun.NewDataDir(), run =>
+			{
+				run("tap MachineDisplayRoot_ReelsOne", "wait 5");
+				// The machine scene's debug openers are there, shut.
+				Assert.Contains(Engine.SceneObjects(), g => g.name == "DebugTrigger" && !g.activeSelf);
+				engine = MonoSingletonSelfGenerating<SlotsEngine>.Instance;
+				SlotMachine machine = engine.machine;
+				var wanted = new string[machine.numberOfReels];
+				for (int r = 0; r < wanted.Length; r++) wanted[r] = machine.reelsData[r][(3 * r + 1) % machine.reelsData[r].Length];
+				engine.debugFixedResults = wanted;
+				engine.debugForceFixed = true;
+				run("tap Spin", "wait 12", "show");
+				for (int r = 0; r < wanted.Length; r++) Assert.Equal(wanted[r], machine.GetSymbol(r, machine.lineStrings[0][r]));
+			});
+			Assert.Contains("scene: Classic_Game", output);
 		}
 		finally
 		{
 			if (engine != null) engine.debugForceFixed = false;
-			HostRun.ShutdownInProcess();
 		}
 	}
 

@@ -115,24 +115,24 @@ public class ClubsProfilesTests
 		var server = HostRun.StartServer();
 		server.LoadContent("{\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\"}]}");
 		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-		var output = new StringWriter();
-		HostRun.BootInProcess(data);
+		string output;
 		try
 		{
-			foreach (string c in new[] { "tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show" }) GameHost.Execute(c, output);
-			// While the game runs, Ann writes on the player's wall.
-			using (var http = new System.Net.Http.HttpClient())
-				http.PostAsync(server.Url + "/social/wall_post/player-1", new System.Net.Http.StringContent("{\"player_id\":\"ann\",\"message\":\"hello from ann\"}")).Result.EnsureSuccessStatusCode();
-			foreach (string c in new[] { "tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show", "tap DeleteBtn", "wait 1", "show", "tap ConfirmDeleteWallPostPopup/Confirm", "wait 2", "show" })
-				GameHost.Execute(c, output);
+			output = HostRun.InProcess(data, run =>
+			{
+				run("tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show");
+				// While the game runs, Ann writes on the player's wall.
+				using (var http = new System.Net.Http.HttpClient())
+					http.PostAsync(server.Url + "/social/wall_post/player-1", new System.Net.Http.StringContent("{\"player_id\":\"ann\",\"message\":\"hello from ann\"}")).Result.EnsureSuccessStatusCode();
+				run("tap ProfileButton", "wait 2", "tap WallTab", "wait 1", "show", "tap DeleteBtn", "wait 1", "show", "tap ConfirmDeleteWallPostPopup/Confirm", "wait 2", "show");
+			});
 		}
 		finally
 		{
-			HostRun.ShutdownInProcess();
 			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 			server.Stop();
 		}
-		string[] shows = output.ToString().Split("scene: ");
+		string[] shows = output.Split("scene: ");
 		Assert.Contains("Root/ProfileSideButtons/wallPostsCountLabel = \"0\"", shows[1]);
 		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallPostText = \"hello from ann\"", shows[2]);
 		Assert.Contains("Root/Wall/Table/DG_0/FriendsPlate(Clone)/WallName = \"Ann\"", shows[2]);

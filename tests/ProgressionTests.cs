@@ -141,24 +141,25 @@ public class ProgressionTests
 		string data = HostRun.PlayerWith(("player_level", "i", 4), ("player_experience", "s", "12799"), HostRun.SaleSeen(),
 			("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			HostRun.Picks("ReelsOne", "09", "06", "06", "07", "01"));
-		var output = new StringWriter();
+		string output;
 		Environment.SetEnvironmentVariable("GAME_DEVICE_ID", "an-0000000000000005");
-		HostRun.BootInProcess(data);
 		try
 		{
-			foreach (string c in new[] { "tap MachineDisplayRoot_ReelsOne", "wait 2", "show", "wait 3", "tap DebugTrigger", "tap FixedResults" }) GameHost.Execute(c, output);
-			foreach (string c in new[] { "tap Spin", "wait 3", "show" }) GameHost.Execute(c, output);
-			decimal shown = App.Player.credits;
-			foreach (string c in new[] { "wait 4", "show" }) GameHost.Execute(c, output);
-			Assert.Equal(5, App.Player.level);
-			Assert.Equal(shown + 12500m, App.Player.credits);
+			output = HostRun.InProcess(data, run =>
+			{
+				run("tap MachineDisplayRoot_ReelsOne", "wait 2", "show", "wait 3", "tap DebugTrigger", "tap FixedResults");
+				run("tap Spin", "wait 3", "show");
+				decimal shown = App.Player.credits;
+				run("wait 4", "show");
+				Assert.Equal(5, App.Player.level);
+				Assert.Equal(shown + 12500m, App.Player.credits);
+			});
 		}
 		finally
 		{
-			HostRun.ShutdownInProcess();
 			Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
 		}
-		var machine = HostRun.Screens(output.ToString());
+		var machine = HostRun.Screens(output);
 		Assert.Contains(machine[0], l => l.StartsWith("label Machine/Controls/GiftTeaser/Level = "));
 		Assert.Contains("label Machine/Controls/SecretGiftAnimation/Amount = \"  12,500\"", machine[1]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label Machine/Controls/SecretGift/"));
