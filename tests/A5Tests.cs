@@ -103,16 +103,18 @@ public class A5Tests
 	}
 
 	// Each spin adds to the Vault's prize 5 to 15% of its bet: a new player's, the lowest (50) on ReelsOne's 20 lines, 1,000.
+	// The spins are forced to lose (staff device), so that no win's display holds the second tap.
 	[Fact]
 	public void TheVaultPrizeGrowsWithEachSpin()
 	{
-		var run = HostRun.Run(HostRun.NewDataDir(), "tap VaultButton", "wait 1", "show", "tap TheVaultWindow/Close", "tap MachineDisplayRoot_ReelsOne", "wait 4",
-			"tap Spin", "wait 12", "tap Spin", "wait 12", "tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
+		var run = HostRun.RunOnStaffDevice(HostRun.PlayerWith(HostRun.Picks("ReelsOne", HostRun.Losing)), "tap VaultButton", "wait 1", "show", "tap TheVaultWindow/Close",
+			"tap MachineDisplayRoot_ReelsOne", "wait 4", "tap DebugTrigger", "tap FixedResults", "tap Spin", "wait 12", "tap Spin", "wait 12", "tap Back", "wait 3", "tap VaultButton", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		const string prize = "label " + Windows + "TheVaultWindow/Prize = \"";
 		Assert.Contains(prize + "55,000\"", shows[1]);
 		int grown = int.Parse(shows[2].Split('\n').First(l => l.StartsWith(prize)).Substring(prize.Length).TrimEnd('"').Replace(",", ""));
 		const int bet = 1000;
+		Assert.Equal(2, HostRun.SpinsTracked(run.errors).Count);
 		Assert.InRange(grown, 55000 + 2 * bet * 5 / 100, 55000 + 2 * bet * 15 / 100);
 		NoStoreFault(run.errors);
 	}
