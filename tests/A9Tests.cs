@@ -145,8 +145,9 @@ public class A9Tests
 		Assert.True(chosen.Success);
 		string machine = chosen.Groups[1].Value.Replace("MachineDisplayRoot_", "");
 		string after = log.Substring(back + chosen.Index);
-		// Locked for a new player: BlazingSevens (level 5), FiveStar (VIP), the two event levels.
-		if (!new[] { "BlazingSevens", "FiveStar", "CasinoRoyale", "DollaBillz" }.Contains(machine))
+		// Locked for a new player: BlazingSevens (level 5), FiveStar (VIP), the two event levels; the grid's other children
+		// (the high-roller button) open no machine.
+		if (chosen.Groups[1].Value.StartsWith("MachineDisplayRoot_") && !new[] { "BlazingSevens", "FiveStar", "CasinoRoyale", "DollaBillz" }.Contains(machine))
 		{
 			Assert.Contains("LoadTimer: Classic_MainMenu -> Classic_Game", after);
 			Assert.Contains("Spin Spend " + machine + " ", after);
