@@ -13,9 +13,18 @@ static class HostRun
 	/// A fresh folder for a player's saved data.
 	public static string NewDataDir()
 	{
+		PastATournamentsEnd();
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		return dir;
+	}
+
+	/// The lobby's tournaments run from midnight on the real clock, 20 or 30 minutes each, and end 5 s past a ten-minute mark:
+	/// a test across an end meets its windows and its next tournament. A test that starts less than 90 s before one waits it out.
+	static void PastATournamentsEnd()
+	{
+		double toEnd = (605 - DateTime.Now.TimeOfDay.TotalSeconds % 600) % 600;
+		if (toEnd < 90) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(toEnd + 2));
 	}
 
 	/// A server stand-in of the test's own on a free port of 127.0.0.1, for starts that share it (its Url goes to RunWith).
