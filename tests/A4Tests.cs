@@ -14,9 +14,11 @@ public class A4Tests
 	// A player saved by one start, with the last daily collect moved to the given hours ago.
 	static string PlayerCollectedHoursAgo(double hours, string happyHour = null, string serverUrl = null)
 	{
-		(string, string, object) collected = ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss"));
-		if (happyHour == null) return HostRun.PlayerOn(serverUrl, collected);
-		return HostRun.PlayerOn(serverUrl, collected, ("current_happy_hour", "s", "{\"id\":\"" + happyHour + "\",\"starting\":\"" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "\"}"));
+		// The times are taken after the first start, which may wait out a tournament's end.
+		string data = HostRun.PlayerOn(serverUrl);
+		HostRun.Save(data, ("player_last_daily_credits", "s", DateTime.UtcNow.AddHours(-hours).ToString("MM/dd/yyyy HH:mm:ss")));
+		if (happyHour != null) HostRun.Save(data, ("current_happy_hour", "s", "{\"id\":\"" + happyHour + "\",\"starting\":\"" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "\"}"));
+		return data;
 	}
 
 	[Fact]

@@ -33,9 +33,11 @@ public class StoreOffersTests
 	[Fact]
 	public void RunningPerksDoubleTheSpinsXpAndUnlockTheMachines()
 	{
-		string perks = new JsonArray(new TimedSale(SaleType.TimedSale8_2xXP) { durationInMinutes = 60 }.Encode(),
-			new TimedSale(SaleType.TimedSale5_UnlockMachines) { durationInMinutes = 60 }.Encode()).ToJsonString();
-		var run = HostRun.Run(HostRun.PlayerWith(("saved_time_sales", "s", perks), ("player_level", "i", 3), ("player_experience", "s", "3200")), "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_experience", "s", "3200"));
+		// The perks start after the first start, which may wait out a tournament's end.
+		HostRun.Save(data, ("saved_time_sales", "s", new JsonArray(new TimedSale(SaleType.TimedSale8_2xXP) { durationInMinutes = 60 }.Encode(),
+			new TimedSale(SaleType.TimedSale5_UnlockMachines) { durationInMinutes = 60 }.Encode()).ToJsonString()));
+		var run = HostRun.Run(data, "show", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 12", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
 		Assert.Contains("label LimitedTimePerks/Perks/Timer = \"00:59:", shows[1]);
 		Assert.DoesNotContain("MachineDisplayRoot_BlazingSevens/Banner/UnlockLevel", shows[1]);
