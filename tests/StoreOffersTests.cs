@@ -114,4 +114,31 @@ public class StoreOffersTests
 		}
 		finally { Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", null); }
 	}
+
+	// Out of credits, a level-9 non-buyer (no_ads 0) with one of the maker's other games installed: after the reminder sale and the
+	// store, the more-games window lists the three games, Play on the installed one and Install on the others; Play hands its
+	// package to the device, and the window's close goes on to the flow's ad.
+	[Fact]
+	public void TheOutOfCreditsFlowGoesOnFromTheStoreThroughTheMoreGamesWindow()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 9), ("player_no_ads", "i", 0), ("player_credits", "s", "15"));
+		Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", "com.example.gameone");
+		try
+		{
+			var run = HostRun.Run(data, "wait 3", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap Spin", "wait 7", "tap ReminderWindow_non_purchasers_reminder/Close",
+				"wait 6", "tap Store/Close", "wait 3", "show", "tap MoreGamesItem00/Play", "tap MoreGamesPopup/Close", "wait 3", "show", "quit");
+			string[] shows = HostRun.Shows(run.output);
+			const string popup = "Monolith Singleton (self-instantiated)/Windows/MoreGamesPopup", grid = "label " + popup + "/Grid/MoreGamesItem";
+			Assert.Contains("windows: " + popup + "\n", shows[0]);
+			Assert.Contains(grid + "00/Title = \"GAME ONE\"\n" + grid + "00/Play = \"PLAY\"", shows[0]);
+			Assert.Contains(grid + "01/Title = \"GAME TWO\"\n" + grid + "01/Install = \"INSTALL\"", shows[0]);
+			Assert.Contains(grid + "02/Title = \"GAME THREE\"\n" + grid + "02/Install = \"INSTALL\"", shows[0]);
+			const string opened = "Device com.pririto.plugins.installedapps.InstalledAppsPlugin.openApp(com.example.gameone, utm_source=networkbonus)";
+			Assert.Contains(opened, run.errors);
+			Assert.True(run.errors.IndexOf("Ads: interstitial (OOCFLOW)") > run.errors.IndexOf(opened));
+			Assert.Contains("windows: none", shows[1]);
+			Assert.DoesNotContain("load a prefab", run.errors);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_INSTALLED_APPS", null); }
+	}
 }

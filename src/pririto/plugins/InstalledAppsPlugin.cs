@@ -46,9 +46,9 @@ namespace pririto.plugins
 		/// </summary>
 		public static GameApp[] PackagesToCheck = new GameApp[]
 		{
-			new GameApp("Game One", "com.example.gameone", ""),
-			new GameApp("Game Two", "com.example.gametwo", ""),
-			new GameApp("Game Three", "com.example.gamethree", "")
+			new GameApp("Game One", "com.example.gameone", "gameone"),
+			new GameApp("Game Two", "com.example.gametwo", "gametwo"),
+			new GameApp("Game Three", "com.example.gamethree", "gamethree")
 		};
 
 		private static AndroidJavaObject Plugin()
