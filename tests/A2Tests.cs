@@ -184,6 +184,24 @@ public class A2Tests
 		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));
 	}
 
+	// A tap on Spin while the wheel holds a big win starts no spin; after Collect the next big win waits on the wheel in its turn.
+	[Fact]
+	public void ASpinTappedWhileTheMultiplierWheelHoldsABigWinWaitsAndEachBigWinIsPaidOnItsCollect()
+	{
+		var run = Forced("ReelsOne", new[] { "09", "09", "09", "09", "09" }, new[] { "tap Spin", "wait 12", "tap Spin", "wait 12", "show", "tap Collect", "wait 4",
+			"tap Spin", "wait 12", "show", "tap Collect", "wait 4", "show" }, ("player_level", "i", 10));
+		var screens = HostRun.Screens(run.output);
+		var spins = HostRun.SpinsTracked(run.errors);
+		string wheel = Windows + "MultiplierWheelWindow/Amount";
+		Assert.Equal(2, spins.Count);
+		Assert.Equal(Won(spins[0]), HostRun.Number(screens[0], wheel));
+		Assert.Equal(Start - ReelsOneBet, HostRun.Number(screens[0], Credits));
+		Assert.Equal(Won(spins[1]), HostRun.Number(screens[1], wheel));
+		Assert.Equal(Start - 2 * ReelsOneBet + Won(spins[0]), HostRun.Number(screens[1], Credits));
+		Assert.Equal(Start - 2 * ReelsOneBet + Won(spins[0]) + Won(spins[1]), HostRun.Number(screens[2], Credits));
+		Assert.DoesNotContain(screens[2], l => l.StartsWith(wheel));
+	}
+
 	[Fact]
 	public void DoubleUpStakesTheLastWinOnACardAndTakePaysWhatIsLeft()
 	{
