@@ -231,8 +231,8 @@ public class A8Tests
 		string data = ReturningPlayer(level: 10);
 		// Credits for fourteen spins at the lowest bet (50 a line on ReelsOne's 20 lines); three 09s pay 35 a line bet.
 		const int start = 20000, cost = 50 * 20, pay = 35 * 50;
-		// Not a lucky day (rolled 1 in 16 at the first start, with 100 lucky spins saved): any lucky spins left hold the video offer back.
-		HostRun.Save(data, ("player_no_ads", "i", 0), ("lucky_day_active", "i", 0), ("lucky_day_spins", "i", 0), ("player_credits", "s", start.ToString()), HostRun.Picks("ReelsOne", "09", "05", "06", "07", "01"));
+		// The lucky day is first rolled when a saved player is loaded, at this run (1 in 16; its 100 lucky spins hold the video offer back): saved as rolled today, none is due.
+		HostRun.Save(data, ("player_no_ads", "i", 0), ("lucky_day_last_roll", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")), ("player_credits", "s", start.ToString()), HostRun.Picks("ReelsOne", "09", "05", "06", "07", "01"));
 		var run = HostRun.RunOnStaffDevice(data, "wait 1", "tap MachineDisplayRoot_ReelsOne", "wait 5", "tap DebugTrigger", "tap FixedResults", "hold Spin 3", "tap Help",
 			"wait 60", "show", "tap Dim", "wait 3", "tap Spin", "wait 5", "show", "tap Watch", "tap Spin", "wait 5", "show",
 			// Three 09s from the left: the picks' first five changes only count the pickers.
