@@ -117,7 +117,9 @@ public class ProgressionTests
 		Assert.Contains("label SpinHelp/Panel/Text = \"Tap SPIN to play!\"", machine[0]);
 		Assert.DoesNotContain(machine[1], l => l.StartsWith("label SpinHelp/"));
 
-		string data = HostRun.PlayerWith(("player_level", "i", 3), HostRun.SaleSeen(), ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
+		// The times are taken after the first start, which may wait out a tournament's end.
+		string data = HostRun.PlayerWith(("player_level", "i", 3), HostRun.SaleSeen());
+		HostRun.Save(data, ("player_last_daily_credits", "s", DateTime.UtcNow.ToString("MM/dd/yyyy HH:mm:ss")),
 			("player_last_purchase", "s", DateTime.UtcNow.AddHours(-1).ToString("MM/dd/yyyy HH:mm:ss")));
 		string file = Path.Combine(data, "PlayerPrefs.json");
 		JsonObject prefs = JsonNode.Parse(File.ReadAllText(file)).AsObject();
