@@ -21,6 +21,7 @@ public class AchievementBasedLevelingUIManager : MonoBehaviour
 		}
 
 		completedTasks.Clear();
+		initialized = true;
 	}
 
 	/// <summary>
