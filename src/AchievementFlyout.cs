@@ -38,6 +38,8 @@ public class AchievementFlyout : MonoBehaviour {
 	/// </summary>
 	[SerializeField] private AchievementTaskPlate[] levelTasks = new AchievementTaskPlate[4];
 	private int numOfAchievements;
+	private Vector3 bgBaseScale;
+	private Vector3 bgBasePosition;
 
 	private const int numOfAchvTypes = 8;
 	private const float bgScaleStep = 90f;
@@ -50,6 +52,8 @@ public class AchievementFlyout : MonoBehaviour {
 	void Awake()
 	{
 		UIEventListener.Get (CloseButton).onClick += CloseFlyoutAndToast;
+		bgBaseScale = BG.transform.localScale;
+		bgBasePosition = BG.transform.localPosition;
 	}
 
 
@@ -134,13 +138,14 @@ public class AchievementFlyout : MonoBehaviour {
 		// and moves it up by 46. For example, 2 tasks remove 2, giving -180 scale and +92
 		// position.
 		int removedTasks = numOfAchvTypes / 2 - numOfAchievements;
-		// Applied to the current transform, so each enable shrinks the background further from
-		// whatever it was left at.
+		// Applied to the transform the background had at start, so each enable gives the same result.
+		BG.transform.localScale = bgBaseScale;
+		BG.transform.localPosition = bgBasePosition;
 		if (numOfAchievements < numOfAchvTypes / 2) {
-			BG.transform.localScale = new Vector3 (BG.transform.localScale.x, 
-				BG.transform.localScale.y - (bgScaleStep * removedTasks), BG.transform.localScale.z);
-			BG.transform.localPosition = new Vector3 (BG.transform.localPosition.x, 
-				BG.transform.localPosition.y + (bgPosStep * removedTasks), BG.transform.localPosition.z);
+			BG.transform.localScale = new Vector3 (bgBaseScale.x, 
+				bgBaseScale.y - (bgScaleStep * removedTasks), bgBaseScale.z);
+			BG.transform.localPosition = new Vector3 (bgBasePosition.x, 
+				bgBasePosition.y + (bgPosStep * removedTasks), bgBasePosition.z);
 		}
 	}
 
