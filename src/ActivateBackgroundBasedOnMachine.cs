@@ -57,6 +57,7 @@ public class ActivateBackgroundBasedOnMachine : MonoBehaviour {
 			if (bgElement)
 			{
 				NGUITools.SetActive(bgElement.gameObject, true);
+				specialCreation = true;
 			}
 		}
 
@@ -71,7 +72,7 @@ public class ActivateBackgroundBasedOnMachine : MonoBehaviour {
 			}
 		}
 		//generic bg
-		else if (genericBG)
+		else if (genericBG && !specialCreation)
 		{
 			NGUITools.SetActive(genericBG.gameObject, true);
 		}
