@@ -31,7 +31,7 @@ public class ActivateSequence : MonoBehaviour
 		}
 		
 		StopCoroutine("PlaySequence");
-		StartCoroutine(PlaySequence());
+		StartCoroutine("PlaySequence");
 	}
 	
 	
