@@ -7,8 +7,8 @@ public class AnimateIntermittently : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// The first play waits intermittentTime, not startDelay.
-		InvokeRepeating("playAnimation",intermittentTime,intermittentTime);
+		// The first play waits startDelay, then repeats every intermittentTime.
+		InvokeRepeating("playAnimation",startDelay,intermittentTime);
 	}
 	
 	void playAnimation() {
