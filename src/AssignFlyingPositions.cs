@@ -87,7 +87,7 @@ public class AssignFlyingPositions : MonoBehaviour {
 				posFrom = pos;
 				// translate to local position manually, can't use transform.position to since the positions will 
 				// be animated from the local position
-				Vector3 localPos = transform.InverseTransformVector(posFrom.position);
+				Vector3 localPos = transform.parent != null ? transform.parent.InverseTransformPoint(posFrom.position) : posFrom.position;
 				// The object's current local z is kept, so only x and y are animated.
 				tweenPos.from = new Vector3(localPos.x, localPos.y, transform.localPosition.z);
 	
@@ -105,7 +105,7 @@ public class AssignFlyingPositions : MonoBehaviour {
 				posTo = pos;
 				// translate to local position manually, can't use transform.position to since the positions will 
 				// be animated from the local position
-				Vector3 localPos = transform.InverseTransformVector(posTo.position);
+				Vector3 localPos = transform.parent != null ? transform.parent.InverseTransformPoint(posTo.position) : posTo.position;
 				tweenPos.to = new Vector3(localPos.x, localPos.y, transform.localPosition.z);
 			}
 		}
