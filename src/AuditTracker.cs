@@ -22,6 +22,7 @@ public class AuditTracker : MonoBehaviour {
 	GUIStyle listStyle = new GUIStyle();
 	GUIStyle counterStyle = new GUIStyle();
 	GUIStyle backgroundStyle = new GUIStyle();
+	List<Vector2> scrollPositions = new List<Vector2>();
 	
 	
 	void Awake() {
@@ -94,7 +95,8 @@ public class AuditTracker : MonoBehaviour {
 			
 			
 			GUI.color = Color.white;
-			GUILayout.BeginScrollView(Vector2.zero);
+			while (scrollPositions.Count <= i) scrollPositions.Add(Vector2.zero);
+			scrollPositions[i] = GUILayout.BeginScrollView(scrollPositions[i]);
 			Dictionary<string, int> dictionary = trackers[i].EventCounter;
 			foreach (KeyValuePair<string, int> pair in dictionary) {
 				GUI.color = Color.black;
