@@ -65,12 +65,12 @@ public class AvatarSlot : MonoBehaviour {
         }
             
         AvatarIndex = member.Avatar;
-		SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(member.Avatar), member.fbid, false);
+		SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(member.Avatar), member.fbid, makePixelPerfect);
 	}
 
     public void SetAvatarSprite(int AvatarIndex, string fbId = null, bool makePixelPerfect = false) {
         this.AvatarIndex = AvatarIndex;
-        SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(this.AvatarIndex), fbId);
+        SetAvatarSprite(MonoSingleton<AvatarManager>.Instance.GetSpriteFromIndex(this.AvatarIndex), fbId, makePixelPerfect);
     }
 
 	public void SetAvatarSprite(string mName, string fbId = null, bool makePixelPerfect = false)
@@ -83,6 +83,10 @@ public class AvatarSlot : MonoBehaviour {
         string previousFacebookId = this.fbId;
         this.fbId = fbId;
         this.makePixelPerfect = makePixelPerfect;
+        if(mName == "facebook" && !string.IsNullOrEmpty(fbId))
+        {
+            AvatarIndex = AvatarSlot.FB_INDEX;
+        }
         
         // The id and flags are saved before this check, so Update can load the avatar later once
         // it is visible.
