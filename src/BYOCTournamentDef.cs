@@ -61,10 +61,9 @@ public class BYOCTournamentDef
 		if(idx < defobj.Count) newBotCreateRange = int.Parse(defobj[idx++].ToString());
 		if(idx < defobj.Count) {
 			IList weightList = (IList)defobj[idx++];
-			// Entries are unboxed to int, so a value MiniJSON parses as another numeric type
-			// throws InvalidCastException.
-			foreach(int x in weightList) {
-				botProfileWeights.Add(x);
+			// Entries are parsed from their text, so a bad number throws FormatException.
+			foreach(object x in weightList) {
+				botProfileWeights.Add(int.Parse(x.ToString()));
 			}
 		}
 		if(idx < defobj.Count) baselineBetLevel = decimal.Parse(defobj[idx++].ToString());
