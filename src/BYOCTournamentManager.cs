@@ -72,6 +72,7 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 		{
 			activeTourneys.Clear();
 			activeTourneysList.Clear();
+			defsToCheck = tourneyDefs.Count;
 		}
 
 		PerformTournamentCalculationsRapid();
@@ -82,10 +83,9 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 			if( t.timeEnd.CompareTo(DateTime.Now) < 0)
 			{
 				// An expired tournament is only retired once the player has no payout, or once its
-				// timeEnd compares as not later than lastTimestamp. CompareTo only returns -1, 0
-				// or 1, so "<= 1" holds for any pair and this branch is taken for every expired
-				// tournament.
-				if(t.getPlayerPayout() <= new decimal(0) || (t.timeEnd.CompareTo(t.lastTimestamp) <= 1))
+				// timeEnd compares as not later than lastTimestamp; otherwise it waits for a later
+				// tick.
+				if(t.getPlayerPayout() <= new decimal(0) || (t.timeEnd.CompareTo(t.lastTimestamp) <= 0))
 				{
 					tourneyToRemove = t;
 					// The 2x-winnings flag is sticky: once set, by this check or by storeData, it
@@ -180,7 +180,7 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 							if(UIBYOCTournamentHandler.Exists)
 							{
 								// if user is currently on this machine, create the UI
-								if (t.name == Game.levelName)
+								if (m == Game.levelName)
 									MonoSingleton<UIBYOCTournamentHandler>.Instance.StartNewTournament(t);
 							}
 						}
