@@ -216,9 +216,9 @@ public class BYOCTourneyJackpot
         {
             IList json = (IList)defobj[index++];
             // Positions are appended to the existing list, not replacing it.
-            foreach (int pos in json)
+            foreach (object pos in json)
             {
-                prevPositions.Add(pos);
+                prevPositions.Add(Int32.Parse(pos.ToString()));
             }
         }
         if (index < defobj.Count) { purchasedExtention = Boolean.Parse((string)defobj[index++].ToString()); }
