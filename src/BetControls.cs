@@ -56,7 +56,7 @@ public class BetControls : MonoBehaviour
         if ( MonoSingletonSelfGenerating<SlotsEngine>.Instance.currentGameEvent == null ) {
             MonoSingletonSelfGenerating< SlotsEngine >.Instance.IncrementBet();
             MonoSingletonSelfGenerating< SlotsEngine >.Instance.DecrementBet();
-            UpdateBetPopupChoices();
+            UpdateBetPopupChoices(false);
             SetText();
         }else {
             // During a game event the label shows the raw bet level instead of a price.
