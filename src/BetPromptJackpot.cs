@@ -28,6 +28,9 @@ public class BetPromptJackpot : MonoBehaviour
                 // the no-jackpot label instead.
                 if (Economy.getJackpotMultiplierForBetLevel(Economy.getBet(currentBetIndex), false) > 0)
                 {
+                    NGUITools.SetActive(this.JackpotLabel[t].gameObject.transform.parent.gameObject, true);
+                    NGUITools.SetActive(this.JackpotLabel[t].gameObject, true);
+                    NGUITools.SetActive(this.NoJackpotLabel[t].gameObject, false);
                     this.JackpotLabel[t].text = "$" + thisJP.ToString("#,##0");
                 }
                 else
