@@ -46,10 +46,10 @@ public class BlackholeMeteor : MonoBehaviour
 
 	public void SetPosition(Vector3 startPosition, Vector3 endPosition, int x, int y)
 	{
-		// Tween endpoints are converted into this transform's local space because TweenPosition
+		// Tween endpoints are converted into the parent's local space because TweenPosition
 		// animates local position.
-		tweenPosition.from = transform.InverseTransformVector(startPosition);
-		tweenPosition.to = transform.InverseTransformVector(endPosition);
+		tweenPosition.from = transform.parent != null ? transform.parent.InverseTransformPoint(startPosition) : startPosition;
+		tweenPosition.to = transform.parent != null ? transform.parent.InverseTransformPoint(endPosition) : endPosition;
 		tweenPosition.eventReceiver = this.gameObject;
 		// NGUI calls this by name, so renaming OnTweenComplete breaks the swap silently.
 		tweenPosition.callWhenFinished = "OnTweenComplete";
