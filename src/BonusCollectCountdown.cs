@@ -74,7 +74,7 @@ public class BonusCollectCountdown : MonoBehaviour
         }
     }
     /// <summary>
-    /// Without a bonus wheel this is always false, so the countdown group is always shown.
+    /// Without a bonus wheel this is true once the periodic interval has passed since the last collect.
     /// </summary>
     bool UserCanCollect()
     {
@@ -84,7 +84,7 @@ public class BonusCollectCountdown : MonoBehaviour
         }
         else
         {
-            return false;
+            return (GetTimeUntilNextBonus().TotalSeconds < 0);
         }
     }
 
