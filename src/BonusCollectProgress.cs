@@ -45,7 +45,7 @@ public class BonusCollectProgress : MonoSingleton<BonusCollectProgress>
 		if (CurrentBonusLevel < checkItems.Length ) {
 			checkItems[CurrentBonusLevel].SetReady(true);
 		} else if( CurrentBonusLevel == checkItems.Length ) {
-			checkItems[CurrentBonusLevel].SetReady(true);
+			checkItems[CurrentBonusLevel-1].SetReady(true);
 
 			// highlight 'mega bonus' text
 			bonusCreditsLabel.text = bonusCreditsTextMega;
