@@ -47,7 +47,7 @@ public class BonusCreditCheckOffManager : MonoBehaviour
         } 
         else if( CurrentBonusLevel == checkItems.Length  )
         {
-            checkItems[CurrentBonusLevel].SetReady( true );
+            checkItems[CurrentBonusLevel - 1].SetReady( true );
 
             // highlight 'mega bonus' text
             bonusCreditsLabel.text = bonusCreditsTextMega;
