@@ -16,7 +16,9 @@ public class BonusMachineHighlighted : MonoBehaviour {
         // The callback runs SetHighlightMachine again once MachineLeveling becomes available.
         machineLevelingInstance = InstantiatorManager.GetInstanceOfType("MachineLeveling", false, onMachineLeveling) as MachineLeveling;
         // The machine is picked once per enable; later refreshes keep the same choice.
-        randomMachineName = levelManager.levels[Random.Range(0, levelManager.levels.Length)].levelName;
+        if (levelManager) {
+            randomMachineName = levelManager.levels[Random.Range(0, levelManager.levels.Length)].levelName;
+        }
         SetHighlightMachine();
 
     }
