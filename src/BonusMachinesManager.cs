@@ -19,6 +19,7 @@ public class BonusMachinesManager : MonoBehaviour {
     [SerializeField]
     GameObject postBonusUpsellWindow;
     public bool activateOnEnable = false;
+    private Material[] createdMaterials;
     void OnEnable() {
         if (activateOnEnable) {
             Activate();
@@ -39,6 +40,10 @@ public class BonusMachinesManager : MonoBehaviour {
                 }
                 // Set Textures if needed
                 if (machinesTexture.Length > 0 && machinesTexture[i]) {
+                    if (createdMaterials == null) {
+                        createdMaterials = new Material[machinesTexture.Length];
+                    }
+                    Material previous = createdMaterials[i];
                     Material m;
                     if (machinesTexture[i].material == null) {
                         // A new material per texture, so the changes below do not alter a shared
@@ -48,6 +53,10 @@ public class BonusMachinesManager : MonoBehaviour {
                         m = new Material(machinesTexture[i].material);
                     }
                     machinesTexture[i].material = m;
+                    if (previous != null && previous != m) {
+                        Destroy(previous);
+                    }
+                    createdMaterials[i] = m;
                     machinesTexture[i].mainTexture = this.loadTexture(levelManager.levels[i].levelName);
                 }
                 if (machinesLevel[i]) {
