@@ -31,8 +31,8 @@ public class BonusPerkDisplay : MonoBehaviour
 		// Update timer
 		TimeSpan timespan = new TimeSpan(0, TimedSalesHandler.ChooseDurationForSaleType(type), 0);
 		// The duration is taken as minutes; hours are not wrapped into days, so 1500 minutes shows
-		// 01:00:00, not 25:00:00.
-		timeLabel.text = timespan.Hours.ToString("00") + ":" + timespan.Minutes.ToString("00") + ":" + timespan.Seconds.ToString("00");
+		// 25:00:00.
+		timeLabel.text = ((int)timespan.TotalHours).ToString("00") + ":" + timespan.Minutes.ToString("00") + ":" + timespan.Seconds.ToString("00");
 
 		return this;
 	}
