@@ -12,10 +12,9 @@ public class BonusStarsBar : MonoBehaviour
 	
 	public void Start()
 	{
-		// Runs before the machine lookup, so the star count starts at zero here rather than the
-		// accumulated count.
-		ResetVisibleStars();
+		// Runs after the machine lookup, so the star count starts at the accumulated count.
 		reelsOneSlotMachine = SlotsEngine.Instance.machine as ReelsOneSlotMachine;
+		ResetVisibleStars();
 
 		// See if this is a reels-one-machine
 		if(reelsOneSlotMachine == null) {
@@ -42,12 +41,12 @@ public class BonusStarsBar : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Uses activeSelf where DestinationReached uses activeInHierarchy, so this can start a
-	/// coroutine whose object is still hidden by a parent.
+	/// Uses activeInHierarchy like DestinationReached, so no coroutine starts while a parent
+	/// hides the object.
 	/// </summary>
 	public void SetVisibleStars (int setTo, float delay)
 	{
-		if(gameObject.activeSelf){
+		if(gameObject.activeInHierarchy){
 			StartCoroutine(SetVisibleStarsDelayed(setTo, delay));
 		}
 	}
