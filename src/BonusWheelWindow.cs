@@ -265,14 +265,14 @@ public class BonusWheelWindow : ConnectionlessPopupSingleton<BonusWheelWindow>
 		int index2 = new System.Random ().Next (lowerRange, upperRange + 1);
 		if(index2 >=0)
 		{
-			int newIndex = index2;
+			int newIndex = index2 % count;
 			grid.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, BWW[newIndex].angle));
 		}
 		else
 		{
 			// Wraps a negative pick to the end of the list, e.g. 20 wedges, jackpot at 1, pick -2
-			// gives 20 - (2 - 1) = 19.
-			int newIndex = BWW.Count - (Mathf.Abs (index2) - jpWedgeIndex);
+			// gives 20 - 2 = 18.
+			int newIndex = count + index2;
 			grid.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, BWW[newIndex].angle));
 		}
 	}
