@@ -132,9 +132,9 @@ public class ButtonAutoSpin : MonoBehaviour
     {
         if(holding)
         {
-            // Dividing by timeScale keeps the hold threshold in real seconds under slowed or
-            // sped-up time; a timeScale of zero would give an infinite step.
-            holdTime += Time.deltaTime / Time.timeScale;
+            // Unscaled time keeps the hold threshold in real seconds under slowed, sped-up or
+            // paused time.
+            holdTime += Time.unscaledDeltaTime;
 
             if(holdTime >= activateTime)
             {
