@@ -16,6 +16,7 @@ public class CatapultReelEffectHandler : MonoBehaviour
 
 	private void OnReelsInitialized(Notification n)
 	{
+		prevState = -1;
 		SetState(0);
 	}
 
