@@ -17,9 +17,9 @@ public class Censor : MonoSingletonSelfGenerating<Censor>
     public static void InitCensor()
     {
         IEnumerable<string> censoredWords;
-        // Read from the data folder on disk at run time; a missing file throws rather than
-        // returning null.
-        censoredWords = File.ReadAllLines(Application.dataPath + "/Resources/data/blacklist_words.txt");
+        // Load from Resources at run time; a missing asset leaves the list null.
+        TextAsset blacklistAsset = Resources.Load<TextAsset>("data/blacklist_words");
+        censoredWords = blacklistAsset != null ? blacklistAsset.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries) : null;
         if (censoredWords == null)
         {
             Debug.LogError("censoredWords dic not found");
@@ -81,16 +81,12 @@ public class Censor : MonoSingletonSelfGenerating<Censor>
     public IEnumerator CensorText_Async(string text)
     {
         string censoredText = text;
-        // The inner loop runs the whole list and advances i each time, so the outer loop yields
-        // once, after every word has been applied.
+        // One word is applied per frame, and the loop yields after each word.
         for (int i = 0; i < CensoredWords.Count; )
         {
-            foreach (var censoredWord in CensoredWords)
-            {
-                string regularExpression = ToRegexPattern(censoredWord);
-                censoredText = Regex.Replace(censoredText, regularExpression, StarCensoredMatch, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
-                i++;
-            }
+            string regularExpression = ToRegexPattern(CensoredWords[i]);
+            censoredText = Regex.Replace(censoredText, regularExpression, StarCensoredMatch, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+            i++;
             yield return null;
         }
         // Listeners get the result under the "text" key of the OnCensorTextComplete notification.
