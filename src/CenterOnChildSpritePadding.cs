@@ -73,7 +73,7 @@ public class CenterOnChildSpritePadding : MonoBehaviour
 		// shift.
 		Vector3 newunder = new Vector3(newupper.x, -yup, newupper.z);
 
-		offset.localPosition = newupper;
+		offset.localPosition = new Vector3(0, newupper.y, 0);
 		transform.localPosition = newunder;
 	}
 }
