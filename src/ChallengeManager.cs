@@ -163,7 +163,7 @@ public class ChallengeManager : MonoSingletonSelfGenerating<ChallengeManager>
 	/// </summary>
 	public void AddChallengeContribution(ref Dictionary<string, object> parameters )
 	{
-		if (contributionTotal <= 0)
+		if (contributionTotal <= 0 || currentChallenge == null)
 		{
 			return;
 		}
@@ -182,6 +182,7 @@ public class ChallengeManager : MonoSingletonSelfGenerating<ChallengeManager>
 		if (!ChallengeManager.created)
 		{
 			// this is the first instance - make it persist
+			ChallengeManager.created = true;
 			DontDestroyOnLoad(this.gameObject);
 		} else {
 
