@@ -299,7 +299,7 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 		{
 			if (ct.subject != t)
 				continue;
-			if (ct.extra.Contains(extra))
+			if (("," + ct.extra + ",").Contains("," + extra + ","))
 				continue;
 			ct.extra = ct.extra + extra + ",";
 			if (ct.gainProgress(amt))
