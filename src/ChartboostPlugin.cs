@@ -113,12 +113,13 @@ public class ChartboostPlugin : PluginObserver
 
     /// <summary>
     /// Runs the callback stored by the most recent callback-taking show call for either zone. The
-    /// field is not cleared here, so the same callback runs on later closes until another one
-    /// replaces it.
+    /// field is cleared before the call, so each stored callback runs on one close only.
     /// </summary>
     void didCloseInterstitialEvent(CBLocation location) {
-        if (callback != null){
-            callback();
+        System.Action pending = callback;
+        callback = null;
+        if (pending != null){
+            pending();
         }
     }
 
