@@ -99,9 +99,9 @@ public class ChristmasPopup : SaleWindow
 
 		shakeAnimation.enabled = false;
 		shakeAnimation.Reset();
-		// An all-zero quaternion is not a valid rotation; it is written over with whatever
+		// The chest starts at the identity rotation; it is written over with whatever
 		// rotation the shake tween applies next.
-		shakeAnimation.transform.localRotation = new Quaternion(0,0,0,0);
+		shakeAnimation.transform.localRotation = Quaternion.identity;
 
 		scaleAnimation.enabled = false;
 		scaleAnimation.Reset();
