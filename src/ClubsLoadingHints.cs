@@ -22,11 +22,12 @@ public class ClubsLoadingHints : MonoBehaviour {
 		thisLabel = GetComponent<UILabel>();
 		ShowHint();
 		init = true;
+		InvokeRepeating( "ShowHint", 4.5f, 4.5f);
 	}
 
 	void OnEnable () {
-		// The first enable runs before Start has loaded the hints, so rotation only begins on
-		// later enables.
+		// The first enable runs before Start has loaded the hints, so Start begins rotation
+		// that time.
 		if (init)
 		{
 			ShowHint();
