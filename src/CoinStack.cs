@@ -159,6 +159,7 @@ public class CoinStack: MonoBehaviour
                     if (coins[i] == null)
                     {
                         FallingCoin fc = GetOrAddFallingCoin(gameObject.transform.GetChild(i).gameObject);  
+                        coins[i] = fc;
                         
                     }
                 }
