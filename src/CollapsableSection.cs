@@ -90,7 +90,7 @@ public class CollapsableSection : MonoBehaviour {
 	
 	public void RecenterOnGameObject(GameObject target, bool onlySpringDown = false)
 	{
-		if (!containsDragPanel)
+		if (!containsDragPanel || draggablePanel == null)
 		{
 			return;
 		}
