@@ -56,9 +56,10 @@ public class CountUpFormatLabel : MonoBehaviour
     public void SetText(decimal target, decimal newStartValue)
     {
         StopAllCoroutines();
-        Go.killAllTweensWithTarget(gameObject);
+        Go.killAllTweensWithTarget(this);
         UpdateCoinLabel(newStartValue);
         startValue = newStartValue;
+        mStartValue = (float)newStartValue;
         StartCoroutine(waitSetText(target));
     }
 	
