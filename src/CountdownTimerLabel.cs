@@ -32,8 +32,8 @@ public class CountdownTimerLabel : MonoBehaviour {
 	{
 		// Despite the name, time counts up: each tick adds one second and the label shows the
 		// negated value, so a value starting below zero counts down to zero. The timer stops and
-		// notifies once time goes above zero.
-		if(time > 0 && gameObject.activeSelf)
+		// notifies once time reaches zero.
+		if(time >= 0 && gameObject.activeSelf)
 		{
 			isUpdating = false;
 			CancelInvoke("UpdateTimer");
