@@ -47,7 +47,7 @@ public class CurrencyMode
 					// first time for this session
 					Dictionary<string, int> ses = new Dictionary<string, int>();
 					foreach (string s in dict.Keys)
-						ses.Add(s, (int)dict[s]);
+						ses.Add(s, Convert.ToInt32(dict[s]));
 					// only acceptable if at least one new betmode
 					if (ses.Count > 0)
 						creditBetSessions.Add(ses);
@@ -59,9 +59,9 @@ public class CurrencyMode
 					foreach (string s in dict.Keys)
 					{
 						if (ses.ContainsKey(s))
-							ses[s] += (int)dict[s];
+							ses[s] += Convert.ToInt32(dict[s]);
 						else
-							ses.Add(s, (int)dict[s]);
+							ses.Add(s, Convert.ToInt32(dict[s]));
 					}
 				}
 			}
