@@ -196,8 +196,7 @@ public class DailyGoalTierManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The tick is set per tier, but the completed label ends up showing only gold's state, since
-	/// each pass overwrites it.
+	/// The tick is set per tier, and the completed label shows the selected tier's state.
 	/// </summary>
 	private void RefreshTabs()
 	{
@@ -209,12 +208,12 @@ public class DailyGoalTierManager : MonoBehaviour
 			{
 				tiersTab[(DailyGoalTier) i].CompletedTier(true);
 				// show tab as completed
-				ShowCompletedLabel(true);
+				if (i == (int)currTabSelected) { ShowCompletedLabel(true); }
 			}
 			else
 			{
 				tiersTab[(DailyGoalTier) i].CompletedTier(false);
-				ShowCompletedLabel(false);
+				if (i == (int)currTabSelected) { ShowCompletedLabel(false); }
 			}
 		}
 	}
