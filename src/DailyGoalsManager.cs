@@ -849,7 +849,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 		}
 
 		// This moves the creation time back so the set lapses in 60 seconds.
-		timeCreated = timeCreated.AddSeconds(60 - goalRefreshTimer);
+		timeCreated = DateTimeCheat.UtcNow.AddSeconds(60 - goalRefreshTimer);
 		SaveGoals();
 	}
 
