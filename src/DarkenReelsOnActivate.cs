@@ -5,7 +5,7 @@ public class DarkenReelsOnActivate : MonoBehaviour {
 	public bool unDarkenOnDeactivate = true;
 	
 	/// <summary>
-	/// The reels darken whenever this object becomes active and undarken when it is disabled.
+	/// The reels darken whenever this object becomes active and, if unDarkenOnDeactivate is set, undarken when it is disabled.
 	/// </summary>
 	void OnEnable()
 	{
@@ -18,6 +18,7 @@ public class DarkenReelsOnActivate : MonoBehaviour {
 	{
 		WinBoxes winBoxes = MonoSingleton<WinBoxes>.Instance;
 		
-		winBoxes.Undarken();
+		if (unDarkenOnDeactivate)
+			winBoxes.Undarken();
 	}
 }
