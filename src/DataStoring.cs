@@ -110,9 +110,11 @@ public class DataStoring
         {
             // CreateText overwrites an existing file and fails if the directory is absent; call
             // CreateBaseDirectory first.
-            var writer = System.IO.File.CreateText(filePath);
-            writer.WriteLine(data);
-            writer.Close();
+            using (var writer = System.IO.File.CreateText(filePath))
+            {
+                writer.WriteLine(data);
+                writer.Close();
+            }
             return 1;
         }
         catch (Exception)
