@@ -35,6 +35,8 @@ public class DebugBackend : MonoBehaviour
 
         Texture2D debugBG = new Texture2D((int)(Screen.width * 0.5), (int)(Screen.height * 0.8));
         debugBG.name = "DebugBackend_BG";
+        if (backgroundStyle.normal.background != null)
+            Destroy(backgroundStyle.normal.background);
         backgroundStyle.normal.background = debugBG;
 
     }
