@@ -39,6 +39,7 @@ public class DebugGameSwipeGesture : MonoBehaviour
 	public string			sendEvent = string.Empty;
 
 	Vector2 draggedAmountSincePressed;
+	bool gestureHandled;
 
 	// Use this for initialization
 	public void Start()
@@ -52,6 +53,7 @@ public class DebugGameSwipeGesture : MonoBehaviour
 		if (isPressed)
 		{
 			draggedAmountSincePressed = Vector2.zero;
+			gestureHandled = false;
 		}
 		else 
 			OnRelease();
@@ -61,16 +63,17 @@ public class DebugGameSwipeGesture : MonoBehaviour
 	{
 		draggedAmountSincePressed += delta;
 		
-		// The total is reset only on the next press, so every later drag event past the threshold,
-		// and the final release, run OnRelease again.
+		// The total is reset only on the next press; OnRelease acts only once per press, so later
+		// drag events past the threshold and the final release do nothing more.
 		if(GetGestureDragAmount() > minimumDragMagnitude)
 			OnRelease();
 	}
 	
 	public void OnRelease()
 	{
-		if(GetGestureDragAmount() < minimumDragMagnitude)
+		if(gestureHandled || GetGestureDragAmount() < minimumDragMagnitude)
 			return;
+		gestureHandled = true;
 			
 		if(!DebugTweakPanel.Instance)
 		{
