@@ -52,6 +52,11 @@ public class DestinationReachedEffect : MonoBehaviour
 
 	private void DestroySelf ()
 	{
+		if (immediatelyDisableOnReached)
+		{
+			CancelInvoke("DisableSelf");
+			DisableSelf();
+		}
 		NGUITools.Destroy (this.gameObject, true);
 	}
 	
