@@ -127,5 +127,7 @@ public class DonateListFlyout : MonoBehaviour
 	void OnTabSelected (int index) {
 		// Puts the scroll panel back at x 0 when the tab changes and keeps its y.
 		gridPanel.localPosition = new Vector3(0, gridPanel.localPosition.y);
+		currSelection = index;
+		backToCurrSelectionDonateList();
 	}
 }
