@@ -338,7 +338,9 @@ public class DonationsManager : MonoBehaviour {
 		if(total <= 0) return;
 		
 		App.Player.AddCredits(total);
-		SocialManager.Instance.GetCachedProfile("me").lifetimeDonationReceivedByPlayer += total;
+		PlayerProfile myProfile = SocialManager.Instance.GetCachedProfile("me");
+		if(myProfile != null)
+			myProfile.lifetimeDonationReceivedByPlayer += total;
 		NotificationCenter.DefaultCenter.PostNotification(this, "UpdatePlayerStats");
 		App.Player.SaveState();
 		
