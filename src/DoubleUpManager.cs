@@ -69,7 +69,7 @@ public class DoubleUpManager : MonoBehaviour
 		set; 
 	}
 	/// <summary>
-	/// Session data for the DOUBLE_UP_RESULT event; -1 means no session has started yet.
+	/// Session data for the DOUBLE_UP_RESULT event; -1 means no session is open.
 	/// </summary>
 	private static bool isRetryEvent = false;
 	private static decimal startCredits = -1;
@@ -103,6 +103,7 @@ public class DoubleUpManager : MonoBehaviour
 		// The handler is null-checked so a missing handler reports false instead of throwing.
 		eventAttributes.Add("2nd Chance Perk Active", DefaultHandler<TimedSalesHandler>.Instance != null && DefaultHandler<TimedSalesHandler>.Instance.IsTimedSaleActive(SaleType.TimedSale3_DoubleUp));
 		App.Tracker.track(Events.DOUBLE_UP_RESULT, eventAttributes, false);
+		startCredits = -1;
 	}
 
 	/// <summary>
@@ -225,9 +226,10 @@ public class DoubleUpManager : MonoBehaviour
 	{
 		FullScreenManager.Instance.ToggleFullScreen(false, true);
 		this.RemoveGlobalEventListener("ClosedLimitedTimeOffer", OnPurchaseFailed);
-		// Stops a pending ShowRetryEffect; calls scheduled with Invoke are not coroutines and are
-		// not affected by this.
+		// Stops a pending ShowRetryEffect and any calls scheduled with Invoke; OnEnable sets the
+		// state up again from scratch.
 		StopAllCoroutines();
+		CancelInvoke();
 	}
 
 	void Update()
@@ -356,7 +358,7 @@ public class DoubleUpManager : MonoBehaviour
 		// Credits are paid and the event is tracked before the amount is zeroed, because both read
 		// last_awarded_amount.
 		PlayerScore.Instance.AddCredits(Game.DubZilch.last_awarded_amount, 0.2f, false, true); 
-		TrackSessionResult();
+		if (startCredits >= 0) { TrackSessionResult(); }
 		WinValueDisplay.Instance.UpdateWinLabel(WinValueDisplay.E_LABEL_TYPE.PRIMARY, Game.DubZilch.last_awarded_amount);
 		Game.DubZilch.last_awarded_amount = 0;
 		this.gameObject.SetActive(false);
