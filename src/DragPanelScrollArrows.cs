@@ -71,7 +71,10 @@ public class DragPanelScrollArrows : MonoBehaviour
 		showRight(true);
 
 		//Time  to re-center
-		centerOnChild.Recenter();
+		if (centerOnChild)
+		{
+			centerOnChild.Recenter();
+		}
 	}
 
 	public void Update()
