@@ -95,7 +95,7 @@ public class DynamicCountdownLabel : MonoBehaviour {
 	public void SetTimeAndStartInvoking(double st) {
 		time = st;	
 	
-		if ( isUpdating ){
+		if ( isUpdating || IsInvoking("UpdateTimer") ){
 			// Cancelled first so repeated refreshes never stack several one-second invokes that
 			// would count down faster.
 			CancelInvoke("UpdateTimer");
