@@ -65,6 +65,8 @@ public class EarnMoreWindow : MonoBehaviour
 	void OnDisable() {
 		
 		if ( watchedVideoWhileThisWasLastOpen == true ) {
+			watchedVideoWhileThisWasLastOpen = false;
+			SetContext(Context.None);
 			return;
 		}
 		
