@@ -10,6 +10,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using pririto;
 using pririto.storage;
 
@@ -556,15 +557,20 @@ public partial class Economy
 	}
 
 	/// <summary>
-	/// The pool reads 0 until the key exists. decimal.Parse uses the current culture, the same
-	/// culture ToString used when the value was saved.
+	/// The pool reads 0 until the key exists. ToString saves it with the current culture; it is read
+	/// as an invariant number first, so a value saved with a decimal point still reads after a change
+	/// of culture, then with the current culture.
 	/// </summary>
 	private static decimal getSecretBonusContrib()
 	{
 		decimal returnvalue = 0;
 		if (PlayerPrefs.HasKey(prefkey))
 		{
-			returnvalue = decimal.Parse(PlayerPrefs.GetString(prefkey));
+			string stored = PlayerPrefs.GetString(prefkey);
+			if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out returnvalue))
+			{
+				decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out returnvalue);
+			}
 		}
 		return returnvalue;
 	}
