@@ -46,13 +46,13 @@ public class EventsController : MonoBehaviour
 	
 	void StartShowingEvents()
 	{
-		// The counter resets even when nothing is shown, so a later call starts from the first
+		// The counter resets only when the sequence starts, so a later call starts from the first
 		// event.
-		eventCounter = 0;
 
 		// Both the event list and the machines must be ready; whichever arrives second starts the
 		// sequence.
 		if(shownThisSession || ! machinesReady) return;
+		eventCounter = 0;
 		ShowNextEvent();
 	}
 
@@ -112,10 +112,11 @@ public class EventsController : MonoBehaviour
 	void ShowPopup(GameEvent currEvent)
 	{
 		double secs = currEvent.timeEnd.Subtract(System.DateTime.Now).TotalSeconds;
-		// Ended events show nothing, and the chain stops here, because only a closing popup moves
-		// to the next one.
-		if( secs < 0.0d)
+		// Ended events show nothing, and the chain moves straight on to the next one.
+		if( secs < 0.0d) {
+			ShowNextEvent();
 			return;
+		}
 		
 		MonoSingleton<EventsAtlasLoader>.Instance.ChangeAtlas(currEvent.type);
 
