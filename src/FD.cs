@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using pririto.storage;
 using UnityEngine;
@@ -259,7 +260,7 @@ public class FD : MonoSingletonSelfGenerating<FD>
 		bool enableForAllUsers = self.Contains("allUsers") ? self.getBool("allUsers") : true;
 		float minversionVal = self.getFloat("v", 0);
 		// The client version must parse as a float, or this throws.
-		float currentVersionVal = float.Parse(DeviceIdPlugin.GetClientVersion());
+		float currentVersionVal = float.Parse(DeviceIdPlugin.GetClientVersion(), CultureInfo.InvariantCulture);
 		bool clientPass = enableForAllUsers ? true : AllowedDevices.CompanyDevice();
 		// A minimum version of 0 or less means no version limit; e.g. v 2.5 blocks client 2.4.
 		bool versionPass = minversionVal > 0 ? currentVersionVal >= minversionVal : true;
@@ -287,6 +288,7 @@ public class FD : MonoSingletonSelfGenerating<FD>
 		{
 			// this is the first instance - make it persist
 
+			created = true;
 			DontDestroyOnLoad(this.gameObject);
 			// Detached to root because DontDestroyOnLoad only keeps root objects.
 			transform.parent = null; // might need to push down on to here from instantiator manager because only root objects can be persistant

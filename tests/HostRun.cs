@@ -160,7 +160,7 @@ static class HostRun
 	{
 		foreach (var (type, flag) in new[] { (typeof(AllowedDevices), "cached"), (typeof(SaleWindowManager), "initialized"), (typeof(SalesHandler), "_initialized"),
 			(typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"), (typeof(HighRollerManager), "initialized"),
-			(typeof(DailyGoalsManager), "<initialized>k__BackingField"), (typeof(CurrencyMode), "initialized") })
+			(typeof(DailyGoalsManager), "<initialized>k__BackingField"), (typeof(CurrencyMode), "initialized"), (typeof(FD), "created") })
 			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		ChallengeManager.created = false;
 		((System.Collections.IList)typeof(CurrencyMode).GetField("creditBetSessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
