@@ -84,10 +84,21 @@ public static class FacebookManager {
 
 	private static void FireChainedInviteCallback(FBResult result)
 	{
+		if (result == null || result.Error != null || IsCancelledResult(result.Text)) {
+			FireChainedInviteErrorCallback();
+			return;
+		}
+
 		if (ChainedInviteCallback != null)
 			ChainedInviteCallback();
 
 		ChainedInviteCallback = null;
+	}
+
+	private static bool IsCancelledResult(string text)
+	{
+		var dict = string.IsNullOrEmpty(text) ? null : Json.Deserialize(text) as Dictionary<string, object>;
+		return dict != null && dict.ContainsKey("cancelled");
 	}
 
 	private static void FireChainedInviteErrorCallback()
