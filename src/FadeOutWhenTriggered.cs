@@ -54,7 +54,7 @@ public class FadeOutWhenTriggered : MonoBehaviour {
         
         ranAlready = true;
         UIWidget widget = gameObject.GetComponent<UIWidget>();
-        if (widget != null) widget.alpha = 0;
+        if (widget != null) widget.alpha = 1f;
         tweenAlpha = TweenAlpha.Begin(gameObject, fadeTime, fadeToAlpha);
         // Hide is wired as the tween's finish callback only when something must happen after the
         // fade.
