@@ -8,10 +8,10 @@ using System.Collections.Generic;
 public class FeatureListener
 {
 	/// <summary>
-	/// Wrapper lookup is by the delegate's hash code, so a second Add of the same delegate throws
+	/// Wrapper lookup is by the delegate itself, so a second Add of the same delegate throws
 	/// and equal delegates share one entry.
 	/// </summary>
-	private Dictionary <int, Action<object>> funcSignatureObj = new Dictionary<int, Action<object>>();
+	private Dictionary <Delegate, Action<object>> funcSignatureObj = new Dictionary<Delegate, Action<object>>();
 	private List <Action<System.Object>> listeners = new List<Action<object>>();
 
 	public int listenersCount
@@ -30,19 +30,19 @@ public class FeatureListener
 			func(retVal);
 		};
 		
-		funcSignatureObj.Add(func.GetHashCode(), onSignalObj);
+		funcSignatureObj.Add(func, onSignalObj);
 		
 		listeners.Add(onSignalObj);
 	}
 
 	public void RemoveListener<T>(Action<T> func)
 	{
-		int hashCode = func.GetHashCode();
-		if (!funcSignatureObj.ContainsKey(hashCode))
+		Delegate key = func;
+		if (!funcSignatureObj.ContainsKey(key))
 			return;
 
-		listeners.Remove(funcSignatureObj[hashCode]);
-		funcSignatureObj.Remove(hashCode);
+		listeners.Remove(funcSignatureObj[key]);
+		funcSignatureObj.Remove(key);
 	}
 
 	public void RunListeners(object result)
