@@ -60,8 +60,9 @@ public class FlyToTarget : MonoBehaviour
 			if( this.flyDelay == 0.0f ) {
 				Fly( this.targets );	
 			} else {
+				// The tween itself waits flyDelay before starting.
 				StopAllCoroutines();
-				StartCoroutine( yieldFly( this.flyDelay ));
+				Fly( this.targets );
 			}
 		}
 
@@ -105,9 +106,9 @@ public class FlyToTarget : MonoBehaviour
 			Go.to(this.transform, time, config);
 		}
 
-		// The target is replaced only when one is already set. If destinationReachedTarget is
-		// null, the passed object is ignored.
-		if( sendReachedEventTo != null && this.destinationReachedTarget != null ) 
+		// The target is replaced whenever an object is passed. If none is passed, the current
+		// destinationReachedTarget is kept.
+		if( sendReachedEventTo != null ) 
 		{
 			this.destinationReachedTarget = sendReachedEventTo;	
 		}
