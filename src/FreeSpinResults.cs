@@ -51,6 +51,7 @@ public class FreeSpinResults : MonoBehaviour
 
 	void OnEnable()
 	{
+		continueButton.isEnabled = true;
 		if (!DefaultHandler<TimedSalesHandler>.Instance.IsFeatureEnabled)
 		{
 			NGUITools.SetActive(respinButton.gameObject, false);
