@@ -177,9 +177,9 @@ public class FreeSpinsThunderBuffalo : MonoBehaviour {
 	
 	void ShowThunderBuffaloMultiplier(Notification notif)
 	{
-		// With no "reelNumber" in the notification, the loop below runs up to numberOfReels
-		// itself, not numberOfReels - 1.
-		int reelNumber = thunderBuffaloMachine.numberOfReels;
+		// With no "reelNumber" in the notification, the loop below runs up to the last reel,
+		// numberOfReels - 1.
+		int reelNumber = thunderBuffaloMachine.numberOfReels - 1;
 		if(notif != null)
 		{
 			if(notif.data.Contains("reelNumber"))
