@@ -282,7 +282,7 @@ public class Game : MonoBehaviour
 				if (atIndex < tournamentMinPlace - 1 || inOneOfTheOpponents.score + theScore < tournamentPlayer.score)
 				{
 					inOneOfTheOpponents.score += theScore;
-					if (inOneOfTheOpponents.score > tournamentPlayer.score)
+					if (inOneOfTheOpponents.score - theScore <= tournamentPlayer.score && inOneOfTheOpponents.score > tournamentPlayer.score)
 					{
 						// atIndex is bumped when an opponent passes the player, which tightens the
 						// check above for the rest of this pass.
