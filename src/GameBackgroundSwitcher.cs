@@ -21,9 +21,9 @@ public class GameBackgroundSwitcher : MonoBehaviour
 		}
 		else
 		{
-			foreach (Transform child in transform)
+			for (int i = transform.childCount - 1; i >= 0; i--)
 			{
-				NGUITools.DestroyImmediate(child.gameObject);
+				NGUITools.DestroyImmediate(transform.GetChild(i).gameObject);
 			}
 		}
 		
