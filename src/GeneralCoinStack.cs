@@ -65,8 +65,7 @@ public class GeneralCoinStack : MonoBehaviour
 
     void Start()
     {
-        // Runs on both Start and OnEnable, so each run with a target set adds another clone under
-        // the target's parent.
+        // Runs on both Start and OnEnable; the clone under the target's parent is made only once.
         CheckCashOutTarget();
     }
 
@@ -77,6 +76,7 @@ public class GeneralCoinStack : MonoBehaviour
 
     void CheckCashOutTarget()
     {
+        if (myCashOutTarget != null) return;
         // allow the cash out target to get created if it never gets assigned 
         if (cashOutTarget == null)
         {
@@ -135,6 +135,7 @@ public class GeneralCoinStack : MonoBehaviour
         {
             // Children that already exist are adopted. The coins array must already be at least
             // childCount long, and each child needs a FlyingCoin.
+            GCSM = NGUITools.FindInParents<GeneralCoinStackManager>(gameObject);
             for (int i =0; i < gameObject.transform.childCount; i++)
             {
                 {
@@ -224,8 +225,7 @@ public class GeneralCoinStack : MonoBehaviour
         {
             coinCollectedParticle.Play();
         }
-        // GCSM is assigned only when the pool is freshly built. A stack that adopted existing
-        // children has GCSM null here.
+        // GCSM is assigned when the pool is built or when existing children are adopted.
         GCSM.FirstCoinInAStackReachedDestination();
 
     }
