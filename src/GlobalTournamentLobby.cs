@@ -46,8 +46,8 @@ public class GlobalTournamentLobby : MonoBehaviour
     void Refresh()
     {
         List<BYOCTournament> tournamentList = MonoSingleton<BYOCTournamentManager>.Instance.getTournamentList();
-        // The difference is taken against the grid's child count, not against the panel list.
-        int deltaPanelCount = tournamentList.Count - grid.transform.childCount;
+        // The difference is taken against the panel list.
+        int deltaPanelCount = tournamentList.Count - tournamentPanelList.Count;
 
         for (int i = 0; i < Mathf.Abs(deltaPanelCount); i++)
         {
@@ -57,7 +57,8 @@ public class GlobalTournamentLobby : MonoBehaviour
             }
             else
             {
-                // Only drops the reference; the panel object stays a child of the grid.
+                // Destroys the panel object and drops the reference.
+                NGUITools.Destroy(tournamentPanelList[0].gameObject);
                 tournamentPanelList.RemoveAt(0);
             }
         }
