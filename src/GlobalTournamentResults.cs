@@ -41,7 +41,7 @@ public class GlobalTournamentResults : MonoSingleton<GlobalTournamentResults>
         while (i < tournamentClaimList.Count && i < byoctList.Count)
         {
             // Skips panels whose object has already been destroyed, for instance after a claim.
-            if (tournamentClaimList[i].gameObject != null)
+            if (tournamentClaimList[i] != null)
             {
                 tournamentClaimList[i].SetUpPrize(byoctList[i]);
             }
