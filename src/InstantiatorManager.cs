@@ -74,7 +74,7 @@ public class InstantiatorManager : PersistentGameObject {
 				
 				for(var i = 0;i < len;i++)
 				{
-					compIdToCallbackHash[typeId][i](comp);
+					if(compIdToCallbackHash[typeId][i] != null){compIdToCallbackHash[typeId][i](comp);}
 				}
 				
 				if(deleteCallbacksAfterUse)
@@ -247,7 +247,7 @@ public class InstantiatorManager : PersistentGameObject {
 				
 				for(var i = 0;i < len;i++)
 				{
-					compIdToCallbackHash[typeId][i](compScratch);
+					if(compIdToCallbackHash[typeId][i] != null){compIdToCallbackHash[typeId][i](compScratch);}
 				}
 				
 				if(deleteCallbacksAfterUse)
@@ -282,6 +282,7 @@ public class InstantiatorManager : PersistentGameObject {
 	
 	string[] GetLoadPaths(string typeId)
 	{
+		paths = new string[6];
 		
 		// Search order runs from game-specific to generic; e.g. typeId "X" in game "g" tries
 		// "game/g/X" first.
