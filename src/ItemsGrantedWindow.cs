@@ -215,8 +215,8 @@ public class ItemsGrantedWindow : MonoBehaviour
 
     private void EnableWindow(int queue = 128)
     {
-        // The queue argument is ignored; 128 is always passed.
-        ConnectionlessPopupManager.EnableWindow<ItemsGrantedWindow>(128, true);
+        // The queue argument is passed on to the popup manager.
+        ConnectionlessPopupManager.EnableWindow<ItemsGrantedWindow>(queue, true);
     }
 
     public void CollectButtonPressed()
