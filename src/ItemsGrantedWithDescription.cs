@@ -159,9 +159,8 @@ public class ItemsGrantedWithDescription : MonoBehaviour
 			{
 				NGUITools.SetActive(_ClubsLabel.transform.parent.gameObject, true);
 				_ClubsLabel.text = "+"+_ClubsAmount.ToString();
-				// Clubs pass 3 like powerups, so powerups are not counted and clubs land in the
-				// same slot as powerups when both are shown.
-				_ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(3)];
+				// Clubs come last, so every earlier shown group, powerups included, is counted.
+				_ClubsLabel.transform.parent.localPosition = GroupPositions[GetFirstUnoccupiedIndex(4)];
 			}
 		}
 	}
