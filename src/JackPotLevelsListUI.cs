@@ -56,6 +56,7 @@ public class JackPotLevelsListUI : FrameSkipper
 
 	private void OnEnable()
 	{
+		this.refreshItems();
 		this.levelJackpot.refreshUI(-1);
 	}
 
@@ -69,8 +70,8 @@ public class JackPotLevelsListUI : FrameSkipper
 	}
 
 	/// <summary>
-	/// Skipped while the list is inactive, and OnEnable then refreshes only the pot graphic, not
-	/// the items.
+	/// Skipped while the list is inactive, and OnEnable then refreshes both the items and the pot
+	/// graphic.
 	/// </summary>
 	private void OnLevelUp()
 	{
