@@ -37,6 +37,11 @@ public class JackPotWinEffect : MonoBehaviour
     private void OnDisable()
     {
         this.lightEffects.ForceStopAllAnimations();
+        if (this.countUpSound != null)
+        {
+            SoundManager.StopSFXObject(this.countUpSound);
+            this.countUpSound = null;
+        }
     }
 	
     public void Play(decimal targetValue)
@@ -97,6 +102,7 @@ public class JackPotWinEffect : MonoBehaviour
 		if(MonoSingleton<SlotsSounds>.Instance.wins.bigWinCountUp)
 		{
 			SoundManager.StopSFXObject(countUpSound);
+			countUpSound = null;
 			MonoSingleton<SlotsSounds>.Instance.PlaySound(MonoSingleton<SlotsSounds>.Instance.wins.bigWinSound, "UI");
 		}
 
