@@ -60,7 +60,8 @@ public class JoinClub : MonoBehaviour {
 		if(vacancies > 0) 
 		{
 			ButtonBG.color = new Color(0.102f, 0.345f, 0.725f, 1f);
-			JoinLabel.color = new Color(1f, 1f, 1f, 1f);
+			if (JoinLabel)
+				JoinLabel.color = new Color(1f, 1f, 1f, 1f);
 		} else {
 			ButtonBG.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		}
