@@ -65,6 +65,10 @@ public class LastWinLabel : MonoBehaviour
             if (this.gameObject.activeInHierarchy)
             {
                 // The routine is kept so that a later zero value can stop it before it shows.
+                if (this.lastWinRoutine != null)
+                {
+                    StopCoroutine(this.lastWinRoutine);
+                }
                 this.lastWinRoutine = UpdateLastWinDelayed(val, prefix, suffix);
                 StartCoroutine(this.lastWinRoutine);
             }
