@@ -111,12 +111,13 @@ public class LevelAtlasLoader : MonoBehaviour
 		
 		//if the level is connected to the atlas then we never need to destroy it
 		//as would cause an error of OnDestroy of not connected element
-		if(LevelManager.CurrentLevel.symbolsAtlas && !LevelManager.CurrentLevel.downloadOnly)
+		LevelDefinition levelDef = levelDefinitionToLoad != null ? levelDefinitionToLoad : LevelManager.CurrentLevel;
+		if(levelDef.symbolsAtlas && !downloadOnly)
 		{
-			Debug.LogError("Jane Doe: Machine " + LevelManager.CurrentLevel.levelName + " has connected symbols. Please Disconnect them and push the level definition :)" );
+			Debug.LogError("Jane Doe: Machine " + levelDef.levelName + " has connected symbols. Please Disconnect them and push the level definition :)" );
 			// A symbols atlas attached to a non-download level is used directly instead of loading
 			// a copy.
-			symbolsReplacementAtlas = LevelManager.CurrentLevel.symbolsAtlas.gameObject;
+			symbolsReplacementAtlas = levelDef.symbolsAtlas.gameObject;
 		}
 		
 		else
@@ -131,7 +132,7 @@ public class LevelAtlasLoader : MonoBehaviour
 		else
 		{
 			UIAtlas loadedAtlas = symbolsReplacementAtlas.GetComponent(typeof(UIAtlas)) as UIAtlas;
-			if( LevelManager.CurrentLevel.downloadOnly )
+			if( downloadOnly )
 			{
 				// Downloaded atlases have their material shader replaced with the one loaded from
 				// Resources.
