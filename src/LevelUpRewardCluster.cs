@@ -48,9 +48,9 @@ public class LevelUpRewardCluster : MonoBehaviour
 		
         this.freeCurrencyLabel.text = "Free " + App.Configuration.storeConfig.CurrencyTheme.MainCurrencyPrettyName + "!";
 
-        // When regularCoinGroup exists, SetActiveRegularCoinGroup sets the label instead, and only
-        // if avalanche is not shown.
-        if (regularCoinGroup == null)
+        // When regularCoinGroup and avalancheGroup both exist, SetActiveRegularCoinGroup sets the label
+        // instead, and only if avalanche is not shown.
+        if (regularCoinGroup == null || avalancheGroup == null)
         {
             this.rewardCountUpLabel.SetText(currentReward, 0);
         }
