@@ -114,8 +114,17 @@ public class LevelupPopup : MonoBehaviour
 
     private void onCollectButtonClicked(GameObject sender)
     {
+        if (collectButton)
+        {
+            collectButton.isEnabled = false;
+        }
         if (rewardsCluster)
         {
+            if (IsInvoking("ShowRewardsCluster"))
+            {
+                CancelInvoke("ShowRewardsCluster");
+                ShowRewardsCluster();
+            }
             rewardsCluster.CashOutStacks();
         }
         if (windowScaleTween && !alternateCloseAnimation)
@@ -126,18 +135,21 @@ public class LevelupPopup : MonoBehaviour
         {
             windowBGFadeTween.Play(false);
         }
-        // rewardsCluster is used here without the null check that is used above.
-        PlayerScore.Instance.AddCredits(rewardsCluster.currentReward, 1.3f, false, !rewardsCluster.IsShowingCoinStacks);
+        // rewardsCluster is used here with the same null check that is used above.
+        if (rewardsCluster)
+        {
+            PlayerScore.Instance.AddCredits(rewardsCluster.currentReward, 1.3f, false, !rewardsCluster.IsShowingCoinStacks);
+        }
         if (particles)
         {
             particles.Stop();
         }
         // Without coin stacks and on the normal close, the popup deactivates when the scale tween
         // ends. The alternate close uses the PlayFlash chain instead.
-        if (rewardsCluster.coinStackManager == null && !alternateCloseAnimation)
+        if ((rewardsCluster == null || rewardsCluster.coinStackManager == null) && !alternateCloseAnimation)
         {
             CancelInvoke("Deactivate");
-            Invoke("Deactivate", windowScaleTween.duration); // sync w/ anims
+            Invoke("Deactivate", windowScaleTween ? windowScaleTween.duration : 0f); // sync w/ anims
         }
         DoCloseAnimation();
     }
