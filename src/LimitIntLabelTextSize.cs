@@ -16,8 +16,9 @@ public class LimitIntLabelTextSize : MonoBehaviour {
     public void checkLabelDigits()
     {
         // Only the digits are kept, so "1,234" reads as 1234. A label with no digits gives an
-        // empty string, which ToDecimal cannot parse.
-        decimal labelValue = System.Convert.ToDecimal(intString(label.text));
+        // empty string, which counts as zero.
+        string digitText = intString(label.text);
+        decimal labelValue = digitText.Length == 0 ? 0m : System.Convert.ToDecimal(digitText);
         decimal counter = labelValue;
         int digits = 0;
         // This counts decimal digits, for example 1234 gives 4. A value of zero counts as 0
