@@ -296,7 +296,7 @@ public class LimitedTimePerksDisplay : FrameSkipper {
 			case SaleType.TimedSale4_Respin:
 				return Localization.Localize("respin_free_spin");
 			case SaleType.TimedSale5_UnlockMachines:
-				return Localization.Localize("unlock_all_upper", "UNLOCK ALL", false) + Localization.Localize("machines_upper", "MACHINES", false);
+				return Localization.Localize("unlock_all_upper", "UNLOCK ALL", false) + " " + Localization.Localize("machines_upper", "MACHINES", false);
 			case SaleType.TimedSale6_VipFastTrack:
 				return Localization.Localize("vip_fast_track");
 			case SaleType.TimedSale7_2xChanceToWinJackpot:
@@ -306,7 +306,7 @@ public class LimitedTimePerksDisplay : FrameSkipper {
 			case SaleType.TimedSale9_2xQueensFavorWinning:
 				return Localization.Localize("2x_House_Prize_Winnings", "2X HOUSE PRIZE WINNINGS", false);
 			case SaleType.TimedSale10_2xTournamentWinning:
-				return Localization.Localize("2x_tournament", "2X TOURNAMENT", false) + Localization.Localize("winnings_caps", "WINNINGS", false);
+				return Localization.Localize("2x_tournament", "2X TOURNAMENT", false) + " " + Localization.Localize("winnings_caps", "WINNINGS", false);
 			default:
 				Debug.LogWarning("Unhandled SaleType <" + type + ">");
 				return "NA";
