@@ -60,7 +60,8 @@ public class LineMaker : MonoBehaviour
 	
 	/// <summary>
 	/// Activating fades from alpha 0 up to 1. Deactivating fades out and disables after
-	/// fadeDuration. Repeating the current state does nothing.
+	/// fadeDuration. Activating while already active cancels any pending fade-out and fades back in.
+	/// Deactivating while inactive does nothing.
 	/// </summary>
 	public void LineActive(bool trueOrFalse)
 	{
@@ -77,7 +78,8 @@ public class LineMaker : MonoBehaviour
 			}
 			else
 			{
-				return;
+				StopAllCoroutines();
+				Go.killAllTweensWithTarget(this);
 			}
 			
 		}
@@ -118,11 +120,11 @@ public class LineMaker : MonoBehaviour
 			// Integer division: a 1080-pixel screen gives 1080 / 129 = 8, so width = thickness *
 			// 8, and screens under 129 pixels give 0.
 			mWidth = this.thickness * (screenHeight / 129);
-		if(useEndPoint) 
+		if(useEndPoint && points.Length > 0) 
 		{
 			lineStartingDot = points[points.Length-1];
 		}
-		else
+		else if(points.Length > 0)
 		{
 			lineStartingDot = points[0];
 		}
@@ -219,6 +221,8 @@ public class LineMaker : MonoBehaviour
 	
 	private void UpdateAlpha(float currentValue)
 	{
+		// Kept equal to the shown alpha, so a fade restarted on an active line starts from it.
+		alphaValue = currentValue;
 		Color tempColor = new Color(color.r, color.g, color.b, currentValue);
 		myLine.SetColor(tempColor);
 	}
