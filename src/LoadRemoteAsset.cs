@@ -129,15 +129,18 @@ public class LoadRemoteAsset : MonoBehaviour
             WWW wwwBundle = WWW.LoadFromCacheOrDownload(urlToLoad + bundleName + fileExtension, version);
             if(wwwBundle != null)
             {
-                if(wwwBundle.error != null)
+                if(!wwwBundle.isDone || wwwBundle.error != null)
                 {
+                    wwwBundle.Dispose();
                     return false;
                 }
                 else if(!loadedMachines.ContainsKey(bundleName))
                 {
                     loadedMachines.Add(bundleName, wwwBundle.assetBundle);
+                    wwwBundle.Dispose();
                     return true;
                 }
+                wwwBundle.Dispose();
             }
         }
 

@@ -19,6 +19,7 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public override bool keepWaiting { get { return !done; } }
+		public bool isDone { get { return done; } }
 		public string error { get { return done ? failure : null; } }
 		// A bundle downloaded without error opens as an empty AssetBundle.
 		public AssetBundle assetBundle
