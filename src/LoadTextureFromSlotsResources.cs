@@ -1,5 +1,5 @@
 /*
- * On Awake, builds a texture name from the configured game path plus textureName. It loads that
+ * On Awake, builds a texture name from textureName, prefixed with the configured game path if useGamePrefix is set. It loads that
  * texture as a .png and assigns it to the target UITexture.
  */
 using UnityEngine;
@@ -14,7 +14,7 @@ public class LoadTextureFromSlotsResources : MonoBehaviour
 	
 	void Awake()
 	{
-		string prefix = App.Configuration.appConfig.gamePathName;
+		string prefix = useGamePrefix ? App.Configuration.appConfig.gamePathName : "";
 		
 		string textureToLoad = prefix + textureName;		
 		attachTextureToTarget.mainTexture = SlotsResources.Load<Texture>(textureToLoad, ".png", true);
