@@ -27,7 +27,7 @@ public class LockScreenOrientationButton : MonoBehaviour
 		previousOrientation = Screen.orientation;
 		if(unlockInstead)
 		{
-			Screen.orientation = previousOrientation;
+			Screen.orientation = ScreenOrientation.AutoRotation;
 		}
         else if (UISavedLayoutsManager.currentLayoutType == UISavedLayoutType.Portrait)
         {
