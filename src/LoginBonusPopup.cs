@@ -330,8 +330,12 @@ public class LoginBonusPopup : ConnectionlessPopupSingleton<LoginBonusPopup>
                 
                 ClubManager.contribute(ClubManager.ClubPointsEarned_CollectBonus, ContributionCondition.BONUS_COLLECT);
                 
-                // The toast is held until DeactivateWindow so it appears after the popup closes.
-                shouldShowClubBonus = true;
+                // If the popup is still open the toast is held until DeactivateWindow, so it
+                // appears after the popup closes.
+                if (!gameObject.activeSelf)
+                    ShowClubToast();
+                else
+                    shouldShowClubBonus = true;
             }            
         }
         
