@@ -90,6 +90,7 @@ public class LoginManager : MonoBehaviour
 			}
 			break;
 		}
+		simulateForceShow = false;
 	}
 
 	/// <summary>
