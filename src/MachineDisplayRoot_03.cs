@@ -133,6 +133,7 @@ public class MachineDisplayRoot_03 : MonoBehaviour
 		{
 			hideAll();
 		}
+		lastDownloadingState = downloading;
 		this.currentState = state;
 		// While downloading, the download display replaces every state's layout.
 		if(this.Downloading)
