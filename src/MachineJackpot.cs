@@ -15,6 +15,7 @@ public class MachineJackpot : MachineDisplay
 
 	void OnDestroy()
 	{
+		FD.RemoveListener<HighRollerManager, bool>("toggleHighRollerMode", new System.Action<bool>(onHighRollerToggle));
 	}
 
 	void onHighRollerToggle(bool highRollerEnabled)
