@@ -19,6 +19,8 @@ public class MachineSprite : MachineDisplay
 	[SerializeField]
 	private bool isTitle;
 
+	private int? baseDepth;
+
 	Color LOCKED_TINT = new Color(0.5f, 0.5f, 0.5f);
 
 	[SerializeField]
@@ -26,7 +28,7 @@ public class MachineSprite : MachineDisplay
 
 	public override void onUpdate(MachineStateManager_03.MachineButtonState state)
 	{
-		// The texture is reloaded on every update, so a title sprite's depth rises by one each
+		// The texture is reloaded on every update, so a title sprite's depth is reapplied each
 		// time.
 		loadTexture(machineName);
 
@@ -51,7 +53,11 @@ public class MachineSprite : MachineDisplay
 			if (currAtlas.GetSprite(unlockedGame + "_title") != null)
 			{
 				machineSprite.spriteName = unlockedGame + "_title";
-				machineSprite.depth = machineSprite.depth + 1;
+				if (baseDepth == null)
+				{
+					baseDepth = machineSprite.depth;
+				}
+				machineSprite.depth = baseDepth.Value + 1;
 			}
 			else
 			{
