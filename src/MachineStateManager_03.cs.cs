@@ -18,6 +18,8 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 
 	private Dictionary<string, MachineDisplayRoot_03> machineButtons = new Dictionary<string, MachineDisplayRoot_03>();
 	private MachineButtonSliderController sliderController;
+	private Coroutine populateRoutine;
+	private Coroutine checkStatesRoutine;
 	private MachineDisplayRoot_03 newMachineDisplay;
 	private MachineButton machineButton;
 	DateTime machineDisplayStart;
@@ -95,7 +97,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 		if (viewingCamera == null)
 			viewingCamera = NGUITools.FindInParents<Camera>(sliderController.gameObject);
 
-		StartCoroutine(PopulateMachineButtons());
+		populateRoutine = StartCoroutine(PopulateMachineButtons());
 	}
 
 
@@ -121,7 +123,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 		// Sent before states are checked, so listeners see buttons that are still inactive.
 		NotificationCenter.DefaultCenter.PostNotification(this, "OnMachinesCreated");
 
-		yield return StartCoroutine(CheckMachineStates());
+		yield return checkStatesRoutine = StartCoroutine(CheckMachineStates());
 
 		// Launching stays blocked from Start until population finishes.
 		AllowMachineLaunching(true);
@@ -287,7 +289,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 	/// </summary>
 	public void OnCheckMachineButtonStates()
 	{
-		StartCoroutine(CheckMachineStates());
+		checkStatesRoutine = StartCoroutine(CheckMachineStates());
 	}
 
 	/// <summary>
@@ -465,7 +467,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 	{
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnDataReady");
 
-		StartCoroutine(PopulateMachineButtons());		
+		populateRoutine = StartCoroutine(PopulateMachineButtons());		
 	}
 
 	void Start()
@@ -659,9 +661,7 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 		// changed.
 		Game.wasPlayingTournamentMode = Game.tournamentMode;
 
-		// LaunchLevel also runs from the click handler, so two launch coroutines can start for one
-		// call.
-		MonoSingleton<MachineStateManager_03>.Instance.StartCoroutine(MonoSingleton<MachineStateManager_03>.Instance.LaunchLevel(levelName));
+		// LaunchLevel runs from the click handler started above.
 	}
 
 
@@ -673,7 +673,6 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 
 		CameraManager.Instance.EnableCamerasExcept(CameraManager.Instance.CurrentlyActiveCamera, 0.3f, CameraManager.Instance.CurrentlyActiveGameObject);
 
-		MonoSingleton<MachineStateManager_03>.Instance.StartCoroutine(MonoSingleton<MachineStateManager_03>.Instance.LaunchLevel(levelName));
 	}
 
     public static bool LaunchMachineFromAnyScene(string levelName)
@@ -701,9 +700,10 @@ public class MachineStateManager_03 : MonoSingleton<MachineStateManager_03>
 
 	public void HandleSceneTransitionStarted()
 	{
-		// StopCoroutine with a new iterator instance does not stop the running coroutines started
-		// earlier.
-		StopCoroutine(CheckMachineStates());
-		StopCoroutine(PopulateMachineButtons());
+		// Stops the running coroutines started earlier, using their stored handles.
+		if (checkStatesRoutine != null)
+			StopCoroutine(checkStatesRoutine);
+		if (populateRoutine != null)
+			StopCoroutine(populateRoutine);
 	}
 }
