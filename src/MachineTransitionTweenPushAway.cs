@@ -13,7 +13,7 @@ public class MachineTransitionTweenPushAway : MachineDisplay
         // Tiles right of the push-away point move right and the rest move left.
         int posDir = posDiff.x > 0 ? 1 : -1;
         // Finishes at 85% of the level load delay, so the motion completes before the load.
-        TweenPosition newTween = TweenPosition.Begin(gameObject, LevelManager.Instance.loadLevelDelay * 0.85f, new Vector3(pushAwayAmountX * posDir, posDiff.y, posDiff.z));
+        TweenPosition newTween = TweenPosition.Begin(gameObject, LevelManager.Instance.loadLevelDelay * 0.85f, transform.localPosition + new Vector3(pushAwayAmountX * posDir, 0f, 0f));
         newTween.method = UITweener.Method.EaseIn;
     }
 }
