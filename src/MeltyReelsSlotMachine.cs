@@ -568,7 +568,7 @@ public class MeltyReelsSlotMachine : SlotMachine
 
 		// Effects are applied from reel 1 onward and stop at the first reel without a jackpot
 		// symbol, so only a run from reel 1 is excited.
-		for (int i = 1; i < 3; i++)
+		for (int i = 1; i < numberOfReels; i++)
 		{
 			if (i == numberOfReels - 1)
 			{
