@@ -91,6 +91,7 @@ public class MiniGameScratchCard : MonoBehaviour {
 	}
 
 	public void reinitCard() {
+		if (_TextureF != null) Destroy(_TextureF);
 		_tex.material.mainTexture = gC.GetCardTexture(BGName + "_scratch_layer");
 		_TextureF = Instantiate(_tex.material.mainTexture) as Texture2D;
 
