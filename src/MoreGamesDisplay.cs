@@ -34,8 +34,8 @@ public class MoreGamesDisplay : MonoBehaviour
 			}
 			OnInstalledAppsResponded();
 			
-			// Subscribed only in the shown branch, and never removed, so the static event keeps
-			// this display referenced after it is destroyed.
+			// Subscribed only in the shown branch, and removed in OnDestroy so the static event does
+			// not keep this display referenced after it is destroyed.
 			MoreGamesBonusManager.refreshRatio += this.OnInstalledAppsResponded;
 		}
 	}
@@ -44,6 +44,11 @@ public class MoreGamesDisplay : MonoBehaviour
 	{
 		// Redrawn on every enable because refreshes fire while the display may be inactive.
 		OnInstalledAppsResponded();
+	}
+
+	void OnDestroy()
+	{
+		MoreGamesBonusManager.refreshRatio -= this.OnInstalledAppsResponded;
 	}
 
 	public void OnInstalledAppsResponded()
