@@ -31,9 +31,7 @@ public class MysterySymbolSpinners : MonoBehaviour
 
     public void Awake()
     {
-		// Subscribed in Awake but removed in OnDisable, so a component that is disabled and
-		// re-enabled stays unsubscribed.
-		startSpinning += this.onStartSpinning;
+		// Subscribed in OnEnable and removed in OnDisable.
         msMachine = MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine as MysteryStacksSlotMachine;
         foreach (ParticleSystem p in this.poofParticles)
         {
@@ -47,6 +45,11 @@ public class MysterySymbolSpinners : MonoBehaviour
         {
             text.enabled = false;
         }
+    }
+
+    private void OnEnable()
+    {
+        startSpinning += this.onStartSpinning;
     }
 
     public void OnDisable()
