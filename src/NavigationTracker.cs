@@ -157,7 +157,7 @@ public class NavigationTracker : MonoSingleton<NavigationTracker>
 		NavigationScreen[] screenArray = screens.ToArray();
 		screens.Clear();
 
-		for(int i=0; i < screenArray.Length; i++)
+		for(int i=screenArray.Length - 1; i >= 0; i--)
 		{
 			if(screenArray[i].stype != ScreenType.Profile)
 			{
