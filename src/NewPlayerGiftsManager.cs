@@ -41,17 +41,13 @@ public class NewPlayerGiftsManager : MonoBehaviour
                 return lastGiftedTime;
             }
 
-            if (!PlayerPrefs.HasKey(LastGiftedTimeKey))
+            // Stored with the current culture's ToString format; a value that no longer parses, after
+            // a change of culture, counts as nothing saved.
+            if (!PlayerPrefs.HasKey(LastGiftedTimeKey) || !DateTime.TryParse(PlayerPrefs.GetString(LastGiftedTimeKey), out lastGiftedTime))
             {
                 lastGiftedTime = DateTimeCheat.UtcNow;
                 PlayerPrefs.SetString(LastGiftedTimeKey, lastGiftedTime.ToString());
                 PlayerPrefs.Save();
-            }
-            else
-            {
-                // Stored with the current culture's ToString format, so parsing depends on the
-                // same culture being active.
-                lastGiftedTime = DateTime.Parse(PlayerPrefs.GetString(LastGiftedTimeKey));
             }
 
             return lastGiftedTime;
