@@ -62,6 +62,7 @@ public class NoConnectionPopup : MonoBehaviour
 		NoConnectionPopup noConnPopUp = ConnectionlessPopupManager.EnableWindow <NoConnectionPopup>(128, true);
 		noConnPopUp.origin = origin;
 		noConnPopUp.localizedMessage = localizedMessage;
+		noConnPopUp.OnEnable();
 	}
 
 	void Awake()
