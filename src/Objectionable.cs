@@ -33,7 +33,7 @@ public class Objectionable
     static void initialize()
     {
         // The entries are not lower-cased, so only lower-case entries can match the lowered input.
-        objectionables = (Resources.Load("data/objectionables", typeof(TextAsset)) as TextAsset).text.Split('\n');
+        objectionables = (Resources.Load("data/objectionables", typeof(TextAsset)) as TextAsset).text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         initialized = true;
     }
 }
