@@ -74,10 +74,10 @@ public class OnAwakeMoveChildrenToElsewhere : MonoBehaviour
 
 		for (int i = 0; i < children.Count; i++)
 		{
-			// On a count mismatch, a new entry holding the current pose is appended, so an entry's
+			// When child i has no entry, a new entry holding the current pose is appended, so an entry's
 			// Position, Rotation and Scale stay at defaults unless the corresponding axis is
 			// preserved.
-			if (childTransforms.Count != children.Count)
+			if (i >= childTransforms.Count)
 			{
 				childTransforms.Add(new ChildTransform(children[i].localPosition, children[i].localRotation.eulerAngles, children[i].localScale));
 			}
