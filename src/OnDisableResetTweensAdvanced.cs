@@ -97,7 +97,8 @@ public class OnDisableResetTweensAdvanced : MonoBehaviour
 		{
 			UIWidget w = color.transform.GetComponent<UIWidget>();
 			// A delayed TweenColor needs a UIWidget on the same object for this line.
-			w.color = color.from;
+			if(w)
+				w.color = color.from;
 		}
 		
 		TweenAlpha alpha = UIT.GetComponent<TweenAlpha>();
