@@ -52,6 +52,7 @@ public class OtherWindowsManager : AbstractWindowsManager
 	private int currentActiveWindowCount;									// Updated every LateUpdate()
 	private int currentWindowCount;											// Updated every LateUpdate()
 	private int backgroundsCount;
+	private List<GameObject> backgroundsFadingOut = new List<GameObject>();
 
 	// Singleton accessor
 	public static OtherWindowsManager Instance
@@ -80,8 +81,8 @@ public class OtherWindowsManager : AbstractWindowsManager
 
 	private TweenAlpha backgroundBannerAlpha
 	{
-		// This reads backgroundFull, not backgroundBanner.
-		get { return backgroundFull.GetComponent<TweenAlpha>(); }
+		// This reads backgroundBanner.
+		get { return backgroundBanner.GetComponent<TweenAlpha>(); }
 	}
 
 	// Runs sometime before Start()
@@ -217,9 +218,12 @@ public class OtherWindowsManager : AbstractWindowsManager
 					QueuedWindow[] array = GetComponentsInChildren<QueuedWindow>(true);
 					// Random.Range with int arguments excludes the maximum, so the index always
 					// falls inside the array.
-					int index = Random.Range(0, array.Length);
-					string name = array[index].gameObject.name;
-					ShowWindow(array[index].gameObject);
+					if (array.Length > 0)
+					{
+						int index = Random.Range(0, array.Length);
+						string name = array[index].gameObject.name;
+						ShowWindow(array[index].gameObject);
+					}
 				}
 			}
 
@@ -227,12 +231,15 @@ public class OtherWindowsManager : AbstractWindowsManager
 			if (Input.GetKeyDown(KeyCode.E))
 			{
 				QueuedWindow[] array = GetComponentsInChildren<QueuedWindow>(true);
-				string name = array[debugWindowIndex].gameObject.name;
-				ShowWindow(array[debugWindowIndex].gameObject);
-				debugWindowIndex++;
-				if (debugWindowIndex >= array.Length)
+				if (array.Length > 0)
 				{
-					debugWindowIndex = 0;
+					string name = array[debugWindowIndex].gameObject.name;
+					ShowWindow(array[debugWindowIndex].gameObject);
+					debugWindowIndex++;
+					if (debugWindowIndex >= array.Length)
+					{
+						debugWindowIndex = 0;
+					}
 				}
 			}
 		}
@@ -290,6 +297,11 @@ public class OtherWindowsManager : AbstractWindowsManager
 		// Waits for the end of the frame so every AddToQueue call made this frame is in the list
 		// before it is sorted.
 		yield return new WaitForEndOfFrame();
+		if (queuedWindows.Count == 0)
+		{
+			showingThisFrame = false;
+			yield break;
+		}
 		// The window with the lowest index is shown first; for example, priority 10 goes ahead of
 		// the default 128.
 		SortListByPriority();
@@ -556,13 +568,14 @@ public class OtherWindowsManager : AbstractWindowsManager
 				
 				// Does nothing if this background is already showing, so a second window of the
 				// same type does not restart the fade.
-				if (!backgroundFull.activeInHierarchy)
+				if (!backgroundFull.activeInHierarchy || backgroundsFadingOut.Contains(backgroundFull))
 				{
 					// Any other background that is visible is faded out before this one fades in
 					// to 0.75 alpha over 0.15 seconds.
 					FadeAndDisableActiveBackgrounds(0.15f, 0f);
 					
 					NGUITools.SetActive(backgroundFull, true);
+					backgroundsFadingOut.Remove(backgroundFull);
 					TweenAlpha.Begin(backgroundFull, 0.15f, 0.75f);
 				}
 
@@ -571,11 +584,12 @@ public class OtherWindowsManager : AbstractWindowsManager
 			// A 25%-transparent black background that just darkens the top and bottom of the game
 			case WindowDarkenType.Banner:
 
-				if (!backgroundBanner.activeInHierarchy)
+				if (!backgroundBanner.activeInHierarchy || backgroundsFadingOut.Contains(backgroundBanner))
 				{
 					FadeAndDisableActiveBackgrounds(0.15f, 0f);
 					
 					NGUITools.SetActive(backgroundBanner, true);
+					backgroundsFadingOut.Remove(backgroundBanner);
 					TweenAlpha.Begin(backgroundBanner, 0.15f, 0.75f);
 				}
 
@@ -584,11 +598,12 @@ public class OtherWindowsManager : AbstractWindowsManager
 			// The standard background, hides the game behind the window
 			case WindowDarkenType.Game:
 				
-				if (!backgroundGame.activeInHierarchy)
+				if (!backgroundGame.activeInHierarchy || backgroundsFadingOut.Contains(backgroundGame))
 				{
 					FadeAndDisableActiveBackgrounds(0.15f, 0f);
 					
 					NGUITools.SetActive(backgroundGame, true);
+					backgroundsFadingOut.Remove(backgroundGame);
 					// The game background fades to fully opaque so the game behind it is hidden.
 					TweenAlpha.Begin(backgroundGame, 0.15f, 1f);
 				}
@@ -612,6 +627,10 @@ public class OtherWindowsManager : AbstractWindowsManager
 				TweenAlpha.Begin(backgrounds[i], adjDuration, alpha);
 				if (alpha == 0f)
 				{
+					if (!backgroundsFadingOut.Contains(backgrounds[i]))
+					{
+						backgroundsFadingOut.Add(backgrounds[i]);
+					}
 					StartCoroutine(WaitAndDisableBackground(backgrounds[i], adjDuration));
 				}
 			}
@@ -624,9 +643,12 @@ public class OtherWindowsManager : AbstractWindowsManager
 			yield break;
 
 		// Waits until the fade has finished, then disables the object. A background shown again
-		// within the delay is still disabled here.
+		// within the delay is left active.
 		yield return new WaitForSeconds(delay);
-		NGUITools.SetActive(go, false);
+		if (backgroundsFadingOut.Remove(go))
+		{
+			NGUITools.SetActive(go, false);
+		}
 	}
 
 	// Forces all backgrounds to be in-active
