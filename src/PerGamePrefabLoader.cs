@@ -70,9 +70,8 @@ public class PerGamePrefabLoader : MonoBehaviour {
 					    {
 						    if (existingObjects[prefabToLoadComp[x].prefabList[i]] != null)
 						    {
-							    // This return ends the whole load, not just this prefab, so every
-							    // later prefab in every list is skipped.
-							    return;
+							    // Only this prefab is skipped; the rest of the lists still load.
+							    continue;
 						    }
 					    }
 				    }
@@ -90,6 +89,7 @@ public class PerGamePrefabLoader : MonoBehaviour {
 					    else
 						    existingObjects.Add(prefabToLoadComp[x].prefabList[i], temp);
 				    }
+				    instantiated.Add(temp);
 
 				    // Mount points are cached before the root tries to attach, so it can find
 				    // targets inside the same prefab.
@@ -116,8 +116,8 @@ public class PerGamePrefabLoader : MonoBehaviour {
 		int mnslength = mns.Length;
 		int uamslength = uams.Length;
 		for(int x=0; x<uamslength;x++){
-			// Only attachers whose root is in instantiated are handled. Nothing is ever added to
-			// that list in this code.
+			// Only attachers whose root is in instantiated are handled. doLoad adds each
+			// instantiated prefab to that list.
 			if(instantiated.Contains(uams[x].transform.root.gameObject) == false){
 				continue;
 			}
