@@ -26,9 +26,9 @@ public class PlayTweenOnCountUp : MonoBehaviour
 
 	private void OnDisable()
 	{
-		// Checks the label's object before removing the listener. Throws if countUpLabel itself is
-		// null.
-		if (countUpLabel.gameObject)
+		// Checks the label's object before removing the listener. Skips removal if countUpLabel is
+		// null or destroyed.
+		if (countUpLabel && countUpLabel.gameObject)
 			EventExtension.RemoveEventListener(gameObject, "OnCountUp", countUpLabel.gameObject, this.OnCountUp);
 	}
 	
