@@ -47,7 +47,7 @@ public class Player : ScriptableObject {
 	/// logged and skipped.
 	/// </summary>
 	public void SoftSave(){
-		List<FieldInfo> fields = GetType().GetFields(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(field => Attribute.IsDefined(field, typeof(SoftSaved))).ToList();
+		List<FieldInfo> fields = GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(field => Attribute.IsDefined(field, typeof(SoftSaved))).ToList();
 		foreach (var field in fields){
 			string keyName = (field.GetCustomAttributes(typeof(SoftSaved), true)[0] as SoftSaved).serializedName;
 			Type fieldType = field.FieldType;
@@ -484,7 +484,7 @@ public class Player : ScriptableObject {
 
 		// When this test passes, the running amount becomes the previous bucket and a new bucket
 		// starts with this gain. Otherwise the gain is added to the current bucket.
-		if ((DateTime.UtcNow - last_free_credits).TotalDays > 0) {
+		if ((DateTime.UtcNow - last_free_credits).TotalDays >= 1) {
 			last_free_credits = DateTime.UtcNow;
 			previous_average_free_daily_credits = average_free_daily_credits;
 			average_free_daily_credits = amount;
