@@ -60,8 +60,7 @@ public class PlayerMember : IProfileCellData
 	{
 		get
 		{
-			// Returns "me" for the local player without an id, and null otherwise, which makes
-			// Equals and GetHashCode throw.
+			// Returns "me" for the local player without an id, and null otherwise.
 			if (!string.IsNullOrEmpty(memberId))
 				return (string)memberId;
 			else if (me)
@@ -83,13 +82,14 @@ public class PlayerMember : IProfileCellData
 	
 	protected void LoadData(PlayerMember otherMember)
 	{
+		memberId = string.Copy(otherMember.memberId);
 		Avatar = otherMember.avatar;
 		fbid = string.Copy(otherMember.fbid);
 		me = otherMember.me;
-		memberId = string.Copy(otherMember.memberId);
 		name = string.Copy(otherMember.name);
 		vip = otherMember.vip;
 		vipPointsRewarded = otherMember.vipPointsRewarded;
+		AchievementLevel = otherMember.AchievementLevel;
 	}
 	
 	public void LoadData(Dictionary<string, object> dataInput)
@@ -141,8 +141,9 @@ public class PlayerMember : IProfileCellData
 	{
 		return new PlayerMember()
 		{
-			Avatar = Avatar, fbid = string.Copy(fbid), me = me,
-			memberId = string.Copy(memberId), name = string.Copy(name),
+			memberId = memberId == null ? null : string.Copy(memberId),
+			Avatar = Avatar, fbid = fbid == null ? null : string.Copy(fbid), me = me,
+			name = name == null ? null : string.Copy(name),
 			vip = vip
 		};
 	}
@@ -156,7 +157,7 @@ public class PlayerMember : IProfileCellData
 		if ((object)member == null)
 			return false;
 		
-		return MemberId.Equals(member.MemberId);
+		return string.Equals(MemberId, member.MemberId);
 	}
 	
 	public bool Equals(PlayerMember member)
@@ -164,12 +165,12 @@ public class PlayerMember : IProfileCellData
 		if (member == null)
 			return false;
 		
-		return MemberId.Equals(member.MemberId);
+		return string.Equals(MemberId, member.MemberId);
 	}
 	
 	public override int GetHashCode()
 	{
-		return MemberId.GetHashCode();
+		return MemberId == null ? 0 : MemberId.GetHashCode();
 	}
 	
 	public override string ToString()
