@@ -28,7 +28,10 @@ public class PlayerProfilePopupManager : MonoBehaviour
 		
 		//If we can't find that window type, return NULL.
 		if(window == null)
+		{
+			NGUITools.SetActive(FadeBG, false);
 			return null;
+		}
 		
 		// FadeBG is switched on only when a window was found.
 		currentPopUp = window.gameObject;
