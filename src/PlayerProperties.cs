@@ -216,7 +216,7 @@ public class PlayerProperties
 		
 		// If the stored values are empty or the first value is 0 or below, all nine chests reset
 		// to zero. The states list is then ignored.
-		if (values.Count == 0 || (int)values[0] <= 0)
+		if (values.Count == 0 || Convert.ToInt32(values[0]) <= 0)
 		{
 			//default values
 			for (int i = 0; i < 9; i++)
@@ -231,8 +231,8 @@ public class PlayerProperties
 			// by it. It needs states to be at least as long as values and at most nine long.
 			for (int i = 0; i < values.Count; i++)
 			{
-				int val = (int)values[i];
-				int state = (int)states[i];
+				int val = Convert.ToInt32(values[i]);
+				int state = Convert.ToInt32(states[i]);
 				chest_values[i] = val;
 				chest_states[i] = state;	
 			}
@@ -777,6 +777,7 @@ public class PlayerProperties
 		ParseLocations(Json.Deserialize(PlayerPrefs.GetString("player_locations", "[]")) as IList);
 		ParseVipUnlockMachines(Json.Deserialize(PlayerPrefs.GetString("player_vip_unlocked_machines", "[]")) as IList);
 		ParseMachineScores(PlayerPrefs.GetString("player_machine_scores", "{}"));
+		ParsePowerups(Json.Deserialize(PlayerPrefs.GetString("player_powerups", "{}")) as IDictionary);
 		
 		queensFavorLevel = PlayerPrefs.GetInt("queensFavorLevel", 1);
 		SeasonGift = PlayerPrefs.GetInt("player_season_gift", 1);
@@ -810,8 +811,7 @@ public class PlayerProperties
 		PlayerPrefs.SetInt("player_keys", keys);
 		PlayerPrefs.SetString("player_locations", Json.Serialize(locations));
 		PlayerPrefs.SetString("player_vip_unlocked_machines", Json.Serialize(vip_unlocked_machines));
-		// Powerups are saved but not read back in LoadFromLocal, so on load they stay at the
-		// field's empty dictionary.
+		// Powerups are saved here and read back in LoadFromLocal.
 		PlayerPrefs.SetString("player_powerups", Json.Serialize(powerups));
 		PlayerPrefs.SetInt("queensFavorLevel", queensFavorLevel);
 		
