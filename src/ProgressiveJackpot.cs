@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using pririto.storage;
 
 /// <summary>
@@ -12,7 +13,7 @@ public class ProgressiveJackpot
   /// <summary>
   /// Fixed epoch for the schedule. Changing it or Seed shifts every client's jackpot cycle.
   /// </summary>
-  private DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 12:00:00");
+  private DateTime DAWN_OF_TIME = DateTime.Parse("06/01/2013 12:00:00", CultureInfo.InvariantCulture);
   private DateTime _currentJackpotStart;
   private bool _firstCalculation = true;
   private double _lastCalculationSeconds;
@@ -302,7 +303,7 @@ public class ProgressiveJackpot
           // Catch-up only runs once more than one whole second has piled up since the last step.
           if (bonusSeconds > 1)
           {
-            _lastCalculationSeconds = timePassed.TotalSeconds;
+            _lastCalculationSeconds += bonusSeconds;
             var bumpBump = RATE[1] + 1;
             for (int i = 0; i < bonusSeconds; i++)
             {
