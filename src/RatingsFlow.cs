@@ -229,8 +229,8 @@ public class RatingsFlow : MonoBehaviour
 	
 	/// <summary>
 	/// No saved date yields a time 15 days back, which passes the 3-day gap at once. The stored
-	/// string is written and read with the current culture, so both must match for the parse to
-	/// succeed.
+	/// string is written and read with the current culture; one that no longer parses, after a
+	/// change of culture, counts as no saved date.
 	/// </summary>
 	private static DateTime LastPromptedRating
 	{
@@ -243,7 +243,11 @@ public class RatingsFlow : MonoBehaviour
 			}
 			else
 			{
-				DateTime returnedTime = DateTime.Parse(datefallback);
+				DateTime returnedTime;
+				if (!DateTime.TryParse(datefallback, out returnedTime))
+				{
+					returnedTime = DateTimeCheat.UtcNow.AddDays(-15);
+				}
 				return returnedTime;
 			}
 		}
@@ -264,7 +268,11 @@ public class RatingsFlow : MonoBehaviour
 			}
 			else
 			{
-				DateTime returnedTime = DateTime.Parse(datefallback);
+				DateTime returnedTime;
+				if (!DateTime.TryParse(datefallback, out returnedTime))
+				{
+					returnedTime = DateTimeCheat.UtcNow.AddDays(-15);
+				}
 				return returnedTime;
 			}
 		}
