@@ -539,9 +539,8 @@ public class Reel : MonoBehaviour {
 		Go.killAllTweensWithTarget(reel2DSymbolStrip.gameObject.transform.parent);
 		
 		if(useBlurReels) {
-			// eulerAngles returns a copy, so Set changes only the copy and the blur root's
-			// rotation stays as it is.
-			motionBlurRoot.transform.localRotation.eulerAngles.Set(nextStopAngle, 0.0f, 0.0f );
+			// Sets the blur root's rotation back to the next stop angle.
+			motionBlurRoot.transform.localRotation = Quaternion.Euler(nextStopAngle, 0.0f, 0.0f );
 		}
 
 		if(ReelsManager.Instance.GetSpinState() == ReelsManager.SpinState.Nudging) {
@@ -1002,7 +1001,7 @@ public class Reel : MonoBehaviour {
 
 		motionBlurSymbolSprites[stopIndex] = galleryDataObject.GetComponent<UISprite>();
 		if(!motionBlurSymbolSprites[stopIndex]) {
-			Debug.LogError("Error - could not get UI sprite on motion blur " + motionBlurSymbolSprites[stopIndex].name + ". Reel: " + gameObject.name);
+			Debug.LogError("Error - could not get UI sprite on motion blur " + galleryDataObject.name + ". Reel: " + gameObject.name);
 		} else {
 
 			if(!LevelManager.CurrentLevel.useMotionBlur) {
@@ -1030,7 +1029,7 @@ public class Reel : MonoBehaviour {
 			
 			motionBlurBGSprites[stopIndex] = galleryDataObject2.GetComponent<UISprite>();
 			if(!motionBlurBGSprites[stopIndex]) {
-				Debug.Log("Warning - cound not get UI sprite background on motion blur " + motionBlurBGSprites[stopIndex].name + ". Reel " + gameObject.name);
+				Debug.Log("Warning - cound not get UI sprite background on motion blur " + galleryDataObject2.name + ". Reel " + gameObject.name);
 				return;
 			}
 
