@@ -48,7 +48,7 @@ public class Reel2DSymbolsStrip : MonoBehaviour
 			GameObject newSymbol = NGUITools.AddChild(symbolsRoot.gameObject, ReelsManager.Instance.reelSymbolPrefab.gameObject);
 			symbols[i] = newSymbol.GetComponent<ReelSymbol>();
 			if (!symbols[i]) {
-				Debug.LogError("Reel2DSymbolsStrip - could not get ReelSymbol on symbol " + symbols[i].name + ". Reel: " + gameObject.name);
+				Debug.LogError("Reel2DSymbolsStrip - could not get ReelSymbol on symbol " + newSymbol.name + ". Reel: " + gameObject.name);
 			}
 
 			// Centres the strip on the reel; with 5 slots, offsets run -2, -1, 0, 1, 2, so slot 0
@@ -74,7 +74,9 @@ public class Reel2DSymbolsStrip : MonoBehaviour
 
 			// Passes i - 1 so the animated swap uses the caller's row numbering, where the top
 			// padding slot is -1.
-			symbolAnimatedSwap[i].SetupReelPos(parentReel.reelNumber, i - 1, false);
+			if (symbolAnimatedSwap[i]) {
+				symbolAnimatedSwap[i].SetupReelPos(parentReel.reelNumber, i - 1, false);
+			}
 		}
 	}
 
