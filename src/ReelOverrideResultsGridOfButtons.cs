@@ -71,8 +71,8 @@ public class ReelOverrideResultsGridOfButtons : MonoBehaviour
 		debugForceJackpot.isChecked = MonoSingletonSelfGenerating<SlotsEngine>.Instance.debugForceJackpot;
 
 		UIEventListener.Get(cheatEnabledCheckbox.gameObject).onClick += OnCheatEnabledCheckboxClicked;
-		// This shows debugForceFixed, but LoadFixedResults at the end of Start unchecks the box
-		// without changing the engine flag.
+		// This shows debugForceFixed, and LoadFixedResults at the end of Start sets the box from
+		// the same engine flag again.
 		cheatEnabledCheckbox.isChecked = MonoSingletonSelfGenerating<SlotsEngine>.Instance.debugForceFixed;			
 
 				
@@ -152,7 +152,7 @@ public class ReelOverrideResultsGridOfButtons : MonoBehaviour
 		}
 		// From here on, picker clicks count towards OnPopupChanged.
 		loaded = true;
-		cheatEnabledCheckbox.isChecked = false;
+		cheatEnabledCheckbox.isChecked = MonoSingletonSelfGenerating<SlotsEngine>.Instance.debugForceFixed;
 	}
 	
 	void OnCheatEnabledCheckboxClicked(GameObject sender)
