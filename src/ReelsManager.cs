@@ -615,8 +615,9 @@ public class ReelsManager : MonoSingleton<ReelsManager>
 
     public void ClearUIForRespin()
     {
-        if (slotsEngine.machine.type == SlotMachine.MachineType.Starburst
-            || slotsEngine.machine.type == SlotMachine.MachineType.BlazingFactory)
+        if (expandingWildHandler != null
+            && (slotsEngine.machine.type == SlotMachine.MachineType.Starburst
+            || slotsEngine.machine.type == SlotMachine.MachineType.BlazingFactory))
         {
             expandingWildHandler.HideAll();
         }
