@@ -24,7 +24,7 @@ public static class GameHost
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 		}
 		// Unity loads the game's scripts before the first scene; so does the host (naming no other game type, it would not load them).
-		_ = typeof(App).Assembly;
+		Engine.RunInitializeOnLoadMethods(typeof(App).Assembly);
 		Engine.SceneBuilder = BuildScene;
 		BuildScene("Start");
 		Engine.Run(BootSeconds);

@@ -83,4 +83,10 @@ public class SLCWrapper
 	{
 		isQuitting = true;
 	}
+	
+	[RuntimeInitializeOnLoadMethod]
+	private static void RegisterQuitHandler()
+	{
+		Application.quitting += () => isQuitting = true;
+	}
 }

@@ -162,6 +162,7 @@ static class HostRun
 			(typeof(TheVaultController), "_initialized"), (typeof(TheVaultController), "_VaultEconomy"), (typeof(VaultEconomy), "_VaultPack"), (typeof(HighRollerManager), "initialized"),
 			(typeof(DailyGoalsManager), "<initialized>k__BackingField"), (typeof(CurrencyMode), "initialized"), (typeof(FD), "created") })
 			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		SLCWrapper.isQuitting = false;
 		ChallengeManager.created = false;
 		((System.Collections.IList)typeof(CurrencyMode).GetField("creditBetSessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}

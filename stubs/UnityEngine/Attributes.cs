@@ -28,6 +28,10 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
+	// A static method the engine calls once the game's scripts are loaded, before its frames run.
+	[AttributeUsage(AttributeTargets.Method)]
+	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{

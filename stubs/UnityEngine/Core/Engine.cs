@@ -304,10 +304,18 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (b.live) Call(b, "OnLevelWasLoaded", Application.loadedLevel, true);
 		}
 
-		/// Sends OnApplicationQuit to every script and saves PlayerPrefs, as Unity does on quit.
+		/// Calls each static method of the game's scripts that carries RuntimeInitializeOnLoadMethod.
+		public static void RunInitializeOnLoadMethods(Assembly scripts)
+		{
+			foreach (MethodInfo m in scripts.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+				if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) m.Invoke(null, null);
+		}
+
+		/// Sends OnApplicationQuit to every script, raises Application.quitting and saves PlayerPrefs, as Unity does on quit.
 		public static void Quit()
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.destroyed) Call(b, "OnApplicationQuit");
+			Application.RaiseQuitting();
 			PlayerPrefs.Save();
 			QuitRequested = true;
 		}
@@ -323,7 +331,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject r in roots.ToArray()) DestroyNow(r);
 			roots.Clear(); behaviours.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); endOfFrame.Clear(); scheduled.Clear();
-			pendingLevel = null; QuitRequested = false;
+			pendingLevel = null; QuitRequested = false; Application.ClearQuitting();
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 			Time.Reset();
 			PlayerPrefs.Reload();

@@ -71,6 +71,10 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.RequestLevel(Engine.SceneNames[index]); }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void Quit() { Engine.Quit(); }
+		/// Raised by Engine.Quit, after OnApplicationQuit.
+		public static event Action quitting;
+		internal static void RaiseQuitting() { quitting?.Invoke(); }
+		internal static void ClearQuitting() { quitting = null; }
 		public static void CaptureScreenshot(string filename, int superSize) { }
 	}
 
