@@ -180,6 +180,7 @@ public class TimedSale : Sale, IComparable<TimedSale>  {
 
 	public override void Decode (Dictionary<string, object> decoded){
 		base.Decode (decoded);
+		if(decoded == null) return;
 		if(decoded.ContainsKey("startDate"))
 			startDate = DateTime.Parse(decoded["startDate"].ToString());
 		if(decoded.ContainsKey("durationInMinutes"))
