@@ -50,9 +50,10 @@ public class SaleWindowManager : MonoSingleton<SaleWindowManager>
     {
         bool isHighRoller = FD.Execute<HighRollerManager, bool>("isHighRollerEnabled", false);
         TimedSale activeSale = DefaultHandler<TimedSalesHandler>.Instance.GetFirstActiveLTO(isHighRoller);
-        // Throws when no active limited-time offer is returned, since activeSale is used without a
-        // null check.
-        SetSaleAndShow(activeSale.saleType);
+        // Does nothing when no active limited-time offer is returned.
+        if (activeSale == null)
+            return;
+        SetSaleAndShow(activeSale.saleType, false, priority);
     }
 
     public void SetSaleAndShow(SaleType saleType, bool forceOverMonolith = false, int priority = 110, float price = 0, string extraInfo = "")
@@ -60,7 +61,7 @@ public class SaleWindowManager : MonoSingleton<SaleWindowManager>
         this.forceOverMonolith = forceOverMonolith;
         DefaultHandler<SalesHandler>.Instance.ForceSpecificSale(saleType, price, extraInfo);
         CheckIn();
-        ShowCurrentSale();
+        ShowCurrentSale(priority);
     }
 
     public void SaleExpired()
