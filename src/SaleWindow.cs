@@ -36,14 +36,17 @@ public class SaleWindow : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Marks the handler's current sale as seen and saves it even when no sale is assigned, so it
-	/// is not auto-shown again.
+	/// Marks the handler's current sale, if it has one, as seen and saves it even when no sale is
+	/// assigned, so it is not auto-shown again.
 	/// </summary>
 	virtual public void Show() {
 		if(currentSale != null) {
 			NGUITools.SetActive(gameObject, true);
 		}
-		DefaultHandler<SalesHandler>.Instance.GetCurrentSale().seen = true;
+		Sale handlerSale = DefaultHandler<SalesHandler>.Instance.GetCurrentSale();
+		if(handlerSale == null)
+			return;
+		handlerSale.seen = true;
 		DefaultHandler<SalesHandler>.Instance.SaveCurrentSale();
 	}
 

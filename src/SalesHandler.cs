@@ -155,8 +155,12 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 		}
 
 		// Past the last slot, or every slot was skipped: recurse, which increments and wraps
-		// again. This only terminates if some slot yields a sale, such as a timed sale in the
-		// allowed list.
+		// again. When no slot can yield a sale, no sale is returned.
+		if (allowedTimeSales.Length == 0 && !NonBuyer && !GameOfTheWeek.Instance.isAvailable && !ShowSubscription
+			&& VipHandler.Instance.GetVIPLevel(-1) <= 1)
+		{
+			return null;
+		}
 		return CreateHackedSale();
 	}
 	
@@ -313,6 +317,7 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 		if (this.hackedProgression)
 		{
 			this.currentSale = this.CreateHackedSale();
+			if (this.currentSale == null) return;
 			this.currentSale.expirationTime = DateTimeCheat.UtcNow.AddMinutes(this.GetExpirationTime());
 			PersistCurrent();
 			return;
@@ -337,7 +342,7 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 		}
 		
 		// If no category was added to the set, the roll result is cast unchecked and may match no
-		// case, leaving currentSale as it was before the expiry is set.
+		// case, in which case no sale is kept.
 		SaleCategory category = getRandomSaleCategory();
 		
 		switch (category)
@@ -354,6 +359,9 @@ public class SalesHandler : DefaultHandler<SalesHandler>
 				this.currentSale = new Sale();
 				this.currentSale.saleType = SaleType.subscription;
 				break;
+			default:
+				this.currentSale = null;
+				return;
 		}
 		
 		this.currentSale.expirationTime = DateTimeCheat.UtcNow.AddMinutes(this.GetExpirationTime());
