@@ -290,8 +290,8 @@ public class ScheduleNotificationManager
 
         foreach (var index in allIndexes)
         {
-            // Entries 9 and 16 are tournament messages, so they are kept only for poker games.
-            if (index == 9 || index == 16)
+            // Entries 9 and 15 are tournament messages, so they are kept only for poker games.
+            if (index == 9 || index == 15)
             {
                 if (!isPokerGame)
                 {
