@@ -22,7 +22,19 @@ public class ScreenShot : MonoBehaviour
 
 		if(debugPanel)
 		{
-			NGUITools.SetActive(debugPanel.gameObject, true);
+			var runner = new GameObject("ScreenShot");
+			runner.AddComponent<ScreenShot>().StartCoroutine(ReactivateAfterCapture(debugPanel.gameObject, runner));
 		}
+	}
+
+	private static System.Collections.IEnumerator ReactivateAfterCapture(GameObject panel, GameObject runner)
+	{
+		yield return new WaitForEndOfFrame();
+		yield return null;
+		if(panel)
+		{
+			NGUITools.SetActive(panel, true);
+		}
+		Destroy(runner);
 	}
 }
