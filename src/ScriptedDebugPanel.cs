@@ -44,7 +44,7 @@ public class ScriptedDebugPanel : MonoBehaviour
             _instance = this;
         content.generate();
 
-        // Awake calls UpdateWhiteListedColor next, which sets this object active again.
+        // Awake calls UpdateWhiteListedColor next, which sets this object active again only on company devices or in the editor.
         if (!AllowedDevices.CompanyDevice() && !Application.isEditor)
         {
             NGUITools.SetActiveSelf(this.gameObject, false);
@@ -96,9 +96,11 @@ public class ScriptedDebugPanel : MonoBehaviour
         {
             logo.color = defaultLogoColor;
         }
-        // This reactivates the object even after Awake hid it on a non-company device outside the
-        // editor.
-        NGUITools.SetActiveSelf(this.gameObject, true);
+        // The object is reactivated only on company devices or in the editor.
+        if (AllowedDevices.CompanyDevice() || Application.isEditor)
+        {
+            NGUITools.SetActiveSelf(this.gameObject, true);
+        }
     }
 
     public void CancelBGOnClick(GameObject sender)
