@@ -76,11 +76,11 @@ public class SetAlphaOnFullScreen : MonoBehaviour
             {
                 if(uip != null)
                 {				
-                    uip.alpha = isFaded ? fullscreenAlpha : normalAlpha;
+                    uip.alpha = alphaValue;
                 }
                 if(uiw != null)
                 { 	
-                    uiw.alpha = isFaded ? fullscreenAlpha : normalAlpha;
+                    uiw.alpha = alphaValue;
                 }
             }
         }
