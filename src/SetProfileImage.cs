@@ -64,6 +64,11 @@ public class SetProfileImage : MonoBehaviour
         UIEventListener.Get(selectButton).onClick -= SendAvatarIndex;
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     /// <summary>
     /// Register/Unregister to Left and Right Arrows Button
     /// </summary>
