@@ -24,6 +24,7 @@ public class SetTweenColorToMachineLevelColor : MonoBehaviour
 		// The colour comes from the level definition looked up by the current level's name.
 		LevelDefinition level = LevelManager.getLevelDefinition(LevelManager.CurrentLevel.levelName);
 		Color color = level.machineLevelColor;
+		color = new Color(color.r * colorMultiply, color.g * colorMultiply, color.b * colorMultiply, color.a);
 		
 		tween = gameObject.GetComponent(typeof(TweenColor)) as TweenColor;
 		
