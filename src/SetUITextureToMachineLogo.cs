@@ -7,6 +7,7 @@ public class SetUITextureToMachineLogo : MonoBehaviour
     public bool setToCurrentMachineOnEnable;
 
     private UITexture texture;
+    private Material ownedMaterial;
 
 	void Awake() {
         texture = gameObject.GetComponent<UITexture>();
@@ -30,6 +31,14 @@ public class SetUITextureToMachineLogo : MonoBehaviour
         }
         if(LevelManager.CurrentLevel != null && LevelManager.currentLevelName != string.Empty) {
             SetLogoToMachine(LevelManager.currentLevelName);
+        }
+    }
+
+    void OnDestroy() {
+        if (ownedMaterial != null)
+        {
+            Destroy(ownedMaterial);
+            ownedMaterial = null;
         }
     }
 
@@ -87,6 +96,11 @@ public class SetUITextureToMachineLogo : MonoBehaviour
 
                 }
                 tex.material = mat;
+                if (ownedMaterial != null && ownedMaterial != mat)
+                {
+                    Destroy(ownedMaterial);
+                }
+                ownedMaterial = mat;
                 tex.mainTexture = loc;
             }
         }
