@@ -401,7 +401,7 @@ public class SharknadoSlotMachine : SlotMachine
 	{
 		// sid is either 0 or 4. Rows 0 and 1 make up the whole of either edge reel, which is the
 		// stacked pattern ActuateResults checks for.
-		int sid = RandomSet.singleInRange(0, 1) * 4;
+		int sid = (spinType == SpinType.FREESPIN) ? 0 : 4;
 
 		SetSymbol(sid, 0, SYMBOL_HIGH);
 		SetSymbol(sid, 1, SYMBOL_HIGH);
