@@ -1258,9 +1258,9 @@ public abstract class SlotMachine
             {
                 if (sampleStatSpend > 0)
                 {
-                    // The loop starts at 1, so bucket 0 (0.1x) is never counted and always prints
-                    // 0%. Buckets are cumulative: a 2.2x run counts in every threshold up to 2.
-                    for (int i = 1; i < sampleStatThresholds.Length; i++)
+                    // The loop starts at 0, so every bucket from 0.1x up is counted. Buckets are
+                    // cumulative: a 2.2x run counts in every threshold up to 2.
+                    for (int i = 0; i < sampleStatThresholds.Length; i++)
                     {
                         if (sampleStatThresholds[i] <= sampleStatResult / sampleStatSpend)
                             sampleStatCounts[i]++;
