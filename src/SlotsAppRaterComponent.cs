@@ -9,7 +9,7 @@ public class SlotsAppRaterComponent : AppRaterComponent
 {																																								
 	public SlotsAppRaterComponent (string gameName, string gameObjectName) : base(gameName,gameObjectName)
 	{
-		componentName = "BingoAppRaterComponent";
+		componentName = "SlotsAppRaterComponent";
 	}
 	
 	public override JsonDictionary UpdatePromptConfig {
