@@ -459,7 +459,7 @@ public class SlotsDailyGoalsHelper : DailyGoalHelper
 	/// </summary>
 	private string getFirstLockedMachine()
 	{
-		LevelDefinition definition = ScriptableObject.CreateInstance<LevelDefinition>();
+		LevelDefinition definition = null;
 		foreach (LevelDefinition def in LevelManager.Instance.levels)
 		{
 			if (App.Player.level < def.unlockLevel)
