@@ -235,9 +235,9 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 		Economy.recalcPercentageBets();
 
 		yield return null;
-		SetBetLevelFromMode();
 		// State is reset wholesale, dropping any flags left from the old machine.
 		state = State.IDLE;
+		SetBetLevelFromMode();
 
 		if (activateBonusSpinsOnNextMachine)
 		{
@@ -373,12 +373,6 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 
 	private void Spin()
 	{
-		// The balance is cached before payment so "balance_before_spin" tracking reflects the
-		// amount before this spin's cost.
-		SaveSnapshot();
-
-		currentSpin++;
-
 		// With an overlay open during respin or autospin, the spin is retried every 0.1s; this
 		// spin then stops at the state check below because OVERLAY is set.
 		if (HasState(State.OVERLAY) && HasState(State.RESPIN | State.AUTOSPIN))
@@ -390,6 +384,12 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 		// while SPINNING or REDEEMING is still on.
 		if ((state & ~(SlotsEngine.State.AUTOSPIN | SlotsEngine.State.RESPIN)) > 0)
 			return;
+
+		// The balance is cached before payment so "balance_before_spin" tracking reflects the
+		// amount before this spin's cost.
+		SaveSnapshot();
+
+		currentSpin++;
 
 		creditsSpentThisSpin = 0;
 		debugStartBalance = App.Player.credits.ToString(Game.numberFormatInt);
@@ -676,8 +676,8 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 		}
 		PlayerScore.Instance.AddExp(scaledXP);
 
-		// When the instance is not ready yet, onMachineLeveling is called back later and grants
-		// its own XP there.
+		// When the instance is not ready yet, onMachineLeveling is called back later and adds
+		// the machine XP there.
 		MachineLeveling machineLeveling = InstantiatorManager.GetInstanceOfType("MachineLeveling", false, onMachineLeveling) as MachineLeveling;
 		if(machineLeveling)
 		{
@@ -698,7 +698,6 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
         {
             scaledXP = scaledXP / 10;
         }
-        PlayerScore.Instance.AddExp(scaledXP);
 
         if (machineLeveling)
         {
@@ -1235,6 +1234,10 @@ public class SlotsEngine : MonoSingletonSelfGenerating<SlotsEngine>
 		if (machine.type == SlotMachine.MachineType.TheFruit)
 		{
 			numReels = 9;
+		}
+		if (machine.type == SlotMachine.MachineType.BlazingFactory)
+		{
+			numReels = 3;
 		}
 
 		// A roll of exactly 10000000 is the jackpot; singleInRange is called with 10000000 as its
