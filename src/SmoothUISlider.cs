@@ -91,7 +91,7 @@ public class SmoothUISlider : MonoBehaviour {
 
 		// The first fill's duration scales with the distance to full, but never below minimumTime;
 		// later fills each take sliderTime.
-		float startTime = Mathf.Max(Mathf.Abs(1 - sliderValue) * sliderTime, minimumTime);
+		float startTime = Mathf.Max(Mathf.Abs(1 - previousSliderValue) * sliderTime, minimumTime);
 
 		// Kill any existing chains before starting new ones
 		if (chain != null) {
@@ -122,7 +122,7 @@ public class SmoothUISlider : MonoBehaviour {
 		}
 
 		// Example: from 0.2 to 0.7 with sliderTime 2 gives max(0.5 * 2, 1) = 1 second.
-		startTime = Mathf.Max(Mathf.Abs(toValue - previousSliderValue) * sliderTime, minimumTime);
+		startTime = Mathf.Max(Mathf.Abs(toValue - (maxUpTimes > 0 ? 0 : previousSliderValue)) * sliderTime, minimumTime);
 
 		GoTweenConfig finalSliderUp = new GoTweenConfig()
 				.floatProp("sliderTween", toValue, false)
