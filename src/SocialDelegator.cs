@@ -186,6 +186,11 @@ public class SocialDelegator : MonoBehaviour {
             }
         }
 
+        if (!subscribe)
+        {
+            donationsMemberId = null;
+        }
+
         if (onDonations != null)
             onDonations(false, null);
 	}
