@@ -32,6 +32,7 @@ public class StoreRoot : MonoBehaviour {
 		{
 			if(Application.loadedLevelName == "StoreRoot")
 			{
+				enabled = false;
 				Destroy(gameObject);
 				return;
 			}
