@@ -49,9 +49,10 @@ public class StoreTabs : MonoBehaviour
 	
 	private void CreateTabs(Consumable[] data)
 	{
-		// The array holds one slot per configured type, including hidden ones, so hidden types
-		// leave null slots behind.
+		// The array holds one slot per configured type, including hidden ones; the null slots of
+		// hidden types are removed once all tabs are built.
 		tabButtons = new StoreTabButton[data.Length];
+		bool activeTabSet = false;
 		for (int i = 0; i < data.Length; i++)
 		{
 			Consumable type = data[i];
@@ -91,10 +92,10 @@ public class StoreTabs : MonoBehaviour
 				t.Setup(type);
 			}
 			
-			// Only index zero starts active. If that type is hidden, no tab is active until one is
-			// chosen.
-			if (i == 0) 
+			// Only the first shown tab starts active.
+			if (!activeTabSet) 
 			{
+				activeTabSet = true;
 				tabButtons[i].ActivateTab(true);
 			}
 			else
@@ -103,6 +104,8 @@ public class StoreTabs : MonoBehaviour
 				NGUITools.SetActive(tabContentsObject.gameObject, false);
 			}
 		}
+		
+		tabButtons = System.Array.FindAll(tabButtons, b => b != null);
 		
 		if (this.useRadio)
 			tabButtonsGrid.Reposition(false);
@@ -150,13 +153,11 @@ public class StoreTabs : MonoBehaviour
 		
 		if (null != senderTab)
 		{
-			// Partner objects show only while the credits tab is active. This loop also overwrites
-			// the last tab index with the partner index.
+			// Partner objects show only while the credits tab is active.
 			for (int i = 0; i < creditTabActivePartners.Length; i++)
 			{
 				if (senderTab.tabCurrency == Consumable.credits)
 				{
-					lastTabIndex = i;
 					NGUITools.SetActive(creditTabActivePartners[i].gameObject, true);
 				}
 				else
