@@ -33,10 +33,11 @@ public class StoreWindowManager : MonoBehaviour {
 	
 	public int GetQueuedWindowCount()
 	{
-		// The current window counts too, so one showing window with two queued gives 3.
+		// The current window is the head of the queue and counts once, so one showing window with
+		// two more queued gives 3.
 		int count = queuedWindows.Count;
 		
-		if (null != currentWindow)
+		if (null != currentWindow && !queuedWindows.Contains(currentWindow))
 			count++;
 		
 		return count;
