@@ -20,6 +20,11 @@ public class TestSceneLoadTime : MonoBehaviour
 		startTimer += doStartTimer;
 	}
 
+	void OnDestroy()
+	{
+		startTimer -= doStartTimer;
+	}
+
 	private void doStartTimer()
 	{
 		startTime = System.DateTime.UtcNow;
