@@ -412,8 +412,13 @@ public class TheFruitSlotMachine : SlotMachine
 		for (; n > 0; n--)
 		{
 			int reel = reelPool.roll(false);
+			if (slotResults[reel,0] == SYMBOL_SEVEN)
+				numSevens--;
 			bonusSymbols[reel] = true;
-			SetSymbol(reel, 0, bonusSymbolReplacements[bonusSymbolRoller.roll(false)]);
+			string replacement = bonusSymbolReplacements[bonusSymbolRoller.roll(false)];
+			SetSymbol(reel, 0, replacement);
+			if (replacement == SYMBOL_SEVEN)
+				numSevens++;
 			numFreespinSymbols++;
 		}
 	}
@@ -432,6 +437,13 @@ public class TheFruitSlotMachine : SlotMachine
 			// jackpot symbol this round.
 			if (jackpotHit || !slotWinningSymbols[reel,0])
 			{
+				if (slotResults[reel,0] == SYMBOL_SEVEN)
+					numSevens--;
+				if (bonusSymbols[reel])
+				{
+					bonusSymbols[reel] = false;
+					numFreespinSymbols--;
+				}
 				SetSymbol(reel, 0, SYMBOL_JACKPOT);
 
 				if (jackpotHit)
