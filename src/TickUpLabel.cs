@@ -166,11 +166,11 @@ public class TickUpLabel : MonoBehaviour
  	{
 		if(!useMetricDisplay)
 		{
-			Label.text = prefix + currentValue.ToString(numberFormat);
+			Label.text = prefix + currentValue.ToString(numberFormat) + suffix;
 		}
 		else
 		{
-			Label.text = prefix + MetricSystem.Abbreviate(currentValue);
+			Label.text = prefix + MetricSystem.Abbreviate(currentValue) + suffix;
 		}
 	}
 
@@ -248,8 +248,8 @@ public class TickUpLabel : MonoBehaviour
 			{			
 				if(clampDown)
 				{
-					// The value is kept from going below zero.
-					currentValue = Math.Max(0, currentValue - incrementPerFrame * (decimal)Time.deltaTime);
+					// The value is kept from going below zero, or below the target when it is negative.
+					currentValue = Math.Max(Math.Min(0, targetValue), currentValue - incrementPerFrame * (decimal)Time.deltaTime);
 				}
 				else
 				{
