@@ -64,8 +64,8 @@ public class ToastNotificationManager : MonoSingleton<ToastNotificationManager> 
 	}
 	public void EmergencyRemoveFromQueue(string name, string key, object data){
 		var listed = toastsToShow.ToList();
-		// The data match is by reference, so a boxed value equal to the stored one is not removed.
-		listed.RemoveAll(x=> x.name==name && x.data.ContainsKey(key) && x.data[key]==data);
+		// The data match is by value, so a boxed value equal to the stored one is removed.
+		listed.RemoveAll(x=> x.name==name && x.data.ContainsKey(key) && object.Equals(x.data[key], data));
 		toastsToShow = new Queue<Notification>(listed);
 	}
 	private void SortQueue(){
