@@ -86,7 +86,7 @@ public class TopDonorsFlyout : MonoBehaviour
 
 	private void RefreshTopDonorsLifetime()
 	{
-		// A null lifetime list leaves the board untouched; the monthly board has no such check.
+		// A null lifetime list leaves the board untouched; the monthly board does the same.
 		if (currentPlayerProfile.LifeTimeDonors == null)
 		{ return; }
 		lifetimeDonorsList = currentPlayerProfile.LifeTimeDonors;
@@ -108,6 +108,8 @@ public class TopDonorsFlyout : MonoBehaviour
 
 	private void RefreshTopDonorsMonthly()
 	{
+		if (currentPlayerProfile.MonthlyDonors == null)
+		{ return; }
 		monthlyDonorsList = currentPlayerProfile.MonthlyDonors;
 
 		foreach (TopDonorPlate topDonorPlate in TopDonorsMonthlyGO)
