@@ -135,13 +135,13 @@ public class TournamentGamePanel : FrameSkipper
 	void CalculateTime()
 	{
 
-		// diff.Hours drops whole days, so 1 day 2 h 5 min shows as 2:05:00.
+		// Whole days are counted into the hours, so 1 day 2 h 5 min shows as 26:05:00.
 		System.TimeSpan diff = timeStamp - System.DateTime.Now;
 
 		//we still have some time left
 		if (diff.CompareTo(System.TimeSpan.Zero) >= 0)
 		{
-			timeLeftLabel.text = diff.Hours.ToString() + ":" + diff.Minutes.ToString("00") + ":" + diff.Seconds.ToString("00");
+			timeLeftLabel.text = ((int)diff.TotalHours).ToString() + ":" + diff.Minutes.ToString("00") + ":" + diff.Seconds.ToString("00");
 		}
 		else
 		{
@@ -212,9 +212,9 @@ public class TournamentGamePanel : FrameSkipper
 
     void MinusButton(GameObject sender)
     {
-        // Both buttons kill tweens on goldPanel, while TweenFloat targets this component, so an
-        // unfinished tween can still run beside the new one.
-        Go.killAllTweensWithTarget(goldPanel);
+        // Both buttons kill tweens on this component, which TweenFloat targets, so an
+        // unfinished tween cannot run beside the new one.
+        Go.killAllTweensWithTarget(this);
         TweenFloat(goldPanel.transform.localScale.x, bgWidthLimits.x, false);
 		for (int i = 0; i < logoObjects.Length; i++)
 		{
@@ -224,7 +224,7 @@ public class TournamentGamePanel : FrameSkipper
 
     void PlusButton(GameObject sender)
     {
-        Go.killAllTweensWithTarget(goldPanel);
+        Go.killAllTweensWithTarget(this);
 
         TweenFloat(goldPanel.transform.localScale.x, bgWidthLimits.y, true);
     }
