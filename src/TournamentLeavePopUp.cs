@@ -32,7 +32,7 @@ public class TournamentLeavePopUp : MonoBehaviour
 
 		decimal placePayout = currTourney.getPlayerPayout();
 		prizeAmountLabel.text = placePayout.ToString("#,##0");
-		// Places 4 and 5, and anything above 50, match no bracket and keep the previous range
+		// Places 4 and 5, and anything above 50, match no bracket and show no range
 		// text.
 		if (pos >= 1 && pos <= 3)
 		{
@@ -49,6 +49,10 @@ public class TournamentLeavePopUp : MonoBehaviour
 		else if (pos >= 26 && pos <= 50)
 		{
 			rangePlaceLabel.text = "26 - 50";
+		}
+		else
+		{
+			rangePlaceLabel.text = string.Empty;
 		}
 	}
 
