@@ -219,7 +219,8 @@ public class TournamentResultSale : MonoBehaviour
 	{
 		// Hands the jackpot popup a zero payout with the player's place and shows it, then hides
 		// this window, which triggers OnDisable.
-		ConnectionlessPopupManager.GetWindow<TournamentJackpotPopUp>().SetCurrTournamentDetails(false, new decimal(0), MonoSingleton<UIBYOCTournamentHandler>.Instance.lastFinishedTournament.getPlayerPlace());
+		BYOCTournament lastFinishedTournament = MonoSingleton<UIBYOCTournamentHandler>.Instance.lastFinishedTournament;
+		ConnectionlessPopupManager.GetWindow<TournamentJackpotPopUp>().SetCurrTournamentDetails(false, new decimal(0), (lastFinishedTournament != null) ? lastFinishedTournament.getPlayerPlace() : 0);
 		ConnectionlessPopupManager.EnableWindow<TournamentJackpotPopUp>(128, true);
 		NGUITools.SetActive(base.gameObject, false);
 	}
