@@ -25,7 +25,7 @@ public class TrailRenderSwirls : MonoBehaviour
 
 	private void OnDisable()
 	{
-		StopCoroutine(OnComplete());
+		StopAllCoroutines();
 	}
 
 	#region Private functions
