@@ -202,8 +202,9 @@ public class TransitionUI : MonoSingleton<TransitionUI>
 			init ();
 
 		ActivateTransition (menuToGameTransition);
-		// Requires a cluster; with neither cluster prefab set, clusterToUse is null here.
-		clusterToUse.ShowExitButton (true);
+		// Skipped without a cluster; with neither cluster prefab set, clusterToUse is null here.
+		if (clusterToUse)
+			clusterToUse.ShowExitButton (true);
 	}
 
 	private void OnLevelLoadingSoon(Notification n)
@@ -219,11 +220,11 @@ public class TransitionUI : MonoSingleton<TransitionUI>
 		// HACK: Ugly solution, but some wonky values fall out of scope so I can't use the "TargetRetreiver.value", as it is intended
 		// during the tween. 
 		// Might be a way to solve this, if we setup target tweens before the machine is initialized - but this sets up fine for now
-		if (n.data == null)
+		if (clusterToUse && n.data == null)
 		{
 			clusterToUse.SetupForTweenedLogo();
 		}
-		else
+		else if (clusterToUse)
 		{
 			clusterToUse.SetupForMachineToMachine();
 		}
