@@ -71,15 +71,15 @@ public class TutorialAnimationHandle : MonoBehaviour {
 		// Star ends near pointA's x shifted by xOffset; it goes to the top baseline when pointA is
 		// above the local origin, otherwise to the bottom baseline raised by yOffset.
 		Vector3 v = new Vector3(
-			pointA.transform.localPosition.x + xOffset/transform.localScale.x, 
+			pointA.transform.localPosition.x/transform.localScale.x + xOffset/transform.localScale.x, 
 			((pointA.transform.localPosition.y > 0) ? baseLineTop.transform.localPosition.y : (baseLineBottom.transform.localPosition.y+yOffset))
 			/transform.localScale.y, 0f);
 		starPosition.to = v;
 	}
 
 	public void PlayAll(bool forward) {
-		PlayStarPosition(forward);
 		PlayWindowScale(forward);
+		PlayStarPosition(forward);
 		PlayStarColor(forward);
 	}
 
