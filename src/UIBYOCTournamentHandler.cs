@@ -116,7 +116,10 @@ public class UIBYOCTournamentHandler : MonoSingleton<UIBYOCTournamentHandler>
 	{
 		// Resetting to disable clears a hidden status left by LeaveTournament, so this refresh and
 		// later ones run again.
-		this.status = UIBYOCTournamentHandler.TournamentStatus.disable;
+		if (this.status == UIBYOCTournamentHandler.TournamentStatus.hidden)
+		{
+			this.status = UIBYOCTournamentHandler.TournamentStatus.disable;
+		}
 		if (this.tournamentHUD != null)
 		{
 			this.RefreshTournament();
@@ -142,7 +145,7 @@ public class UIBYOCTournamentHandler : MonoSingleton<UIBYOCTournamentHandler>
 		if (this.wantedToShowResultsDuringFreeSpin)
 		{
 			NGUITools.SetActive(ConnectionlessPopupManager.GetWindow<TournamentJackpotPopUp>().gameObject, false);
-			if (this.TotalCurrentTournamentPayment > new decimal(0))
+			if (this.TotalLastFinishedTournamentPayment > new decimal(0))
 			{
 				ConnectionlessPopupManager.EnableWindow<TournamentResultsPopUp>(128, true);
 			}
