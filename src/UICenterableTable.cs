@@ -198,6 +198,7 @@ public class UICenterableTable : MonoBehaviour
 				colPadding = 0f;
 				col = 0;
 				height += currentColHeight ;
+				currentColHeight = 0f;
 				++row;
 				// Padding added here grows with the row index, so height is 0 + py, then py + 2py
 				// for the next row, and so on.
@@ -205,6 +206,10 @@ public class UICenterableTable : MonoBehaviour
 			}
 			else if(i == children.Count-1){
 				height += currentColHeight;
+				colCount += colPadding;
+				if(colCount > width ){
+					width = colCount;
+				}
 			}
 			else {
 				colPadding += padding.x ;
