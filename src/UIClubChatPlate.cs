@@ -13,6 +13,8 @@ public class UIClubChatPlate : DynamicGridObject
 	string memberId;
 	ClubWallPost wallPost;
 	string clubName = string.Empty;
+	UIWidget.Pivot messagePivot;
+	bool messagePivotStored;
 	
 	public override void UpdateInfo(IProfileCellData obj)
 	{
@@ -29,6 +31,11 @@ public class UIClubChatPlate : DynamicGridObject
 	
 	public void SetParams(string Name, string message, string memberId)
 	{
+		if(!messagePivotStored)
+		{
+			messagePivot = chatTextLabel.pivot;
+			messagePivotStored = true;
+		}
 		if(string.IsNullOrEmpty(memberId))
 		{
 			// The notice text is used as a localization key, with its uppercase form as the
@@ -43,6 +50,9 @@ public class UIClubChatPlate : DynamicGridObject
 		{
 			this.memberId = memberId;
 			chatTextLabel.text = "[FFF568]" + Name + ":[-] "+message;
+			chatTextLabel.pivot = messagePivot;
+			NGUITools.SetActive(dividerParent,false);
+			GetComponent<UIButtonMessage>().enabled = true;
 		}
 	}
 
