@@ -99,8 +99,7 @@ public class UIClubCompetitiveRanking : MonoBehaviour {
 		
 		if(ClubManager.userClubInfo == null)
 		{
-			// Only logs here. The lines below still read userClubInfo, so a null value throws
-			// there.
+			// Only logs here. The user's plate below is skipped while userClubInfo is null.
 			D.LogClientError("Error! ClubManager.userClubInfo is null. Plate data is going to be broken, but this would explain a client error.");
 		}
 		
@@ -115,6 +114,10 @@ public class UIClubCompetitiveRanking : MonoBehaviour {
 		}
 		
 		//Update user's plate
+		if(ClubManager.userClubInfo == null)
+		{
+			return;
+		}
 		decimal score = this.currentLeaderboard ? ClubManager.userClubInfo.score : ClubManager.userClubInfo.prevScore;
 		int rank = this.currentLeaderboard ? ClubManager.userClubInfo.rank : (int)clubManager.clubPrevLeaderboardRank;
 		decimal reward = clubManager.getClubRankReward(rank);
