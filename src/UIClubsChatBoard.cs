@@ -192,7 +192,7 @@ public class UIClubsChatBoard : MonoBehaviour
 		// e.g. posts at 0s, 5s and 8s fill it, and a post at 10s is refused.
 		if (postsInTime == 0)
 		{
-			StartCoroutine(ThrottleTimer());
+			StartCoroutine("ThrottleTimer");
 		}
 		postsInTime++;
 	}
