@@ -133,6 +133,12 @@ public class UIClubsDailyReport : MonoBehaviour
 	{
 		for(int i = 0; i < plateList.Count; i++)
 		{
+			bool hasMember = i < clubMemberList.Count;
+			NGUITools.SetActive(plateList[i].gameObject, hasMember);
+			if(!hasMember)
+			{
+				continue;
+			}
 			// The rank is the list position plus one, so the order of topPrevoiusDay sets the
 			// shown ranking, and SetParams marks positions 1 to 10.
 			plateList[i].SetParams(clubMemberList[i].Avatar,
