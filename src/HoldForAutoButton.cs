@@ -30,7 +30,7 @@ public class HoldForAutoButton : MonoBehaviour {
 	{
 		if(holding)
 		{
-			holdTime += Time.deltaTime / Time.timeScale;
+			holdTime += Time.unscaledDeltaTime;
 			if(holdTime >= activateTime)
 			{
 				holdRelease();
