@@ -45,10 +45,9 @@ public class FeaturedPerkSalePopup : FrameSkipper
 		
 		String endingString = getLimitedTimedSaleRenewText(_timedSale.saleType);
 		
-		// Hours wrap at a day, so a sale with more than 24 hours left shows only the hours past
-		// whole days.
+		// Whole days are counted into the hours, so 25 hours left reads "25:00:00".
 		currentLimitedTimedSaleLabel.text = string.Format(formatString, endingString,
-	                              remainingTime.Hours.ToString("00"), 
+	                              ((int)remainingTime.TotalHours).ToString("00"), 
 	                              remainingTime.Minutes.ToString("00"), 
 	                              remainingTime.Seconds.ToString("00"));
 	}
