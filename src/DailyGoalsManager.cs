@@ -72,6 +72,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 	{
 		if (!created)
 		{
+			created = true;
 			DontDestroyOnLoad(gameObject);
 			transform.parent = null;
 			Init();

@@ -164,6 +164,7 @@ static class HostRun
 			type.GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		SLCWrapper.isQuitting = false;
 		ChallengeManager.created = false;
+		DailyGoalsManager.created = false;
 		((System.Collections.IList)typeof(CurrencyMode).GetField("creditBetSessions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
