@@ -52,7 +52,9 @@ public static class FacebookPlugin
 		{
 			FB.AppRequest(Localization.Localize("facebook_invite_message", "Come play with me!"), null, null, null, null, string.Empty, Localization.Localize("facebook_invite_title", "Invite friends"), result =>
 			{
-				if (string.IsNullOrEmpty(result.Error))
+				// A cancelled dialog ends without an error but with "cancelled" in its text; nothing was sent.
+				Dictionary<string, object> sent = string.IsNullOrEmpty(result.Text) ? null : Json.Deserialize(result.Text) as Dictionary<string, object>;
+				if (string.IsNullOrEmpty(result.Error) && (sent == null || !sent.ContainsKey("cancelled")))
 				{
 					TaskCompleted(TASK_INVITE);
 				}
