@@ -31,6 +31,18 @@ public class A3Tests
 		Assert.Equal(HostRun.Number(screens[0], Credits) + reward, HostRun.Number(screens[1], Credits));
 	}
 
+	// A second tap on Collect while the popup closes pays nothing more.
+	[Fact]
+	public void CollectTappedTwiceCreditsTheLevelUpRewardOnce()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 1), ("player_experience", "s", "1599"), HostRun.Picks("ReelsOne", "09", "06", "06", "07", "01"));
+		var run = HostRun.RunOnStaffDevice(data, HostRun.Forced("ReelsOne", "tap Spin", "wait 12", "show", "tap Collect", "tap Collect", "wait 6", "show"));
+		var screens = HostRun.Screens(run.output);
+		decimal reward = HostRun.Number(screens[0], "label " + Popup + "/Rewards/Reward");
+		Assert.True(reward > 0);
+		Assert.Equal(HostRun.Number(screens[0], Credits) + reward, HostRun.Number(screens[1], Credits));
+	}
+
 	const string LevelUp = "sprite Monolith Singleton (self-instantiated)/MachineLeveling/LevelUp =";
 	const string BonusPopup = "label Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup/";
 
