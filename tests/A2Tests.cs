@@ -167,6 +167,18 @@ public class A2Tests
 		Assert.Equal(triggered + total, HostRun.Number(screens[2], Credits));
 	}
 
+	// A second round's results panel takes Continue again and pays that round.
+	[Fact]
+	public void ASecondFreeSpinRoundIsPaidOnCollectToo()
+	{
+		string[] round = { "tap Spin", "wait 12", "tap SpinEm", "wait 55", "show", "tap Continue", "wait 3", "show" };
+		var run = Forced("ReelsOne", new[] { "06", "06", "06", "07", "06" }, round.Prepend("tap debugForceFreespin").Concat(round).ToArray(), ("player_level", "i", 20));
+		var screens = HostRun.Screens(run.output);
+		decimal total = HostRun.Number(screens[2], FreeSpins + "FreeSpinResults/Amount");
+		Assert.True(total > 0m);
+		Assert.Equal(HostRun.Number(screens[2], Credits) + total, HostRun.Number(screens[3], Credits));
+	}
+
 	[Fact]
 	public void ABigWinFromLevelTenWaitsOnTheMultiplierWheelAndCollectPaysIt()
 	{
