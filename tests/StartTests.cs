@@ -26,6 +26,16 @@ public class StartTests
 		Assert.NotEqual("0%", progress);
 		Assert.Equal(progress, HostRun.Value(second[0], "label GameControl/expLabel"));
 	}
+
+	[Fact]
+	public void OwnedPowerupsAreKeptOverARestart()
+	{
+		string data = HostRun.PlayerWith(("player_powerups", "s", "{\"spin\":3}"));
+		var run = HostRun.Run(data, "show", "quit");
+		Assert.DoesNotContain("[Exception]", run.errors);
+		var prefs = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"))).RootElement;
+		Assert.Equal("{\"spin\":3}", prefs.GetProperty("player_powerups")[1].GetString());
+	}
 }
 
 public class StartOfflineTests
