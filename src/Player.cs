@@ -965,9 +965,15 @@ public class Player : ScriptableObject {
 		properties = new PlayerProperties(isPlayerNew);
 	}
 
+	static DateTime ParseSavedDate(string key, DateTime fallback) {
+		DateTime date;
+		return DateTime.TryParse(PlayerPrefs.GetString(key), out date) ? date : fallback;
+	}
+
 	/// <summary>
 	/// Reads the profile back from PlayerPrefs. Several keys have no default, so their parse throws
-	/// if the key is missing.
+	/// if the key is missing; a saved date that does not parse, as after a change of culture, reads
+	/// as a new player's.
 	/// </summary>
 	void LoadFromLocal() {
 		id = PlayerPrefs.GetString("player_id");
@@ -975,9 +981,9 @@ public class Player : ScriptableObject {
 		support = PlayerPrefs.GetString("player_support", "00-00-00");
 		_credits = ParseCredits();
 		experience = ParseExperience();
-		created_at = DateTime.Parse(PlayerPrefs.GetString("player_created_at"));
+		created_at = ParseSavedDate("player_created_at", DateTime.UtcNow);
 		playerBucket = PlayerPrefs.GetString("player_bucket", UnityEngine.Random.Range (1, 11) < 6 ? "A" : "B");
-		last_daily_credits = DateTime.Parse(PlayerPrefs.GetString("player_last_daily_credits"));
+		last_daily_credits = ParseSavedDate("player_last_daily_credits", DateTime.MinValue);
 		clientCreated = PlayerPrefs.GetInt("player_client_created");
 		level = PlayerPrefs.GetInt("player_level");
 		no_ads = PlayerPrefs.GetInt("player_no_ads", 2);
@@ -988,7 +994,7 @@ public class Player : ScriptableObject {
 		email = PlayerPrefs.GetString("player_email", string.Empty);
 		average_free_daily_credits = decimal.Parse(PlayerPrefs.GetString("player_average_free_daily_credits", "0"), NumberStyles.Any);
 		previous_average_free_daily_credits = decimal.Parse(PlayerPrefs.GetString("player_previous_average_free_daily_credits", "0"), NumberStyles.Any);
-		last_free_credits = (PlayerPrefs.HasKey("player_last_free_credits")) ? DateTime.Parse(PlayerPrefs.GetString("player_last_free_credits")) : DateTime.UtcNow;
+		last_free_credits = ParseSavedDate("player_last_free_credits", DateTime.UtcNow);
 		totalFreeCreditsCollected = decimal.Parse(PlayerPrefs.GetString("player_total_free_credits_collected", "0"), NumberStyles.Any);
 		total_bonus_wheel = decimal.Parse(PlayerPrefs.GetString("player_total_bonus_wheel", "0"), NumberStyles.Any);
 		total_bonus_collect = decimal.Parse(PlayerPrefs.GetString("player_total_bonus_collect", "0"), NumberStyles.Any);
@@ -1000,7 +1006,7 @@ public class Player : ScriptableObject {
 		total_rating_flow = decimal.Parse(PlayerPrefs.GetString("player_total_rating_flow", "0"), NumberStyles.Any);
 		total_awards = decimal.Parse(PlayerPrefs.GetString("player_total_awards", "0"), NumberStyles.Any);
 		total_daily_goals = decimal.Parse(PlayerPrefs.GetString("player_total_daily_goals", "0"), NumberStyles.Any);
-		last_purchase = DateTime.Parse(PlayerPrefs.GetString("player_last_purchase"));
+		last_purchase = ParseSavedDate("player_last_purchase", DateTime.UtcNow.AddSeconds(-172800));
 		max_item_purchased = PlayerPrefs.GetString("player_max_item_purchased");
 		last_item_purchased = PlayerPrefs.GetString("player_last_item_purchased");
 
@@ -1027,7 +1033,7 @@ public class Player : ScriptableObject {
 		samePurchases = bool.Parse(PlayerPrefs.GetString("player_same_purchases", "true"));
 		// The time since the previous session is measured before the login time is overwritten
 		// with now.
-		lastLoad = (PlayerPrefs.HasKey("player_last_login")) ? DateTime.Parse(PlayerPrefs.GetString("player_last_login")) : DateTime.UtcNow;
+		lastLoad = ParseSavedDate("player_last_login", DateTime.UtcNow);
 		TimeSinceLastLogin = DateTime.UtcNow.Subtract(lastLoad);
 		SlotsRNGGod.setReturningUser(TimeSinceLastLogin);
 		
