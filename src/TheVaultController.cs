@@ -100,9 +100,11 @@ public class TheVaultController : MonoSingletonSelfGenerating<TheVaultController
 			string lastReminded = PlayerPrefs.GetString("vault_reminder",string.Empty);
 			if (string.IsNullOrEmpty(lastReminded))
 				return DateTimeCheat.UtcNow.AddDays(-15);
-			// The value is written with ToString and read with DateTime.Parse, so a change of
-			// culture between write and read can make the parse fail.
-			DateTime found = DateTime.Parse(lastReminded);
+			// The value is written with ToString and read with DateTime.TryParse; one that no longer
+			// parses, after a change of culture, counts as no saved value.
+			DateTime found;
+			if (!DateTime.TryParse(lastReminded, out found))
+				return DateTimeCheat.UtcNow.AddDays(-15);
 			return found;
 		}
 		set { 
