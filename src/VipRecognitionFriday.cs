@@ -81,7 +81,7 @@ public class VipRecognitionFriday : MonoBehaviour
         get
         {
             // Stored with DateTime.ToString, so it is parsed back with the same device culture; a
-            // culture change between saves can make Parse throw.
+            // value that no longer parses, after a culture change, counts as no record.
             var lastfriday = PlayerPrefs.GetString("last_friday_reward", string.Empty);            
             if (string.IsNullOrEmpty(lastfriday))
             {
@@ -91,7 +91,11 @@ public class VipRecognitionFriday : MonoBehaviour
             }
             else
             {
-                var val = DateTime.Parse(lastfriday);
+                DateTime val;
+                if (!DateTime.TryParse(lastfriday, out val))
+                {
+                    val = DateTimeCheat.UtcNow.AddDays(-15);
+                }
                 return val;
             }
         }
