@@ -368,8 +368,8 @@ public class RacetrackSlotMachine : SlotMachine{
 			if(sampleStatSpend > 0)
 			{
 				// Thresholds are assumed to ascend. Counting stops at the first threshold the
-				// return-to-spend ratio misses. Index 0 is never counted here.
-				for(int i=1; i<sampleStatThresholds.Length; i++)
+				// return-to-spend ratio misses.
+				for(int i=0; i<sampleStatThresholds.Length; i++)
 				{
 					if(sampleStatThresholds[i] <= sampleStatResult/sampleStatSpend)
 					{
