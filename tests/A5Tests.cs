@@ -378,6 +378,30 @@ public class A5Tests
 		Assert.Contains(row + "Time/Left = \"00:59:", shows[2]);
 	}
 
+	// A buyer below VIP 2 in CLASSIC (no timed sales, no subscriptions) has no sale to be offered once a paid timed sale resets the
+	// sales: none is kept and nothing throws.
+	[Fact]
+	public void APaidTimedSaleOfABuyerBelowVip2LeavesNoSaleAndNoFault()
+	{
+		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_total_purchased", "f", 9.99), ("player_last_purchase_price", "f", 9.99),
+			("player_current_sale", "s", new Sale { saleType = SaleType.TimedSale8_2xXP, expirationTime = DateTime.UtcNow.AddMinutes(10), pricePoint = 4.99f, packageIndex = 1 }.Encode()));
+		var log = new StringWriter();
+		TextWriter stderr = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			HostRun.InProcess(data, run =>
+			{
+				run("wait 4", "tap LoginBonusPopup/Collect", "wait 4");
+				Paid(() => run("tap SaleWindow_LimitedTimeOffers/Buy", "wait 9", "tap StoreReceiptConsolidated/Collect", "wait 5"));
+				Assert.True(DefaultHandler<TimedSalesHandler>.Instance.IsTimedSaleActive(SaleType.TimedSale8_2xXP));
+				Assert.Null(SalesHandler.Instance.GetCurrentSale());
+			});
+		}
+		finally { Console.SetError(stderr); }
+		Assert.DoesNotContain("at SalesHandler", log.ToString());
+	}
+
 	// The store's VIP button opens the VIP card: each level's points and bonuses, the player's level (VIP 2 at 915 points) marked;
 	// closing it returns to the store front.
 	[Fact]
