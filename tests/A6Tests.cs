@@ -122,6 +122,17 @@ public class A6Tests
 	}
 
 	[Fact]
+	public void ATournamentEndingDaysFromNowCountsTheWholeDaysIntoItsHoursLeft()
+	{
+		// The server's tournament runs three days from midnight: between 48 and 72 hours are left.
+		string data = HostRun.NewDataDir();
+		File.WriteAllText(Path.Combine(data, "Server.json"), "{\"byoc_tournaments\":[[\"Long Tournament\",259200,0,[\"ReelsOne\"],1000,1,1,100000,0,1000000,1,1,0,[],2500]]}");
+		var run = HostRun.Run(data, "wait 2", "tap TournamentsButton", "wait 2", "show", "quit");
+		string line = HostRun.Shows(run.output).Last().Split('\n').First(l => l.Contains(Panel + "TimeLeft = "));
+		Assert.InRange(int.Parse(line.Substring(line.IndexOf(" = \"") + 4).Split(':')[0]), 48, 72);
+	}
+
+	[Fact]
 	public void TheHudStandingsShowThePlayersRankAndHideRowsPastTheField()
 	{
 		// The server's tournament has one bot that never plays and none joins: a field of two for the three rows of the standings.
