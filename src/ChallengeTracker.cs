@@ -10,6 +10,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 using UnityEngine;
 
@@ -95,14 +96,18 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 			
 			if (PlayerPrefs.HasKey(prefkey2))
 				nextId = PlayerPrefs.GetInt(prefkey2);
-			if (PlayerPrefs.HasKey(prefkeyWin))
-				recordWinAmount = decimal.Parse(PlayerPrefs.GetString(prefkeyWin));
-			if (PlayerPrefs.HasKey(prefkeyBalance))
-				recordCreditBalance = decimal.Parse(PlayerPrefs.GetString(prefkeyBalance));
+			// The amounts and times are saved with the current culture's ToString. Amounts are read
+			// as invariant numbers first, so one saved with a decimal point still reads after a
+			// change of culture, then with the current culture; a value that reads neither way, like
+			// a time that no longer parses, counts as 0 or DateTime.MinValue, a new player's.
+			if (PlayerPrefs.HasKey(prefkeyWin) && !decimal.TryParse(PlayerPrefs.GetString(prefkeyWin), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out recordWinAmount))
+				decimal.TryParse(PlayerPrefs.GetString(prefkeyWin), NumberStyles.Number, CultureInfo.CurrentCulture, out recordWinAmount);
+			if (PlayerPrefs.HasKey(prefkeyBalance) && !decimal.TryParse(PlayerPrefs.GetString(prefkeyBalance), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out recordCreditBalance))
+				decimal.TryParse(PlayerPrefs.GetString(prefkeyBalance), NumberStyles.Number, CultureInfo.CurrentCulture, out recordCreditBalance);
 			if (PlayerPrefs.HasKey(prefkeyLoginStart))
-				loginStreakStart = DateTime.Parse(PlayerPrefs.GetString(prefkeyLoginStart));
+				DateTime.TryParse(PlayerPrefs.GetString(prefkeyLoginStart), out loginStreakStart);
 			if (PlayerPrefs.HasKey(prefkeyLoginNext))
-				loginStreakNext = DateTime.Parse(PlayerPrefs.GetString(prefkeyLoginNext));
+				DateTime.TryParse(PlayerPrefs.GetString(prefkeyLoginNext), out loginStreakNext);
 		}
 
 		initialized = true;
