@@ -349,8 +349,9 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 		}
 		dgDataDict.Add(dg_currentgoals_key, goalsSerializable);
 		dgDataDict.Add(dg_firstSetCompleted_key, firstSetCompleted);
-		// timeCreated is stored with the default ToString and read back with DateTime.Parse, so
-		// both rely on the same culture format.
+		// timeCreated is stored with the default ToString and read back with DateTime.TryParse; one
+		// that no longer parses, after a change of culture, reads as DateTime.MinValue like a missing
+		// one, so the saved set counts as lapsed.
 		dgDataDict.Add(dg_timecreated_key, timeCreated.ToString());
 		dgDataDict.Add(dg_rewardcollected_key + "0", _rewardCollected[0]);
 		dgDataDict.Add(dg_rewardcollected_key + "1", _rewardCollected[1]);
@@ -385,7 +386,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 
 		if(dgDataDict.ContainsKey(dg_timecreated_key))
 		{
-			timeCreated = System.DateTime.Parse(dgDataDict[dg_timecreated_key].ToString());
+			System.DateTime.TryParse(dgDataDict[dg_timecreated_key].ToString(), out timeCreated);
 		}
 		if (dgDataDict.ContainsKey(dg_currentgoals_key))
 		{
