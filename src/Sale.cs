@@ -37,14 +37,16 @@ public class Sale {
 		
 	/// <summary>
 	/// Each key is optional and leaves the property untouched when absent, so a partial record
-	/// keeps defaults; a present but malformed value throws from Parse.
+	/// keeps defaults; a present but malformed value throws from Parse, except that a base date that
+	/// no longer parses, after a change of culture, is treated as absent.
 	/// </summary>
 	public virtual void Decode(Dictionary<string, object> decoded){
 		if(decoded == null) return;
+		DateTime date;
 		if(decoded.ContainsKey("amount"))
 			amount = decimal.Parse(decoded["amount"].ToString());
-		if(decoded.ContainsKey("expirationTime"))
-			expirationTime = DateTime.Parse(decoded["expirationTime"].ToString());
+		if(decoded.ContainsKey("expirationTime") && DateTime.TryParse(decoded["expirationTime"].ToString(), out date))
+			expirationTime = date;
 		if(decoded.ContainsKey("saleType"))
 			saleType = (SaleType)int.Parse(decoded["saleType"].ToString());
 		if(decoded.ContainsKey("seen"))
@@ -55,8 +57,8 @@ public class Sale {
 			packageIndex = int.Parse(decoded["packageIndex"].ToString(), NumberStyles.Any);
 		if(decoded.ContainsKey("saleWindowType"))
 			saleWindowType = (SaleWindowType)int.Parse(decoded["saleWindowType"].ToString(), NumberStyles.Any);
-		if(decoded.ContainsKey("lastSeen"))
-			lastSeen = DateTime.Parse(decoded["lastSeen"].ToString());
+		if(decoded.ContainsKey("lastSeen") && DateTime.TryParse(decoded["lastSeen"].ToString(), out date))
+			lastSeen = date;
 		if(decoded.ContainsKey("extraInfo"))
 			extraInfo = decoded["extraInfo"].ToString();
 
@@ -66,8 +68,9 @@ public class Sale {
 	}
 
 	/// <summary>
-	/// Dates are written with the default culture format and read back with DateTime.Parse, so a
-	/// round trip depends on the culture staying the same.
+	/// Dates are written with the default culture format and read back with the current culture, so
+	/// a round trip depends on the culture staying the same; Decode treats a base date that no longer
+	/// parses as absent.
 	/// </summary>
 	public virtual string Encode(){
 		Dictionary<string,string> encodedDict = EncodeBaseAttributes();
