@@ -202,7 +202,8 @@ public class BYOCTourneyJackpot
 
     /// <summary>
     /// Fields are read by position in the order serialize writes them; a shorter list leaves the
-    /// remaining fields unchanged.
+    /// remaining fields unchanged. lastStreakTime is saved with the current culture; one that no
+    /// longer parses, after a change of culture, reads as DateTime.MinValue, as after reset.
     /// </summary>
     public void deserialize(IList defobj)
     {
@@ -211,7 +212,7 @@ public class BYOCTourneyJackpot
         if (index < defobj.Count) { winStreak = Int32.Parse(defobj[index++].ToString()); }
         if (index < defobj.Count) { prizePool = Decimal.Parse((string)defobj[index++].ToString()); }
         if (index < defobj.Count) { prizeMult = Int32.Parse(defobj[index++].ToString()); }
-        if (index < defobj.Count) { lastStreakTime = DateTime.Parse((string)defobj[index++].ToString()); }
+        if (index < defobj.Count) { DateTime.TryParse((string)defobj[index++].ToString(), out lastStreakTime); }
         if (index < defobj.Count)
         {
             IList json = (IList)defobj[index++];
