@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 using pririto.storage;
 
@@ -53,7 +54,10 @@ public class DonationsManager : MonoBehaviour {
 	private PlayerProfile currentDonationProfile;
 	private decimal totalFreeSpinWinning;
 	/// <summary>
-	/// -1 means "not read from PlayerPrefs yet". Any value of 0 or more is the cached total.
+	/// -1 means "not read from PlayerPrefs yet". Any value of 0 or more is the cached total. It is
+	/// saved with the current culture and read as an invariant number first, so a value saved with a
+	/// decimal point still reads after a change of culture, then with the current culture; one that
+	/// reads neither way counts as 0, as when nothing is saved.
 	/// </summary>
 	private decimal totalAmountDonatedOverTime = -1;
 	private decimal basePackAmount;
@@ -65,8 +69,8 @@ public class DonationsManager : MonoBehaviour {
 			if (!PlayerPrefs.HasKey(totalAmountDonatedOverTimeKey)) {
 				totalAmountDonatedOverTime = 0;
 				PlayerPrefs.SetString(totalAmountDonatedOverTimeKey, totalAmountDonatedOverTime.ToString());
-			} else {
-				totalAmountDonatedOverTime = decimal.Parse(PlayerPrefs.GetString(totalAmountDonatedOverTimeKey));
+			} else if (!decimal.TryParse(PlayerPrefs.GetString(totalAmountDonatedOverTimeKey), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out totalAmountDonatedOverTime)) {
+				decimal.TryParse(PlayerPrefs.GetString(totalAmountDonatedOverTimeKey), NumberStyles.Number, CultureInfo.CurrentCulture, out totalAmountDonatedOverTime);
 			}
 			
 			return totalAmountDonatedOverTime;
