@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Oraculum;
 
@@ -95,14 +96,22 @@ public class BonusWheelWindow : ConnectionlessPopupSingleton<BonusWheelWindow>
 	private static decimal total;
 	
 	/// <summary>
-	/// Returns the prize total saved by DetermineWin, or 0 when none was saved. A stored string
-	/// that decimal.Parse cannot read throws here.
+	/// Returns the prize total saved by DetermineWin, or 0 when none was saved. ToString saves it
+	/// with the current culture; it is read as an invariant number first, so a value saved with a
+	/// decimal point still reads after a change of culture, then with the current culture, and one
+	/// that reads neither way counts as 0.
 	/// </summary>
 	private decimal GetCachedPrize()
 	{
 		if (PlayerPrefs.HasKey("BonusWheelPrizeCache"))
 		{
-			return decimal.Parse(PlayerPrefs.GetString("BonusWheelPrizeCache"));
+			string stored = PlayerPrefs.GetString("BonusWheelPrizeCache");
+			decimal prize;
+			if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out prize))
+			{
+				decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out prize);
+			}
+			return prize;
 		}
 		else
 		{
