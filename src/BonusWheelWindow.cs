@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Oraculum;
 
@@ -97,21 +96,13 @@ public class BonusWheelWindow : ConnectionlessPopupSingleton<BonusWheelWindow>
 	
 	/// <summary>
 	/// Returns the prize total saved by DetermineWin, or 0 when none was saved. ToString saves it
-	/// with the current culture; it is read as an invariant number first, so a value saved with a
-	/// decimal point still reads after a change of culture, then with the current culture, and one
-	/// that reads neither way counts as 0.
+	/// with the current culture; Player.ParseSavedDecimal reads it, after a change of culture too.
 	/// </summary>
 	private decimal GetCachedPrize()
 	{
 		if (PlayerPrefs.HasKey("BonusWheelPrizeCache"))
 		{
-			string stored = PlayerPrefs.GetString("BonusWheelPrizeCache");
-			decimal prize;
-			if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out prize))
-			{
-				decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out prize);
-			}
-			return prize;
+			return Player.ParseSavedDecimal("BonusWheelPrizeCache");
 		}
 		else
 		{

@@ -104,9 +104,7 @@ public class ChallengeManager : MonoSingletonSelfGenerating<ChallengeManager>
 
 		// The stored date is written and parsed with the current culture; one that no longer parses,
 		// after a change of culture, counts as no stored date.
-		DateTime lastCollectedDate;
-		if (!DateTime.TryParse (PlayerPrefs.GetString (CHALLENGE_REWARD_COLLECTED_DATE), out lastCollectedDate))
-			lastCollectedDate = DateTime.MinValue;
+		DateTime lastCollectedDate = Player.ParseSavedDate (CHALLENGE_REWARD_COLLECTED_DATE, DateTime.MinValue);
 		TimeSpan diff = DateTime.UtcNow.Date - lastCollectedDate;
 
 		// Counts as collected only when it was stored today in UTC or later. With no stored date,
@@ -120,33 +118,17 @@ public class ChallengeManager : MonoSingletonSelfGenerating<ChallengeManager>
 		PlayerPrefs.Save ();
 	}
 	
-	/// <summary>
-	/// ToString saves the amounts with the current culture; they are read as invariant numbers first,
-	/// so a value saved with a decimal point still reads after a change of culture, then with the
-	/// current culture. One that reads neither way counts as 0, as when nothing is saved.
-	/// </summary>
-	private static decimal ParseSavedDecimal(string key)
-	{
-		string stored = PlayerPrefs.GetString(key, "0");
-		decimal value;
-		if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value))
-		{
-			decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out value);
-		}
-		return value;
-	}
-
 	private void LoadChallengeContribution()
 	{
-		accumulatedContribution = ParseSavedDecimal(CHALLENGE_ACCUMULATED);
-		contributionTotal = ParseSavedDecimal(CHALLENGE_CONTRIBUTION);
+		accumulatedContribution = Player.ParseSavedDecimal(CHALLENGE_ACCUMULATED);
+		contributionTotal = Player.ParseSavedDecimal(CHALLENGE_CONTRIBUTION);
 	}
 	
 	private void SaveChallengeContribution(decimal contribution, bool resetAccumulated = false)
 	{
 		// Reads the saved accumulated value before it is overwritten, keeping the previous value
 		// available.
-		cachedPreviousContribution = ParseSavedDecimal(CHALLENGE_ACCUMULATED);
+		cachedPreviousContribution = Player.ParseSavedDecimal(CHALLENGE_ACCUMULATED);
 		PlayerPrefs.SetString(CHALLENGE_ACCUMULATED, resetAccumulated ? "0" : accumulatedContribution.ToString());
 		PlayerPrefs.SetString(CHALLENGE_CONTRIBUTION, contribution.ToString());
 		PlayerPrefs.Save();

@@ -10,7 +10,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using MiniJSON;
 using UnityEngine;
 
@@ -96,14 +95,12 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 			
 			if (PlayerPrefs.HasKey(prefkey2))
 				nextId = PlayerPrefs.GetInt(prefkey2);
-			// The amounts and times are saved with the current culture's ToString. Amounts are read
-			// as invariant numbers first, so one saved with a decimal point still reads after a
-			// change of culture, then with the current culture; a value that reads neither way, like
-			// a time that no longer parses, counts as 0 or DateTime.MinValue, a new player's.
-			if (PlayerPrefs.HasKey(prefkeyWin) && !decimal.TryParse(PlayerPrefs.GetString(prefkeyWin), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out recordWinAmount))
-				decimal.TryParse(PlayerPrefs.GetString(prefkeyWin), NumberStyles.Number, CultureInfo.CurrentCulture, out recordWinAmount);
-			if (PlayerPrefs.HasKey(prefkeyBalance) && !decimal.TryParse(PlayerPrefs.GetString(prefkeyBalance), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out recordCreditBalance))
-				decimal.TryParse(PlayerPrefs.GetString(prefkeyBalance), NumberStyles.Number, CultureInfo.CurrentCulture, out recordCreditBalance);
+			// The amounts and times are saved with the current culture's ToString; a value that no
+			// longer reads, after a change of culture, counts as 0 or DateTime.MinValue, a new player's.
+			if (PlayerPrefs.HasKey(prefkeyWin))
+				recordWinAmount = Player.ParseSavedDecimal(prefkeyWin);
+			if (PlayerPrefs.HasKey(prefkeyBalance))
+				recordCreditBalance = Player.ParseSavedDecimal(prefkeyBalance);
 			if (PlayerPrefs.HasKey(prefkeyLoginStart))
 				DateTime.TryParse(PlayerPrefs.GetString(prefkeyLoginStart), out loginStreakStart);
 			if (PlayerPrefs.HasKey(prefkeyLoginNext))

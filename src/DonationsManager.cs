@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using MiniJSON;
 using pririto.storage;
 
@@ -55,9 +54,7 @@ public class DonationsManager : MonoBehaviour {
 	private decimal totalFreeSpinWinning;
 	/// <summary>
 	/// -1 means "not read from PlayerPrefs yet". Any value of 0 or more is the cached total. It is
-	/// saved with the current culture and read as an invariant number first, so a value saved with a
-	/// decimal point still reads after a change of culture, then with the current culture; one that
-	/// reads neither way counts as 0, as when nothing is saved.
+	/// saved with the current culture; Player.ParseSavedDecimal reads it, after a change of culture too.
 	/// </summary>
 	private decimal totalAmountDonatedOverTime = -1;
 	private decimal basePackAmount;
@@ -69,8 +66,8 @@ public class DonationsManager : MonoBehaviour {
 			if (!PlayerPrefs.HasKey(totalAmountDonatedOverTimeKey)) {
 				totalAmountDonatedOverTime = 0;
 				PlayerPrefs.SetString(totalAmountDonatedOverTimeKey, totalAmountDonatedOverTime.ToString());
-			} else if (!decimal.TryParse(PlayerPrefs.GetString(totalAmountDonatedOverTimeKey), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out totalAmountDonatedOverTime)) {
-				decimal.TryParse(PlayerPrefs.GetString(totalAmountDonatedOverTimeKey), NumberStyles.Number, CultureInfo.CurrentCulture, out totalAmountDonatedOverTime);
+			} else {
+				totalAmountDonatedOverTime = Player.ParseSavedDecimal(totalAmountDonatedOverTimeKey);
 			}
 			
 			return totalAmountDonatedOverTime;

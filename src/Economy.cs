@@ -10,7 +10,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using System.Globalization;
 using pririto;
 using pririto.storage;
 
@@ -557,20 +556,15 @@ public partial class Economy
 	}
 
 	/// <summary>
-	/// The pool reads 0 until the key exists. ToString saves it with the current culture; it is read
-	/// as an invariant number first, so a value saved with a decimal point still reads after a change
-	/// of culture, then with the current culture.
+	/// The pool reads 0 until the key exists. ToString saves it with the current culture;
+	/// Player.ParseSavedDecimal reads it, after a change of culture too.
 	/// </summary>
 	private static decimal getSecretBonusContrib()
 	{
 		decimal returnvalue = 0;
 		if (PlayerPrefs.HasKey(prefkey))
 		{
-			string stored = PlayerPrefs.GetString(prefkey);
-			if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out returnvalue))
-			{
-				decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out returnvalue);
-			}
+			returnvalue = Player.ParseSavedDecimal(prefkey);
 		}
 		return returnvalue;
 	}

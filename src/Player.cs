@@ -965,9 +965,26 @@ public class Player : ScriptableObject {
 		properties = new PlayerProperties(isPlayerNew);
 	}
 
-	static DateTime ParseSavedDate(string key, DateTime fallback) {
+	/// <summary>
+	/// A date saved with the current culture's ToString; one that no longer parses, as after a change
+	/// of culture, reads as the fallback, the value stored when there is none.
+	/// </summary>
+	public static DateTime ParseSavedDate(string key, DateTime fallback) {
 		DateTime date;
 		return DateTime.TryParse(PlayerPrefs.GetString(key), out date) ? date : fallback;
+	}
+
+	/// <summary>
+	/// A decimal saved with the current culture's ToString. It is read as an invariant number first,
+	/// so a value saved with a decimal point still reads after a change of culture, then with the
+	/// current culture; one that reads neither way, or a missing key, counts as 0.
+	/// </summary>
+	public static decimal ParseSavedDecimal(string key) {
+		string stored = PlayerPrefs.GetString(key);
+		decimal value;
+		if (!decimal.TryParse(stored, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value))
+			decimal.TryParse(stored, NumberStyles.Number, CultureInfo.CurrentCulture, out value);
+		return value;
 	}
 
 	/// <summary>

@@ -128,9 +128,7 @@ public class ScheduleNotificationManager
 
         // With no stored timestamp, or one that no longer parses after a change of culture, the
         // Unix epoch is used, so such a run always passes the one-day check.
-        DateTime lastSchedule;
-        if (!DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule", UnixTimeString), out lastSchedule))
-            lastSchedule = new DateTime(1970, 1, 1);
+        DateTime lastSchedule = Player.ParseSavedDate("notifications_lastschedule", new DateTime(1970, 1, 1));
 
         // TimeSpan.Days truncates, so a gap of 23 hours counts as 0 and scheduling is skipped.
         if ((DateTime.UtcNow - lastSchedule).Days < 1)
@@ -181,9 +179,7 @@ public class ScheduleNotificationManager
     /// </summary>
     public static void scheduleMachineNotifications()
     {
-        DateTime lastSchedule;
-        if (!DateTime.TryParse(PlayerPrefs.GetString("notifications_lastschedule_machines", UnixTimeString), out lastSchedule))
-            lastSchedule = new DateTime(1970, 1, 1);
+        DateTime lastSchedule = Player.ParseSavedDate("notifications_lastschedule_machines", new DateTime(1970, 1, 1));
 
         if ((DateTime.UtcNow - lastSchedule).Days < 1)
         {

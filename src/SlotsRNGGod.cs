@@ -84,14 +84,6 @@ public class SlotsRNGGod
     {
     }
 
-    // A saved date that no longer parses, after a change of culture, reads as the value stored when
-    // there is none.
-    static DateTime ParseSavedDate(string key, DateTime fallback)
-    {
-        DateTime date;
-        return DateTime.TryParse(PlayerPrefs.GetString(key), out date) ? date : fallback;
-    }
-
     /// <summary>
     /// A new session is one that starts 4 or more hours after the stored one. It grants 20
     /// early-session spins and one engagement point. The first call stores now, so it never counts
@@ -104,7 +96,7 @@ public class SlotsRNGGod
             PlayerPrefs.SetString("player_last_session", DateTime.UtcNow.ToString());
         }
 
-        DateTime lastSessionTime = ParseSavedDate("player_last_session", DateTime.UtcNow);
+        DateTime lastSessionTime = Player.ParseSavedDate("player_last_session", DateTime.UtcNow);
 
         if (DateTime.UtcNow.Subtract(lastSessionTime).TotalHours >= 4.0)
         {
@@ -146,8 +138,8 @@ public class SlotsRNGGod
         }
 
         engagementRating = PlayerPrefs.GetInt("player_engagement_rating", 0);
-        DateTime time1 = ParseSavedDate("player_last_engaged", DateTime.UtcNow);
-        DateTime time2 = ParseSavedDate("player_last_incentive", DateTime.UtcNow);
+        DateTime time1 = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
+        DateTime time2 = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
 
         if (DateTime.UtcNow.Subtract(time2).TotalDays >= 1.0)
         {
@@ -162,8 +154,8 @@ public class SlotsRNGGod
     /// </summary>
     public static void debugAddDayForEngagement()
     {
-        DateTime dt = ParseSavedDate("player_last_engaged", DateTime.UtcNow);
-        DateTime dt2 = ParseSavedDate("player_last_incentive", DateTime.UtcNow);
+        DateTime dt = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
+        DateTime dt2 = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
         dt = dt.AddDays(-1);
         dt2 = dt2.AddDays(-1);
         PlayerPrefs.SetString("player_last_engaged", dt.ToString());
@@ -246,7 +238,7 @@ public class SlotsRNGGod
             PlayerPrefs.SetInt("lucky_day_purchaser", 0);
         }
 
-        DateTime lastRoll = ParseSavedDate("lucky_day_last_roll", DateTime.UtcNow.AddDays(-100));
+        DateTime lastRoll = Player.ParseSavedDate("lucky_day_last_roll", DateTime.UtcNow.AddDays(-100));
         isLuckyDay = PlayerPrefs.GetInt("lucky_day_active", 0) > 0;
         int chance = PlayerPrefs.GetInt("lucky_day_chance", 16);
         luckySpins = PlayerPrefs.GetInt("lucky_day_spins", 0);
