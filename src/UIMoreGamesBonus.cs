@@ -82,7 +82,8 @@ public class UIMoreGamesBonus : MonoBehaviour
 
 	void CloseObject()
 	{
-		CancelInvoke();
+		CancelInvoke("CloseObject");
+		CancelInvoke("ShutOff");
 		tweenScale.Play(true);
 		tweenAlpha.Play(true);
 
