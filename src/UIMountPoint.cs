@@ -44,7 +44,11 @@ public class UIMountPoint : MonoBehaviour {
 	}
 	
 	void OnDestroy(){
-		mountPointDictionary.Remove(id);
+		UIMountPoint registered;
+		if(mountPointDictionary.TryGetValue(id, out registered) && ReferenceEquals(registered, this))
+		{
+			mountPointDictionary.Remove(id);
+		}
 	}
 
 }
