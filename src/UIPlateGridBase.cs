@@ -45,9 +45,8 @@ public class UIPlateGridBase:MonoBehaviour
 			else
 			{
 
-				// DifferenceCount measures against the count field, not itemCount, so the two must
-				// match or the wrong number of plates is added or removed.
-				int difference = DifferenceCount;
+				// The difference is measured against itemCount, the number of plates wanted.
+				int difference = Mathf.Abs(plateList.Count-itemCount);
 
 				if(plateList.Count>itemCount)
 				{
