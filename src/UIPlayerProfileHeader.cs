@@ -150,7 +150,7 @@ public class UIPlayerProfileHeader : MonoBehaviour
     }
     void OnAvatarButton(GameObject sender)
     {
-        if(player.me)
+        if(player != null && player.me)
             UIPlayerProfileHandler.popUpManager.ShowPopUp<EditPlayerProfile>();
     }
 
