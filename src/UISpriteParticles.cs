@@ -11,7 +11,7 @@ public class UISpriteParticles : MonoBehaviour {
 	// Use this for initialization
 	void Start()
     {
-        // atlasSprite is fetched but not used; the whole atlas texture is sampled.
+        // atlasSprite is fetched but not used here; SpawnParticles samples the sprite's rectangle.
         UIAtlas.Sprite atlasSprite = sprite.GetAtlasSprite();
         // The cast yields null for a texture that is not a Texture2D, and GetPixel needs a
         // readable texture.
@@ -23,13 +23,18 @@ public class UISpriteParticles : MonoBehaviour {
     private void SpawnParticles(UISprite sprite, Texture2D tex)
     {
         int count = 0;
+        Rect outer = sprite.GetAtlasSprite().outer;
+        int xMin = Mathf.RoundToInt(outer.xMin);
+        int yMin = tex.height - Mathf.RoundToInt(outer.yMax);
+        int width = Mathf.RoundToInt(outer.width);
+        int height = Mathf.RoundToInt(outer.height);
         // One particle is emitted per non-transparent texel, offset by one world unit per texel
-        // from the emitter; a 512x512 atlas can emit up to 262144 particles.
-        for (int x = 0; x < tex.width; x++)
+        // from the emitter; a 512x512 sprite can emit up to 262144 particles.
+        for (int x = 0; x < width; x++)
         {
-            for (int y = 0; y < tex.height; y++)
+            for (int y = 0; y < height; y++)
             {
-                Color pixColor = tex.GetPixel(x,y);
+                Color pixColor = tex.GetPixel(xMin + x, yMin + y);
                 if (pixColor.a > 0f)
                 {
                     Vector3 spawnPos = new Vector3(particles.transform.position.x + x, particles.transform.position.y + y, particles.transform.position.z);
