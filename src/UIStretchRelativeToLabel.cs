@@ -92,8 +92,8 @@ public class UIStretchRelativeToLabel : FrameSkipper
 			// This is a much more stable system for stretching the top line
 			if (usePercents)
 			{
-				float newScaleX = (testBounds.size.x / initialLabelSize.x);
-				float newScaleY = (testBounds.size.y / initialLabelSize.y);
+				float newScaleX = (testBounds.size.x / initialLabelSize.x) - 1f;
+				float newScaleY = (testBounds.size.y / initialLabelSize.y) - 1f;
 
 				if (newScaleX * ScalePerPercentX + initialScale.x < initialScale.x && !allowShrinkingFromOriginalSize)
 				{
