@@ -27,7 +27,7 @@ public class VaultPackDefinition {
 		// versions prior to now had a different dee fix handling vault packages, so need to account for this
 		if (jsonObject.ContainsKey("pack_info_from_packagesmanager")) {
 			var packageInfo = jsonObject["pack_info_from_packagesmanager"] as Dictionary<string, object>;
-			if (packageInfo.ContainsKey("id")) {
+			if (packageInfo != null && packageInfo.ContainsKey("id")) {
 				// Stored ids are made to carry the current dee fix so they match the ids built in
 				// CommonConstructorInitStuff.
 				packageInfo["id"] = TransformOldPackageName((string)packageInfo["id"]);
