@@ -117,7 +117,7 @@ public class VipHandler : DefaultHandler<VipHandler>
 		NotificationCenter.DefaultCenter.AddObserver(this, OnReadVipGiftNotification);
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
 		NotificationCenter.DefaultCenter.RemoveObserver(this, OnDeleteVipGiftNotification);
 		NotificationCenter.DefaultCenter.RemoveObserver(this, OnClaimVipPointsNotification);
