@@ -75,8 +75,8 @@ public class VipUnlockMachineWindow : SaleWindow
             System.TimeSpan timeSpan = currentSale.RemainingTime;
             if (timeSpan.TotalSeconds > 0)
             {
-                // Hours only, so time of a day or more is not shown in the days part.
-                countDownLabel.text = string.Format("{0}:{1}:{2}", timeSpan.Hours.ToString("00"), timeSpan.Minutes.ToString("00"), timeSpan.Seconds.ToString("00"));
+                // Total hours, so time of a day or more is counted in the hours part.
+                countDownLabel.text = string.Format("{0}:{1}:{2}", ((int)timeSpan.TotalHours).ToString("00"), timeSpan.Minutes.ToString("00"), timeSpan.Seconds.ToString("00"));
             }
             else
             {
