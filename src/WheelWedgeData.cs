@@ -58,7 +58,7 @@ public class WheelWedgeData : MonoBehaviour {
 			
 			wedgeJackpot.enabled = true;
 
-			if (uniqueName == "Jackpot") { amountLabel.enabled = false; }
+			amountLabel.enabled = uniqueName != "Jackpot";
 		}
 		else
 		{
