@@ -20,6 +20,9 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 	/// </summary>
 	private WinBoxHighlighter[,] reelWinBoxes;
 
+	// Counts hides per box, so a delayed add started before a hide of its box is dropped.
+	private int[,] hideCounts;
+
 	[Tooltip("The symbol win highlight speed, from left to right. The larger the number the slower the effect will be.")]
 	[SerializeField]
 	private float highlightDelay = 0.05f;
@@ -129,11 +132,15 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 
 	IEnumerator AddWinBoxDelayed(int reel, int pos, int lineNumber, Color highlightColor, bool playFullEffect, int reelWinPropIndex, bool cycleWithOthers, bool preHighlight)
 	{
+		int hideCount = hideCounts != null ? hideCounts[reel, pos] : 0;
 		// Line wins wait reel * highlightDelay, e.g. reel 3 at 0.05 starts 0.15s after reel 0; a
 		// cancelled spin shows everything at once.
 		if (lineNumber > 0 && highlightDelay > 0 && 
 			!MonoSingleton<ReelsManager>.Instance.spinCancelled)
 			yield return new WaitForSeconds(reel * highlightDelay);
+		
+		if (hideCounts != null && hideCounts[reel, pos] != hideCount)
+			yield break;
 		
 		AddWinBoxImmediate(reel, pos, lineNumber, highlightColor, playFullEffect, reelWinPropIndex, cycleWithOthers, preHighlight);
 	}
@@ -303,10 +310,11 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 
 	public void HideWinBox(int reel, int row, bool finalClear = true)
 	{
-		// Stops all pending Invokes and all coroutines on this component, so hiding one box also
-		// drops delayed AddWinBox calls and queued text updates for every box.
+		// Stops all pending Invokes on this component and any delayed AddWinBox for this box, so
+		// hiding one box also drops queued text updates.
 		CancelInvoke();
-		StopAllCoroutines();
+		if (hideCounts != null)
+			hideCounts[reel,row]++;
 		reelWinBoxes[reel,row].DisableTopSymbol(finalClear);
 		reelWinBoxes[reel,row].Hide();
 		reelWinBoxes[reel,row].ResetWinProps();
@@ -407,6 +415,7 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 
 		
 		reelWinBoxes = new WinBoxHighlighter[MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.numberOfReels, MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.numberOfRows];
+		hideCounts = new int[reelWinBoxes.GetLength(0), reelWinBoxes.GetLength(1)];
 
 
 		SymbolPositionManager.E_CAMERA_SPACE cameraSpace = MonoSingleton<SymbolPositionManager>.Instance.GetWinboxCameraSpace();
@@ -672,11 +681,12 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 	{
 		MonoSingleton<FreeSpinUI>.Instance.UpdateFreeSpinsText();
 		
-		// Extra-spins message is shown only when the last flying effect passed a non-empty amount.
+		// Extra-spins message is shown once when the last flying effect passed a non-empty amount.
 		if (specialShowAmmount!=string.Empty)
 		{
 		
 		MonoSingleton<FreeSpinUI>.Instance.additionalSpinsMessage.ShowMessage(specialShowAmmount);
+		specialShowAmmount = string.Empty;
 		}
 	}
 }
