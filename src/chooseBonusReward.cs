@@ -48,11 +48,13 @@ public class ChooseBonusReward : MonoBehaviour
 	
 	public void CollectReward()
 	{
+		SetCollidersActive(false);
 		GiveReward();
 	}
 	
 	public void CollectIncrease()
 	{
+		SetCollidersActive(false);
 		GiveIncrease();
 	}
 	
@@ -97,7 +99,7 @@ public class ChooseBonusReward : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Called with true on enable and with false on close, so the buttons cannot be pressed again
+	/// Called with true on enable and with false on collect and on close, so the buttons cannot be pressed again
 	/// during the one-second close delay.
 	/// </summary>
 	public void SetCollidersActive(bool isActive)
