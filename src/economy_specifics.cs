@@ -370,6 +370,7 @@ public partial class Economy {
 		currentLevel = 0;
 		bets.Clear();
 		bets.Add(0.25m);
+		rubyMults.Clear();
 		rubyMults.Add(2);
 		rubySymbolsPerSpinPercent = 30;
 		
@@ -517,6 +518,7 @@ public partial class Economy {
 		bets.Clear();
 		bets.Add(1);
 		rubyPerSpin = 1;
+		xpNeeded = 0;
 		
 		initialCredits = 5000;
 		levelCreditBonus = 0;
@@ -899,6 +901,8 @@ public partial class Economy {
 		pinterestAward = 200000;
 		clubIncentiveMultiplier = 1000;
 		moreGamesAmountPerInstall = 9950;
+		secretCreditBonusMin = 0;
+		bonusOddEven = 0;
 		
 		nextSecretCreditBonusLevel = 0;
 		
