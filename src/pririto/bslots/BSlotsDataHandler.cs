@@ -53,7 +53,14 @@ namespace pririto.bslots
                 // resources prefix twice.
                 tournamentDefPath = App.Configuration.appConfig.ResourcesDataPath + "/" + tournamentDefPath;
                 // parse default tournaments
-                ParseTournament();
+                try
+                {
+                    ParseTournament();
+                }
+                catch (Exception)
+                {
+                    UnityEngine.Debug.LogError("Error parsing tournament history, but app is fine");
+                }
                 ParseTournamentsDefinition();
             }
             catch (Exception)
@@ -76,9 +83,9 @@ namespace pririto.bslots
             // back when definitions are parsed.
             PlayerPrefs.SetInt("player_tournament_played", 2);
             PlayerPrefs.Save();
-            // Throws when no definitions were loaded. Removes the "free" flag from the first
-            // tournament after one is played.
-            if(tournaments[0].ContainsKey("free"))
+            // Removes the "free" flag from the first tournament after one is played, when
+            // definitions were loaded.
+            if(tournaments.Count > 0 && tournaments[0].ContainsKey("free"))
             {
                 tournaments[0].Remove("free");
             }
@@ -147,7 +154,7 @@ namespace pririto.bslots
                 JsonDictionary t = new JsonDictionary(tournament);
                 Dictionary<string, object> d = new Dictionary<string, object>();
                 d.Add("name", t.getString("name", string.Empty));
-                // A missing or badly formed date or payout throws, and that aborts the whole load
+                // A missing or badly formed date or payout throws, and that aborts the history load
                 // in the constructor's catch.
                 d.Add("date", DateTime.Parse(t.getString("date", string.Empty)));
                 d.Add("rank", t.getInt("rank", 0));
@@ -212,7 +219,7 @@ namespace pririto.bslots
 		}
 		
 		/// <summary>
-		/// Returns true only for BELLA_VEGAS. Both other paths return false.
+		/// Returns true for BELLA_VEGAS, and otherwise when the player level reaches the unlock level.
 		/// </summary>
 		public bool IsLocationUnlocked(string locationId)
         {
@@ -224,7 +231,7 @@ namespace pririto.bslots
             {
                 return false;
             }
-            return false;
+            return true;
         }
 
         /// <summary>
