@@ -47,6 +47,9 @@ public class ContactsPlugin
         if (plugin == null) {
             // didn't init for some reason
             Init();
+            if (plugin == null) {
+                return false;
+            }
         }
 
         // Init already runs Fetch, so the Java lookup usually happens once, and later calls return
@@ -72,13 +75,16 @@ public class ContactsPlugin
             SocialReceipt.EditorInviteResult(UnityEngine.Random.Range(0,3));
             return;
         }
+        if (plugin == null) {
+            Init();
+            if (plugin == null) {
+                return;
+            }
+        }
         // Marks the coming app pause as caused by the SMS inviter. It is set before the picker
         // opens and sends the app to the background.
         pririto.TrackingComponent.CurrentIntent = pririto.TrackingComponent.AppPauseIntent.SmsInviter;
         DateTime start = DateTime.UtcNow;
-        if (plugin == null) {
-            Init();
-        }
         plugin.Call("selectContacts",checkAll, rewardMultiplier, rewardMax, rewardType, inviteMessage, smsMessage, emailSubject, emailBody);
         App.Tracker.track(INVITER_OPENED_EVENT, "Count", 1);
     }
