@@ -98,8 +98,8 @@ public class SaleWindow : MonoBehaviour {
 					countDownLabel.text = string.Format(daysformat, remainingTime.Days, remainingTime.Hours,remainingTime.Minutes,remainingTime.Seconds);
 				} else {
 					// Non-seasonal countdowns show minutes and seconds only; hours and days are
-					// dropped, so 1h05m shows as 05:00.
-					countDownLabel.text = string.Format(format, remainingTime.Minutes,remainingTime.Seconds);
+					// counted in the minutes, so 1h05m shows as 65:00.
+					countDownLabel.text = string.Format(format, (int)remainingTime.TotalMinutes,remainingTime.Seconds);
 				}
 			} else {
 				countDownLabel.text = Localization.Localize("Expired", string.Empty, false);
