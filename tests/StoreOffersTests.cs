@@ -28,6 +28,15 @@ public class StoreOffersTests
 		Assert.Contains("label UI Root/HUD/Credits = \"11,800\"", shows[3]);
 	}
 
+	// A reminder with more than an hour left counts the hours into its minutes: 70 minutes show as 69:xx.
+	[Fact]
+	public void AReminderWithMoreThanAnHourLeftCountsTheHoursIntoItsMinutes()
+	{
+		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(70) }.Encode();
+		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 3), ("player_current_sale", "s", sale)), "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "quit");
+		Assert.Contains("label SaleWindowManager/salesCamera/ReminderWindow_non_purchasers_reminder/CountDown = \"69:", run.output);
+	}
+
 	// While the 2x XP perk runs a spin earns twice its bet in XP (a level 3 player at 3,200 xp bets 1,000 on ReelsOne: 5,200
 	// of level 3's 6,400); while the unlock-machines perk runs the machines above the player's level open.
 	[Fact]
