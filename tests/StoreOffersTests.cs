@@ -12,8 +12,9 @@ public class StoreOffersTests
 	[Fact]
 	public void ANonBuyerIsOfferedTheReminderWindowAndItsPurchaseEndsCancelled()
 	{
-		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(10) }.Encode();
-		string data = HostRun.PlayerWith(("player_level", "i", 3), ("player_current_sale", "s", sale));
+		// The sale is saved after the player's first start, which may wait out a tournament's end.
+		string data = HostRun.PlayerWith(("player_level", "i", 3));
+		HostRun.Save(data, ("player_current_sale", "s", new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(10) }.Encode()));
 		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "tap ReminderWindow_non_purchasers_reminder/Buy", "wait 1", "show",
 			"tap StoreTabContentsRadio(Clone)/Buy", "wait 1", "show", "quit");
 		string[] shows = run.output.Split("scene: ");
@@ -32,8 +33,9 @@ public class StoreOffersTests
 	[Fact]
 	public void AReminderWithMoreThanAnHourLeftCountsTheHoursIntoItsMinutes()
 	{
-		string sale = new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(70) }.Encode();
-		var run = HostRun.Run(HostRun.PlayerWith(("player_level", "i", 3), ("player_current_sale", "s", sale)), "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "quit");
+		string data = HostRun.PlayerWith(("player_level", "i", 3));
+		HostRun.Save(data, ("player_current_sale", "s", new Sale { saleType = SaleType.non_purchasers_reminder, expirationTime = DateTime.UtcNow.AddMinutes(70) }.Encode()));
+		var run = HostRun.Run(data, "wait 4", "tap LoginBonusPopup/Collect", "wait 4", "show", "quit");
 		Assert.Contains("label SaleWindowManager/salesCamera/ReminderWindow_non_purchasers_reminder/CountDown = \"69:", run.output);
 	}
 
