@@ -88,18 +88,6 @@ public class UIPlateGridBase:MonoBehaviour
 	}
 
 
-	private int DifferenceCount
-	{
-		get
-		{
-			int num = Mathf.Abs(plateList.Count-count);
-			Debug.Log("[ClubEventSelection] difference count is "+num.ToString());
-
-			return num;
-
-		}
-	}
-
 	private void YieldRepositionGrid()
 	{
 		grid.Reposition();

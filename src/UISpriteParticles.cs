@@ -11,19 +11,18 @@ public class UISpriteParticles : MonoBehaviour {
 	// Use this for initialization
 	void Start()
     {
-        // atlasSprite is fetched but not used here; SpawnParticles samples the sprite's rectangle.
         UIAtlas.Sprite atlasSprite = sprite.GetAtlasSprite();
         // The cast yields null for a texture that is not a Texture2D, and GetPixel needs a
         // readable texture.
         Texture2D tex = sprite.atlas.texture as Texture2D;
 
-        SpawnParticles(sprite, tex);
+        SpawnParticles(atlasSprite, tex);
 	}
 
-    private void SpawnParticles(UISprite sprite, Texture2D tex)
+    private void SpawnParticles(UIAtlas.Sprite atlasSprite, Texture2D tex)
     {
         int count = 0;
-        Rect outer = sprite.GetAtlasSprite().outer;
+        Rect outer = atlasSprite.outer;
         int xMin = Mathf.RoundToInt(outer.xMin);
         int yMin = tex.height - Mathf.RoundToInt(outer.yMax);
         int width = Mathf.RoundToInt(outer.width);
