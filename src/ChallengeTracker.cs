@@ -102,9 +102,9 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 			if (PlayerPrefs.HasKey(prefkeyBalance))
 				recordCreditBalance = Player.ParseSavedDecimal(prefkeyBalance);
 			if (PlayerPrefs.HasKey(prefkeyLoginStart))
-				DateTime.TryParse(PlayerPrefs.GetString(prefkeyLoginStart), out loginStreakStart);
+				loginStreakStart = Player.ParseSavedDate(prefkeyLoginStart, DateTime.MinValue);
 			if (PlayerPrefs.HasKey(prefkeyLoginNext))
-				DateTime.TryParse(PlayerPrefs.GetString(prefkeyLoginNext), out loginStreakNext);
+				loginStreakNext = Player.ParseSavedDate(prefkeyLoginNext, DateTime.MinValue);
 		}
 
 		initialized = true;

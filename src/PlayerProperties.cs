@@ -592,11 +592,7 @@ public class PlayerProperties
 	private void LoadLastMoreGamesFromLocal()
 	{
 		// A date that no longer parses, after a change of culture, leaves the field as it is.
-		DateTime saved;
-		if (DateTime.TryParse(PlayerPrefs.GetString(last_more_games_key), out saved))
-		{
-			last_more_games_bonus = saved;
-		}
+		last_more_games_bonus = Player.ParseSavedDate(last_more_games_key, last_more_games_bonus);
 	}
 
 	/// <summary>
@@ -630,11 +626,7 @@ public class PlayerProperties
 	private void LoadLastVipGiftFromLocal()
 	{
 		// A date that no longer parses, after a change of culture, leaves the field as it is.
-		DateTime saved;
-		if (DateTime.TryParse(PlayerPrefs.GetString(LAST_VIP_GIFT_COLLECTED), out saved))
-		{
-			last_vip_gift_collected = saved;
-		}
+		last_vip_gift_collected = Player.ParseSavedDate(LAST_VIP_GIFT_COLLECTED, last_vip_gift_collected);
 	}
 
 	public void ResetLastVipGift()
@@ -758,8 +750,7 @@ public class PlayerProperties
 	{
 		// Dates are written and read with the current culture's ToString and Parse. A culture
 		// change between save and load can make them misread; one that no longer parses reads as now.
-		if (!DateTime.TryParse(PlayerPrefs.GetString("player_last_treasure", DateTime.UtcNow.ToString()), out last_treasure))
-			last_treasure = DateTime.UtcNow;
+		last_treasure = Player.ParseSavedDate("player_last_treasure", DateTime.UtcNow);
 		treasure_chances = PlayerPrefs.GetInt("player_treasure_chances", 0);
 		// coins is saved under "player_coins" but never loaded here, so it keeps its field default
 		// of 10 on this path.
@@ -767,8 +758,7 @@ public class PlayerProperties
 		ParseChestValues();
 		
 		wheel_spins = PlayerPrefs.GetInt("player_wheel_spins", 0);
-		if (!DateTime.TryParse(PlayerPrefs.GetString("player_last_wheel_spin", DateTime.UtcNow.ToString()), out last_wheel_spin))
-			last_wheel_spin = DateTime.UtcNow;
+		last_wheel_spin = Player.ParseSavedDate("player_last_wheel_spin", DateTime.UtcNow);
 		// The key "second_jackpot" is shared with the server diff name. It holds the same
 		// twoJackpotWedges value.
 		twoJackpotWedges = PlayerPrefs.GetInt("second_jackpot", 0);
