@@ -1,4 +1,4 @@
-// Clubs and profiles (issue 21) through the host's start: the daily report's rank, donors' names, avatars on plates, the player's name and avatar on the server, the name edited, the blocked list, a wall post deleted.
+// Clubs and profiles through the host's start: the daily report's rank, donors' names, avatars on plates, the player's name and avatar on the server, the name edited, the blocked list, a wall post deleted.
 using System.IO;
 using System.Linq;
 using Xunit;

@@ -6,7 +6,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-// Every machine type from the lobby (issue 18): each type opens from its tile and its spins take the bet and pay the win.
+// Every machine type from the lobby: each type opens from its tile and its spins take the bet and pay the win.
 public class MachinesTests
 {
 	// Picks for the engine's fixed results (a symbol a reel, on the first line), with each reel's stop set where its pick

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Lobby, progression, daily goals and settings (issue 20): each run from the host's start.
+// Lobby, progression, daily goals and settings: each run from the host's start.
 public class ProgressionTests
 {
 	// Back in the lobby from a machine, the lobby shows the player's data again.

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// Issue 22, store, offers, ads and tournaments: each point as a player reaches it from the start.
+// Store, offers, ads and tournaments: each point as a player reaches it from the start.
 public class StoreOffersTests
 {
 	// A non-buyer at level 3 is offered the non-buyers' reminder with its first-purchase bonus and time left; its buy button opens

@@ -2,8 +2,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Area A6, tournaments and events: each job as a player reaches it from the start command.
-public class A6Tests
+// Tournaments and events: each job as a player reaches it from the start command.
+public class TournamentsTests
 {
 	const string Panel = "Tournaments/Grid/TournamentGamePanel(Clone)/";
 
@@ -294,7 +294,7 @@ public class A6Tests
 		// With no ticket, the HUD's exchange opens the store; the pack is paid (in this process, by the store's success event).
 		string output = WithEvent("CasinoRoyale", Winnings(tickets: 0, target: 1000000000), data => HostRun.InProcess(data, run =>
 		{
-			A5Tests.Paid(() => run("wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show"));
+			StoreTests.Paid(() => run("wait 5", "tap EventsPromoPopup/CasinoRoyale/Play", "wait 5", "tap Play", "tap Exchange", "wait 2", "show", "tap EventsTicketStorePopup/Pack0", "wait 3", "show"));
 		}));
 		string[] shows = HostRun.Shows(output);
 		Assert.Contains("windows: " + Windows + "EventsTicketStorePopup", shows[0]);

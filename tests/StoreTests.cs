@@ -7,8 +7,8 @@ using P31RestKit.Purchases;
 using UnityEngine;
 using Xunit;
 
-// Area A5, store and offers: each job as a player reaches it from the lobby.
-public class A5Tests
+// Store and offers: each job as a player reaches it from the lobby.
+public class StoreTests
 {
 	const string Store = "StoreRootOnDemand/Store (instanced)/StoreCamera/Windows/", Windows = "Monolith Singleton (self-instantiated)/Windows/";
 

@@ -4,9 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Area A9, developer tools: the debug openers stay shut on a machine that is not a company device and open on a staff
+// Developer tools: the debug openers stay shut on a machine that is not a company device and open on a staff
 // device or in the editor, and their cheats and QA autoplay run from the start.
-public class A9Tests
+public class DeveloperToolsTests
 {
 	[Fact]
 	public void TheLobbysDebugOpenersAreShutOnThisMachineAndATapFindsNothing()

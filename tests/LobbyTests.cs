@@ -2,8 +2,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Area A1, lobby and machine choice: each job as a player reaches it from the start command.
-public class A1Tests
+// Lobby and machine choice: each job as a player reaches it from the start command.
+public class LobbyTests
 {
 	const string Tile = "Lobby UI/Machine Slider/Grid/MachineDisplayRoot_", Logo = "sprite UI Root/Logo/machineSprite = ";
 

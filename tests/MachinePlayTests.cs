@@ -5,8 +5,8 @@ using System.Linq;
 using System.Text.Json;
 using Xunit;
 
-// Machine play (A2): a machine is opened from its lobby tile, then spun.
-public class A2Tests
+// Machine play: a machine is opened from its lobby tile, then spun.
+public class MachinePlayTests
 {
 	const string Credits = "label UI Root/HUD/Credits";
 	const string Win = "label Machine/Controls/WinValue/Win";

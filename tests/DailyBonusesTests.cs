@@ -1,4 +1,4 @@
-// Area A4: daily bonuses and goals, run through the host as a player reaches them.
+// Daily bonuses and goals, run through the host as a player reaches them.
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class A4Tests
+public class DailyBonusesTests
 {
 	const string Popup = "Monolith Singleton (self-instantiated)/Windows/LoginBonusPopup";
 
@@ -256,7 +256,7 @@ public class A4Tests
 				run(new[] { "wait 1", "show", "wait 12", "show" });
 				Assert.Equal(5500m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 				run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "show", "tap StorePurchaseFailedMessage/OK", "wait 1", "tap FastFortuneGetChips/Close", "wait 1", "show" });
-				A5Tests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
+				StoreTests.Paid(() => run(new[] { "tap AddTime", "wait 1", "tap Purchase", "wait 3", "tap StoreReceiptConsolidated/Collect", "wait 11", "show", "tap Spin", "wait 12" }));
 				Assert.Equal(11000m / challenge.WinGoal, (decimal)challenge.ProgressPercent, 4);
 				reward = challenge.WinReward.ToString(Game.numberFormatInt);
 			});

@@ -1,11 +1,11 @@
-// Area A8: settings and services, run through the host as a player reaches them.
+// Settings and services, run through the host as a player reaches them.
 using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
-public class A8Tests
+public class SettingsTests
 {
 	const string Windows = "Monolith Singleton (self-instantiated)/Windows/";
 

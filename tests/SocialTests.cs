@@ -1,10 +1,10 @@
-// Area A7 (social and clubs) through the host's start: the lobby's club button, the clubs scene and the server's clubs.
+// Social and clubs through the host's start: the lobby's club button, the clubs scene and the server's clubs.
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-public class A7Tests
+public class SocialTests
 {
 	/// Ann and Bob, on the server.
 	const string AnnAndBob = "\"players\":[{\"id\":\"ann\",\"profile_name\":\"Ann\",\"level\":12},{\"id\":\"bob\",\"profile_name\":\"Bob\",\"level\":30}]";

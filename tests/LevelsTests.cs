@@ -6,8 +6,8 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// Progression (A3): player and machine experience from spins, what a level pays, and achievement levels.
-public class A3Tests
+// Progression: player and machine experience from spins, what a level pays, and achievement levels.
+public class LevelsTests
 {
 	const string Credits = "label UI Root/HUD/Credits";
 	const string Win = "label Machine/Controls/WinValue/Win";
