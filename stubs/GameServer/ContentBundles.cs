@@ -1,4 +1,4 @@
-// Area A1's part of the server stand-in: machine content bundles, GET /api/content/<game data path>/v<version>/<machine>.unity3d,
+// The server stand-in's machine content bundles, GET /api/content/<game data path>/v<version>/<machine>.unity3d,
 // answered for any machine with a small description of the bundle (the content itself is not here).
 using System.Collections.Generic;
 

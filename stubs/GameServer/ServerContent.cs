@@ -1,4 +1,4 @@
-// Area A8's part of the server stand-in: server-side content read at start from a JSON file (the setting GAME_SERVER_CONTENT, or
+// The server stand-in's content: server-side content read at start from a JSON file (the setting GAME_SERVER_CONTENT, or
 // Server.json in GAME_DATA_DIR): "knobs" (such as update_prompt and news_flash) sent with every reply, "messages" told once to each player,
 // and "subscriptions" {player id: {start, last_collected}} (Unix seconds) the server holds as bought.
 using System;

@@ -1,4 +1,4 @@
-// Area A6's part of the server stand-in: GET /api/byoc_tournaments answers with the BYOC tournament definitions the server keeps
+// The server stand-in's tournaments: GET /api/byoc_tournaments answers with the BYOC tournament definitions the server keeps
 // (TournamentDefinitions: the Classic schedule below unless a test changes it, or "byoc_tournaments" in the server content file
 // read at start), each one positional list: name, seconds, start offset in minutes, machines, prize, bots low/high, bot play rate,
 // drop-out chance, new-bot rate, new bots low/high/range, bot profile weights, baseline bet.
@@ -31,7 +31,7 @@ namespace GameServer
 			return new Dictionary<string, object> { { "success", TournamentDefinitions.Count > 0 }, { "tournaments", TournamentDefinitions } };
 		}
 
-		// The "byoc_tournaments" list of the server content file (see A8's part), if it has one.
+		// The "byoc_tournaments" list of the server content file (see ServerContent.cs), if it has one.
 		List<object> TournamentsFromContent()
 		{
 			return content != null && content.TryGetValue("byoc_tournaments", out object t) ? t as List<object> : null;

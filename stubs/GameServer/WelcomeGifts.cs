@@ -1,4 +1,4 @@
-// Area A4's part of the server stand-in: the new players a player is offered to send a welcome gift to.
+// The server stand-in's welcome gifts: the new players a player is offered to send a welcome gift to.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
