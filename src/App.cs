@@ -242,8 +242,7 @@ public abstract class App : MonoBehaviour
 		{
 			try
 			{
-				AppComponent component = (AppComponent)Activator.CreateInstance(type, args);
-				components.Add(component);
+				components.Add((AppComponent)Activator.CreateInstance(type, args));
 			}
 			catch (Exception e)
 			{

@@ -60,8 +60,7 @@ public class GameEvent
 	/// <summary>The tier being played; the last tier once all are completed.</summary>
 	public GameEventReward getCurrentReward()
 	{
-		GameEventReward current = rewards.FirstOrDefault(r => r.completion == GameEventReward.Completion.InProgress);
-		return current ?? rewards.LastOrDefault();
+		return rewards.FirstOrDefault(r => r.completion == GameEventReward.Completion.InProgress) ?? rewards.LastOrDefault();
 	}
 
 	/// <summary>Share of the current tier's target reached, 0 to 1.</summary>

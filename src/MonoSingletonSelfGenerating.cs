@@ -17,8 +17,7 @@ public class MonoSingletonSelfGenerating<T> : MonoBehaviour where T : MonoBehavi
 				_Instance = FindObjectOfType<T>();
 				if (_Instance == null)
 				{
-					GameObject go = new GameObject(typeof(T).Name);
-					_Instance = go.AddComponent<T>();
+					_Instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}
 			}
 			return _Instance;

@@ -90,10 +90,8 @@ public class UISavedLayoutTransformBasedOnReelSet : UISavedLayout
 		{
 			return;
 		}
-		TweenPosition move = TweenPosition.Begin(gameObject, duration, setting.position);
-		move.method = method;
-		TweenScale scale = TweenScale.Begin(gameObject, duration, setting.scale);
-		scale.method = method;
+		TweenPosition.Begin(gameObject, duration, setting.position).method = method;
+		TweenScale.Begin(gameObject, duration, setting.scale).method = method;
 		transform.localRotation = Quaternion.Euler(setting.rotation);
 	}
 }

@@ -1,4 +1,4 @@
-// Holds the namespace of the Classic game's subscription code, which the subscription scripts still import; nothing in it is used now.
+// Holds the namespace of the Classic game's subscription code, which the subscription scripts import; it holds none of their types.
 namespace Classic
 {
 	internal static class ClassicNamespace

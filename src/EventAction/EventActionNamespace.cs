@@ -1,4 +1,4 @@
-// Holds the namespace of the game's event actions, which the no-ads purchase manager still imports; nothing in it is used now.
+// Holds the namespace of the game's event actions, which the no-ads purchase manager imports; it holds none of their types.
 namespace EventAction
 {
 	internal static class EventActionNamespace

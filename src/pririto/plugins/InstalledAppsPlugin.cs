@@ -53,8 +53,7 @@ namespace pririto.plugins
 
 		private static AndroidJavaObject Plugin()
 		{
-			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.installedapps.InstalledAppsPlugin");
-			return ajc.CallStatic<AndroidJavaObject>("instance");
+			return new AndroidJavaClass("com.pririto.plugins.installedapps.InstalledAppsPlugin").CallStatic<AndroidJavaObject>("instance");
 		}
 
 		/// <summary>

@@ -15,8 +15,7 @@ namespace pririto.plugins
 
 		private static AndroidJavaObject Plugin()
 		{
-			AndroidJavaClass ajc = new AndroidJavaClass("com.pririto.plugins.intent.IntentPlugin");
-			return ajc.CallStatic<AndroidJavaObject>("instance");
+			return new AndroidJavaClass("com.pririto.plugins.intent.IntentPlugin").CallStatic<AndroidJavaObject>("instance");
 		}
 
 		public static bool isAppInstalledInDevice(Network network)

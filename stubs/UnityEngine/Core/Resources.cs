@@ -100,8 +100,7 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract) return null;
-				GameObject go = new GameObject(name, true);
-				return go.AddComponent(type);
+				return new GameObject(name, true).AddComponent(type);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) { if (type.IsAbstract) return null; ScriptableObject so = ScriptableObject.CreateInstance(type); so.name = name; return so; }
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;

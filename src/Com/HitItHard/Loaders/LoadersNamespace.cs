@@ -1,4 +1,4 @@
-// Holds the namespace of the game's loaders, which the game controls still import; nothing in it is used now.
+// Holds the namespace of the game's loaders, which the game controls import; it holds none of their types.
 namespace Com.HitItHard.Loaders
 {
 	internal static class LoadersNamespace
