@@ -237,7 +237,7 @@ public class MapProgress : MonoBehaviour
 
 		// The copy is made beside the node's idol and then moved under the tween, so its old local
 		// position becomes the tween's starting point.
-		GameObject idolPrefab = (GameObject)NGUITools.AddChild(mapNodes[mapNodes.Count - 1].idolGroup.gameObject.transform.parent.gameObject, mapNodes[mapNodes.Count - 1].idolGroup);
+		GameObject idolPrefab = NGUITools.AddChild(mapNodes[mapNodes.Count - 1].idolGroup.gameObject.transform.parent.gameObject, mapNodes[mapNodes.Count - 1].idolGroup);
 		idolTP.transform.localPosition = new Vector3(0, 0, -600);
 
 		idolPrefab.transform.parent = idolTP.gameObject.transform;
@@ -271,7 +271,7 @@ public class MapProgress : MonoBehaviour
 		{
 			// The name is chosen by page number and wraps around the list, e.g. start level 21
 			// with 10 nodes gives index 2.
-			int index = ((int)(startLevel / mapNodes.Count) % PHARAOH_MAP_NAMES.Length);
+			int index = ((startLevel / mapNodes.Count) % PHARAOH_MAP_NAMES.Length);
 			return Localization.Localize(PHARAOH_MAP_NAMES[index], string.Empty, false);
 		}
 		else

@@ -46,7 +46,6 @@ public class Monolith : MonoBehaviour
 
 	private string doDebugTimeCalculation() {
 		start_time = DateTime.UtcNow;
-		double timer = ((DateTime.UtcNow - start_time).TotalMilliseconds)/1000;
-		return timer.ToString();
+		return (((DateTime.UtcNow - start_time).TotalMilliseconds)/1000).ToString();
 	}
 }

@@ -4,9 +4,9 @@ public class NoAdsPopupButton : MonoBehaviour {
 
 
 	void OnClick() {
-        NoAdsPopup _mANYPopup = ConnectionlessPopupManager.GetWindow<NoAdsPopup>();
+        NoAdsPopup noAdsPopup = ConnectionlessPopupManager.GetWindow<NoAdsPopup>();
         // The source is set before enabling, so the popup knows it came from the settings window.
-        _mANYPopup.Source = NoAdsPopup.SourceContext.SettingsWindow;
+        noAdsPopup.Source = NoAdsPopup.SourceContext.SettingsWindow;
         ConnectionlessPopupManager.EnableWindow<NoAdsPopup>(2, true);
 	}
 }

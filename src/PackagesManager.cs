@@ -561,8 +561,8 @@ public class PackagesManager
                     // / 100 = 97, which rounds to 97 and is multiplied by 100 to give 9700
                     // credits. The round-then-multiply step makes the result a whole multiple of
                     // 100.
-                    decimal dynamicModifierUsed = ((decimal)(rate * boostModifier)) / 100;
-                    pack[PackagesManager.CREDITS] = (decimal)((decimal)(Math.Round(dynamicModifierUsed, MidpointRounding.AwayFromZero) * 100));
+                    decimal dynamicModifierUsed = (rate * boostModifier) / 100;
+                    pack[PackagesManager.CREDITS] = Math.Round(dynamicModifierUsed, MidpointRounding.AwayFromZero) * 100;
                 }
             }
         }

@@ -576,7 +576,7 @@ public class Player : ScriptableObject {
 	int num_purchase;
 	public bool isNew = true;
 	bool samePurchases = true;
-	int vip_econ = 1;
+	int vip_econ = VipEconomy.OLD_ECON_VERSION;
 	public int totalRevenue;
 	float transactionsAverageAmount;
 	decimal totalFreeCreditsCollected;
@@ -664,8 +664,7 @@ public class Player : ScriptableObject {
 	}
 
     private string createNewUserId() {
-        string userId = DeviceIdPlugin.GetDeviceId();
-        return userId;
+        return DeviceIdPlugin.GetDeviceId();
     }
 	#endregion
 
@@ -695,8 +694,7 @@ public class Player : ScriptableObject {
 	
 	string ParseUUID()
 	{
-		string pUUID = PlayerPrefs.GetString("player_uuid");
-		return pUUID;
+		return PlayerPrefs.GetString("player_uuid");
 	}
 	
 	void ParsePlayerStats(IDictionary definition) {
@@ -893,8 +891,7 @@ public class Player : ScriptableObject {
 	/// </summary>
 	public void HardReset()
 	{
-		string currId = id;
-		CreateNewPlayer(currId);
+		CreateNewPlayer(id);
 		CreateCustomProperties(true);
 	}
 	

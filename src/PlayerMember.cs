@@ -62,7 +62,7 @@ public class PlayerMember : IProfileCellData
 		{
 			// Returns "me" for the local player without an id, and null otherwise.
 			if (!string.IsNullOrEmpty(memberId))
-				return (string)memberId;
+				return memberId;
 			else if (me)
 				return meKey;
 			else

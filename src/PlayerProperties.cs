@@ -141,7 +141,7 @@ public class PlayerProperties
 	{
 		// Indexing a non-generic IDictionary with an absent key gives null for Hashtable-like
 		// types, which is what these null checks rely on.
-		if (diff["machine_scores"] != null) { ParseMachineScores((string)diff["machine_scores"].ToString());	}
+		if (diff["machine_scores"] != null) { ParseMachineScores(diff["machine_scores"].ToString());	}
 		if (diff["vip_unlocked_machines"] != null) { ParseVipUnlockMachines(diff["vip_unlocked_machines"] as IList); }
 		// queensFavorLevel is taken from the server as is, even if that is lower than the local
 		// value. Season gift and second jackpot, by contrast, only move up or to a positive value.

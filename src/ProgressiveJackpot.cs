@@ -263,25 +263,25 @@ public class ProgressiveJackpot
 
         // Random.Next has an exclusive upper bound, so adding 1 makes RESET[1] itself a possible
         // interval.
-        var bump = RESET[1] + 1;
-        _jackpotInterval = _random.Next(RESET[0], bump);
+        var resetUpperBound = RESET[1] + 1;
+        _jackpotInterval = _random.Next(RESET[0], resetUpperBound);
         // then keep doing that until we've accounted for all of the time spent
         while (_lastCalculationSeconds >= _jackpotInterval)
         {
           _lastCalculationSeconds -= _jackpotInterval;
-          _jackpotInterval = _random.Next(RESET[0], bump);
+          _jackpotInterval = _random.Next(RESET[0], resetUpperBound);
         }
         // when we finally stop, set the jackpot's start date in the past as far as it needs to be
         _currentJackpotStart = DateTime.UtcNow.AddSeconds(_lastCalculationSeconds*-1);
         
         // to get the base value, start with the initial value, then add the random amount for each second in this interval
         _baseValue = INITIAL;
-        var bumpBump = RATE[1] + 1;
+        var rateUpperBound = RATE[1] + 1;
         // Replays one random rate per elapsed second. The random draws are in the same order on
         // every client, so the base value is reproduced exactly.
         for (int i = 0; i < _lastCalculationSeconds; i++)
         {
-          _baseValue += _random.Next(RATE[0], bumpBump);
+          _baseValue += _random.Next(RATE[0], rateUpperBound);
         }
         // all set
         _firstCalculation = false;
@@ -304,10 +304,10 @@ public class ProgressiveJackpot
           if (bonusSeconds > 1)
           {
             _lastCalculationSeconds += bonusSeconds;
-            var bumpBump = RATE[1] + 1;
+            var rateUpperBound = RATE[1] + 1;
             for (int i = 0; i < bonusSeconds; i++)
             {
-              _baseValue += _random.Next(RATE[0], bumpBump);
+              _baseValue += _random.Next(RATE[0], rateUpperBound);
             }
           }
         }

@@ -121,8 +121,7 @@ public class PurchaseProxy
     /// <returns></returns>
     private static string GetPurchasePrefix()
     {
-        string purchasePrefix = string.Empty;
-        return purchasePrefix;
+        return string.Empty;
     }
 
     /// <summary>

@@ -293,8 +293,7 @@ public class RatingsFlow : MonoBehaviour
 			}
 			else
 			{
-				DateTime returnedTime = DateTime.Parse(datefallback);
-				return returnedTime;
+				return DateTime.Parse(datefallback);
 			}
 		}
 		set

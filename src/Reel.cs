@@ -1063,8 +1063,7 @@ public class Reel : MonoBehaviour {
 			return reel2DSymbolStrip.GetSymbolByIndex(deltaRow).transform.localPosition - offset;
 		}
 		else {
-			Vector3 offset = new Vector3(transform.localPosition.x, transform.localPosition.y, 0.0f);
-			return offset;
+			return new Vector3(transform.localPosition.x, transform.localPosition.y, 0.0f);
 		}
 	}
 
@@ -1075,8 +1074,7 @@ public class Reel : MonoBehaviour {
 			return reel2DSymbolStrip.GetSymbolByIndex(deltaRow).transform.position - offset;
 		}
 		else {
-			Vector3 offset = new Vector3(transform.position.x, transform.position.y, 0.0f);
-			return offset;
+			return new Vector3(transform.position.x, transform.position.y, 0.0f);
 		}
 	}
 
@@ -1137,8 +1135,7 @@ public class Reel : MonoBehaviour {
 
 	public float GetSymbolScale()
 	{
-		float height = LevelManager.CurrentLevel.symbolHeight * LevelManager.CurrentLevel.symbolScale;
-		return height;
+		return LevelManager.CurrentLevel.symbolHeight * LevelManager.CurrentLevel.symbolScale;
 	}
 	#endregion
 

@@ -47,12 +47,12 @@ public class SaveAlpha : MonoBehaviour {
 			savedChestAlpha.Add (chests[j].alpha);
 		}
 		
-		UITweener[] go = panel.GetComponents<UITweener>();
+		UITweener[] tweeners = panel.GetComponents<UITweener>();
 		
-		if(go.Length > 0){
-			for (int i = 0; i < go.Length; i ++){
-				go[i].Reset();
-				go[i].enabled = true;
+		if(tweeners.Length > 0){
+			for (int i = 0; i < tweeners.Length; i ++){
+				tweeners[i].Reset();
+				tweeners[i].enabled = true;
 			}
 		}
 		

@@ -98,7 +98,7 @@ public class ScratchCardHandler : DefaultHandler<ScratchCardHandler>
 				currentPurchase.TypeOfScratchcard = ScratchCardType.NONE;
 
 				currentPurchase.AddReward(CREDITS, currentExtraAmount);
-				this.RewardPlayer(Consumable.credits, (decimal)currentExtraAmount);
+				this.RewardPlayer(Consumable.credits, currentExtraAmount);
 				// Removes the VIP credits this repeat purchase added, so the upsell pays only the
 				// chosen extra amount.
 				this.RewardPlayer(Consumable.credits, -currentPurchase.VipAddedCredits);
@@ -125,11 +125,11 @@ public class ScratchCardHandler : DefaultHandler<ScratchCardHandler>
 		currentUpsellId = null;
 	}
 
-	public void PurchaseCurrentUpsell(decimal param1)
+	public void PurchaseCurrentUpsell(decimal extraAmount)
 	{
 		// Requires an earlier upsell card to have set currentUpsellId, because that id is what
 		// gets bought again.
-		currentExtraAmount = param1;
+		currentExtraAmount = extraAmount;
 		purchasingScratcherUpsell = true;
 		PurchaseProxy.CurrentPurchasePoint = TrackerPurchasePoints.Scratchard;
 

@@ -30,13 +30,13 @@ public class SecretGiftAnimation : MonoBehaviour
 		MonoSingletonSelfGenerating<SlotsEngine>.Instance.RemoveOverlay("SecretGiftAnimation");
 	}
 
-	private string offset = "  ";
+	private string labelPadding = "  ";
 	
 	public void UpdateSecretGift(decimal secretGiftAmount)
 	{
 		this.secretGiftAmount = secretGiftAmount;
 		// The amount is shown with two leading spaces, formatted with the game's integer number
 		// format.
-		giftLabel.text = offset + secretGiftAmount.ToString(Game.numberFormatInt);
+		giftLabel.text = labelPadding + secretGiftAmount.ToString(Game.numberFormatInt);
 	}
 }

@@ -23,39 +23,39 @@ public class SliderParticleEffect  : MonoBehaviour {
 	/// stops emission and plays the tweens backward from where they are. Missing tweens are
 	/// skipped, but energyOrbs must be assigned.
 	/// </summary>
-	public void PowerUpSliderEffect (bool trueFalse) {
-		if (trueFalse) {
+	public void PowerUpSliderEffect (bool play) {
+		if (play) {
 			energyOrbs.Play();
 			
 			if ( energyOrbsScale ) {
 				// Reset rewinds the tween so every start plays from its beginning.
 				energyOrbsScale.Reset();
-				energyOrbsScale.Play(trueFalse);
+				energyOrbsScale.Play(play);
 			}
 			
 			if ( energyOrbsAlpha ) {
 				energyOrbsAlpha.Reset();
-				energyOrbsAlpha.Play(trueFalse);
+				energyOrbsAlpha.Play(play);
 			}
 			
 			if ( energyOrbsColor ) {
 				energyOrbsColor.Reset();
-				energyOrbsColor.Play(trueFalse);
+				energyOrbsColor.Play(play);
 			}
 
 		} else  {
 			energyOrbs.Stop();
 			
 			if ( energyOrbsScale ) {
-				energyOrbsScale.Play(trueFalse);
+				energyOrbsScale.Play(play);
 			}
 			
 			if ( energyOrbsAlpha ) {
-				energyOrbsAlpha.Play(trueFalse);
+				energyOrbsAlpha.Play(play);
 			}
 			
 			if ( energyOrbsColor ) {
-				energyOrbsColor.Play(trueFalse);
+				energyOrbsColor.Play(play);
 			}
 		}
 	}

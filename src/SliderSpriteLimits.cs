@@ -67,7 +67,7 @@ public class SliderSpriteLimits : MonoBehaviour
     /// <summary>
     /// Inverse of SpriteLengthFromPercent; equal min and max limits divide by zero.
     /// </summary>
-    float SpriteLenghtFromValue(float s)
+    float PercentFromSpriteLength(float s)
     {
         if (applyOnlyOnSpecificGames)
         {

@@ -449,8 +449,7 @@ public class SlotsDailyGoalsHelper : DailyGoalHelper
 		// The int overload of Random.Range excludes the upper bound, so the index is always within
 		// the list.
 		int randIndex = UnityEngine.Random.Range(0, mvpMachines.Count);
-		string machineName = mvpMachines[randIndex].levelName;
-		return machineName;
+		return mvpMachines[randIndex].levelName;
 	}
 	
 	/// <summary>
