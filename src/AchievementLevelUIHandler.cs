@@ -37,16 +37,16 @@ public class AchievementLevelUIHandler : MonoSingletonSelfGenerating<Achievement
 
 		// When there is no parent or no prefab, the shared popup window is used instead of a child
 		// instance.
-		AchievementFlyout A = (parent == null || flyoutPrefab == null) ? ConnectionlessPopupManager.GetWindow<AchievementFlyout>() 
+		AchievementFlyout flyout = (parent == null || flyoutPrefab == null) ? ConnectionlessPopupManager.GetWindow<AchievementFlyout>() 
             : NGUITools.AddChild(parent, flyoutPrefab).GetComponent<AchievementFlyout>();
 		// FlyoutPoint values index flyoutSetup directly, so the enum order must match the order of
 		// the entries in LoadFlyoutConfig.
-		A.SetupContent (flyoutSetup[(int)currentPoint]);
+		flyout.SetupContent (flyoutSetup[(int)currentPoint]);
 
 		if (parent == null || flyoutPrefab == null)
 			ConnectionlessPopupManager.EnableWindow<AchievementFlyout>(128, true);
 		else
-			NGUITools.SetActive (A.gameObject, true);
+			NGUITools.SetActive (flyout.gameObject, true);
 	}
 
 	IEnumerator SilentUpdate(Notification notif = null)

@@ -1,7 +1,7 @@
 /*
  * Decides whether the app runs on a staff test device and whether the hardware is on a weak-model
  * list. CompanyDevice first matches the plugin's device id against a private list, then the
- * upper-cased MAC address against allowedAddresses. It caches the first answer through ReturnType
+ * upper-cased MAC address against allowedAddresses. It caches the first answer through CacheResult
  * for the rest of the process, and AllowedId reads that same cached answer. isLowEndDevice does an
  * exact model lookup, which AdsComponent combines with isRunningOutOfMemory to decide whether ads
  * start at all. All state is static, and TrackingAllowed is a shared toggle flipped by
@@ -112,7 +112,7 @@ public class AllowedDevices
 	}
 	
 	/// <summary>
-	/// Once ReturnType sets cached, CompanyDevice never asks the plugin again in this process.
+	/// Once CacheResult sets cached, CompanyDevice never asks the plugin again in this process.
 	/// Edits to the id lists after the first call, or a changed device id, have no effect until
 	/// restart.
 	/// </summary>
@@ -135,22 +135,22 @@ public class AllowedDevices
 		string deviceId = DeviceIdPlugin.GetDeviceId();
 		if(deviceIds.Contains(deviceId))
 		{
-			return ReturnType(true);
+			return CacheResult(true);
 		}
 		//Mac Address Check
 		deviceId = DeviceIdPlugin.GetMacAddress().ToUpper();
 		if(allowedAddresses.Contains(deviceId))
 		{
-			return ReturnType(true);
+			return CacheResult(true);
 		}
-		return ReturnType(false);
+		return CacheResult(false);
 	}
 
 	/// <summary>
 	/// Stores the answer and marks it cached in one place, and returns it so each branch of
 	/// CompanyDevice can return the call directly.
 	/// </summary>
-	private static bool ReturnType(bool value)
+	private static bool CacheResult(bool value)
 	{
 		cachedValue = value;
 		cached = true;

@@ -89,8 +89,8 @@ public class AnchorToReel : MonoBehaviour
 		// camera's world.
 		if (anchorThroughCamera == CameraSpace.OtherCamera)
 		{
-			Vector3 srceenPoint = MonoSingleton<ReelsManager>.Instance.reelsCamera.WorldToScreenPoint(point);
-			point = myCamera.ScreenToWorldPoint(srceenPoint);
+			Vector3 screenPoint = MonoSingleton<ReelsManager>.Instance.reelsCamera.WorldToScreenPoint(point);
+			point = myCamera.ScreenToWorldPoint(screenPoint);
 		}
 		
 		// Only x and y are changed; the object keeps its own z.

@@ -15,7 +15,7 @@ public class AnchorToSymbolPosition2D : MonoBehaviour
 	private Vector3 previousPosition = Vector3.zero;
 	private bool isInitalized = false;
 	private bool hasPerformed = false;
-	private bool doOnce;
+	private bool hasAnchored;
 
 	public bool x = true;
 	public bool y = true;
@@ -30,8 +30,8 @@ public class AnchorToSymbolPosition2D : MonoBehaviour
 			return;
 		// The position is applied only once here, so later moves of the symbol points are not
 		// followed unless AnchorDown is called again.
-		if (!doOnce) {
-			doOnce = true;
+		if (!hasAnchored) {
+			hasAnchored = true;
 
 			AnchorDown();
 		}

@@ -40,7 +40,7 @@ public class AtlantisCityStarsBonus : MonoBehaviour
         NotificationCenter.DefaultCenter.AddObserver(this, "OnSpinEnded");        
         NotificationCenter.DefaultCenter.AddObserver(this, "UpdateBonusLabel");
 
-        slotsEngine = MonoSingletonSelfGenerating<SlotsEngine>.Instance as SlotsEngine;
+        slotsEngine = MonoSingletonSelfGenerating<SlotsEngine>.Instance;
         atlantisMachine = slotsEngine.machine as AtlantisSlotMachine;
     }
 

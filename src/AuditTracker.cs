@@ -32,12 +32,12 @@ public class AuditTracker : MonoBehaviour {
 		labelStyle.alignment = TextAnchor.UpperCenter;
 		labelStyle.normal.textColor = Color.green;
 		
-		listStyle.fontSize = (int) 20;
+		listStyle.fontSize = 20;
 		listStyle.alignment = TextAnchor.MiddleLeft;
 		listStyle.normal.textColor = Color.white;
 		
 		counterStyle.alignment = TextAnchor.MiddleRight;	
-		counterStyle.fontSize = (int) 20;
+		counterStyle.fontSize = 20;
 		counterStyle.normal.textColor = Color.white;
 		
 		// Used only as a background image, tinted black through GUI.color while the boxes are

@@ -308,7 +308,7 @@ public class AvatarManager : MonoSingleton<AvatarManager>
     public string GetSpriteFromIndex(int index)
     {
         // The -1 check must come after -2; a random pick still goes through the range check.
-        if(index == -2)
+        if(index == AvatarSlot.FB_INDEX)
         {
             return "facebook";
         }
@@ -341,7 +341,7 @@ public class AvatarManager : MonoSingleton<AvatarManager>
     {
         if(spriteName.Equals("facebook"))
         {
-            return -2;
+            return AvatarSlot.FB_INDEX;
         }
         
         int index = avatarList.FindIndex(delegate(string avatar)

@@ -45,9 +45,7 @@ public class AwardController : OnDataReadySubscriber
             consumable = (Consumable)System.Enum.Parse(typeof(Consumable), award.kind);
         }
 
-        ConsumableAmountPair pair = new ConsumableAmountPair(consumable, award.amount, (int)AwardPurchasePoints.AWARD, ReceiptType.AWARD);
-
-        return pair;
+        return new ConsumableAmountPair(consumable, award.amount, (int)AwardPurchasePoints.AWARD, ReceiptType.AWARD);
     }
 
     public static Award GenerateAwardFromPair(ConsumableAmountPair cap)

@@ -105,7 +105,7 @@ public class BYOCBot : IComparable {
 		if(BYOCTournamentManager.tourneyBoost >= 12) dropch += 1;
 		if(BYOCTournamentManager.tourneyBoost >= 15) dropch += 1;
 		
-		decimal totalwin = 0;
+		decimal totalBet = 0;
 		decimal bet = baselineBet;
 		// Copy bots fall back on the baseline bet until the player has bet.
 		if(BYOCTournamentManager.playerBet == 0) BYOCTournamentManager.playerBet = baselineBet;
@@ -126,7 +126,7 @@ public class BYOCBot : IComparable {
 		
 		
 		while(behavior != (int)Behaviors.Inactive && playsToMake>0) {
-			totalwin += lineCount*bet;
+			totalBet += lineCount*bet;
 			decimal payout = winList[winRoller.roll()];
 			score += payout*bet*lineCount;
 			
@@ -138,7 +138,7 @@ public class BYOCBot : IComparable {
 			if(playsToMake>=10) {
 				// One payout roll is reused for all ten spins of the batch, so results swing in
 				// tens.
-				totalwin += lineCount*bet*9;
+				totalBet += lineCount*bet*9;
 				score += payout*bet*lineCount*9;
 				for(int i=0; i<9; i++) {
 					// Each extra spin gets its own drop-out roll, which keeps the per-spin rate
@@ -151,7 +151,7 @@ public class BYOCBot : IComparable {
 			playsToMake--;
 		}
 		
-		return totalwin;
+		return totalBet;
 	}
 	
 	public int CompareTo(object obj) {

@@ -421,26 +421,26 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 			return;
 
 		List<object> results = new List<object> ();
-		List<object> activeTourneys = new List<object>();
-		List<object> finishedTourney = new List<object>();
+		List<object> activeTourneysData = new List<object>();
+		List<object> finishedTourneyData = new List<object>();
 
-		results.Add (activeTourneys);
-		results.Add (finishedTourney);
+		results.Add (activeTourneysData);
+		results.Add (finishedTourneyData);
 
 		// If the 2x sale lasts past a tournament's end, that tournament is flagged as doubled
 		// before saving; this keeps the perk even if the sale has ended by the time the tournament
 		// ends.
-		DateTime remainingTime = DateTime.Now.Add(DefaultHandler<TimedSalesHandler>.Instance.GetRemainingTimeForLTO(SaleType.TimedSale10_2xTournamentWinning));
+		DateTime saleEndTime = DateTime.Now.Add(DefaultHandler<TimedSalesHandler>.Instance.GetRemainingTimeForLTO(SaleType.TimedSale10_2xTournamentWinning));
 		foreach(BYOCTournament t in activeTourneysList )
 		{
-			if (remainingTime > t.timeEnd)
+			if (saleEndTime > t.timeEnd)
 				t.prizeDoubledFromPerk = true;
-			activeTourneys.Add( t.serialize());
+			activeTourneysData.Add( t.serialize());
 		}
 
 		foreach(BYOCTournament t in finishedTourneys )
 		{
-			finishedTourney.Add( t.serialize() );
+			finishedTourneyData.Add( t.serialize() );
 		}
 
 		string json = MiniJSON.Json.Serialize(results);
@@ -839,7 +839,7 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 		}
 		
 		// local notifications for active tourneys
-		BYOCTournament tourneyWithMostTimeLeft = null;
+		BYOCTournament tourneyEndingSoonest = null;
 
 		// search through all tourneys for the one ending soonest
 		foreach (BYOCTournament t in activeTourneysList)
@@ -852,24 +852,24 @@ public class BYOCTournamentManager : MonoSingleton<BYOCTournamentManager>
 				t.lastMachinePlayed != null &&
 			    !t.abandoned)
 			{
-				// Despite the variable name, this keeps the tournament that ends soonest among
-				// those the player is placing in and has played.
-				if (tourneyWithMostTimeLeft == null || t.timeEnd < tourneyWithMostTimeLeft.timeEnd)
+				// Keeps the tournament that ends soonest among those the player is placing in and
+				// has played.
+				if (tourneyEndingSoonest == null || t.timeEnd < tourneyEndingSoonest.timeEnd)
 				{
-					tourneyWithMostTimeLeft = t;
+					tourneyEndingSoonest = t;
 				}
 			}
 		}
 
 		// if we found one
-		if (tourneyWithMostTimeLeft != null)
+		if (tourneyEndingSoonest != null)
 		{
 			// Minutes left are measured from 5 seconds from now, the delivery time; values under 1
 			// show as 1. For 90 s left this is 85 s, about 1.4 min, shown as 1.
-			var ts = tourneyWithMostTimeLeft.timeEnd - DateTime.Now.AddSeconds(5);
+			var ts = tourneyEndingSoonest.timeEnd - DateTime.Now.AddSeconds(5);
 			var timeText = Math.Max(ts.TotalMinutes, 1).ToString("##,##0");
-			var displayText = string.Format(Localization.Localize("LN_TOURNAMENT_REMINDER", "WAIT! You are {0} with {1} min left in the Tournament!"), Ordinal.GetOrdinalFormat(tourneyWithMostTimeLeft.getPlayerPlace()), timeText);
-			var notificationImage = tourneyWithMostTimeLeft.lastMachinePlayed;
+			var displayText = string.Format(Localization.Localize("LN_TOURNAMENT_REMINDER", "WAIT! You are {0} with {1} min left in the Tournament!"), Ordinal.GetOrdinalFormat(tourneyEndingSoonest.getPlayerPlace()), timeText);
+			var notificationImage = tourneyEndingSoonest.lastMachinePlayed;
 			DateTime notificationTime = DateTime.UtcNow.AddSeconds(5);
 			var custom_push_data = new Dictionary<string, object>();
 			// The last machine played is passed as the scene, so the notification points back to

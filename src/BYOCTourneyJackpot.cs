@@ -208,11 +208,11 @@ public class BYOCTourneyJackpot
     public void deserialize(IList defobj)
     {
         int index = 0;
-        if (index < defobj.Count) { tourneyName = (string)defobj[index++].ToString(); }
+        if (index < defobj.Count) { tourneyName = defobj[index++].ToString(); }
         if (index < defobj.Count) { winStreak = Int32.Parse(defobj[index++].ToString()); }
-        if (index < defobj.Count) { prizePool = Decimal.Parse((string)defobj[index++].ToString()); }
+        if (index < defobj.Count) { prizePool = Decimal.Parse(defobj[index++].ToString()); }
         if (index < defobj.Count) { prizeMult = Int32.Parse(defobj[index++].ToString()); }
-        if (index < defobj.Count) { DateTime.TryParse((string)defobj[index++].ToString(), out lastStreakTime); }
+        if (index < defobj.Count) { DateTime.TryParse(defobj[index++].ToString(), out lastStreakTime); }
         if (index < defobj.Count)
         {
             IList json = (IList)defobj[index++];
@@ -222,8 +222,8 @@ public class BYOCTourneyJackpot
                 prevPositions.Add(Int32.Parse(pos.ToString()));
             }
         }
-        if (index < defobj.Count) { purchasedExtention = Boolean.Parse((string)defobj[index++].ToString()); }
-        if (index < defobj.Count) { jackpotLost = Boolean.Parse((string)defobj[index++].ToString()); }
+        if (index < defobj.Count) { purchasedExtention = Boolean.Parse(defobj[index++].ToString()); }
+        if (index < defobj.Count) { jackpotLost = Boolean.Parse(defobj[index++].ToString()); }
     }
 
     public string getJSON()

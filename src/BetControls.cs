@@ -28,7 +28,7 @@ public class BetControls : MonoBehaviour
     string minBetString = "0.10";
     List<string> betList = new List<string>();
 
-    LimitIntLabelTextSize LILT = null;
+    LimitIntLabelTextSize labelSizeLimiter = null;
 
     public static bool debugLog = false;
     
@@ -46,7 +46,7 @@ public class BetControls : MonoBehaviour
 
     public void Awake()
     {
-        LILT = betPopupLabel.GetComponent<LimitIntLabelTextSize>();
+        labelSizeLimiter = betPopupLabel.GetComponent<LimitIntLabelTextSize>();
     }
 
     void OnEnable()
@@ -148,9 +148,9 @@ public class BetControls : MonoBehaviour
             SetUnlitText();
         }
 
-        if (betPopupLabel && LILT)
+        if (betPopupLabel && labelSizeLimiter)
         {
-            LILT.checkLabelDigits();
+            labelSizeLimiter.checkLabelDigits();
         }
     }
 

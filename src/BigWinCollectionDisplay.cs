@@ -138,7 +138,7 @@ public class BigWinCollectionDisplay : MonoBehaviour
 			{
 				pickedLabels[i].enabled = true;
 				//ternary operators seeing that class is deeply rooted in legacy code and cannot be broken from its 8 dependencies
-				string amountText = MetricSystem.Abbreviate(BigWinCollectionsManager.getMachineLevelAmount(BigWinCollectionsManager.lastMachineName, pickedShapes == diamonds ? (int)i + stars.Length : i), 3, isBonusGame, false, 1000);
+				string amountText = MetricSystem.Abbreviate(BigWinCollectionsManager.getMachineLevelAmount(BigWinCollectionsManager.lastMachineName, pickedShapes == diamonds ? i + stars.Length : i), 3, isBonusGame, false, 1000);
 				pickedLabels[i].text = amountText;
 			}
 		}

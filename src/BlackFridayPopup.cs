@@ -49,7 +49,7 @@ public class BlackFridayPopup : SaleWindow
 		
 		// Six purchases complete the event. Levels 0–5 show progress, and any higher level shows
 		// the completed view.
-		if (seasonalHandler.currentPurchaseLevel < 6)
+		if (seasonalHandler.currentPurchaseLevel < BlackFridaySaleHandler.purchasesToComplete)
 			ActivatePopup(BlackFriday.IN_PROGRESS_POPUP);
 		else
 			ActivatePopup(BlackFriday.COMPLETED_POPUP);

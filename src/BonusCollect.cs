@@ -62,8 +62,7 @@ public class BonusCollect {
 		TimeSpan timeSpan = DateTimeCheat.UtcNow - lastCollect;
 		// Positive means the bonus is due. With an interval of 86400 and 90000 seconds gone, the
 		// result is 3600.
-		double delay = timeSpan.TotalSeconds - Economy.getPeriodicIntervalSeconds();
-		return delay; 
+		return timeSpan.TotalSeconds - Economy.getPeriodicIntervalSeconds();
 	}
 
 	public static int CalculateBonus(bool isAmplitude = false) {
@@ -87,9 +86,7 @@ public class BonusCollect {
 			multiplier = 2;
 		}
 
-		int totalBonus = bonus * multiplier;
-
-		return totalBonus;
+		return bonus * multiplier;
 	}
 
 	private static void onMachineLeveling(Component comp){}

@@ -97,9 +97,7 @@ public class BonusCollectCountdown : MonoBehaviour
         else
         {
             DateTime nextCollectTime = lastCollected.AddSeconds(CollectInterval);
-            TimeSpan timeUntilCollect = nextCollectTime - DateTimeCheat.UtcNow;
-
-            return timeUntilCollect;
+            return nextCollectTime - DateTimeCheat.UtcNow;
         }
     }
 

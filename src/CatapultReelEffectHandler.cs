@@ -149,8 +149,8 @@ public class CatapultReelEffectHandler : MonoBehaviour
 	/// <summary>
 	/// The flag goes straight to PlayBrushFoliage. Callers pass true to hide the foliage.
 	/// </summary>
-	private void HideFoliage(int index, bool isVisible)
+	private void HideFoliage(int index, bool hide)
 	{
-		catapultReels[index].PlayBrushFoliage(isVisible);
+		catapultReels[index].PlayBrushFoliage(hide);
 	}
 }

@@ -158,7 +158,7 @@ public class ChainBonusWindow : MonoBehaviour {
     /// Shows exactly one of the three popups and hides the other two; any object outside the set
     /// hides all three.
     /// </summary>
-    private void ShowPopUp(GameObject gameObject)
+    private void ShowPopUp(GameObject popup)
     {
         // The array is built lazily, on first use, from the serialized references.
         if (chainBonusPopUps == null)
@@ -168,7 +168,7 @@ public class ChainBonusWindow : MonoBehaviour {
 
         for (int i = 0; i < chainBonusPopUps.Length; i++)
         {
-            NGUITools.SetActive(chainBonusPopUps[i], chainBonusPopUps[i] == gameObject);
+            NGUITools.SetActive(chainBonusPopUps[i], chainBonusPopUps[i] == popup);
         }
     }
 

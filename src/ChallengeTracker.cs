@@ -25,7 +25,7 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 	/// list JSON, the next id, the record amounts and the streak times.
 	/// </summary>
 	private string prefkey = "ChallengeTrackerData";
-	private string prefkey2 = "ChallengeTrackerNextId";
+	private string prefkeyNextId = "ChallengeTrackerNextId";
 	private string prefkeyWin = "ChallengeTrackerWin";
 	private string prefkeyBalance = "ChallengeTrackerBalance";
 	private string prefkeyLoginStart = "ChallengeTrackerLoginStart";
@@ -93,8 +93,8 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 				taskList.Add(ct);
 			}
 			
-			if (PlayerPrefs.HasKey(prefkey2))
-				nextId = PlayerPrefs.GetInt(prefkey2);
+			if (PlayerPrefs.HasKey(prefkeyNextId))
+				nextId = PlayerPrefs.GetInt(prefkeyNextId);
 			// The amounts and times are saved with the current culture's ToString; a value that no
 			// longer reads, after a change of culture, counts as 0 or DateTime.MinValue, a new player's.
 			if (PlayerPrefs.HasKey(prefkeyWin))
@@ -117,7 +117,7 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 	public void resetData()
 	{
 		PlayerPrefs.DeleteKey(prefkey);
-		PlayerPrefs.DeleteKey(prefkey2);
+		PlayerPrefs.DeleteKey(prefkeyNextId);
 		PlayerPrefs.DeleteKey(prefkeyWin);
 		PlayerPrefs.DeleteKey(prefkeyBalance);
 		PlayerPrefs.DeleteKey(prefkeyLoginStart);
@@ -132,14 +132,14 @@ public class ChallengeTracker : MonoSingletonSelfGenerating<ChallengeTracker>
 		if (!initialized)
 			return;
 		
-		List<object> parsed = new List<object>();
+		List<object> serialized = new List<object>();
 		foreach (ChallengeTask ct in taskList)
 		{
-			parsed.Add(ct.serialize());
+			serialized.Add(ct.serialize());
 		}
-		string json = MiniJSON.Json.Serialize(parsed);
+		string json = MiniJSON.Json.Serialize(serialized);
 		PlayerPrefs.SetString(prefkey, json);
-		PlayerPrefs.SetInt(prefkey2, nextId);
+		PlayerPrefs.SetInt(prefkeyNextId, nextId);
 		PlayerPrefs.SetString(prefkeyWin, recordWinAmount.ToString());
 		PlayerPrefs.SetString(prefkeyBalance, recordCreditBalance.ToString());
 		PlayerPrefs.SetString(prefkeyLoginStart, loginStreakStart.ToString());

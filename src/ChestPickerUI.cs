@@ -288,20 +288,15 @@ public class ChestPickerUI : MonoBehaviour
          switch(machineType)
         {
             case SlotMachine.MachineType.AtlantisCity:
-                AtlantisSlotMachine as_machine = (AtlantisSlotMachine)SlotsEngine.Instance.machine;
-                return as_machine.freegamePrize;
+                return ((AtlantisSlotMachine)SlotsEngine.Instance.machine).freegamePrize;
             case SlotMachine.MachineType.Chicken:
-                ChickenSlotMachine ck = (ChickenSlotMachine)SlotsEngine.Instance.machine;
-                return ck.bonusPrize;
+                return ((ChickenSlotMachine)SlotsEngine.Instance.machine).bonusPrize;
             case SlotMachine.MachineType.Knight:
-                KnightSlotMachine knight = (KnightSlotMachine)SlotsEngine.Instance.machine;
-                return knight.freegamePrize;
+                return ((KnightSlotMachine)SlotsEngine.Instance.machine).freegamePrize;
             case SlotMachine.MachineType.Pyramid:
-                PyramidSlotMachine pyramid = (PyramidSlotMachine)SlotsEngine.Instance.machine;
-                return pyramid.freegamePrize;
+                return ((PyramidSlotMachine)SlotsEngine.Instance.machine).freegamePrize;
             case SlotMachine.MachineType.GoldenDragon:
-                GoldenDragonSlotMachine gd = (GoldenDragonSlotMachine)SlotsEngine.Instance.machine;
-                return gd.freespinHitCreditValue;
+                return ((GoldenDragonSlotMachine)SlotsEngine.Instance.machine).freespinHitCreditValue;
             default:
                 return 0;
         }
@@ -315,11 +310,9 @@ public class ChestPickerUI : MonoBehaviour
         switch(machineType)
         {
             case SlotMachine.MachineType.Knight:
-                KnightSlotMachine Ksm = (KnightSlotMachine)SlotsEngine.Instance.machine;
-                return Ksm.colosseumMult;
+                return ((KnightSlotMachine)SlotsEngine.Instance.machine).colosseumMult;
             case SlotMachine.MachineType.Pyramid:
-                PyramidSlotMachine PSm = (PyramidSlotMachine)SlotsEngine.Instance.machine;
-                return PSm.freegameMult;
+                return ((PyramidSlotMachine)SlotsEngine.Instance.machine).freegameMult;
             default:
                 return 0;
         }

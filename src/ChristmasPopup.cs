@@ -274,11 +274,11 @@ public class ChristmasPopup : SaleWindow
 		}
 	}
 
-	IEnumerator UnlockUI(bool parametro)
+	IEnumerator UnlockUI(bool justOpened)
 	{
 		// Waits 3 seconds only just after an opening animation, so the reward can be seen before
 		// the UI unlocks again.
-		if (parametro)
+		if (justOpened)
 			yield return new WaitForSeconds(3.0f);
 		closeButton.SetActive(true);
 		arrowGroup.SetActive(true);
@@ -291,7 +291,7 @@ public class ChristmasPopup : SaleWindow
 
 		// Button states: 1 = last-gift button, 2 = purchase button, 3 = open/next button. Any
 		// other value hides all three.
-		if (index < 6)
+		if (index < ChristmasSaleHandler.numGifts)
 		{
 			if (seasonalHandler.IsPresentPurchased(index))
 			{
@@ -321,7 +321,7 @@ public class ChristmasPopup : SaleWindow
 
 	bool CheckIfAllSixGiftAreOpen()
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < ChristmasSaleHandler.numGifts; i++)
 		{
 			if (!seasonalHandler.IsPresentOpened(i))
 			{

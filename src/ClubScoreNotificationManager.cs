@@ -42,8 +42,7 @@ public class ClubScoreNotificationManager : ConnectionlessPopupSingleton<ClubSco
 			case ContributionCondition.BIG_WIN:
 				// Line breaks in the big-win text are turned into spaces so the label stays on one
 				// line.
-				string bigWinLabel = Localization.Localize("big_win!").Replace("\n", " ");
-				return bigWinLabel;
+				return Localization.Localize("big_win!").Replace("\n", " ");
 				
 			// An unmapped context shows this raw text instead of a localized string.
 			default: 

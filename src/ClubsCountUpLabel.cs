@@ -68,8 +68,8 @@ public class ClubsCountUpLabel : MonoBehaviour {
 
     
     //Updates the UI Label with the given value
-    private void UpdateCoinLabel( float startValue ) {
-		uiLabel.text = prefixString + startValue.ToString(formatString) + suffixString;
+    private void UpdateCoinLabel( float value ) {
+		uiLabel.text = prefixString + value.ToString(formatString) + suffixString;
     }
 
 	private void LabelScoreCounter(decimal targetValue)

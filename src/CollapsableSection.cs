@@ -41,8 +41,7 @@ public class CollapsableSection : MonoBehaviour {
 	
 	public GameObject AddChildToContents(GameObject prefab)
 	{
-		GameObject g = NGUITools.AddChild (contentsTable.gameObject, prefab);
-		return g;
+		return NGUITools.AddChild (contentsTable.gameObject, prefab);
 	}
 
 	public void ClearContent()

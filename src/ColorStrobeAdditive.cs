@@ -24,9 +24,7 @@ public class ColorStrobeAdditive : MonoBehaviour
 	{
 		get
 		{
-			Color c = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 1);
-			
-			return c;		
+			return new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 1);
 		}
 	}
 	

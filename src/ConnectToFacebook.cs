@@ -12,7 +12,7 @@ public class ConnectToFacebook : MonoBehaviour
     /// </summary>
     public static bool hasFBProfilePic { get {
         return
-            ( App.Player.Properties.profile_avatar_id == -2 ) && // FB for avatar
+            ( App.Player.Properties.profile_avatar_id == AvatarSlot.FB_INDEX ) && // FB for avatar
             ( !string.IsNullOrEmpty(App.Player.Properties.offline_fb_id) ) // And has a profile pic
         ;
     }}

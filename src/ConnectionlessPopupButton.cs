@@ -155,7 +155,7 @@ public class ConnectionlessPopupButton : MonoBehaviour
         else
         {
             // If the window cannot be found, GetWindow returns null and the next line throws.
-            Component rootPopup = ConnectionlessPopupManager.GetWindow<T>() as Component;
+            Component rootPopup = ConnectionlessPopupManager.GetWindow<T>();
             NGUITools.SetActive(rootPopup.gameObject, true);
         }
     }

@@ -78,11 +78,11 @@ public class ConnectionlessPopupManager : MonoSingleton<ConnectionlessPopupManag
     /// </summary>
     private void LoadPrefab(string prefabName)
     {
-        bool loadedFromHere = false;
+        bool foundExisting = false;
 
         Component comp = slotsLoader.FindStricklyTypeNamedPrefab(prefabName);
         if (comp == null) comp = slotsLoader.LoadStrictlyTypeNamedPrefab(prefabName);
-        else loadedFromHere = true;
+        else foundExisting = true;
         
         if (comp == null) {
             D.LogClientError("ConnectionlessPopupManager: It Wasn't possible to load a prefab with the name of " + prefabName + " in path 'MonoliythWindows', it also should has a component with the same name");
@@ -91,7 +91,7 @@ public class ConnectionlessPopupManager : MonoSingleton<ConnectionlessPopupManag
 
         GameObject go = comp.gameObject;
         // Active prefabs show up as soon as they are instantiated, outside the popup queue order.
-        if (go.activeSelf && !loadedFromHere)
+        if (go.activeSelf && !foundExisting)
         {
             D.LogClientError("Prefab window " + go.name + " is marked active in the project."
                 + " Active objects in path 'Resources/prefabs/MonolithWindows' will not obey the connectionless popup queue order and mess up the game visually."

@@ -25,7 +25,7 @@ public class ConsolationAward : MonoBehaviour
 	{
 		get 
 		{
-			return  (float)App.Player.TotalPurchase * PackagesManager.GetAmountPerUnitSpent();
+			return  App.Player.TotalPurchase * PackagesManager.GetAmountPerUnitSpent();
 		}
 	}
 

@@ -63,9 +63,9 @@ public class CountUpFormatLabel : MonoBehaviour
         StartCoroutine(waitSetText(target));
     }
 	
-	private void UpdateCoinLabel(decimal startValue)
+	private void UpdateCoinLabel(decimal value)
 	{
-		UiLabel.text = prefixString + startValue.ToString(formatString) + suffixString;
+		UiLabel.text = prefixString + value.ToString(formatString) + suffixString;
 	}
 		
 	private void LabelScoreCounter(decimal targetValue)

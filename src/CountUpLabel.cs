@@ -120,9 +120,9 @@ public class CountUpLabel : MonoBehaviour
         UpdateCoinLabel(targetValue);
     }
 
-    private void UpdateCoinLabel(decimal startValue)
+    private void UpdateCoinLabel(decimal value)
     {
-		UiLabel.text = prefixString + startValue.ToString(Game.numberFormatInt) + suffixString;
+		UiLabel.text = prefixString + value.ToString(Game.numberFormatInt) + suffixString;
     }
 
     /// <summary>

@@ -91,10 +91,10 @@ public class CreditsGainedFrictionless : ConnectionlessPopupSingleton<CreditsGai
 	}
 
 	protected void SlideOut() {
-		var tweenScale = downTweenScale;
-		tweenScale.to = cacheLocalScale;
-		tweenScale.Reset();
-		tweenScale.Play(true);
+		var slideTween = downTweenScale;
+		slideTween.to = cacheLocalScale;
+		slideTween.Reset();
+		slideTween.Play(true);
 	}
 
 	protected void Glow() {
@@ -117,21 +117,21 @@ public class CreditsGainedFrictionless : ConnectionlessPopupSingleton<CreditsGai
 		// Rate per second, so the count finishes in about countDuration seconds whatever the frame
 		// rate; for example 1000 credits over 2 seconds counts 500 per second.
 		decimal incrementPerFrame = targetValue / (decimal)countDuration;
-		decimal startValue = 0;
+		decimal shownValue = 0;
 
 		// With a target of zero or less the loop never runs and the final label and bounce follow
 		// at once.
-		while ( startValue < targetValue ) {
-			startValue += (incrementPerFrame * (decimal)Time.deltaTime);
+		while ( shownValue < targetValue ) {
+			shownValue += (incrementPerFrame * (decimal)Time.deltaTime);
 			// Clamped so the last frame never shows more than the real reward.
-			if ( startValue > targetValue ) {
-				startValue = targetValue;
+			if ( shownValue > targetValue ) {
+				shownValue = targetValue;
 			}
-			SetLabelAmount("+" + startValue.ToString(Game.numberFormatInt));
+			SetLabelAmount("+" + shownValue.ToString(Game.numberFormatInt));
 			yield return null;
 		}
 
-		startValue = targetValue;
+		shownValue = targetValue;
 		SetLabelAmount("+" + targetValue.ToString(Game.numberFormatInt));
 		OnCountUpComplete();
 	}

@@ -139,7 +139,7 @@ public class CurrencyMode
 		{
 			foreach (string s in creditBetSessions[i].Keys)
 			{
-				decimal dmd = decimal.Parse(s, System.Globalization.NumberStyles.Any);
+				decimal betAmount = decimal.Parse(s, System.Globalization.NumberStyles.Any);
 				if (!overallDict.ContainsKey(s))
 					overallDict.Add(s, 0);
 				// Example: session 0 holds 2 bets of 10 and session 1 holds 3 bets of 20, both
@@ -150,7 +150,7 @@ public class CurrencyMode
 				int v = decayCt;
 				if (v > overallCt) {
 					overallCt = v;
-					overallMode = dmd;
+					overallMode = betAmount;
 				}
 			}
 		}

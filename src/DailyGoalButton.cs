@@ -28,9 +28,9 @@ public class DailyGoalButton : MonoBehaviour {
 		int completedTasks = 0;
 		DailyGoalTierManager.DailyGoalTier tierEnum = DailyGoalTierManager.DailyGoalTier.BRONZE;
 		
-		for (int i = 0; i < 9; i++) // 9 goals for 3 tiers
+		for (int i = 0; i < DailyGoalsManager.NUM_OF_TIERS; i++) // 9 goals for 3 tiers
 		{	
-			if (i % 3 == 0) 
+			if (i % DailyGoalsManager.NUM_TIERS_IN_GROUP == 0) 
 			{
 				tier++; //bumped ever 3 tasks because there are 3 tiers - bronze 0, silver 1, gold 2
 				tasksInTier = 0;
@@ -49,10 +49,10 @@ public class DailyGoalButton : MonoBehaviour {
 
 			// Only checked at the third goal of a tier, so a tier counts as open only after all
 			// three of its goals are read.
-			if (tasksInTier == 3 && completedTasksInTier < tasksInTier)
+			if (tasksInTier == DailyGoalsManager.NUM_TIERS_IN_GROUP && completedTasksInTier < tasksInTier)
 			{
 				// For example, one completed goal in silver shows "2" with the silver medal.
-				taskLabel.text = (3-completedTasksInTier).ToString();	
+				taskLabel.text = (DailyGoalsManager.NUM_TIERS_IN_GROUP-completedTasksInTier).ToString();	
 				tierEnum = (DailyGoalTierManager.DailyGoalTier) tier;
 				medalIcon.spriteName = string.Format(spriteName,tierEnum.ToString().ToLower());	
 				break;
@@ -61,9 +61,9 @@ public class DailyGoalButton : MonoBehaviour {
 		
 		// The stamp and check icon rely on the full count of 9, which is reached only when no tier
 		// stops the loop early.
-		NGUITools.SetActive(stamp, completedTasks < 9);
+		NGUITools.SetActive(stamp, completedTasks < DailyGoalsManager.NUM_OF_TIERS);
 		
-		if (completedTasks == 9) medalIcon.spriteName = "check_store-ns";
+		if (completedTasks == DailyGoalsManager.NUM_OF_TIERS) medalIcon.spriteName = "check_store-ns";
 
 	}
 

@@ -174,23 +174,23 @@ public class DailyGoalTierManager : MonoBehaviour
 	private void SelectUncompletedTab()
 	{
 		// Does nothing until all three tabs exist, since SelectTab looks tabs up by tier.
-		if (tiersTab.Count < 3) { return; }
+		if (tiersTab.Count < DailyGoalsManager.NUM_OF_GROUPS) { return; }
 
-		int findTier = -1;
+		int firstIncompleteGoalIndex = -1;
 		
-		for (int i = 0; i < 9; i++) 
+		for (int i = 0; i < DailyGoalsManager.NUM_OF_TIERS; i++) 
 		{
 			if (!MonoSingletonSelfGenerating<DailyGoalsManager>.Instance.getCurrentGoalInfo(i).completed)
 			{
-				findTier = i;
+				firstIncompleteGoalIndex = i;
 				break;
 			}	
 		}
 		
-		if (findTier < 0) {SelectTab(DailyGoalTier.GOLD); return;} // if all completed select gold tab
+		if (firstIncompleteGoalIndex < 0) {SelectTab(DailyGoalTier.GOLD); return;} // if all completed select gold tab
 		
 		// The float is truncated by the enum cast; goal 5 gives 1.67 and so silver.
-		float tier = findTier / 3f;
+		float tier = firstIncompleteGoalIndex / 3f;
 
 		SelectTab((DailyGoalTier) tier);
 	}
@@ -200,11 +200,11 @@ public class DailyGoalTierManager : MonoBehaviour
 	/// </summary>
 	private void RefreshTabs()
 	{
-		if (tiersTab.Count < 3) { return; }
+		if (tiersTab.Count < DailyGoalsManager.NUM_OF_GROUPS) { return; }
 
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < DailyGoalsManager.NUM_OF_GROUPS; i++)
 		{
-			if (MonoSingletonSelfGenerating<DailyGoalsManager>.Instance.completedGoals(i) == 3)
+			if (MonoSingletonSelfGenerating<DailyGoalsManager>.Instance.completedGoals(i) == DailyGoalsManager.NUM_TIERS_IN_GROUP)
 			{
 				tiersTab[(DailyGoalTier) i].CompletedTier(true);
 				// show tab as completed

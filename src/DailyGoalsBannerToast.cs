@@ -77,10 +77,10 @@ public class DailyGoalsBannerToast : MonoBehaviour {
 	private void SetData(DailyGoalsUIManager.GoalInfoPair gip) { SetData(gip.goal, gip.index); }
 	private void SetData(GoalInfo info, int index){
 		// Goals are numbered 1 to 9 within the list: index 10 shows "2.".
-		indexLabel.text = ((index % 9)+1).ToString()+".";
+		indexLabel.text = ((index % DailyGoalsManager.NUM_OF_TIERS)+1).ToString()+".";
 		descriptionLabel.text = info.description;
 		// Three goals per tier: index 0 to 2 is the first tier, 3 to 5 the next, 7 is the third.
-		var tier = (DailyGoalTierManager.DailyGoalTier)(index/3);
+		var tier = (DailyGoalTierManager.DailyGoalTier)(index/DailyGoalsManager.NUM_TIERS_IN_GROUP);
 		tierIcon.spriteName = string.Format(tabIconName, tier.ToString().ToLower());
 		GoalComplete(info.completed);
 		// Keeps the most recent goal not yet done.
@@ -121,11 +121,9 @@ public class DailyGoalsBannerToast : MonoBehaviour {
 
 	private void ShowCompletedTierPopup(DailyGoalTierManager.DailyGoalTier item) {
 		SetAnchorPoint(true);
-		var data = item;
-		var tier = data;
-		SetupBannerStyle(BannerType.Tier, tier);
-		DailyGoalsUIManager.Instance.AddCompleteGroup(tier);
-		SetCompletedLabel(tier);
+		SetupBannerStyle(BannerType.Tier, item);
+		DailyGoalsUIManager.Instance.AddCompleteGroup(item);
+		SetCompletedLabel(item);
 	}
 
 	private void ShowCompletedGoalPopup(DailyGoalsUIManager.GoalInfoPair item){

@@ -234,7 +234,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 			// Tier index i maps to group i/3, so tiers 0-2 add to group 0, tiers 3-5 to group 1
 			// and tiers 6-8 to group 2. Each group's payout is the sum of its three goals'
 			// currentReward, rebuilt from zero on every set-up.
-			_totalReward[i/3] += currentGoals[i].currentReward;
+			_totalReward[i/NUM_TIERS_IN_GROUP] += currentGoals[i].currentReward;
 		}
 		initialized = true;
 		SaveGoals();
@@ -465,7 +465,7 @@ public class DailyGoalsManager : MonoSingletonSelfGenerating<DailyGoalsManager>
 						RegisterGoalInChallengeTracker(currentGoals[i]);
 					}
 					
-					_totalReward[i/3] += currentGoals[i].currentReward;
+					_totalReward[i/NUM_TIERS_IN_GROUP] += currentGoals[i].currentReward;
 				}
 			}
 			

@@ -27,10 +27,10 @@ public class DailyGoalsPopup : MonoBehaviour
 
 	private void UpdateDailyGoalsButtonState()
 	{
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < DailyGoalsManager.NUM_OF_GROUPS; ++i)
 		{
 			// Adds tabs for the three tiers, 0 to 2, passing 3 for each.
-			tierManager.AddGoalTabs((DailyGoalTierManager.DailyGoalTier)i, 3);
+			tierManager.AddGoalTabs((DailyGoalTierManager.DailyGoalTier)i, DailyGoalsManager.NUM_TIERS_IN_GROUP);
 		}
 	}
 

@@ -14,7 +14,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 	/// <summary>
 	/// True only after all three tiers have been recorded as completed.
 	/// </summary>
-	public bool AllGroupsComplete { get { return completedTiers.Count == 3; } }
+	public bool AllGroupsComplete { get { return completedTiers.Count == DailyGoalsManager.NUM_OF_GROUPS; } }
 
 	private void Awake()
 	{
@@ -63,9 +63,9 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 	
 		int goalsCompletedInCurrentTier = 0;
 				
-		for (int i = 0; i < 9; i++) // 9 goals for 3 tiers
+		for (int i = 0; i < DailyGoalsManager.NUM_OF_TIERS; i++) // 9 goals for 3 tiers
 		{	
-			if (i % 3 == 0) 
+			if (i % DailyGoalsManager.NUM_TIERS_IN_GROUP == 0) 
 			{
 				tier++; //bumped ever 3 tasks because there are 3 tiers - bronze 0, silver 1, gold 2
 				goalsCompletedInCurrentTier = 0;
@@ -78,7 +78,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 				AddCompletedGoal(goalInfo);
 				goalsCompletedInCurrentTier++;
 
-				if (goalsCompletedInCurrentTier % 3 == 0)
+				if (goalsCompletedInCurrentTier % DailyGoalsManager.NUM_TIERS_IN_GROUP == 0)
 				{
 					DailyGoalTierManager.DailyGoalTier dailyGoalTier = (DailyGoalTierManager.DailyGoalTier)tier;
 					AddCompleteGroup(dailyGoalTier);
@@ -93,7 +93,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 	/// </summary>
 	private void SendJustCompleted(GoalInfo goalInfo, int index)
 	{
-		int tier = index / 3; // 3 per tier, 9 total
+		int tier = index / DailyGoalsManager.NUM_TIERS_IN_GROUP; // 3 per tier, 9 total
 		DailyGoalTierManager.DailyGoalTier tierEnum = (DailyGoalTierManager.DailyGoalTier)tier;
 		
 		AddCompletedGoal(goalInfo);
@@ -102,8 +102,8 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 		if (!completedTiers.Contains(tierEnum))
 		{
 			int tasksCompletedInTier = 0;
-			int start = tier*3; //3 tasks per tier - compute start of tier
-			int end = start+3;//3 tasks per tier - compute end of tier
+			int start = tier*DailyGoalsManager.NUM_TIERS_IN_GROUP; //3 tasks per tier - compute start of tier
+			int end = start+DailyGoalsManager.NUM_TIERS_IN_GROUP;//3 tasks per tier - compute end of tier
 			
 			for (int goal = start; goal < end; goal++)
 			{
@@ -112,7 +112,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 
 			// A newly completed tier queues the tier toast at priority 50, then a next goal or all
 			// complete toast at 60, besides the goal toast at 40.
-			if (tasksCompletedInTier == 3)
+			if (tasksCompletedInTier == DailyGoalsManager.NUM_TIERS_IN_GROUP)
 			{
 				Hashtable data = new Hashtable();
 				data.Add("tier", tierEnum);
@@ -149,9 +149,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 			Hashtable justCompleteGoalData = new Hashtable();
 			justCompleteGoalData.Add("goal", new GoalInfoPair(goalInfo, index));
 			
-			Notification justCompleteGoaltifacitopNotif = new Notification(null, "dailygoal", justCompleteGoalData);
-			
-			MonoSingleton<ToastNotificationManager>.Instance.AddNotificationToQueue(justCompleteGoaltifacitopNotif, 40);
+			MonoSingleton<ToastNotificationManager>.Instance.AddNotificationToQueue(new Notification(null, "dailygoal", justCompleteGoalData), 40);
 
 		}
 	}
@@ -189,7 +187,7 @@ public class DailyGoalsUIManager : MonoSingletonSelfGenerating<DailyGoalsUIManag
 	{
 		GoalInfoPair outputPair = new GoalInfoPair();
 
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < DailyGoalsManager.NUM_OF_TIERS; i++)
 		{
 			GoalInfo gi = MonoSingletonSelfGenerating<DailyGoalsManager>.Instance.getCurrentGoalInfo(i);
 			if (!gi.completed)

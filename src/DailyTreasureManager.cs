@@ -151,15 +151,15 @@ public class DailyTreasureManager : FrameSkipper {
 	{
 		get
 		{
-			int remaining = 0;
+			int closedCount = 0;
 			for(int i=0; i<dailyTreasureOddsPrizes.Length; i++)
 			{
 				if(dailyTreasureOddsPrizes[i][1] == 0)
 				{
-					remaining++;
+					closedCount++;
 				}
 			}
-			return remaining;
+			return closedCount;
 		}
 	}
 
@@ -319,8 +319,8 @@ public class DailyTreasureManager : FrameSkipper {
         {
             return;
         }
-	    chancePackAmount = new int[3];
-	    chancePackPrices = new string[3];
+	    chancePackAmount = new int[PACKAGES_AMOUNT];
+	    chancePackPrices = new string[PACKAGES_AMOUNT];
 
 	    List<Dictionary<string, object>> specialPackages = PackagesManager.GetSpecialPackages();
 		for (int index = 0; index < specialPackages.Count; index++)

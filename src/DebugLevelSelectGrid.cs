@@ -77,15 +77,11 @@ public class DebugLevelSelectGrid : MonoBehaviour
     public static List<LevelDefinition> GetListOfMachines()
     {
         // This does NOT sort the slot machines.
-        List<LevelDefinition> myLevels = LevelManager.Instance.levels.ToList();
-
-        return myLevels;
+        return LevelManager.Instance.levels.ToList();
     }
 
     public static List<LevelDefinition> GetAssetsOfType(string path, string fileExtension)
     {
-        List<LevelDefinition> tooReturn = new List<LevelDefinition>();
-
-        return tooReturn;
+        return new List<LevelDefinition>();
     }
 }

@@ -12,7 +12,7 @@ public class DebugSlotsEngine : DebugInfoPanel
 	private void Start ()
 	{
 		NGUITools.SetActive(label.gameObject,false);
-		slotsEngine = SlotsEngine.Instance as SlotsEngine;
+		slotsEngine = SlotsEngine.Instance;
 		slotsEnginesCount = FindObjectsOfType<SlotsEngine>().Length;
 		if (slotsEnginesCount > 1)
 			AddInfo("ERROR","[ff2222]" + slotsEnginesCount + " SlotsEngine(s) found.[-]",true);

@@ -24,7 +24,7 @@ public class DisableComponentBasedOnReelSets : MonoBehaviour
 		// if reelSet is found, hide self
 		if (!invertNormalLogic)
 		{
-			if (HideIfSatisfied ())
+			if (MatchesCurrentReelSet ())
 			{
 				componentToDisable.enabled = false;
 
@@ -43,7 +43,7 @@ public class DisableComponentBasedOnReelSets : MonoBehaviour
 		}
 		else
 		{
-			if (!HideIfSatisfied ())
+			if (!MatchesCurrentReelSet ())
 			{
 				componentToDisable.enabled = false;
 
@@ -60,7 +60,7 @@ public class DisableComponentBasedOnReelSets : MonoBehaviour
 		}
 	}
 
-	private bool HideIfSatisfied ()
+	private bool MatchesCurrentReelSet ()
 	{
 		// An empty reelSets array never matches, so by default nothing is disabled, and when
 		// inverted the component always is.

@@ -209,7 +209,7 @@ public class DonationsManager : MonoBehaviour {
 			Dictionary<string, object> stored = (Dictionary<string, object>)Json.Deserialize(PlayerPrefs.GetString(CurrentDonationKey, "{}"));
 			if(stored.ContainsKey("playerMember"))
 			{
-				JsonDictionary storedDonation = new JsonDictionary(stored["playerMember"] as Dictionary<string, object> as System.Collections.IDictionary);
+				JsonDictionary storedDonation = new JsonDictionary(stored["playerMember"] as Dictionary<string, object>);
 				// The member goes through SocialManager, so the restored gift shares its
 				// PlayerMember instance.
 				currentDonation = SocialManager.Instance.AddPlayerMember(storedDonation);
