@@ -319,9 +319,9 @@ public class DoubleUpManager : MonoBehaviour
 			{
 				// Depths go back to 3 and 2, the values of MIN_DEPTH_SUIT and MIN_DEPTH_BG,
 				// because the second loop adds to them rather than assigning.
-				cards[i].suits[j].depth = 3;
+				cards[i].suits[j].depth = MIN_DEPTH_SUIT;
 			}
-			cards[i].cardBG.depth = 2;
+			cards[i].cardBG.depth = MIN_DEPTH_BG;
 		}
 
 		for (int i = 0; i < numOfCards; i++)

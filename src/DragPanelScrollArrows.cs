@@ -178,8 +178,7 @@ public class DragPanelScrollArrows : MonoBehaviour
 	{
 		// C# % keeps the sign of the dividend, so this cuts toward zero: 730 gives 500 and -730
 		// gives -500.
-		float remainder = num % nearest;
-		return num - remainder;
+		return num - num % nearest;
 	}
 
 	private void OnLevelLoadingSoon()

@@ -70,8 +70,7 @@ public class DynamicCountdownLabel : MonoBehaviour {
 				break;
 				
 			case BindToDateTime.BONUS_WHEEL:
-				TimeSpan ts = BonusWheelManager.GetTimeUntilNextBonusWheelSpin();
-				return ts.TotalSeconds;
+				return BonusWheelManager.GetTimeUntilNextBonusWheelSpin().TotalSeconds;
 				
 			case BindToDateTime.DAILY_TREASURE:
 				// Timeout stays zero here, so the remaining time works out to minus 172800 and the

@@ -61,7 +61,7 @@ public class EasterSalePopup : SaleWindow
 		jackpotCollectLabel.text = saleHandler.jackpotBonusCredits.ToString("##,##0");
 
 		// After three purchases, collecting the jackpot is the only way to close the popup.
-		bool jackpotAchieved = purchaseHistory == 3;
+		bool jackpotAchieved = purchaseHistory == EasterSaleHandler.purchasesToComplete;
 		NGUITools.SetActive(purchaseButtonOne, !jackpotAchieved);
 		NGUITools.SetActive(closeButton, !jackpotAchieved);
 		NGUITools.SetActive(collectButton, jackpotAchieved);

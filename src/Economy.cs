@@ -996,11 +996,11 @@ public partial class Economy
         
         // The decimal ratio goes through double for Math.Log10 and comes back as a decimal rounded
         // to one place; a zero minimum would fail at the division.
-        decimal returnvalue = (decimal)System.Math.Round(System.Convert.ToDecimal(System.Math.Log10(System.Convert.ToDouble((betLevel / minJackpotBetLevel) * 10))), 1);
+        decimal returnvalue = System.Math.Round(System.Convert.ToDecimal(System.Math.Log10(System.Convert.ToDouble((betLevel / minJackpotBetLevel) * 10))), 1);
 
         if (isHighRoller)
         {
-            returnvalue = (decimal)System.Math.Round(betLevel / minJackpotBetLevel, 1);
+            returnvalue = System.Math.Round(betLevel / minJackpotBetLevel, 1);
         }
 
         return returnvalue;

@@ -92,13 +92,13 @@ public class EventsWinnersPopup : MonoBehaviour
 		}
 		
 		scrollBar.scrollValue = 0;
-		StartCoroutine(yieldSomething());
+		StartCoroutine(RepositionGridNextFrame());
 	}
 	
 	/// <summary>
 	/// The grid is repositioned one frame later, after the new children have been added.
 	/// </summary>
-	IEnumerator yieldSomething()
+	IEnumerator RepositionGridNextFrame()
 	{
 		yield return null;
 		winnersListGrid.Reposition();

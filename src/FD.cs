@@ -223,11 +223,11 @@ public class FD : MonoSingletonSelfGenerating<FD>
 
 	private void OnDataReady(Notification n)
 	{
-		Dictionary<string, object> self = App.Storage.getKnobs().getFeatureConfiguration() as Dictionary<string, object>;
-		if (self == null)
+		Dictionary<string, object> featureConfiguration = App.Storage.getKnobs().getFeatureConfiguration() as Dictionary<string, object>;
+		if (featureConfiguration == null)
 			return;
 
-		foreach (KeyValuePair<string, object> entry in self)
+		foreach (KeyValuePair<string, object> entry in featureConfiguration)
 		{
 			bool isEnabled = IsFeatureEnabled(entry.Value as Dictionary<string, object>);
 			Type ty = GetTypeFromKnobName(entry.Key);
@@ -244,21 +244,21 @@ public class FD : MonoSingletonSelfGenerating<FD>
 		if (config == null)
 			return true;
 
-		JsonDictionary self = null;
+		JsonDictionary platformConfig = null;
 		// Per-platform settings sit under "a", "i" or "k"; with no config or no entry for this
 		// platform the feature stays enabled.
 		if (DeviceProperties.Platform == "android" && config.ContainsKey("a"))
-			self = new JsonDictionary(config["a"] as IDictionary);
+			platformConfig = new JsonDictionary(config["a"] as IDictionary);
 		else if (DeviceProperties.Platform == "ios" && config.ContainsKey("i"))
-			self = new JsonDictionary(config["i"] as IDictionary);
+			platformConfig = new JsonDictionary(config["i"] as IDictionary);
 		else if (DeviceProperties.Platform == "kindle" && config.ContainsKey("k"))
-			self = new JsonDictionary(config["k"] as IDictionary);
+			platformConfig = new JsonDictionary(config["k"] as IDictionary);
 
-		if (self == null)
+		if (platformConfig == null)
 			return true;
 
-		bool enableForAllUsers = self.Contains("allUsers") ? self.getBool("allUsers") : true;
-		float minversionVal = self.getFloat("v", 0);
+		bool enableForAllUsers = platformConfig.Contains("allUsers") ? platformConfig.getBool("allUsers") : true;
+		float minversionVal = platformConfig.getFloat("v", 0);
 		// The client version must parse as a float, or this throws.
 		float currentVersionVal = float.Parse(DeviceIdPlugin.GetClientVersion(), CultureInfo.InvariantCulture);
 		bool clientPass = enableForAllUsers ? true : AllowedDevices.CompanyDevice();

@@ -15,7 +15,7 @@ public class FadeInOnActivate : MonoBehaviour {
 
     private void Awake() {
         widget = gameObject.GetComponent<UIWidget>();
-        panel = (UIPanel)gameObject.GetComponent<UIPanel>();
+        panel = gameObject.GetComponent<UIPanel>();
     }
 
     /// <summary>

@@ -12,8 +12,7 @@ public class FireworkColorChanger : MonoBehaviour {
 
 	private Color GetRandomColor {
 		get {
-			Color randColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 1f);
-			return randColor;
+			return new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 1f);
 		}
 	}
 

@@ -259,10 +259,9 @@ public class FriendsPlate : DynamicGridObject
     private TimeSpan FromTimeStamp(int timeStamp)
     {
         var utcNow = DateTime.UtcNow;
-        var unityEpochUtcTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        var secsFromUnityEpoch = timeStamp;var secsFromUnityEpochTime = unityEpochUtcTime.AddSeconds(secsFromUnityEpoch);
-        var span = utcNow.Subtract(secsFromUnityEpochTime);
-        return span;
+        var unixEpochUtc = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        var timeStampUtc = unixEpochUtc.AddSeconds(timeStamp);
+        return utcNow.Subtract(timeStampUtc);
     }
 
     private void SetupFollowerMode(Boolean following)

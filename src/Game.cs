@@ -271,7 +271,7 @@ public class Game : MonoBehaviour
 		// opponents already ahead are never moved; otherwise every opponent is rolled.
 		int start = atIndex >= tournamentMinPlace ? atIndex : 0;
 		for (int i = start; i < tournamentTotalPlayers; ++i) {
-			TourneyPlayer inOneOfTheOpponents = (TourneyPlayer)tournamentPlayers[i];
+			TourneyPlayer inOneOfTheOpponents = tournamentPlayers[i];
 			// The player has id -1 and every opponent has id >= 0, so this skips the player's own
 			// entry.
 			if (inOneOfTheOpponents.id >= 0) {
@@ -334,14 +334,14 @@ public class Game : MonoBehaviour
 	
 	public static decimal getTournamentPayout(int index)
 	{
-		decimal doubleoption = SpecialsManager.IsActive(SpecialsManager.half_price_tournament) ? 2 : 1;
+		decimal payoutMultiplier = SpecialsManager.IsActive(SpecialsManager.half_price_tournament) ? 2 : 1;
 		
 		if (index < tournamentPayoutMults.Length)
 		{
 			// Index is the 0-based rank. Ranks past the 40-entry table pay nothing. With a 100
 			// buy-in, 1st pays 2500 and 11th pays 25, doubled while half_price_tournament is
 			// active.
-			return (tournamentPayoutMults[index] * tournamentBuyin)  * doubleoption;
+			return (tournamentPayoutMults[index] * tournamentBuyin)  * payoutMultiplier;
 		}
 		return 0;
 	}
@@ -376,7 +376,7 @@ public class Game : MonoBehaviour
 		// 1-based, which makes the player show as 0.
 		for (int i = 0; i < num; ++i)
 		{
-			TourneyPlayer tp = tournamentPlayers[i] as TourneyPlayer;
+			TourneyPlayer tp = tournamentPlayers[i];
 			ids[i] = tp.id+1;
 			scores[i] = tp.score;
 			output += tp.id + ") " + tp.score + "\n";

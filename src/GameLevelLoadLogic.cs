@@ -113,7 +113,7 @@ public class GameLevelLoadLogic
 		{
 			case GlobalGameNames.GameNames.RumpleStiltzkin:
 			{
-				switch((UmbrellaGames.GameNames)SlotsApp.umbrellaGame)
+				switch(SlotsApp.umbrellaGame)
 				{
 					case UmbrellaGames.GameNames.Umbrella_Captains_Treasure:
 					case UmbrellaGames.GameNames.Umbrella_Underwater:

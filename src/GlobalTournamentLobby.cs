@@ -34,8 +34,7 @@ public class GlobalTournamentLobby : MonoBehaviour
 
     private TournamentGamePanel CreatePanel()
     {
-        TournamentGamePanel tgp = NGUITools.AddChild(grid.gameObject, tournamentPrefab.gameObject).GetComponent<TournamentGamePanel>();
-        return tgp;
+        return NGUITools.AddChild(grid.gameObject, tournamentPrefab.gameObject).GetComponent<TournamentGamePanel>();
     }
 
     private void TournamentExpired()

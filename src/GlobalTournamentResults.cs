@@ -18,8 +18,7 @@ public class GlobalTournamentResults : MonoSingleton<GlobalTournamentResults>
 
     private TournamentClaimPanel CreatePanel()
     {
-        TournamentClaimPanel tgp = NGUITools.AddChild(grid.gameObject, tournamentPrefab.gameObject).GetComponent<TournamentClaimPanel>();
-        return tgp;
+        return NGUITools.AddChild(grid.gameObject, tournamentPrefab.gameObject).GetComponent<TournamentClaimPanel>();
     }
 
     System.Collections.IEnumerator Refresh()

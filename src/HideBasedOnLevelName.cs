@@ -15,14 +15,14 @@ public class HideBasedOnLevelName : MonoBehaviour
     {
         if (!invertNormalLogic)
         {
-            if (HideIfSatisfied())
+            if (MatchesCurrentLevelName())
             {
                 NGUITools.SetActive(gameObject, false);
             }
         }
         else
         {
-            if (!HideIfSatisfied())
+            if (!MatchesCurrentLevelName())
             {
                 NGUITools.SetActive(gameObject, false);
             }
@@ -33,7 +33,7 @@ public class HideBasedOnLevelName : MonoBehaviour
 	/// Returns true when the current level name exactly matches an entry; the comparison is
 	/// case-sensitive.
 	/// </summary>
-	private bool HideIfSatisfied()
+	private bool MatchesCurrentLevelName()
 	{
 		for(int i = 0; i < levelNames.Length; i++)
 		{

@@ -46,28 +46,28 @@ public class HideBasedOnReelSets : MonoBehaviour
 
     private void Awake()
     {
-        if (doWhen == DoWhen.Awake) DoLogic();
+        if (doWhen == DoWhen.Awake) ApplyVisibility();
     }
 
     private void Start()
     {
-        if (doWhen == DoWhen.Start) DoLogic();
+        if (doWhen == DoWhen.Start) ApplyVisibility();
     }
 
     private void OnEnable()
     {
-        if (doWhen == DoWhen.OnEnable) DoLogic();
+        if (doWhen == DoWhen.OnEnable) ApplyVisibility();
     }
 
     /// <summary>
     /// Unlike the other hide scripts, this one also re-activates the target when the condition
     /// fails, so it can show objects as well as hide them.
     /// </summary>
-    void DoLogic()
+    void ApplyVisibility()
     {
         if (!invertNormalLogic)
         {
-            if (HideIfSatisfied())
+            if (MatchesCurrentReelSet())
             {
                 NGUITools.SetActive(target, false);
                 // Repositioning happens only when hiding, so parent layouts close the gap left by
@@ -81,7 +81,7 @@ public class HideBasedOnReelSets : MonoBehaviour
         }
         else
         {
-            if (!HideIfSatisfied())
+            if (!MatchesCurrentReelSet())
             {
                 NGUITools.SetActive(target, false);
                 SendRepositionUpwards();
@@ -110,7 +110,7 @@ public class HideBasedOnReelSets : MonoBehaviour
         }
     }
 	
-	private bool HideIfSatisfied()
+	private bool MatchesCurrentReelSet()
 	{
         if (ContainsReelSet(LevelManager.CurrentLevel.machineType, LevelManager.CurrentLevel.factoryMode))
 		{

@@ -58,26 +58,26 @@ public class JackPotLevelsUIController : MonoBehaviour
 	{
 		// -1 means the player's current level. The work is skipped when the level equals the last
 		// one drawn, and previousLevel starts at -1, so the first call always draws.
-		int num = (setTolevel == -1) ? Game.CurrentJackpotLevelIndex : setTolevel;
-		if (num != this.previousLevel)
+		int level = (setTolevel == -1) ? Game.CurrentJackpotLevelIndex : setTolevel;
+		if (level != this.previousLevel)
 		{
 			this.hideAll();
-			this.previousLevel = num;
+			this.previousLevel = level;
 			// E.g. level 7 gives 7 % 5 = 2 for the objects and 7 / 5 = 1 for the colour.
 			// moneyLevels and jewelLevels are indexed with the same value, and levelColors needs
 			// an entry for every group.
-			int num2 = Mathf.Clamp(this.previousLevel % 5, 0, this.starLevels.Length - 1);
-			if (this.starLevels[num2] != null)
+			int levelInGroup = Mathf.Clamp(this.previousLevel % 5, 0, this.starLevels.Length - 1);
+			if (this.starLevels[levelInGroup] != null)
 			{
-				this.starLevels[num2].SetActive(true);
+				this.starLevels[levelInGroup].SetActive(true);
 			}
-			if (this.moneyLevels[num2] != null)
+			if (this.moneyLevels[levelInGroup] != null)
 			{
-				this.moneyLevels[num2].SetActive(true);
+				this.moneyLevels[levelInGroup].SetActive(true);
 			}
-			if (this.jewelLevels[num2] != null)
+			if (this.jewelLevels[levelInGroup] != null)
 			{
-				this.jewelLevels[num2].SetActive(true);
+				this.jewelLevels[levelInGroup].SetActive(true);
 			}
 			this.pot.color = this.levelColors[this.previousLevel / 5];
 		}

@@ -26,7 +26,7 @@ public class LimitedTimePerksWindow : MonoBehaviour
         
         for (int i = 0; i < activeTimedSale.Count; i++)
         {
-            if(!Sale.IsPerkByType((SaleType) activeTimedSale[i].saleType))
+            if(!Sale.IsPerkByType(activeTimedSale[i].saleType))
                 continue;
             
             // Active VIP perks are listed only while high-roller mode is on.

@@ -24,14 +24,14 @@ public class LoginBonusCloseAnimation : VaporCloseAnimation
             this.coinParticles.Play(true);
             SoundManager.PlaySFX(this.coinParticleSound, false, 0f, float.MaxValue, float.MaxValue, default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
             // Player stats update when the coins start emitting, after the particles' start delay.
-            Invoke("UpdateMe", this.coinParticles.startDelay);
+            Invoke("PostUpdatePlayerStats", this.coinParticles.startDelay);
         }
         // The popup closes 1.1 seconds after the flash lifetime, whether or not coins were
         // emitted.
         this.loginBonusPopup.DelayCloseWindow(this.flash.startLifetime + 1.1f);
     }
 
-    private void UpdateMe()
+    private void PostUpdatePlayerStats()
     {
         NotificationCenter.DefaultCenter.PostNotification(this, "UpdatePlayerStats");
     }

@@ -187,7 +187,7 @@ public class LoginBonusPopup : ConnectionlessPopupSingleton<LoginBonusPopup>
         VIPLevel.text = string.Format(Localization.Localize("level_with_vip_percent_lower", "Level {0} (+{1}%)", false), DefaultHandler<VipHandler>.Instance.GetVIPLevel(-1, 2).ToString(), (DefaultHandler<VipHandler>.Instance.GetLoginBonusPercentByLevel(-1) * 100).ToString());
         // Worked example: base 1000 at a 0.25 login percent gives 250 extra credits, which is
         // added to total.
-        decimal additionalCreditsVIP = (decimal)DefaultHandler<VipHandler>.Instance.GetLoginBonusPercentByLevel(-1) * (decimal)loginBonusWinnings;
+        decimal additionalCreditsVIP = (decimal)DefaultHandler<VipHandler>.Instance.GetLoginBonusPercentByLevel(-1) * loginBonusWinnings;
         VIPLabel.text = additionalCreditsVIP.ToString(Game.numberFormatInt);
         total += additionalCreditsVIP;
         

@@ -14,16 +14,16 @@ public class MachineLevelingDisplay : MachineDisplayUpdateSpecific
 
 	public override void DoUpdateDisplay(MachineStatePayload machineInfo)
 	{
-		DoMachineLevelDisplayStuff(machineInfo);
+		RefreshMachineLevelDisplay(machineInfo);
 		base.DoUpdateDisplay(machineInfo);
 	}
 
 	public override void onUpdate(MachineStateManager_03.MachineButtonState state)
 	{
-		DoMachineLevelDisplayStuff(null);
+		RefreshMachineLevelDisplay(null);
 	}
 
-	void DoMachineLevelDisplayStuff(MachineStatePayload machineInfo)
+	void RefreshMachineLevelDisplay(MachineStatePayload machineInfo)
 	{
 		levelDef = LevelManager.getLevelDefinition(machineName);
 		// The callback may fire later, so the display is refreshed both here and in
@@ -49,7 +49,7 @@ public class MachineLevelingDisplay : MachineDisplayUpdateSpecific
 
 	/// <summary>
 	/// Reactivates the display once the MachineLeveling instance arrives; levelDef must already be
-	/// set by DoMachineLevelDisplayStuff.
+	/// set by RefreshMachineLevelDisplay.
 	/// </summary>
 	void onMachineLeveling(Component comp)
 	{

@@ -38,7 +38,7 @@ public class MachineNew : MachineDisplay
 	    {
 		    // Negative when the release date is in the past, e.g. three days ago gives -72.
 		    double releasedAgoInHours = parsedReleasedDate.Subtract(DateTimeCheat.Now).TotalHours;
-		    if (releasedAgoInHours > -24*14 && releasedAgoInHours < 0)
+		    if (releasedAgoInHours > -24*LevelManager.NEW_MACHINE_DAYS && releasedAgoInHours < 0)
 		    {
 			    return true;
 		    }

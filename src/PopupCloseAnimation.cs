@@ -27,7 +27,7 @@ public class PopupCloseAnimation : VaporCloseAnimation
 		{
 			coinParticles.Play(true);
 			// Player stats refresh when the coins start flying, not when they are spawned.
-			Invoke("UpdateMe", coinParticles.startDelay);
+			Invoke("PostUpdatePlayerStats", coinParticles.startDelay);
 		}
 		Invoke("ClosePopup", delayClosePopup);
 	}
@@ -41,7 +41,7 @@ public class PopupCloseAnimation : VaporCloseAnimation
 		canEmitCoins = false;
 	}
 
-	private void UpdateMe()
+	private void PostUpdatePlayerStats()
 	{
 		NotificationCenter.DefaultCenter.PostNotification(this, "UpdatePlayerStats");
 	}

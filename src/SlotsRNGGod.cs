@@ -138,12 +138,12 @@ public class SlotsRNGGod
         }
 
         engagementRating = PlayerPrefs.GetInt("player_engagement_rating", 0);
-        DateTime time1 = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
-        DateTime time2 = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
+        DateTime lastEngaged = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
+        DateTime lastIncentive = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
 
-        if (DateTime.UtcNow.Subtract(time2).TotalDays >= 1.0)
+        if (DateTime.UtcNow.Subtract(lastIncentive).TotalDays >= 1.0)
         {
-            incentiveDay = (int)Math.Truncate(DateTime.UtcNow.Subtract(time1).TotalDays);
+            incentiveDay = (int)Math.Truncate(DateTime.UtcNow.Subtract(lastEngaged).TotalDays);
             PlayerPrefs.SetString("player_last_incentive", DateTime.UtcNow.ToString());
             PlayerPrefs.SetInt("player_engagement_rating", engagementRating = 0);
         }
@@ -154,12 +154,12 @@ public class SlotsRNGGod
     /// </summary>
     public static void debugAddDayForEngagement()
     {
-        DateTime dt = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
-        DateTime dt2 = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
-        dt = dt.AddDays(-1);
-        dt2 = dt2.AddDays(-1);
-        PlayerPrefs.SetString("player_last_engaged", dt.ToString());
-        PlayerPrefs.SetString("player_last_incentive", dt2.ToString());
+        DateTime lastEngaged = Player.ParseSavedDate("player_last_engaged", DateTime.UtcNow);
+        DateTime lastIncentive = Player.ParseSavedDate("player_last_incentive", DateTime.UtcNow);
+        lastEngaged = lastEngaged.AddDays(-1);
+        lastIncentive = lastIncentive.AddDays(-1);
+        PlayerPrefs.SetString("player_last_engaged", lastEngaged.ToString());
+        PlayerPrefs.SetString("player_last_incentive", lastIncentive.ToString());
         loadPlayerEngagement();
     }
 

@@ -67,8 +67,7 @@ public class SlotsSounds : MonoSingleton<SlotsSounds>
 					currentIndex = Mathf.Min(currentIndex+1, sounds.Length-1);
 
                 float pan = (reelNumber > -1) ? GetStereoPanFromReelNumber(reelNumber) : 0.0f;
-                float finalPan = pan;
-				SoundManager.PlayCappedSFX(sounds[currentIndex], cappedID, float.MaxValue, float.MaxValue, Vector3.zero, finalPan);
+				SoundManager.PlayCappedSFX(sounds[currentIndex], cappedID, float.MaxValue, float.MaxValue, Vector3.zero, pan);
 			}
 		}
 
@@ -82,8 +81,7 @@ public class SlotsSounds : MonoSingleton<SlotsSounds>
             int maxReels = (MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.numberOfReels - 1);
             // Maps reels from 0 to the last reel onto a pan of -1 to 1. Example with 5 reels: reel
             // 0 gives -1, reel 2 gives 0, reel 4 gives 1. Higher reel numbers clamp to the right.
-            float panFactor = ((((float)Mathf.Min(reelNumber, maxReels)) / maxReels) * 2.0f) - 1f;
-            return panFactor;
+            return ((((float)Mathf.Min(reelNumber, maxReels)) / maxReels) * 2.0f) - 1f;
         }
 	}
 	

@@ -9,12 +9,12 @@ public class SpecialPurchaseManager : MonoSingleton<SpecialPurchaseManager> {
     
 	static bool initialized = false;
     
-    SpecialPurchaseHandler[] SPHs;
+    SpecialPurchaseHandler[] purchaseHandlers;
 
 	void Awake(){
         Initialize();
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnDataReady");
-        SPHs = this.gameObject.GetComponents<SpecialPurchaseHandler>();
+        purchaseHandlers = this.gameObject.GetComponents<SpecialPurchaseHandler>();
 	}
 
 	void Initialize(){
@@ -34,14 +34,14 @@ public class SpecialPurchaseManager : MonoSingleton<SpecialPurchaseManager> {
     SpecialPurchaseHandler GetHandler(string id) {
         // First throws if no handler claims the id, so every purchasable id needs a matching
         // handler on this object.
-        return SPHs.First(b => b.CanHandlePurchase(id));
+        return purchaseHandlers.First(b => b.CanHandlePurchase(id));
     }
 
     /// <summary>
     /// Every handler is told of the failure; the message is not passed on.
     /// </summary>
     public void ErrorInPurchase(string errorMessage) {
-        foreach (var s in SPHs) {
+        foreach (var s in purchaseHandlers) {
             s.HandlePurchaseFailed();
         }
     }

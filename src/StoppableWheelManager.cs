@@ -265,18 +265,18 @@ public class StoppableWheelManager : MonoBehaviour {
         // Descending order, so preset 0 takes the largest value.
         sortedWedgeList.Sort(delegate(decimal x, decimal y) { return y.CompareTo(x); });
 
-        // Divide by populating supplied data count to create template
-        int template = (int)System.Math.Ceiling((decimal)sortedWedgeList.Count / wedgeColorRangePresetList.Length);
+        // Divide by populating supplied data count to get valuesPerPreset
+        int valuesPerPreset = (int)System.Math.Ceiling((decimal)sortedWedgeList.Count / wedgeColorRangePresetList.Length);
 
         // Initialize range presets to trigger proper wedge colors
-        int presetListCount = 0;
-        int createdTemplateCount = 0;
+        int presetIndex = 0;
+        int sortedValueIndex = 0;
         // Each preset gets the top value of its band; e.g. 12 values and 5 presets fill presets
         // 0-3 from indices 0, 3, 6, 9 and leave preset 4 as it was.
-        while (createdTemplateCount < sortedWedgeList.Count && presetListCount < wedgeColorRangePresetList.Length)
+        while (sortedValueIndex < sortedWedgeList.Count && presetIndex < wedgeColorRangePresetList.Length)
         {
-            wedgeColorRangePresetList[presetListCount++].value = sortedWedgeList[createdTemplateCount];
-            createdTemplateCount += template;
+            wedgeColorRangePresetList[presetIndex++].value = sortedWedgeList[sortedValueIndex];
+            sortedValueIndex += valuesPerPreset;
         }
     }
 }

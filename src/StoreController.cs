@@ -255,8 +255,7 @@ public class StoreController : MonoSingleton<StoreController> {
 
 		public static List<PurchaseModel> GetNearestPackagesToPrice(Consumable consumable, float priceTarget, int numToReturn = 1)
 		{
-			var packages = TranslatePackages(consumable);
-			return PullNearestPackagesFromList(packages, priceTarget, numToReturn, false);
+			return PullNearestPackagesFromList(TranslatePackages(consumable), priceTarget, numToReturn, false);
 		}
 
 		private static List<PurchaseModel> PullNearestPackagesFromList(List<PurchaseModel> packageCollection, float priceTarget, int numToDisplay, bool preferredIsCheapestPackage = false)

@@ -124,15 +124,15 @@ public class StoreReceiptConsolidated : MonoBehaviour
 		lastPurchase = purchased;
 		clubPointsGained.SetText((decimal)purchased.ClubsContribution, "#,##0");
 		vipPointsGained.SetText((decimal)purchased.VipContribution, "#,##0");
-		decimal num = 0m;
+		decimal mainAmountGained = 0m;
 		// Only special purchases may have no non-zero amount and fall back to 0; every other type
 		// dereferences the result directly.
-		num = ((purchased.PurchaseType != Consumable.special) ? purchased.FirstNonZeroEasyAmount().Value : ((purchased.FirstNonZeroEasyAmount() != null) ? purchased.FirstNonZeroEasyAmount().Value : 0m));
-		mainValueGainedTicker.SetText(num, "#,##0");
-		NGUITools.SetActive(mainValueGainedTicker.gameObject, num > 0m);
+		mainAmountGained = ((purchased.PurchaseType != Consumable.special) ? purchased.FirstNonZeroEasyAmount().Value : ((purchased.FirstNonZeroEasyAmount() != null) ? purchased.FirstNonZeroEasyAmount().Value : 0m));
+		mainValueGainedTicker.SetText(mainAmountGained, "#,##0");
+		NGUITools.SetActive(mainValueGainedTicker.gameObject, mainAmountGained > 0m);
 		// Rebuy bonus is a quarter of the main amount, rounded half away from zero: 1,000 gives
 		// +250, 10 gives +3 (2.5 rounds up).
-		rebuyBonusValueGainedTicker.SetText(System.Math.Round(num * 0.25m, System.MidpointRounding.AwayFromZero), "+#,##0");
+		rebuyBonusValueGainedTicker.SetText(System.Math.Round(mainAmountGained * RebuyBonusHandler.REBUY_BONUS_MULT, System.MidpointRounding.AwayFromZero), "+#,##0");
 		// The bonus row is hidden two parents up unless the purchase carries the rebuy
 		// instruction.
 		NGUITools.SetActive(rebuyBonusValueGainedTicker.transform.parent.parent.gameObject, purchased.ContainsInstruction(PurchaseCommands.Do_Rebuy_Bonus));
@@ -184,7 +184,7 @@ public class StoreReceiptConsolidated : MonoBehaviour
 		yield return new WaitForSeconds(0.73f);
 		clubPointsGained.TickTo(0m, "#,##0", TickUpLabel.TickOptions.TickDownOnly);
 		// The shown club total is capped at 20,000: 19,500 plus 800 displays 20,000.
-		decimal tickto = ((prePurchaseClubPoints + (decimal)purchased.ClubsContribution > 20000m) ? 20000m : (prePurchaseClubPoints + (decimal)purchased.ClubsContribution));
+		decimal tickto = ((prePurchaseClubPoints + (decimal)purchased.ClubsContribution > ClubMember.MAX_DAILY_CONT) ? ClubMember.MAX_DAILY_CONT : (prePurchaseClubPoints + (decimal)purchased.ClubsContribution));
 		totalClubPoints.TickTo(tickto, "#,##0", TickUpLabel.TickOptions.TickTo);
 		yield return new WaitForSeconds(clubPointsGained.Duration);
 		NGUITools.SetActive(clubPointsGainedDisplay, state: false);

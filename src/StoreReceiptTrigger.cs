@@ -39,22 +39,22 @@ public class StoreReceiptTrigger : DefaultHandler<StoreReceiptTrigger>
 			return;
 		}
 		List<Award> list = new List<Award>(rewardList);
-		List<Award> list2 = new List<Award>();
+		List<Award> newAwards = new List<Award>();
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (!existingIds.Contains(list[i].id))
 			{
-				list2.Add(list[i]);
+				newAwards.Add(list[i]);
 			}
 		}
-		if (list2.Count <= 0)
+		if (newAwards.Count <= 0)
 		{
 			return;
 		}
-		RewardWrapper item = new RewardWrapper(list2, receiptPriority, showStoreAfter);
-		for (int j = 0; j < list2.Count; j++)
+		RewardWrapper item = new RewardWrapper(newAwards, receiptPriority, showStoreAfter);
+		for (int j = 0; j < newAwards.Count; j++)
 		{
-			existingIds.Add(list2[j].id);
+			existingIds.Add(newAwards[j].id);
 		}
 		OrderedRewards.Add(item);
 		// Lower priority values come first; OrderBy is stable, so equal priorities keep their

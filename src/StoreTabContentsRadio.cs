@@ -31,8 +31,8 @@ public class StoreTabContentsRadio : MonoBehaviour
 	{
 		for (int i = 0; i < numButtonsToMake; i++)
 		{
-			GameObject gameObject = NGUITools.AddChild(RadioButtonGrid.gameObject, RadioButtonPrefab);
-			StoreTabContentsRadioButton component = gameObject.GetComponent<StoreTabContentsRadioButton>();
+			GameObject buttonObject = NGUITools.AddChild(RadioButtonGrid.gameObject, RadioButtonPrefab);
+			StoreTabContentsRadioButton component = buttonObject.GetComponent<StoreTabContentsRadioButton>();
 			radioButtons.Add(component);
 		}
 		RadioButtonGrid.Reposition(false);
@@ -41,7 +41,7 @@ public class StoreTabContentsRadio : MonoBehaviour
 
 	public void Selected(StoreTabContentsRadioButton button)
 	{
-		int num = selectedIndex;
+		int previousSelectedIndex = selectedIndex;
 		for (int i = 0; i < radioButtons.Count; i++)
 		{
 			if (button == radioButtons[i])
@@ -51,7 +51,7 @@ public class StoreTabContentsRadio : MonoBehaviour
 			}
 		}
 		// Preview fires only on a change from an earlier selection, not on the first one.
-		if (num != selectedIndex && num != -1)
+		if (previousSelectedIndex != selectedIndex && previousSelectedIndex != -1)
 		{
 			VipPreviewer.NewPackSelected(button.Package);
 		}

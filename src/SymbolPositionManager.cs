@@ -43,10 +43,10 @@ public class SymbolPositionManager : MonoSingleton<SymbolPositionManager>
 	/// This must run before SetItem or GetPosition; it sizes both grids, for example 5 columns by 3
 	/// rows.
 	/// </summary>
-	public void Init(int length1, int length2)
+	public void Init(int reelCount, int rowCount)
 	{
-		reelPositions = new Vector3[length1, length2];
-		gamePositions = new Vector3[length1, length2];
+		reelPositions = new Vector3[reelCount, rowCount];
+		gamePositions = new Vector3[reelCount, rowCount];
 	}
 	
 	public void SetItem(int column, int row, Vector3 worldPosition)
@@ -107,8 +107,7 @@ public class SymbolPositionManager : MonoSingleton<SymbolPositionManager>
 	}
 	
 	Vector3 CalculateWorldToScreenSpace(Camera world, Camera screen, Vector3 worldPoint) {
-		Vector3 screenPoint = world.WorldToScreenPoint(worldPoint);
-		return screen.ScreenToWorldPoint(screenPoint);
+		return screen.ScreenToWorldPoint(world.WorldToScreenPoint(worldPoint));
 	}
 	
 	public void RecursivelyChangeLayer( E_CAMERA_SPACE cameraSpace, Transform t)

@@ -75,7 +75,7 @@ public class TheVaultController : MonoSingletonSelfGenerating<TheVaultController
             NotificationType.THE_VAULT,
             VaultEcon.GetCurrentVaultPack().ExpirationDate,
             NotificationInterval.NO_INTERVAL,
-            (string)null, //icon
+            null, //icon
             message,
             extras);
 
@@ -86,7 +86,7 @@ public class TheVaultController : MonoSingletonSelfGenerating<TheVaultController
             NotificationType.THE_VAULT,
             VaultEcon.GetCurrentVaultPack().ExpirationDate.AddHours(-24),
             NotificationInterval.NO_INTERVAL,
-            (string)null, //icon
+            null, //icon
             message,
 			extras);
 	}
@@ -121,16 +121,16 @@ public class TheVaultController : MonoSingletonSelfGenerating<TheVaultController
 		
         if (PrizeMaxedOut())
 		{
-            string message2 = Localization.Localize("NM_THE_VAULT_MAX", "Your Vault is MAXED. Open soon to avoid reset.");
-			Dictionary<string, object> extras1 = new Dictionary<string, object>();
-			extras1.Add("notification_type", "38");
+            string maxedMessage = Localization.Localize("NM_THE_VAULT_MAX", "Your Vault is MAXED. Open soon to avoid reset.");
+			Dictionary<string, object> maxedExtras = new Dictionary<string, object>();
+			maxedExtras.Add("notification_type", "38");
 			pririto.plugins.LocalNotificationsPlugin.PostNotification(
 				pririto.plugins.NotificationType.THE_VAULT,
 				System.DateTime.Now.AddSeconds(2),
 				pririto.plugins.NotificationInterval.NO_INTERVAL,
-				(string)null, //icon
-				message2,
-				extras1);
+				null, //icon
+				maxedMessage,
+				maxedExtras);
 			
 			LastReminded = DateTimeCheat.UtcNow;
 		}
@@ -139,16 +139,16 @@ public class TheVaultController : MonoSingletonSelfGenerating<TheVaultController
 		// seconds out.
 		if (PrizeIsHuge())
 		{
-			string message4 = Localization.Localize("NM_THE_VAULT_HUGE", "Your Vault is HUGE. Open soon to avoid reset.");
-			Dictionary<string, object> extras3 = new Dictionary<string, object>();
-			extras3.Add("notification_type", "38");
+			string hugeMessage = Localization.Localize("NM_THE_VAULT_HUGE", "Your Vault is HUGE. Open soon to avoid reset.");
+			Dictionary<string, object> hugeExtras = new Dictionary<string, object>();
+			hugeExtras.Add("notification_type", "38");
 			pririto.plugins.LocalNotificationsPlugin.PostNotification(
 				pririto.plugins.NotificationType.THE_VAULT,
 				System.DateTime.Now.AddSeconds(2),
 				pririto.plugins.NotificationInterval.NO_INTERVAL,
-				(string)null, //icon
-				message4,
-				extras3);
+				null, //icon
+				hugeMessage,
+				hugeExtras);
 			
 			LastReminded = DateTimeCheat.UtcNow;
 		}

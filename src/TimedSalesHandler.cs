@@ -443,8 +443,7 @@ public class TimedSalesHandler : DefaultHandler<TimedSalesHandler>
         // Package credits plus the VIP level percentage, then plus the 30% timed bonus. Example:
         // 1,000 at 10% gives 1,100, then 1,430.
         decimal totalCreditsWithBonusAttachments = packageCredits + (packageCredits * (decimal)VipHandler.Instance.GetPurchasePercentByLevel());
-        decimal totalFinalCreditsFromPP = totalCreditsWithBonusAttachments + (totalCreditsWithBonusAttachments * extraCredits);
-        return totalFinalCreditsFromPP;
+        return totalCreditsWithBonusAttachments + (totalCreditsWithBonusAttachments * extraCredits);
     }
 
     public TimedSale GetFirstActiveLTO(bool includeVipPerk = true)

@@ -3,14 +3,14 @@ using UnityEngine;
 public class TotalBetLabel : MonoSingleton<TotalBetLabel>
 {
 	public UILabel betLabel;
-	private LimitIntLabelTextSize LILT;
+	private LimitIntLabelTextSize labelSizeLimiter;
 	private bool initialized = false;
 	
 	public bool converToMetric = true;
 
 	void Awake()
 	{
-		LILT = this.gameObject.GetComponent <LimitIntLabelTextSize>();
+		labelSizeLimiter = this.gameObject.GetComponent <LimitIntLabelTextSize>();
 	}
 	
 	void OnEnable()
@@ -45,9 +45,9 @@ public class TotalBetLabel : MonoSingleton<TotalBetLabel>
 		
 		// LimitIntLabelTextSize is optional; when present it re-checks the label after every text
 		// change.
-		if(LILT != null)
+		if(labelSizeLimiter != null)
 		{
-			LILT.checkLabelDigits();
+			labelSizeLimiter.checkLabelDigits();
 		}
 	}
 }

@@ -59,24 +59,24 @@ public class TournamentResultSale : MonoBehaviour
 		int totalPlayers = lastFinishedTournament.totalPlayers;
 		// Number of prize places shown in the header: 25 for up to 100 players and 50 above that,
 		// e.g. 100 players gives "TOP 25" and 101 gives "TOP 50".
-		int num;
+		int prizePlaceCount;
 		if (totalPlayers <= 100)
 		{
-			num = 25;
+			prizePlaceCount = 25;
 		}
 		else
 		{
-			num = 50;
+			prizePlaceCount = 50;
 		}
-		this.topDetailLabel.text = string.Format(Localization.Localize("top_get_prizes", "TOP {0} GET PRIZES", false), (object)num);
+		this.topDetailLabel.text = string.Format(Localization.Localize("top_get_prizes", "TOP {0} GET PRIZES", false), (object)prizePlaceCount);
 		decimal prize = lastFinishedTournament.prize;
 		this.tournamentPayoutLabel.text = string.Format(Localization.Localize("tournament_sale_description", string.Empty, false), (object)prize.ToString(Game.numberFormatInt));
 		this.placeLabel.text = lastFinishedTournament.getPlayerPlace().ToString();
 		this.ordinalLabel.text = Ordinal.AddOrdinal(lastFinishedTournament.getPlayerPlace());
 		// The timed-sale price is chosen first, and the single credit package nearest to it
 		// becomes the middle option. With no package the window closes.
-		float num2 = SalesHandler.ChoosePriceForTimedSale(0f);
-		List<PurchaseModel> nearestPackagesToPrice = StoreController.GetNearestPackagesToPrice(Consumable.credits, num2, 1);
+		float timedSalePrice = SalesHandler.ChoosePriceForTimedSale(0f);
+		List<PurchaseModel> nearestPackagesToPrice = StoreController.GetNearestPackagesToPrice(Consumable.credits, timedSalePrice, 1);
 		if (nearestPackagesToPrice.Count == 0)
 		{
 			this.CloseWindow();
@@ -94,12 +94,12 @@ public class TournamentResultSale : MonoBehaviour
 	private void UpdatePackage(PurchaseModel package)
 	{
 		this.currentPackage = package;
-		// new decimal(3,0,0,false,1) is 0.3, so the shown amount is 130% of the package credits
+		// TimedSalesHandler.extraCredits is 0.3, so the shown amount is 130% of the package credits
 		// before the VIP bonus, e.g. 10,000 credits become 13,000 plus whatever VipHandler adds
 		// for that amount.
-		decimal num = this.currentPackage.Credits + this.currentPackage.Credits * new decimal(3, 0, 0, false, 1);
-		num += DefaultHandler<VipHandler>.Instance.GetAdditionalAmountByAmount(num, true);
-		this.creditsAmountLabel.text = num.ToString("##,##0");
+		decimal displayedCredits = this.currentPackage.Credits + this.currentPackage.Credits * TimedSalesHandler.extraCredits;
+		displayedCredits += DefaultHandler<VipHandler>.Instance.GetAdditionalAmountByAmount(displayedCredits, true);
+		this.creditsAmountLabel.text = displayedCredits.ToString("##,##0");
 		this.pricePackageLabel.text = Localization.Localize("for_lower", string.Empty, false) + " " + this.currentPackage.LocalPrice;
 		// Marks the tournament sale active and records its price point. checkTournamentStatus
 		// resets both when a tournament finishes.

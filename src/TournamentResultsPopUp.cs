@@ -88,17 +88,17 @@ public class TournamentResultsPopUp : MonoBehaviour
 		NGUITools.SetActive(this.emergencyEscapeButton, this.payout <= new decimal(0));
 		// Mirrors the factor used in the handler's payment: 2 when the 2x winnings sale is active,
 		// times the wheel multiplier.
-		decimal num = new decimal(1);
+		decimal winningsMultiplier = new decimal(1);
 		if (DefaultHandler<TimedSalesHandler>.Instance.IsTimedSaleActive(SaleType.TimedSale10_2xTournamentWinning))
 		{
-			num = new decimal(2);
+			winningsMultiplier = new decimal(2);
 		}
-		num *= MonoSingleton<UIBYOCTournamentHandler>.Instance.TotalMultiplier;
+		winningsMultiplier *= MonoSingleton<UIBYOCTournamentHandler>.Instance.TotalMultiplier;
 		// The factor is truncated to three decimals before formatting, since new
 		// decimal(10000,0,0,false,1) is 1000, e.g. 2 × 1.23456 = 2.46912 shows as "2.469". The
 		// label appears only when the factor is above 1.
-		this.perkLabel.text = string.Format(Localization.Localize("include_x_tournament_wins", "Includes {0}X Tournament Winnings", false), (Math.Truncate(num * new decimal(10000, 0, 0, false, 1)) / new decimal(10000, 0, 0, false, 1)).ToString("##,##0.###"));
-		NGUITools.SetActive(this.perkLabel.gameObject, num > new decimal(10, 0, 0, false, 1));
+		this.perkLabel.text = string.Format(Localization.Localize("include_x_tournament_wins", "Includes {0}X Tournament Winnings", false), (Math.Truncate(winningsMultiplier * new decimal(10000, 0, 0, false, 1)) / new decimal(10000, 0, 0, false, 1)).ToString("##,##0.###"));
+		NGUITools.SetActive(this.perkLabel.gameObject, winningsMultiplier > new decimal(10, 0, 0, false, 1));
 	}
 
 	private void Increase()

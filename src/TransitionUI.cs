@@ -142,8 +142,7 @@ public class TransitionUI : MonoSingleton<TransitionUI>
 				// The logo gets its own UIPanel next to the tween target, so it can be tweened
 				// apart from the rest of the cluster.
 				GameObject parent = NGUITools.AddChild(logoTweenTo.parent.gameObject, new GameObject("Tweened Logo (Panel)"));
-				UIPanel createdPanel = parent.AddComponent<UIPanel>();
-				logoPanel = createdPanel;
+				logoPanel = parent.AddComponent<UIPanel>();
 			}
 		}
 
@@ -162,8 +161,7 @@ public class TransitionUI : MonoSingleton<TransitionUI>
 			portraitLogoTweenTo = portraitMachineStatsCluster.logoTweenToTransform;
 			
 			GameObject parent = NGUITools.AddChild(portraitLogoTweenTo.parent.gameObject, new GameObject("Tweened Logo (Panel)"));
-			UIPanel createdPanel = parent.AddComponent<UIPanel>();
-			portraitLogoPanel = createdPanel;
+			portraitLogoPanel = parent.AddComponent<UIPanel>();
 
 			// TransitionUI is always deactivated when we setup - it's the TransitionUILoader that activates it
 			NGUITools.SetActiveSelf(portraitMachineStatsCluster.gameObject, false);
@@ -188,7 +186,7 @@ public class TransitionUI : MonoSingleton<TransitionUI>
 	    if (clusterToUse)
         {
             NGUITools.SetActiveSelf(clusterToUse.gameObject, true);
-            //SW-1116: if we actually haven't got a cluster feature startup set, this will mess stuff up
+            // If we actually haven't got a cluster feature startup set, this will mess stuff up
 			if (clusterToUse.machineFeatureInfo != null)
 				clusterToUse.machineFeatureInfo.SetUp();
 

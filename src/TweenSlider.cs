@@ -22,7 +22,7 @@ public class TweenSlider : MonoBehaviour
 		{
 			if (null == _Slider)
 			{
-				_Slider = gameObject.GetComponent<UISlider>() as UISlider;
+				_Slider = gameObject.GetComponent<UISlider>();
 			}
 			
 			return _Slider;

@@ -119,7 +119,7 @@ public class UIClubCompetitiveRanking : MonoBehaviour {
 			return;
 		}
 		decimal score = this.currentLeaderboard ? ClubManager.userClubInfo.score : ClubManager.userClubInfo.prevScore;
-		int rank = this.currentLeaderboard ? ClubManager.userClubInfo.rank : (int)clubManager.clubPrevLeaderboardRank;
+		int rank = this.currentLeaderboard ? ClubManager.userClubInfo.rank : clubManager.clubPrevLeaderboardRank;
 		decimal reward = clubManager.getClubRankReward(rank);
 		
 		ClubStat clubStat = new ClubStat(string.Empty, rank, ClubManager.userClubInfo.name, score, true, reward);

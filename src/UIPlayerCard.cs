@@ -216,8 +216,7 @@ public class UIPlayerCard : MonoBehaviour
     int GetIndexFromSliderValue(float val)
     {
         // Ten tiers per full bar, clamped to the last bonus; for example 0.37 gives index 3.
-        int result = Mathf.Min(Mathf.FloorToInt(val * 10.0f), bonusPercents.Length - 1);
-        return result;
+        return Mathf.Min(Mathf.FloorToInt(val * 10.0f), bonusPercents.Length - 1);
     }
 	void UpdateTotalSpent(float val)
 	{

@@ -57,7 +57,7 @@ public class UIPlayerProfileHeader : MonoBehaviour
         LevelLabel.text = profile.level.ToString();
         // Clamps the divisor to at least 0.01 so a zero or negative xpNeeded cannot divide by
         // zero; the bar also shows at least 0.01, e.g. 0 of 500 XP gives a 0.01 sliver.
-        decimal max_level_xp = (decimal) System.Math.Max(Economy.xpNeeded, 0.01m);
+        decimal max_level_xp = System.Math.Max(Economy.xpNeeded, 0.01m);
         ProgressBar.sliderValue = (float) System.Math.Max(profile.experience/max_level_xp, 0.01m);
 
         if(FD.IsAvailable<AchievementLevelingManager>()){
@@ -102,7 +102,7 @@ public class UIPlayerProfileHeader : MonoBehaviour
             if(member.me)
             {
                 LevelLabel.text = App.Player.level.ToString();
-                decimal max_level_xp = (decimal)System.Math.Max(Economy.xpNeeded, 0.01m);
+                decimal max_level_xp = System.Math.Max(Economy.xpNeeded, 0.01m);
                 ProgressBar.sliderValue = (float) System.Math.Max(App.Player.experience/max_level_xp, 0.01m);
             }
         }

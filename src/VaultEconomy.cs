@@ -202,7 +202,7 @@ public abstract class VaultEconomy
 	/// <summary>
 	/// Additional set up that needs to take place in the constructor feed gameName (in whatever case you need)
 	/// </summary>
-	protected void CommonConstructorInitStuff(string gameName)
+	protected void RegisterVaultPackages(string gameName)
 	{
 		string deeFix = PackagesManager.GetDeeFix();
 		
@@ -325,7 +325,7 @@ public abstract class VaultEconomy
 		}
 
 		if (App.Player.LastItemPurchased.Contains("vault")) {
-			// JIRA RPT-346: if the last item purchased was a vault pack, increase the price point by 1.
+			// If the last item purchased was a vault pack, increase the price point by 1.
 			chosenVaultPackageIndex = Math.Min(chosenVaultPackageIndex + 1, VaultEconomyPackages.Count - 1);
 			chosenVaultPackPrice = float.Parse(VaultEconomyPackages[chosenVaultPackageIndex]["price"].ToString());
 		}

@@ -12,7 +12,7 @@ public class VaultEconomy_v4 : VaultEconomy
 	{
 		// Shared setup runs first. The static settings below then overwrite whatever it set, so
 		// these values are the ones in force for version 4.
-		CommonConstructorInitStuff(gameName);
+		RegisterVaultPackages(gameName);
 		// These settings are static on VaultEconomy, so building this object changes them for
 		// every economy instance, not just this one.
 		VaultEconomy.NON_PURCHASER_PRICE_INDEX = 2;

@@ -16,7 +16,7 @@ public class VaultEconomy_v5 : VaultEconomy
 	/// </summary>
 	public VaultEconomy_v5(string gameName)
 	{
-		CommonConstructorInitStuff(gameName);
+		RegisterVaultPackages(gameName);
 		VaultEconomy.NON_PURCHASER_PRICE_INDEX = 2;
 		VaultEconomy.LOWEST_VAULT_PRICE_INDEX = 1;	//$1.99
 		VaultEconomy.DEFAULT_PRIZE_BASE = 1.99f;

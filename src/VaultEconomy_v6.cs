@@ -14,7 +14,7 @@ public class VaultEconomy_v6 : VaultEconomy_v5
 	{
 		// This calls the empty base constructor of VaultEconomy_v5, so the version 5 setup does
 		// not run first.
-		CommonConstructorInitStuff(gameName);
+		RegisterVaultPackages(gameName);
 		VaultEconomy.NON_PURCHASER_PRICE_INDEX = 2;
 		VaultEconomy.LOWEST_VAULT_PRICE_INDEX = 1;	//$1.99
 		VaultEconomy.DEFAULT_PRIZE_BASE = 1.99f;

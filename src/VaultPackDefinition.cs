@@ -29,7 +29,7 @@ public class VaultPackDefinition {
 			var packageInfo = jsonObject["pack_info_from_packagesmanager"] as Dictionary<string, object>;
 			if (packageInfo != null && packageInfo.ContainsKey("id")) {
 				// Stored ids are made to carry the current dee fix so they match the ids built in
-				// CommonConstructorInitStuff.
+				// RegisterVaultPackages.
 				packageInfo["id"] = TransformOldPackageName((string)packageInfo["id"]);
 			}
 		}

@@ -30,10 +30,10 @@ public class VipFridayGift : MonoSingleton<VipFridayGift> {
 		get 
 		{
 			DayOfWeek dayOfTheWeek = DateTimeCheat.Today.DayOfWeek;
-			bool isNotSaturday = dayOfTheWeek != DayOfWeek.Friday;
-			bool isNotSunday = dayOfTheWeek != DayOfWeek.Saturday;
-			bool isNotMonday = dayOfTheWeek != DayOfWeek.Sunday;
-			return isNotSaturday && isNotSunday && isNotMonday;
+			bool isNotFriday = dayOfTheWeek != DayOfWeek.Friday;
+			bool isNotSaturday = dayOfTheWeek != DayOfWeek.Saturday;
+			bool isNotSunday = dayOfTheWeek != DayOfWeek.Sunday;
+			return isNotFriday && isNotSaturday && isNotSunday;
 		}
 	}
 

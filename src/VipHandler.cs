@@ -85,7 +85,7 @@ public class VipHandler : DefaultHandler<VipHandler>
 					
 					// Stored values come back from MiniJSON as boxed numbers, so Convert.ToInt32
 					// normalises them.
-					vipPointsRewarded = pointsRewarded.ToDictionary(entry => (string)entry.Key, entry => Convert.ToInt32(entry.Value));					
+					vipPointsRewarded = pointsRewarded.ToDictionary(entry => entry.Key, entry => Convert.ToInt32(entry.Value));					
 				}
 			}
 
@@ -792,19 +792,19 @@ public class VipHandler : DefaultHandler<VipHandler>
 		var freeSlotsBonus = PlayerPrefs.GetInt("player_got_free_item", 0) > 0 ? 1.99f : 0;
 		var total = playerTotalPurchased + freeSlotsBonus;
 		var playerMoneySpent = (int)Mathf.Ceil(total);
-		var mLevel = 0;
+		var level = 0;
 		foreach (var vipInfo in GetOldVipValues())
 		{
 			if (playerMoneySpent >= vipInfo["dollars_required"])
 			{
-				mLevel++;
+				level++;
 				continue;
 			}
 			
-			return mLevel;
+			return level;
 		}
 		
-		return mLevel;
+		return level;
 	}
 
 	public int GetVIPLevel(int fromPoints = -1, int econVersion = 2)
@@ -814,20 +814,20 @@ public class VipHandler : DefaultHandler<VipHandler>
 			? 	TotalPlayerPoints
 				: fromPoints;
 		
-		int mLevel = 0;
+		int level = 0;
 		foreach (var vipInfo in GetVIPConfiguration(econVersion))
 		{
 			// Thresholds must ascend; the scan stops at the first unmet one.
 			if (pointsToConsider >= vipInfo["req_points"])
 			{
-				mLevel++;
+				level++;
 				continue;
 			}
 			
-			return mLevel;
+			return level;
 		}
 		
-		return mLevel;
+		return level;
 	}
 
 	public int GetConvertedVIPLevel(int oldLevel, int oldEconVersion = 1, int newEconVersion = 2)

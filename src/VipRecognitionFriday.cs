@@ -298,12 +298,12 @@ public class VipRecognitionFriday : MonoBehaviour
             return ScheduleFutureGiftAndNotification();            
         }
 
-        DateTime dateG = DateTime.Parse(scheduledGift["target_date"] as string);
+        DateTime giftTargetDate = DateTime.Parse(scheduledGift["target_date"] as string);
         _debugString += "\nNext Scheduled Gift: " + DateTime.Parse(scheduledGift["target_date"] as string).ToShortDateString();
         // A gift is due on its target day, or afterwards if its target date is later than the last
         // collection.
-        if (SameDate(DateTimeCheat.Now,  dateG) 
-            || (MissedDate(dateG, DateTimeCheat.Now) && DateTime.Compare(dateG, LastFridayGranted) > 0))
+        if (SameDate(DateTimeCheat.Now,  giftTargetDate) 
+            || (MissedDate(giftTargetDate, DateTimeCheat.Now) && DateTime.Compare(giftTargetDate, LastFridayGranted) > 0))
         {
             // A due gift that no longer fits the player's tier is skipped without showing; a new
             // gift is scheduled either way.
@@ -455,10 +455,10 @@ public class VipRecognitionFriday : MonoBehaviour
 
             case TypeOfUser.Buyer:
                 int daysWithMinimum = this.DaysUntilNextFriday(0);
-                TimeSpan buyerRes = DateTimeCheat.Now - App.Player.last_purchase.ToLocalTime();
+                TimeSpan timeSinceLastPurchase = DateTimeCheat.Now - App.Player.last_purchase.ToLocalTime();
                 // Example: a purchase 3 days ago on a Wednesday gives 3 + 2 < 7, so the gift moves
                 // to the Friday 9 days ahead.
-                if (buyerRes.TotalDays + daysWithMinimum < 7)
+                if (timeSinceLastPurchase.TotalDays + daysWithMinimum < 7)
                 {
                     daysWithMinimum = this.DaysUntilNextFriday(7);
                 }

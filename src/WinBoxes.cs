@@ -223,17 +223,17 @@ public class WinBoxes : MonoSingleton<WinBoxes>
 
 	public void PrintLocked()
 	{
-		string hack = string.Empty;
+		string lockedGrid = string.Empty;
 		// Prints row by row, so the log reads like the reel window, with reels as columns.
 		for(int j=0; j < reelWinBoxes.GetLength(1); j++)
 		{
 			for (int i=0; i < reelWinBoxes.GetLength(0); i++)
 			{
-				hack += MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.symbolsLocked[i, j].ToString() + "   ";
+				lockedGrid += MonoSingletonSelfGenerating<SlotsEngine>.Instance.machine.symbolsLocked[i, j].ToString() + "   ";
 			}
-			hack+="\n";
+			lockedGrid+="\n";
 		}
-		Debug.LogError(hack);
+		Debug.LogError(lockedGrid);
 	}
 	
 	public void SynchronizeEffects()

@@ -925,7 +925,7 @@ public partial class Economy {
 		}
 		giveSecretGift = HasSecretBonusAtLevel(currentLevel);
 		if (giveSecretGift) {
-			secretGiftCredits = (int)System.Math.Min((currentLevel + 15) * 50000, 5000000);
+			secretGiftCredits = System.Math.Min((currentLevel + 15) * 50000, 5000000);
 		}
 		if (currentLevel < 3) {
 			xpNeeded = xpNeeded + 200000;	
@@ -963,7 +963,7 @@ public partial class Economy {
 
 		// (level + 3) × 10000, capped at 1 000 000: 40000 at level 1, and the cap from level 97.
 		// This replaces the init's 50000.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 10000, 1000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 10000, 1000000);
 		
 		UpdateSecretGiftLevel();
 	}
@@ -1142,7 +1142,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 100000, capped at 10 M, which is reached at level 97.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -1317,7 +1317,7 @@ public partial class Economy {
 		giveSecretGift = HasSecretBonusAtLevel(currentLevel);
 		if (giveSecretGift)
 		{
-			secretGiftCredits = (int)System.Math.Min((currentLevel + 15) * 25000, 3500000);
+			secretGiftCredits = System.Math.Min((currentLevel + 15) * 25000, 3500000);
 		}
 
 		xpThrottle = 0.0378m;
@@ -1396,7 +1396,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 100000, capped at 10 M from level 97.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 		
 		UpdateSecretGiftLevel();
 	}
@@ -1838,7 +1838,7 @@ public partial class Economy {
 		
 		// (level + 3) × 100000, capped at 10 M from level 97; 400 000 at level 1, which replaces
 		// the init's 80000.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -2009,7 +2009,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 100000, capped at 10 M from level 97.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -2175,7 +2175,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 20000, capped at 2.5 M, which is reached at level 122.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 20000, 2500000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 20000, 2500000);
 
 		UpdateSecretGiftLevel();
 	}	
@@ -2346,7 +2346,7 @@ public partial class Economy {
 		
 		// (level + 3) million, capped at 100 M from level 97; 4 M at level 1 replaces the init's
 		// 400 000.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 1000000, 100000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 1000000, 100000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -2512,7 +2512,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 100000, capped at 10 M from level 97.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 		
 		UpdateSecretGiftLevel();
 	}	
@@ -2679,7 +2679,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 100000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 		
 		UpdateSecretGiftLevel();
 	}	
@@ -2847,7 +2847,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 1000000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 1000000, 100000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 1000000, 100000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -3211,7 +3211,7 @@ public partial class Economy {
 		}
 		
 		// (level + 3) × 100, capped at 10000 from level 97; 400 at level 1.
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100, 10000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100, 10000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -3375,7 +3375,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 100000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -3539,7 +3539,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 1000000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 1000000, 100000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 1000000, 100000000);
 		
 		UpdateSecretGiftLevel();
 	}
@@ -3704,7 +3704,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 1000000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 1000000, 100000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 1000000, 100000000);
 		
 		UpdateSecretGiftLevel();
 	}
@@ -3870,7 +3870,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 1000000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 1000000, 100000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 1000000, 100000000);
 		
 		UpdateSecretGiftLevel();
 	}	
@@ -4034,7 +4034,7 @@ public partial class Economy {
 			xpNeeded = xpNeeded + 100000000;	
 		}
 		
-		levelCreditBonus = (int)System.Math.Min((currentLevel + 3) * 100000, 10000000);
+		levelCreditBonus = System.Math.Min((currentLevel + 3) * 100000, 10000000);
 
 		UpdateSecretGiftLevel();
 	}
@@ -4431,9 +4431,9 @@ public partial class Economy {
 				// Each getter falls back to the field's current value when its key is absent. The
 				// fields are assigned one by one, so if a later read throws, the earlier ones keep
 				// their new values, and false is returned after logging.
-				levelupBonusInitial = (decimal)knobs.getDecimal("levelupBonus_initial", levelupBonusInitial);
-				levelupBonusIncrement = (decimal)knobs.getDecimal("levelupBonus_increment", levelupBonusIncrement);
-				levelupBonusMax = (decimal)knobs.getDecimal("levelupBonus_max", levelupBonusMax);
+				levelupBonusInitial = knobs.getDecimal("levelupBonus_initial", levelupBonusInitial);
+				levelupBonusIncrement = knobs.getDecimal("levelupBonus_increment", levelupBonusIncrement);
+				levelupBonusMax = knobs.getDecimal("levelupBonus_max", levelupBonusMax);
 				return true;
 			}
 			catch (System.Exception x)
