@@ -5,7 +5,7 @@ using Com.EpixCode.Util.Events.EpixEvents;
 
 public class UISavedLayoutsManager : MonoSingleton<UISavedLayoutsManager>
 {
-	// The layout names as older callers spell them.
+	// The layout names as some callers spell them.
 	public static class UIMasterLayoutList
 	{
 		public const UISavedLayoutType LANDSCAPE = UISavedLayoutType.Landscape;
