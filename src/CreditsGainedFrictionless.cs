@@ -91,10 +91,9 @@ public class CreditsGainedFrictionless : ConnectionlessPopupSingleton<CreditsGai
 	}
 
 	protected void SlideOut() {
-		var slideTween = downTweenScale;
-		slideTween.to = cacheLocalScale;
-		slideTween.Reset();
-		slideTween.Play(true);
+		downTweenScale.to = cacheLocalScale;
+		downTweenScale.Reset();
+		downTweenScale.Play(true);
 	}
 
 	protected void Glow() {

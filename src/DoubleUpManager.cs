@@ -317,8 +317,8 @@ public class DoubleUpManager : MonoBehaviour
 			// loop through each suit and set to 3
 			for(int j = 0; j < cards[i].suits.Length; j++)
 			{
-				// Depths go back to 3 and 2, the values of MIN_DEPTH_SUIT and MIN_DEPTH_BG,
-				// because the second loop adds to them rather than assigning.
+				// Depths go back to MIN_DEPTH_SUIT and MIN_DEPTH_BG, because the second loop
+				// adds to them rather than assigning.
 				cards[i].suits[j].depth = MIN_DEPTH_SUIT;
 			}
 			cards[i].cardBG.depth = MIN_DEPTH_BG;
