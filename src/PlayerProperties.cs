@@ -752,8 +752,7 @@ public class PlayerProperties
 		// change between save and load can make them misread; one that no longer parses reads as now.
 		last_treasure = Player.ParseSavedDate("player_last_treasure", DateTime.UtcNow);
 		treasure_chances = PlayerPrefs.GetInt("player_treasure_chances", 0);
-		// coins is saved under "player_coins" but never loaded here, so it keeps its field default
-		// of 10 on this path.
+		coins = PlayerPrefs.GetInt("player_coins", coins);
 		keys = PlayerPrefs.GetInt("player_keys", 10);
 		ParseChestValues();
 		

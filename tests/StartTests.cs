@@ -28,13 +28,14 @@ public class StartTests
 	}
 
 	[Fact]
-	public void OwnedPowerupsAreKeptOverARestart()
+	public void OwnedPowerupsAndCoinsAreKeptOverARestart()
 	{
-		string data = HostRun.PlayerWith(("player_powerups", "s", "{\"spin\":3}"));
+		string data = HostRun.PlayerWith(("player_powerups", "s", "{\"spin\":3}"), ("player_coins", "i", 3));
 		var run = HostRun.Run(data, "show", "quit");
 		Assert.DoesNotContain("[Exception]", run.errors);
 		var prefs = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "PlayerPrefs.json"))).RootElement;
 		Assert.Equal("{\"spin\":3}", prefs.GetProperty("player_powerups")[1].GetString());
+		Assert.Equal(3, prefs.GetProperty("player_coins")[1].GetInt32());
 	}
 }
 
