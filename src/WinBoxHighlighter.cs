@@ -443,10 +443,10 @@ public class WinBoxHighlighter : MonoBehaviour
 
 				ModifyEffectColor(WinBoxHighlighter.PARTICLE_EFFECTS.GLIMMERING_OUTLINE, color, true);
                 PlayWinBoxParticleEffect(true);
-                ShowGlowTexture(color);
                 // Reshows with lastItem without resetting the sprite or replaying the start
                 // effect, so only the tint and label state refresh.
                 ActivateTopSymbol(lastItem, false, false, reelPosX, reelPosY, false);
+                ShowGlowTexture(color);
                 
                 if (nonLineReelWinIndex == reelWinPropIndex && !flashingWin.isDisplayValueEmpty())
                 {
