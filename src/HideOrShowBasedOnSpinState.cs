@@ -75,8 +75,7 @@ public class HideOrShowBasedOnSpinState : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This does the same as OnSpinStarted, so the state after a spin ends depends only on
-	/// whenSpinning.
+	/// Undoes what OnSpinStarted did, so the object is back as it was outside a spin.
 	/// </summary>
 	void OnSpinEnded()
 	{
@@ -84,12 +83,12 @@ public class HideOrShowBasedOnSpinState : MonoBehaviour
 		if (whenSpinning == ShowOrHide.Show)
 		{
 			CancelInvoke();
-			Invoke("Show", delay);
+			Invoke("Hide", delay);
 		}
 		else
 		{
 			CancelInvoke();
-			Invoke("Hide", delay);
+			Invoke("Show", delay);
 		}
 	}
 
