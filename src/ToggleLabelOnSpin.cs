@@ -48,15 +48,14 @@ public class ToggleLabelOnSpin : MonoBehaviour
 
 	public void OnEnable()
 	{
-		// A nonzero spin state is treated as spinning; note the branches hide the label when
-		// visibleWhenSpinning is set.
+		// A nonzero spin state is treated as spinning.
 		if(MonoSingleton<ReelsManager>.Instance.GetSpinState() != 0)
 		{
-			if (this.visibleWhenSpinning)
+			if (!this.visibleWhenSpinning)
 			{
 				this.label.enabled = false;
 			}
-			else if (this.visibleWhenNormal)
+			else if (!this.visibleWhenNormal)
 			{
 				this.label.enabled = true;
 			}
@@ -65,13 +64,13 @@ public class ToggleLabelOnSpin : MonoBehaviour
 		}
 		else
 		{
-			if (this.visibleWhenSpinning)
-			{
-				this.label.enabled = true;
-			}
-			else if (this.visibleWhenNormal)
+			if (!this.visibleWhenNormal)
 			{
 				this.label.enabled = false;
+			}
+			else if (!this.visibleWhenSpinning)
+			{
+				this.label.enabled = true;
 			}
 		}
 	}
