@@ -231,7 +231,7 @@ public class LimitedTimePerksDisplay : FrameSkipper {
 
 		if(isTimedSaleActive)
 		{
-			var timeSpan  = TimedSalesHandler.Instance.GetRemainingTimeForLTO(currentPerk);
+			var timeSpan  = currentPerk != null ? TimedSalesHandler.Instance.GetRemainingTimeForLTO(currentPerk) : TimedSalesHandler.Instance.GetRemainingTimeForLTO(currentPerkType);
 			// Days are folded into hours so the time never wraps at a day; 1 day 2:03:04 shows as
 			// 26:03:04.
 			timeLabel.text = string.Format(timeFormat, timeSpan.Hours + (timeSpan.Days * 24), timeSpan.Minutes, timeSpan.Seconds);
