@@ -203,8 +203,7 @@ public class ProgressiveLine : MonoBehaviour {
 	/// <returns>The last progress positions index.</returns>
 	public int GetLastProgressPositionsIndex()
 	{
-		// Returns points.Length when no node matches playerLevel, which would be out of range for
-		// callers indexing points.
+		// Returns 0 when no node matches playerLevel, as MakeMovingLine expects.
 		int index = 0;
 		for (int i = 0; i < lineMakerObject.points.Length; i++) 
 		{
@@ -219,7 +218,7 @@ public class ProgressiveLine : MonoBehaviour {
 			}
 			index++;
 		}
-		return index;
+		return index < lineMakerObject.points.Length ? index : 0;
 	}
 
 	void PrepareLine(int nodeIndex)
