@@ -115,9 +115,8 @@ public class UICenterableGrid : MonoBehaviour
 	}
 	
 	void GrabObjects() {
-		// With no children the list is not cleared, so the previous entries are laid out again.
+		children.Clear();
 		if (transform.childCount > 0)  {
-			children.Clear();
 			for (int i = 0; i < transform.childCount; i++){
 				Transform T = transform.GetChild(i);
 				
