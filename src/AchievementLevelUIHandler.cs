@@ -66,8 +66,6 @@ public class AchievementLevelUIHandler : MonoSingletonSelfGenerating<Achievement
 
     void OnTaskCompleted(Notification notif)
     {   
-        // The renamed notification is not passed on; a plain OnUpdate is posted instead.
-        notif.name = OnUpdate;
         StartCoroutine(SilentUpdate());
     }
 
