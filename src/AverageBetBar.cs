@@ -15,7 +15,6 @@ public class AverageBetBar : MonoBehaviour
 
 	private void Awake ()
 	{
-		Destroy (this.gameObject);
 		NotificationCenter.DefaultCenter.AddObserver(this, "OnBetSelectionChange");
 		setUI(SlotsEngine.betLevelSelection >= Game.GetAverageBet());
 	}
